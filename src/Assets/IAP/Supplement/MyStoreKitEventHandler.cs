@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class MyStoreKitEventHandler : StoreKitEventListener
+{
+	public void Awake()
+	{
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum ZoomControlState
+{
+	WaitingForFirstTouch,
+	WaitingForSecondTouch,
+	WaitingForMovement,
+	ZoomingCamera,
+	RotatingCamera,
+	WaitingForNoFingers
+}

@@ -1,0 +1,20 @@
+using System;
+using ScriptBoo = Boo.Lang.Runtime.RuntimeServices;
+using ScriptCast = UnityScript.Lang.CastOperator;
+
+[System.Serializable]
+public class AnimationSpeed : UnityEngine.MonoBehaviour
+{
+    public UnityEngine.Animation animationTarget;
+    public float speed = (float)1;
+    public virtual void Start()
+    {
+        animationTarget[((UnityEngine.Object)animationTarget.clip).name].speed = speed;
+    }
+    public virtual void Update()
+    {
+    }
+    public virtual void Main()
+    {
+    }
+}

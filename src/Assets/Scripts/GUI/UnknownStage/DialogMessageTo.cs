@@ -1,0 +1,63 @@
+using System;
+using ScriptBoo = Boo.Lang.Runtime.RuntimeServices;
+using ScriptCast = UnityScript.Lang.CastOperator;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class DialogMessageTo : UnityEngine.MonoBehaviour
+{
+    public Paladin.GUI.DialogMessage dialogMessage;
+    public UnityEngine.GUITexture dialog_close;
+    public UnityEngine.GUITexture dialog_background;
+    public UnityEngine.GUIText dialog_to;
+    private Paladin.GUI.CustomButton backButton;
+    private bool isClosed;
+    public virtual void Awake()
+    {
+        dialogMessage = new Paladin.GUI.DialogMessage();
+        ((Paladin.GUI.DialogBase)dialogMessage).Init(ConstInstance.customFont, ((UnityEngine.Component)this).transform);
+        backButton = new Paladin.GUI.CustomButton(dialog_close);
+        dialog_to.text = string.Empty;
+    }
+    public virtual void Start()
+    {
+    }
+    public virtual void Update()
+    {
+        ((Paladin.GUI.DialogBase)dialogMessage).onButtonClicked_check();
+        if (Paladin.Util.Utility.onButtonFocused_check((Paladin.GUI.CustomButton)backButton, Paladin.Util.ConstParameter.COLOR_NORMAL, Paladin.Util.ConstParameter.COLOR_FOCUSED) && Paladin.Util.Utility.onButtonClicked_check((Paladin.GUI.CustomButton)backButton, Paladin.Util.ConstParameter.COLOR_FOCUSED, Paladin.Util.ConstParameter.COLOR_CLICKED))
+        {
+            hide();
+        }
+    }
+    public virtual bool isClose()
+    {
+        return isClosed;
+    }
+    public virtual void hide()
+    {
+        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(false);
+        isClosed = true;
+    }
+    public virtual void show()
+    {
+        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(true);
+        isClosed = false;
+    }
+    public virtual void setTo(object text)
+    {
+        dialogMessage.setTo((System.String)ScriptBoo.Coerce(text, typeof(System.String)));
+        dialog_to.text = (System.String)ScriptBoo.Coerce(text, typeof(System.String));
+    }
+    public virtual void setMessage(object text)
+    {
+        ((Paladin.GUI.DialogBase)dialogMessage).setText((System.String)ScriptBoo.Coerce(text, typeof(System.String)));
+    }
+    public virtual UnityEngine.Rect getMessageRect()
+    {
+        return dialog_background.pixelInset;
+    }
+    public virtual void Main()
+    {
+    }
+}

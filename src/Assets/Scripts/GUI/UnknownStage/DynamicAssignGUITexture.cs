@@ -1,0 +1,41 @@
+using System;
+using UnityEngine;
+using ScriptBoo = Boo.Lang.Runtime.RuntimeServices;
+using ScriptCast = UnityScript.Lang.CastOperator;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class DynamicAssignGUITexture : UnityEngine.MonoBehaviour
+{
+    public UnityEngine.Texture2D[] guiTextures;
+    private int ID_ANDROID;
+    private int ID_IOS = 1;
+    private int ID_ANDROID_TABLET = 2;
+    private int ID_IOS_IPAD = 3;
+    public UnityEngine.Texture2D[] guiTexturesOther;
+    public virtual void Awake()
+    {
+    }
+    public virtual void Start()
+    {
+        if (UnityScript.Lang.Extensions.get_length(guiTextures) == 0)
+        {
+            return;
+        }
+        ((UnityEngine.Component)this).gameObject.guiTexture.texture = (UnityEngine.Texture)guiTextures[ID_ANDROID];
+    }
+    public virtual void SetOtherTexture()
+    {
+        if (UnityScript.Lang.Extensions.get_length(guiTexturesOther) == 0)
+        {
+            return;
+        }
+        if ((UnityEngine.Object)guiTexturesOther[ID_ANDROID] != (UnityEngine.Object)null)
+        {
+            ((UnityEngine.Component)this).gameObject.guiTexture.texture = (UnityEngine.Texture)guiTexturesOther[ID_ANDROID];
+        }
+    }
+    public virtual void Main()
+    {
+    }
+}

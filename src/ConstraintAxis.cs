@@ -1,0 +1,11 @@
+using System;
+
+
+//查 UIConstraint 知
+
+[Serializable]
+public enum ConstraintAxis{
+	X
+	,Y
+	,Z
+}

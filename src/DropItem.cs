@@ -1,0 +1,17 @@
+using System;
+
+
+//查 BulletHit.cs 知
+
+[Serializable]
+public enum DropItem{
+		Medic
+		,Ammo
+		,Grenade
+		,Scope
+		,SlowMotion
+		,Helmet
+		,WalkieTalkie
+		,Cash
+		,Gold
+}

@@ -1,0 +1,9 @@
+using System;
+
+
+[Serializable]
+enum GL_SOUND_LIST{
+		Button=0,
+		Back=1,
+		Max=2
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+using Paladin;
+
+[System.Serializable]
+public class MyYijifenAndroidEventHandler : YijifenAndroidEventListener 
+{
+	public override void getUpdatePointsEvent(int points) 
+	{		
+		base.getUpdatePointsEvent(points);
+		
+
+		if(points>1)
+		{	
+			YijifenViewer.consume(points, Debug.isDebugBuild);
+		}
+
+	}
+	
+	public override void getSpendPointsResponseEvent(int points)
+	{
+		base.getSpendPointsResponseEvent(points);
+			
+		changePointtoMoney(points);
+	}
+
+	public override void changePointtoMoney(int points)
+	{
+
+					
+		ConstInstance.updatePlayerMoney(points);
+		ConstInstance.writeFile();
+	
+		new YijifenAndroidManager().getUpdateMoney();
+	}
+
+	public override void getAwardPointsResponseEvent(string param)
+	{
+		base.getAwardPointsResponseEvent(param);
+
+		YijifenViewer.getBalance(Debug.isDebugBuild);
+	}
+
+	public override void OnApplicationPause( bool pause)
+	{
+		if (Debug.isDebugBuild) Debug.Log("OnApplicationPause():" + pause);
+
+		// 백그라운드 끝났을때 잔여 포인트 확인.
+		if(pause== false)
+		if( ConstInstance.useYijifenOfferWall) YijifenViewer.getBalance(Debug.isDebugBuild);
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using Paladin;
+
+[System.Serializable]
+public class PushwooshCheck : MonoBehaviour 
+{
+	
+	public virtual void Awake()
+	{
+
+	if( !ConstInstance.usePushwoosh) 
+			DestroyImmediate(gameObject);
+	}
+}

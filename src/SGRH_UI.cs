@@ -1,0 +1,13 @@
+using System;
+
+
+//查 SmallGameRevivalHandler.cs knightHelmetText 知
+
+[Serializable]
+public enum SGRH_UI{
+		TryAgain=0,
+		Store=1,
+		BuyBullet=2,
+		Quit=0,
+		Play=1
+}

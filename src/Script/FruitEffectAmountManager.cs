@@ -1,0 +1,84 @@
+using UnityEngine;
+using System;
+using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
+
+[Serializable]
+public class FruitEffectAmountManager : MonoBehaviour {	
+	
+	[NonSerialized]
+	private static FruitEffectAmountManager instance;
+	
+	public object ClearAllObject;
+	
+	public int maxAmounts = 20;
+	
+	public Array objectArray;
+
+	public void Start () 
+	{
+		if (instance == null) instance = this;
+	}
+	
+	public static void Init(int maxamount)
+	{
+		if (instance == null) 
+		{
+			GameObject go = new GameObject("FruitEffectAmountManager");
+			instance = go.AddComponent ("FruitEffectAmountManager") as FruitEffectAmountManager;
+			instance.objectArray = new Array();
+			instance.maxAmounts = maxamount;
+		}
+		else
+		{
+			Clear();
+			instance.maxAmounts = maxamount;
+		}
+	}
+	
+	public static float Add(GameObject go)
+	{
+		if (instance == null) 
+		{
+			GameObject gotmp = new GameObject("FruitEffectAmountManager");
+			instance = gotmp.AddComponent ("FruitEffectAmountManager") as FruitEffectAmountManager;
+			instance.objectArray = new Array();
+		}
+		
+		GameObject go2 = null;
+		float newz = 0.6f;
+		if (instance.objectArray.length>=instance.maxAmounts)
+		{
+			go2 = instance.objectArray[0] as GameObject;
+			if (go2 != null) Destroy(go2);
+			instance.objectArray.RemoveAt(0);
+		}
+		instance.objectArray.Add(go);
+		
+		GameObject go3 = null;
+		if (instance.objectArray.length>0)
+		{
+			for (int i=0;i<instance.objectArray.length;i++)
+			{
+				go3 = instance.objectArray[i] as GameObject;
+				if (go3 != null)
+					if (go3.transform.localPosition.z>newz) newz = go3.transform.localPosition.z ;
+			}
+		}
+		return newz+0.01f;
+	}
+	
+	public static void Clear()
+	{
+		GameObject go = null;
+		if (instance.objectArray.length>0)
+		{
+			for (int i=0;i<instance.objectArray.length;i++)
+			{
+				go = instance.objectArray[i] as GameObject;
+				Destroy(go);
+			}
+			instance.objectArray.Clear();
+		}
+	}
+}

@@ -1,0 +1,72 @@
+using UnityEngine;
+using System;
+using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
+
+[Serializable]
+public class ShellAmountManager : MonoBehaviour {	
+	
+	[NonSerialized]
+	private static ShellAmountManager instance;
+	
+	public object ClearAllObject;
+	
+	public int maxAmounts = 30;
+	
+	public Array objectArray;
+
+	public void Start () 
+	{
+		if (instance == null) instance = this;
+	}
+	
+	public static void Init(int maxamount)
+	{
+		if (instance == null) 
+		{
+			GameObject go = new GameObject("ShellAmountManager");
+			instance = go.AddComponent ("ShellAmountManager") as ShellAmountManager;
+			instance.objectArray = new Array();
+			instance.maxAmounts = maxamount;
+		}
+		else
+		{
+			Clear();
+			instance.maxAmounts = maxamount;
+		}
+	}
+	
+	public static void Add(GameObject go)
+	{
+		if (instance == null) 
+		{
+			GameObject go1 = new GameObject("ShellAmountManager");
+			instance = go1.AddComponent ("ShellAmountManager") as ShellAmountManager;
+			instance.objectArray = new Array();
+		}
+		
+		GameObject go2 = null;
+		if (instance.objectArray.length>=instance.maxAmounts)
+		{
+			go2 = instance.objectArray[0] as GameObject;
+			if (go2 != null) Destroy(go2);
+			instance.objectArray.RemoveAt(0);
+		}
+		instance.objectArray.Add(go);
+		go.transform.parent = instance.transform;
+	}
+	
+	public static void Clear()
+	{
+		GameObject go = null;
+		if (instance.objectArray.length>0)
+		{
+			for (int i=0;i<instance.objectArray.length;i++)
+			{
+				go = instance.objectArray[i] as GameObject;
+				Destroy(go);
+			}
+			instance.objectArray.Clear();
+		}
+	}
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class GiftDataBBS{
+	public string VIPID;
+	public string text;
+	public int @event;
+	public int gold;
+}
