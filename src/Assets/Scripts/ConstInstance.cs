@@ -1,0 +1,58 @@
+using UnityEngine;
+
+// The game's global state. Its object lives in the "Main" scene and is kept across scenes with the
+// persistent loading object (LoadingHandler + LevelLoadFade) that LevelLoadFade shows between scenes.
+public class ConstInstance : MonoBehaviour
+{
+	public static ConstInstance instance = null;
+
+	// Build settings: the plain build's defaults.
+	public static Local buildLocal = Local.en_US;
+	public static OperatorChannel operatorChannel = OperatorChannel.AndroidMarket;
+	public static bool useFlurry = true;
+
+	public static bool isFlurryInit = false;
+	public static bool isFirstInGame = false;
+	public static bool isFadeLoadingLevel = false;
+	public static string beforeSceneName = "";
+	public static GameObject loadingTipObject = null;
+
+	public GameObject loadingObject = null;
+
+	private static string[] loadingTips = new string[] {
+		"Aim for the head: a headshot does double damage.",
+		"Reload before the next wave comes, not in the middle of it.",
+		"Buy ammo and repair your armour in the store before each battle.",
+		"Clear a level with fewer hits taken to earn more stars.",
+		"Stars unlock new stages on the level select screen."
+	};
+
+	public void Awake()
+	{
+		if (instance)
+		{
+			Destroy(gameObject);
+			return;
+		}
+		instance = this;
+		DontDestroyOnLoad(this);
+		loadingTipObject = loadingObject;
+		loadingTipObject.SetActiveRecursively(false);
+	}
+
+	public static string getLoadingTip()
+	{
+		return loadingTips[Random.Range(0, loadingTips.Length)];
+	}
+
+	public static Texture getLoadingTipTexture()
+	{
+		return (Texture)Resources.Load("GUI/LoadingTip_" + buildLocal + "_" + Random.Range(0, loadingTips.Length), typeof(Texture2D));
+	}
+
+	// kind 0 = fire, 1 = reload
+	public static AudioClip getWeaponSound(int slot, int kind)
+	{
+		return (AudioClip)Resources.Load("Sound/Weapon" + slot + (kind == 0 ? "_Fire" : "_Reload"), typeof(AudioClip));
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+namespace Paladin.Util
+{
+	// The game's layouts are made for a 960 x 640 screen; the scale takes them to the device's screen.
+	public class ScreenParameter
+	{
+		public const int DESIGN_SCREEN_WIDTH = 960;
+		public const int DESIGN_SCREEN_HEIGHT = 640;
+
+		private static int nativeScreenWidth = Screen.width;
+		private static int nativeScreenHeight = Screen.height;
+
+		public static int getNativeScreenWidth()
+		{
+			return nativeScreenWidth;
+		}
+
+		public static int getNativeScreenHeight()
+		{
+			return nativeScreenHeight;
+		}
+
+		public static float getCurrentScaleX()
+		{
+			return (float)nativeScreenWidth / DESIGN_SCREEN_WIDTH;
+		}
+	}
+}

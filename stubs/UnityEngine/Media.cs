@@ -1,0 +1,138 @@
+// Stand-in for the Unity 4 engine's art, sound and GUI elements (UnityEngine): blank textures, materials and
+// fonts, audio clips and sources that keep their play state, and GUITexture/GUIText with their screen rects.
+// Nothing is drawn or heard.
+using System;
+
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public int width { get; protected set; } = 1;
+        public int height { get; protected set; } = 1;
+    }
+
+    public class Texture2D : Texture
+    {
+        Color[] pixels = new Color[1];
+        internal Texture2D() { }
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+            pixels = new Color[width * height];
+        }
+        public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
+        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
+        public void Apply() { }
+    }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public Texture mainTexture;
+    }
+
+    public class Font : Object { }
+
+    public class AudioClip : Object
+    {
+        /// Seconds; a placeholder clip lasts one second.
+        public float length = 1f;
+    }
+
+    public static class AudioListener
+    {
+        public static bool pause;
+    }
+
+    /// Plays for its clip's length (forever when looping), in real time; records what it played.
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public bool loop;
+        public int priority = 128;
+        public bool playOnAwake = true;
+        public bool bypassEffects;
+        AudioClip playing;
+        float startedAt, delay;
+        bool looping;
+
+        public bool isPlaying
+        {
+            get
+            {
+                if (playing == null) return false;
+                float t = Time.realtimeSinceStartup - startedAt - delay;
+                return looping || t < playing.length;
+            }
+        }
+        /// The clip heard last (Play or PlayOneShot).
+        public AudioClip lastPlayed { get { return playing; } }
+
+        public void Play() { Play(0UL); }
+        public void Play(ulong delaySamples) { Start(clip, loop, delaySamples / 44100f); }
+        public void PlayOneShot(AudioClip oneShot, float volumeScale) { Start(oneShot, false, 0); }
+        public void PlayOneShot(AudioClip oneShot) { Start(oneShot, false, 0); }
+        public void Stop() { playing = null; }
+        public void Pause() { playing = null; }
+        void Start(AudioClip c, bool loopIt, float wait)
+        {
+            if (c == null) return;
+            playing = c;
+            looping = loopIt;
+            delay = wait;
+            startedAt = Time.realtimeSinceStartup;
+        }
+    }
+
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+    /// Screen rect in pixels, origin bottom-left: (position.x * 960 + pixelInset.x, position.y * 640 + pixelInset.y,
+    /// pixelInset.width, pixelInset.height); a GUIText's rect is estimated from its text and font size.
+    public class GUIElement : Behaviour
+    {
+        public virtual Rect GetScreenRect() { return new Rect(); }
+        public Rect GetScreenRect(Camera camera) { return GetScreenRect(); }
+        public bool HitTest(Vector3 screenPosition) { return GetScreenRect().Contains(screenPosition); }
+        public bool HitTest(Vector3 screenPosition, Camera camera) { return HitTest(screenPosition); }
+        internal Vector2 Origin { get { Vector3 p = transform.position; return new Vector2(p.x * Screen.width, p.y * Screen.height); } }
+    }
+
+    public class GUITexture : GUIElement
+    {
+        public Texture texture;
+        public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+        public Rect pixelInset;
+        public override Rect GetScreenRect()
+        {
+            Vector2 o = Origin;
+            return new Rect(o.x + pixelInset.x, o.y + pixelInset.y, pixelInset.width, pixelInset.height);
+        }
+    }
+
+    public class GUIText : GUIElement
+    {
+        public string text = "";
+        public Font font;
+        public int fontSize;
+        public TextAnchor anchor;
+        public Vector2 pixelOffset;
+        public Color color = Color.white;
+        Material mat;
+        public Material material { get { return mat ?? (mat = new Material { name = "Font Material" }); } set { mat = value; } }
+        public override Rect GetScreenRect()
+        {
+            string[] lines = (text ?? "").Split('\n');
+            float size = fontSize > 0 ? fontSize : 16;
+            float w = 0;
+            foreach (string l in lines) w = Math.Max(w, l.Length * size * 0.5f);
+            float h = lines.Length * size;
+            Vector2 o = Origin + pixelOffset;
+            int col = (int)anchor % 3, row = (int)anchor / 3;
+            return new Rect(o.x - w * col / 2f, o.y - h * (2 - row) / 2f, w, h);
+        }
+    }
+
+    public class Camera : Behaviour { }
+}

@@ -1,0 +1,87 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BootTests : GameTest
+{
+    [Fact]
+    public void LogoShowsItsFramesThenLoadsMainAndTheMenu()
+    {
+        DisplayLogo logo = Find("Logo").GetComponent<DisplayLogo>();
+        Engine.Wait(0.15f);
+        Assert.Equal("Logo/logo_1", logo.guiTexture.texture.name);
+        Engine.Wait(1.5f);
+        Assert.Equal("Logo", Application.loadedLevelName);
+        WaitForScene("Main", 2);
+        WaitForScene("MainMenu", 2);
+        Engine.Frames(2);
+        Assert.Equal(new[] { "level loaded: Logo", "level loaded: Main", "level loaded: MainMenu", "level loaded additively: MainMenuButton" }, Engine.Events);
+        Assert.NotNull(Find("MainMenuButton").GetComponent<MainMenuHandler>());
+        Assert.Contains(FlurryAndroid.events, e => e.StartsWith("BuildInfo {Device="));
+    }
+
+    [Fact]
+    public void FadeWithTheLoadingObjectShowsATipAndLoadsOnce()
+    {
+        WaitForScene("MainMenu");
+        Engine.Wait(1);
+        GameObject loading = ConstInstance.loadingTipObject;
+        Assert.False(loading.activeSelf);
+
+        LevelLoadFade.FadeAndLoadLevel("Logo", 0.5f);
+        LevelLoadFade.FadeAndLoadLevel("Main", 0.5f);
+        Assert.True(loading.activeInHierarchy);
+        string tip = loading.GetComponent<LoadingHandler>().gui_tip.text;
+        Assert.NotEmpty(tip);
+        Assert.All(tip.Split('\n'), line => Assert.True(line.Length <= 36));
+
+        WaitForScene("Logo", 1);
+        Assert.Equal("MainMenu", ConstInstance.beforeSceneName);
+        Assert.True(ConstInstance.isFadeLoadingLevel);
+        Engine.Wait(1);
+        Assert.False(ConstInstance.isFadeLoadingLevel);
+        Assert.False(loading.activeSelf);
+        Assert.True(loading);
+        Assert.DoesNotContain("level loaded: Main", Engine.Events.Skip(3));
+    }
+
+    [Fact]
+    public void MenuMusicPlaysThroughTheAudioManager()
+    {
+        WaitForScene("MainMenu");
+        Engine.Wait(0.6f);
+        AudioSource music = Find("Music").GetComponent<AudioSource>();
+        Assert.Equal("AudioAmountManager", music.transform.parent.name);
+        Assert.True(music.isPlaying);
+        Assert.Equal("Sound/MainMenu", music.clip.name);
+        Engine.Wait(3);
+        Assert.True(music.isPlaying);
+    }
+
+    [Fact]
+    public void TheMenuBlinksOnTheFirstVisitOnly()
+    {
+        WaitForScene("MainMenu");
+        GUITexture title = Find("MainMenu_Title").guiTexture;
+        GUITexture blink = Find("MainMenu_TouchToStart").guiTexture;
+        float least = 1, most = 0;
+        for (int i = 0; i < 150; i++)
+        {
+            Engine.Step();
+            Assert.False(title.enabled);
+            least = Mathf.Min(least, blink.color.a);
+            most = Mathf.Max(most, blink.color.a);
+        }
+        Assert.True(least < 0.1f && most > 0.9f);
+        Engine.Wait(1.5f);
+        Assert.True(title.enabled);
+        Engine.Wait(1);
+        Assert.Null(Find("MainMenu_TouchToStart"));
+
+        Application.LoadLevel("MainMenu");
+        Engine.Frames(2);
+        Assert.True(Find("MainMenu_Title").guiTexture.enabled);
+        Engine.Wait(1.2f);
+        Assert.Null(Find("MainMenu_TouchToStart"));
+    }
+}
