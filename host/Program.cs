@@ -142,6 +142,12 @@ public static class Host
                 s.Append(string.Format(CultureInfo.InvariantCulture, "  {0} [{1:0} {2:0} {3:0} {4:0}]\n", e.name, r.x, r.y, r.width, r.height));
             }
         }
+        foreach (var (kind, text, r) in GUI.Drawn)
+        {
+            string line = text.Replace("\r", "").Replace("\n", " / ");
+            if (line.Length > 40) line = line.Substring(0, 40) + "...";
+            s.Append(string.Format(CultureInfo.InvariantCulture, "  ({0}) {1} [{2:0} {3:0} {4:0} {5:0}]\n", kind, line, r.x, r.y, r.width, r.height));
+        }
         return s.ToString();
     }
 }

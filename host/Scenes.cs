@@ -13,6 +13,7 @@ public static class Scenes
         { "Main", MainScene },
         { "MainMenu", MainMenuScene },
         { "MainMenuButton", MainMenuButtonScene },
+        { "MainMenuHelp", MainMenuHelpScene },
     };
 
     public static void Install()
@@ -49,6 +50,23 @@ public static class Scenes
         return t;
     }
 
+    /// A button sound source with the given clips (Resources "Sound/<name>").
+    static AudioDynamicObject Sounds(GameObject g, params string[] clips)
+    {
+        AudioDynamicObject sounds = g.AddComponent<AudioDynamicObject>();
+        sounds.Clips = clips.Select(c => Art<AudioClip>("Sound/" + c)).ToArray();
+        return sounds;
+    }
+
+    /// A page object, built hidden (its scripts wake when it is first shown).
+    static GameObject Page(string name, Action<GameObject> build)
+    {
+        GameObject page = Obj(name);
+        build(page);
+        page.SetActiveRecursively(false);
+        return page;
+    }
+
     /// A GUIText anchored at a screen point in pixels.
     static GUIText Text(string name, float x, float y, string text, Transform parent = null)
     {
@@ -62,6 +80,22 @@ public static class Scenes
     // ---- scenes ----
     static void LogoScene()
     {
+        GameObject camera = Obj("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        if (ConstInstance.buildLocal == Local.ko_KR)
+        {
+            DisplayLogoAndPolicy policy = Tex("Logo", 0, 0, 960, 640).gameObject.AddComponent<DisplayLogoAndPolicy>();
+            policy.ImageGroup_3rdParty = Enumerable.Range(0, 2).Select(i => Art<Texture2D>("Logo/logo_" + i)).ToArray();
+            policy.Image_Paladin = Tex("Logo_Paladin", 0, 0, 960, 640);
+            policy.BG_Policy = Tex("Policy_Background", 0, 0, 960, 640);
+            policy.policyGUISkin = Art<GUISkin>("GUISkin/skin_gamepolicy");
+            policy.gui_policy_bg = Tex("Policy_Frame", 60, 40, 840, 560);
+            policy.gui_policy_textfield = Tex("Policy_Text", 100, 160, 760, 400);
+            policy.gui_policy_ok = Tex("Policy_OK", 200, 60, 240, 80);
+            policy.gui_policy_cancel = Tex("Policy_Cancel", 520, 60, 240, 80);
+            return;
+        }
         DisplayLogo logo = Tex("Logo", 0, 0, 960, 640).gameObject.AddComponent<DisplayLogo>();
         logo.ImageGroup = Enumerable.Range(0, 3).Select(i => Art<Texture2D>("Logo/logo_" + i)).ToArray();
     }
@@ -96,10 +130,49 @@ public static class Scenes
 
         LoadingEffect effect = Tex("MainMenu_TouchToStart", 330, 60, 300, 50).gameObject.AddComponent<LoadingEffect>();
         effect.buttonObject = new[] { title };
+
+        Tex("GameRatings_KR", 0, 0, 960, 640).gameObject.AddComponent<GameRatings_KR>();
     }
 
     static void MainMenuButtonScene()
     {
-        Obj("MainMenuButton").AddComponent<MainMenuHandler>();
+        GameObject menu = Obj("MainMenuButton");
+        Sounds(menu, "Button", "Back");
+        MainMenuHandler handler = menu.AddComponent<MainMenuHandler>();
+        handler.buttonTextures[(int)MMH_UI.Play] = Tex("Button_Play", 380, 300, 200, 80);
+        handler.buttonTextures[(int)MMH_UI.HelpPage] = Tex("Button_Help", 380, 200, 200, 80);
+        handler.buttonTextures[(int)MMH_UI.GameCenter] = Tex("Button_GameCenter", 40, 40, 100, 100);
+        handler.buttonTextures[(int)MMH_UI.Quit] = Tex("Button_Quit", 820, 40, 100, 100);
+        handler.aboutButtonTexture = Tex("Button_About", 160, 40, 100, 100);
+
+        handler.aboutPage = Page("AboutPage", page =>
+        {
+            GameAboutHandler about = page.AddComponent<GameAboutHandler>();
+            about.gameBG = Tex("About_Background", 180, 120, 600, 400, page.transform);
+            about.buttonTextures = new[] { Tex("About_Close", 700, 440, 60, 60, page.transform) };
+        }).GetComponent<GameAboutHandler>();
+
+        handler.gameCenterPage = Page("GameCenterPage", page =>
+        {
+            GameCenterHandler center = page.AddComponent<GameCenterHandler>();
+            center.gameCenterBG = Tex("GameCenter_Background", 180, 120, 600, 400, page.transform);
+            center.buttonTextures = new[]
+            {
+                Tex("GameCenter_Close", 700, 440, 60, 60, page.transform),
+                Tex("GameCenter_Leaderboards", 280, 240, 180, 80, page.transform),
+                Tex("GameCenter_Achievements", 500, 240, 180, 80, page.transform),
+            };
+        }).GetComponent<GameCenterHandler>();
+    }
+
+    static void MainMenuHelpScene()
+    {
+        GameObject page = Obj("HelpPage");
+        Sounds(page, "Button", "Back");
+        GameHelpHandler help = page.AddComponent<GameHelpHandler>();
+        help.gui_help = Tex("Help_Page", 80, 120, 800, 480);
+        help.gui_page = Text("Help_PageNumber", 480, 90, "");
+        help.helpTextures = Enumerable.Range(0, 5).Select(i => Art<Texture2D>("Help/help_" + i)).ToArray();
+        help.buttonTextures = new[] { Tex("Help_Quit", 820, 20, 120, 60), Tex("Help_Next", 600, 20, 120, 60), Tex("Help_Previous", 240, 20, 120, 60) };
     }
 }

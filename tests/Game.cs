@@ -33,6 +33,7 @@ public abstract class GameTest : IDisposable
             else if (now is IList list) { list.Clear(); foreach (object x in (IList)value) list.Add(x); }
             else if (now is IDictionary dict) { dict.Clear(); foreach (DictionaryEntry e in (IDictionary)value) dict[e.Key] = e.Value; }
         }
+        typeof(ConstInstance).GetMethod("readFile").Invoke(null, null);
         foreach (string s in settings) Host.ApplySetting(s);
         Host.Start();
     }
@@ -75,6 +76,13 @@ public abstract class GameTest : IDisposable
     {
         for (int i = 0; i < seconds * 30 && Application.loadedLevelName != scene; i++) Engine.Step();
         Assert.Equal(scene, Application.loadedLevelName);
+    }
+
+    /// Starts the program and waits on the main menu until its buttons are live.
+    protected static void GoToMenu()
+    {
+        WaitForScene("MainMenu");
+        Engine.Wait(7);
     }
 
     public void Dispose()

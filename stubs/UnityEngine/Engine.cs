@@ -81,15 +81,12 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines();
             Broadcast("LateUpdate");
-            GUIHook?.Invoke();
+            GUI.RunFrame(Broadcast);
             RunDestroys();
             ProcessLoads();
             Input.EndFrame();
             Time.frameCount++;
         }
-
-        /// Set by the GUI part of the stand-in to send OnGUI.
-        internal static Action GUIHook;
 
         // ---- objects ----
         internal static void Register(GameObject g)

@@ -2,6 +2,7 @@
 // fonts, audio clips and sources that keep their play state, and GUITexture/GUIText with their screen rects.
 // Nothing is drawn or heard.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -134,5 +135,13 @@ namespace UnityEngine
         }
     }
 
-    public class Camera : Behaviour { }
+    public class Camera : Behaviour
+    {
+        public Color backgroundColor;
+        /// The enabled camera of the object tagged "MainCamera".
+        public static Camera main
+        {
+            get { return Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
+        }
+    }
 }

@@ -1,6 +1,143 @@
 using UnityEngine;
+using Paladin.GUI;
+using Paladin.Util;
 
-// The main menu's buttons and pages, in the "MainMenuButton" scene.
+// The main menu's buttons and the pages they open, in the "MainMenuButton" scene.
+// buttonTextures are laid out by MMH_UI; a button this build holds no target for stays null.
 public class MainMenuHandler : MonoBehaviour
 {
+	public GUITexture[] buttonTextures = new GUITexture[12];
+	public GUITexture aboutButtonTexture;
+	public GameAboutHandler aboutPage;
+	public GameCenterHandler gameCenterPage;
+	public float fadeTime = 0.5f;
+
+	private CustomButton[] menuButtons;
+	private CustomButton aboutButton;
+	private AudioDynamicObject playSoundScript;
+	private AudioSource myAudioSource;
+	private bool isPause = false;
+
+	public void Awake()
+	{
+		menuButtons = new CustomButton[buttonTextures.Length];
+		for (int i = 0; i < menuButtons.Length; i++)
+			if (buttonTextures[i] != null)
+				menuButtons[i] = new CustomButton(buttonTextures[i]);
+		if (aboutButtonTexture != null)
+			aboutButton = new CustomButton(aboutButtonTexture);
+		playSoundScript = GetComponent(typeof(AudioDynamicObject)) as AudioDynamicObject;
+	}
+
+	public void Update()
+	{
+		if (isPause)
+			return;
+		if (Utility.onBack_check())
+		{
+			OnButton(MMH_UI.Quit);
+			return;
+		}
+		for (int i = 0; i < menuButtons.Length; i++)
+		{
+			if (Utility.onButtonFocused_check(menuButtons[i], ConstParameter.COLOR_NORMAL, ConstParameter.COLOR_FOCUSED))
+			{
+				if (Utility.onButtonClicked_check(menuButtons[i], ConstParameter.COLOR_FOCUSED, ConstParameter.COLOR_CLICKED))
+				{
+					menuButtons[i].reset(ConstParameter.COLOR_NORMAL);
+					OnButton((MMH_UI)i);
+				}
+				return;
+			}
+		}
+		if (Utility.onButtonFocused_check(aboutButton, ConstParameter.COLOR_NORMAL, ConstParameter.COLOR_FOCUSED))
+		{
+			if (Utility.onButtonClicked_check(aboutButton, ConstParameter.COLOR_FOCUSED, ConstParameter.COLOR_CLICKED))
+			{
+				aboutButton.reset(ConstParameter.COLOR_NORMAL);
+				PlaySound((int)MM_SOUND_LIST.Button);
+				setPause(true);
+				aboutPage.setDisplayData(gameObject);
+				aboutPage.showPage(true);
+			}
+		}
+	}
+
+	public void OnButton(MMH_UI button)
+	{
+		switch (button)
+		{
+		case MMH_UI.Play:
+			PlaySound((int)MM_SOUND_LIST.Button);
+			LevelLoadFade.FadeAndLoadLevel("GameLevelSelect", fadeTime);
+			break;
+		case MMH_UI.HelpPage:
+			PlaySound((int)MM_SOUND_LIST.Button);
+			Application.LoadLevel(LevelLoadFade.GetSceneVersion("MainMenuHelp"));
+			break;
+		case MMH_UI.GameCenter:
+			PlaySound((int)MM_SOUND_LIST.Button);
+			setPause(true);
+			gameCenterPage.setDisplayData(gameObject);
+			gameCenterPage.showPage(true);
+			break;
+		case MMH_UI.Quit:
+			PlaySound((int)MM_SOUND_LIST.Back);
+			Application.Quit();
+			break;
+		}
+	}
+
+	// idx: MM_SOUND_LIST
+	public void PlaySound(int idx)
+	{
+		if (playSoundScript == null)
+			return;
+		if (myAudioSource == null)
+			myAudioSource = playSoundScript.PlaySound(idx);
+		else
+			playSoundScript.PlaySound(myAudioSource, idx);
+	}
+
+	public bool getPause()
+	{
+		return isPause;
+	}
+
+	public void setPause(bool pause)
+	{
+		isPause = pause;
+	}
+
+	public void setPause(bool pause, bool playBackSound)
+	{
+		if (playBackSound)
+			PlaySound((int)MM_SOUND_LIST.Back);
+		setPause(pause);
+	}
+
+	public void AuthenticateGameCenter()
+	{
+		if (!Social.localUser.authenticated)
+			Social.localUser.Authenticate(delegate(bool success) {
+				if (Debug.isDebugBuild)
+					Debug.Log("Game Center sign-in: " + success);
+			});
+	}
+
+	public void ShowGameCenterLeaderboards()
+	{
+		if (Social.localUser.authenticated)
+			Social.ShowLeaderboardUI();
+		else
+			AuthenticateGameCenter();
+	}
+
+	public void ShowGameCenterAchievements()
+	{
+		if (Social.localUser.authenticated)
+			Social.ShowAchievementsUI();
+		else
+			AuthenticateGameCenter();
+	}
 }

@@ -10,6 +10,15 @@ namespace Paladin.Util
 
 		private static int nativeScreenWidth = Screen.width;
 		private static int nativeScreenHeight = Screen.height;
+		private static float scaleRatio = 1f;
+
+		// Reads the screen size again; ratio multiplies the scale.
+		public static void updateScale(float ratio)
+		{
+			nativeScreenWidth = Screen.width;
+			nativeScreenHeight = Screen.height;
+			scaleRatio = ratio;
+		}
 
 		public static int getNativeScreenWidth()
 		{
@@ -23,7 +32,12 @@ namespace Paladin.Util
 
 		public static float getCurrentScaleX()
 		{
-			return (float)nativeScreenWidth / DESIGN_SCREEN_WIDTH;
+			return (float)nativeScreenWidth / DESIGN_SCREEN_WIDTH * scaleRatio;
+		}
+
+		public static float getCurrentScaleY()
+		{
+			return (float)nativeScreenHeight / DESIGN_SCREEN_HEIGHT * scaleRatio;
 		}
 	}
 }

@@ -1,0 +1,23 @@
+// Stand-in for Unity's Social API (UnityEngine.Social): Game Center / game services. No service can be
+// reached here: signing in answers "not signed in", and the leaderboard and achievement views are not shown.
+using System;
+
+namespace UnityEngine
+{
+    public class LocalUser
+    {
+        public bool authenticated { get; internal set; }
+        public void Authenticate(Action<bool> callback)
+        {
+            authenticated = false;
+            callback(false);
+        }
+    }
+
+    public static class Social
+    {
+        public static LocalUser localUser { get; } = new LocalUser();
+        public static void ShowLeaderboardUI() { }
+        public static void ShowAchievementsUI() { }
+    }
+}
