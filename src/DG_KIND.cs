@@ -6,5 +6,6 @@ using System;
 [Serializable]
 public enum DG_KIND{
 	System,
-	Gift
+	Gift,
+	BACK_BTN = System, GAME_BUY_UI = Gift
 }

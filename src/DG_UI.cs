@@ -9,4 +9,5 @@ public enum DG_UI{
 	Gift1,	
 	Gift2,
 	Gift3,
+	EXIT = Exit, SHOP_GAME1 = Gift1, SHOP_BSS = Gift2, SHOP_GAME2 = Gift3
 }

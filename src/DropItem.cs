@@ -5,6 +5,7 @@ using System;
 
 [Serializable]
 public enum DropItem{
+		NONE = -1,
 		Medic
 		,Ammo
 		,Grenade

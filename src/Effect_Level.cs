@@ -5,6 +5,7 @@ using System;
 
 [Serializable]
 public enum Effect_Level{
+	Null = -1,
 	Low = 0,
 	Normal,
 	High,

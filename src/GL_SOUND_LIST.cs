@@ -5,5 +5,6 @@ using System;
 enum GL_SOUND_LIST{
 		Button=0,
 		Back=1,
+		CloseGift=Back,
 		Max=2
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public enum XperiaEvent { A, B, C, X, Y, UP, DOWN, LEFT, RIGHT, MENU, KEYCODE_BACK, TOUCH, TOUCH_DOWN }
 
-public class XperiaPlayInput
+public class XperiaPlayInput : UnityEngine.Object
 {
     public float MoveSpeed, EndMoveSpeed, StickVectorRatioX, StickVectorRatioY, StickVectorRatioMini;
     public Vector2 MovePos;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity 4 engine's player loop: it keeps the scene's objects, sends the messages Unity sends
 // (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnLevelWasLoaded...), runs coroutines and
-// Invoke timers, destroys at the end of the frame and loads levels through the scene builder the host gives it.
+// Invoke timers, steps physics (Physics.cs) and animations (Animation.cs), destroys at the end of the frame and loads
+// levels through the scene builder the host gives it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,6 +54,7 @@ namespace UnityEngine
             Input.Reset();
             Resources.Reset();
             AudioListener.pause = false;
+            Physics.Reset();
             Application.loadedLevelName = "";
             Application.loadedLevel = -1;
         }
@@ -67,7 +69,8 @@ namespace UnityEngine
         public static void Frames(int count) { for (int i = 0; i < count; i++) Step(); }
         public static void Wait(float seconds) { Frames(Mathf.CeilToInt(seconds / FrameTime - 0.001f)); }
 
-        /// One frame: Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, OnGUI, destroys, level loads.
+        /// One frame: Start, FixedUpdate (each followed by a physics step), Update, Invoke, coroutines, animations,
+        /// LateUpdate, OnGUI, destroys, level loads.
         public static void Step()
         {
             Time.Advance(FrameTime);
@@ -76,10 +79,12 @@ namespace UnityEngine
             {
                 Time.fixedTime += Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
+                Physics.Step(Time.fixedDeltaTime);
             }
             Broadcast("Update");
             RunInvokes();
             RunCoroutines();
+            Animation.Tick(Time.deltaTime);
             Broadcast("LateUpdate");
             GUI.RunFrame(Broadcast);
             RunDestroys();
@@ -322,6 +327,7 @@ namespace UnityEngine
             {
                 case WaitForSeconds _: return Time.time >= co.waitUntil;
                 case Coroutine other: return other.done;
+                case WWW www: return www.isDone || www.Finish();
                 default: return true;
             }
         }

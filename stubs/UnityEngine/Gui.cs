@@ -5,7 +5,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum EventType { MouseDown, MouseUp, Repaint }
+    public enum EventType { MouseDown, MouseUp, KeyDown, Repaint }
+    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
     public class Event
     {
@@ -13,6 +14,8 @@ namespace UnityEngine
         public EventType type;
         /// GUI coordinates: pixels from the top-left corner.
         public Vector2 mousePosition;
+        public KeyCode keyCode;
+        public char character;
     }
 
     public class GUIStyle
@@ -28,6 +31,7 @@ namespace UnityEngine
 
     public class GUISkin : Object
     {
+        public Font font;
         public GUIStyle label = new GUIStyle { styleName = "label" };
         public GUIStyle textField = new GUIStyle { styleName = "textField" };
         public GUIStyle button = new GUIStyle { styleName = "button" };
@@ -50,6 +54,30 @@ namespace UnityEngine
         static GUISkin defaultSkin = new GUISkin();
         static GUISkin current;
         public static GUISkin skin { get { return current ?? defaultSkin; } set { current = value; } }
+        public static Color contentColor = Color.white;
+
+        public static void Label(Rect position, string text) { Control("label", text, position); }
+        public static bool Button(Rect position, string text)
+        {
+            Control("button", text, position);
+            return Clicked(position);
+        }
+        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
+        {
+            Control("texture", image != null ? image.name : "", position);
+        }
+        /// Keys pressed this frame are typed into the field, up to maxLength characters.
+        public static string TextField(Rect position, string text, int maxLength)
+        {
+            Event e = Event.current;
+            if (e.type == EventType.KeyDown)
+            {
+                if (e.keyCode == KeyCode.Backspace && text.Length > 0) text = text.Substring(0, text.Length - 1);
+                else if (e.character != '\0' && text.Length < maxLength) text += e.character;
+            }
+            Control("textfield", text, position);
+            return text;
+        }
 
         /// The labels and buttons of the last OnGUI pass: kind, text and rect in screen pixels (origin bottom-left).
         public static readonly List<(string kind, string text, Rect rect)> Drawn = new List<(string, string, Rect)>();
@@ -77,14 +105,15 @@ namespace UnityEngine
                 Pass(send, EventType.MouseDown, mouse);
             }
             if (Input.GetMouseButtonUp(0)) Pass(send, EventType.MouseUp, mouse);
+            foreach (KeyCode key in Input.KeysDown()) Pass(send, EventType.KeyDown, mouse, key);
             Drawn.Clear();
             Pass(send, EventType.Repaint, mouse);
             current = null;
         }
 
-        static void Pass(System.Action<string> send, EventType type, Vector2 mouse)
+        static void Pass(System.Action<string> send, EventType type, Vector2 mouse, KeyCode key = KeyCode.None)
         {
-            Event.current = new Event { type = type, mousePosition = mouse };
+            Event.current = new Event { type = type, mousePosition = mouse, keyCode = key };
             GUILayout.Begin();
             send("OnGUI");
         }
@@ -160,5 +189,11 @@ namespace UnityEngine
             GUI.Control("button", text, r);
             return GUI.Clicked(r);
         }
+    }
+
+    public static class GUIUtility
+    {
+        /// Nothing is drawn, so a rotation changes nothing.
+        public static void RotateAroundPivot(float angle, Vector2 pivotPoint) { }
     }
 }

@@ -31,7 +31,17 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Texture mainTexture;
+        public Vector2 mainTextureOffset;
+        public Vector2 mainTextureScale = new Vector2(1, 1);
+        public Shader shader = new Shader { name = "Diffuse" };
+        /// Only the main colour ("_Color") and main texture ("_MainTex") properties are kept.
+        public Color GetColor(string propertyName) { return propertyName == "_Color" ? color : default(Color); }
+        public void SetColor(string propertyName, Color value) { if (propertyName == "_Color") color = value; }
+        public void SetTextureOffset(string propertyName, Vector2 offset) { if (propertyName == "_MainTex") mainTextureOffset = offset; }
+        public void SetTextureScale(string propertyName, Vector2 scale) { if (propertyName == "_MainTex") mainTextureScale = scale; }
     }
+
+    public class Shader : Object { }
 
     public class Font : Object { }
 
@@ -77,6 +87,16 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip oneShot) { Start(oneShot, false, 0); }
         public void Stop() { playing = null; }
         public void Pause() { playing = null; }
+        /// As Unity does: a new object "One shot audio" plays the clip and is destroyed after its length.
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            GameObject g = new GameObject("One shot audio");
+            g.transform.position = position;
+            AudioSource source = g.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Object.Destroy(g, clip.length);
+        }
         void Start(AudioClip c, bool loopIt, float wait)
         {
             if (c == null) return;
@@ -135,9 +155,45 @@ namespace UnityEngine
         }
     }
 
+    /// A plain perspective camera at its transform, looking along its forward (z) axis, up along its y axis.
     public class Camera : Behaviour
     {
         public Color backgroundColor;
+        /// Vertical field of view in degrees.
+        public float fieldOfView = 60f;
+        public float nearClipPlane = 0.3f;
+        /// Where it draws on the screen, in pixels; the whole screen unless the scene gives a rect.
+        public Rect pixelRect = new Rect(0, 0, Screen.width, Screen.height);
+
+        Vector2 Half
+        {
+            get
+            {
+                float tan = (float)Math.Tan(fieldOfView * Math.PI / 360);
+                return new Vector2(tan * pixelRect.width / pixelRect.height, tan);
+            }
+        }
+        /// x, y in pixels; z the distance in front of the camera.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            Vector2 h = Half;
+            float z = p.z == 0 ? 1e-6f : p.z;
+            return new Vector3(pixelRect.x + (p.x / (z * h.x) + 1) / 2 * pixelRect.width, pixelRect.y + (p.y / (z * h.y) + 1) / 2 * pixelRect.height, p.z);
+        }
+        /// x, y in pixels; z the distance in front of the camera.
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            Vector2 h = Half;
+            float nx = (position.x - pixelRect.x) / pixelRect.width * 2 - 1, ny = (position.y - pixelRect.y) / pixelRect.height * 2 - 1;
+            return transform.position + transform.rotation * new Vector3(nx * h.x * position.z, ny * h.y * position.z, position.z);
+        }
+        /// From the near plane, through the screen point.
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+            return new Ray(near, near - transform.position);
+        }
         /// The enabled camera of the object tagged "MainCamera".
         public static Camera main
         {

@@ -41,6 +41,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+        public static void DestroyObject(Object obj) { Engine.Destroy(obj, 0f); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -118,6 +119,11 @@ namespace UnityEngine
         public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
         public GUIText guiText { get { return GetComponent<GUIText>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Animation animation { get { return GetComponent<Animation>(); } }
+        public Light light { get { return GetComponent<Light>(); } }
 
         public static GameObject Find(string name)
         {
@@ -189,6 +195,13 @@ namespace UnityEngine
         public GUITexture guiTexture { get { return go.guiTexture; } }
         public GUIText guiText { get { return go.guiText; } }
         public AudioSource audio { get { return go.audio; } }
+        public Rigidbody rigidbody { get { return go.rigidbody; } }
+        public Renderer renderer { get { return go.renderer; } }
+        public Collider collider { get { return go.collider; } }
+        public Animation animation { get { return go.animation; } }
+        public Light light { get { return go.light; } }
+        /// Unity 4's Component.active: its game object's active state.
+        public bool active { get { return go.active; } set { go.active = value; } }
 
         public void SendMessage(string method) { go.SendMessage(method); }
         public void SendMessage(string method, object value) { go.SendMessage(method, value); }
@@ -293,6 +306,14 @@ namespace UnityEngine
             set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        /// Degrees about the object's own axes.
+        public void Rotate(float xAngle, float yAngle, float zAngle) { localRotation = localRotation * Quaternion.Euler(new Vector3(xAngle, yAngle, zAngle)); }
+        public void LookAt(Vector3 worldPosition) { if (worldPosition != position) rotation = Quaternion.LookRotation(worldPosition - position); }
+        public void LookAt(Transform target) { LookAt(target.position); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 s = lossyScale;

@@ -50,7 +50,9 @@ namespace UnityEngine
     {
         None, Backspace, Tab, Return, Escape, Space, Menu,
         UpArrow, DownArrow, RightArrow, LeftArrow,
-        JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3
+        JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3,
+        /// The left mouse button (finger 0).
+        Mouse0
     }
 
     /// Touches, the mouse and keys. The host or a test presses them (TouchDown/TouchMove/TouchUp, PressKey);
@@ -68,9 +70,11 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
+        public static bool GetKey(KeyCode key) { return key == KeyCode.Mouse0 ? mouseHeld : held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Mouse0 ? mouseDown : down.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Mouse0 ? mouseUp : up.Contains(key); }
+        /// Unity's default input axes: "Fire1" is the left mouse button; no other button is ever pressed here.
+        public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && mouseDown; }
         public static bool anyKey { get { return held.Count > 0 || mouseHeld; } }
         public static bool anyKeyDown { get { return down.Count > 0 || mouseDown; } }
 
@@ -105,6 +109,7 @@ namespace UnityEngine
             if (finger == 0) { mouseHeld = false; mouseUp = true; }
         }
         public static void PressKey(KeyCode key) { if (held.Add(key)) down.Add(key); }
+        internal static List<KeyCode> KeysDown() { return down.ToList(); }
         public static void ReleaseKey(KeyCode key) { if (held.Remove(key)) up.Add(key); }
 
         internal static void EndFrame()
@@ -129,12 +134,14 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
+    public enum SystemLanguage { Chinese, English, Korean }
 
     public static class Application
     {
         public static string loadedLevelName { get; internal set; } = "";
         public static int loadedLevel { get; internal set; } = -1;
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         /// A setting: the PERSISTENT_DATA_PATH environment variable, else ./PersistentData.
         public static string persistentDataPath
         {
@@ -170,6 +177,8 @@ namespace UnityEngine
         public static void Log(object message) { if (verbose) Console.Error.WriteLine(message); }
         public static void LogWarning(object message) { if (verbose) Console.Error.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
+        /// Editor drawing: nothing.
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
     }
 
     public static class SystemInfo

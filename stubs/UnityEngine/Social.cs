@@ -19,5 +19,8 @@ namespace UnityEngine
         public static LocalUser localUser { get; } = new LocalUser();
         public static void ShowLeaderboardUI() { }
         public static void ShowAchievementsUI() { }
+        /// Not signed in: nothing is reported.
+        public static void ReportScore(long score, string board, Action<bool> callback) { callback?.Invoke(false); }
+        public static void ReportProgress(string achievement, double progress, Action<bool> callback) { callback?.Invoke(false); }
     }
 }

@@ -67,6 +67,71 @@ namespace UnityEngine
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+        /// Degrees about an axis.
+        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        {
+            Vector3 a = axis.normalized;
+            double h = angle * Math.PI / 360, s = Math.Sin(h);
+            return new Quaternion((float)(a.x * s), (float)(a.y * s), (float)(a.z * s), (float)Math.Cos(h));
+        }
+        /// Degrees; turns about z, then x, then y, as Unity does.
+        public static Quaternion Euler(Vector3 e)
+        {
+            return AngleAxis(e.y, new Vector3(0, 1, 0)) * AngleAxis(e.x, new Vector3(1, 0, 0)) * AngleAxis(e.z, new Vector3(0, 0, 1));
+        }
+        /// Degrees in [0, 360), the inverse of Euler.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                double m12 = 2 * (y * z - w * x), m02 = 2 * (x * z + w * y), m22 = 1 - 2 * (x * x + y * y);
+                double m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z), m20 = 2 * (x * z - w * y), m00 = 1 - 2 * (y * y + z * z);
+                double ex = Math.Asin(Math.Max(-1, Math.Min(1, -m12))), ey, ez;
+                if (Math.Abs(m12) < 0.99999) { ey = Math.Atan2(m02, m22); ez = Math.Atan2(m10, m11); }
+                else { ey = Math.Atan2(-m20, m00); ez = 0; }
+                Func<double, float> deg = r => { float d = (float)(r * 180 / Math.PI) % 360f; return d < 0 ? d + 360f : d; };
+                return new Vector3(deg(ex), deg(ey), deg(ez));
+            }
+        }
+        public static Quaternion FromToRotation(Vector3 from, Vector3 to)
+        {
+            Vector3 f = from.normalized, t = to.normalized;
+            float d = Vector3.Dot(f, t);
+            if (d > 0.999999f) return identity;
+            Vector3 axis = Vector3.Cross(f, t);
+            if (d < -0.999999f)
+            {
+                axis = Vector3.Cross(new Vector3(1, 0, 0), f);
+                if (axis.magnitude < 1e-4f) axis = Vector3.Cross(new Vector3(0, 1, 0), f);
+                return AngleAxis(180f, axis);
+            }
+            return AngleAxis((float)(Math.Acos(d) * 180 / Math.PI), axis);
+        }
+        /// The rotation whose forward (z) is `forward`, with no roll: its up (y) stays toward world up.
+        public static Quaternion LookRotation(Vector3 forward)
+        {
+            Vector3 d = forward.normalized;
+            if (d == Vector3.zero) return identity;
+            double deg = 180 / Math.PI;
+            return Euler(new Vector3((float)(-Math.Asin(Mathf.Clamp(d.y, -1, 1)) * deg), (float)(Math.Atan2(d.x, d.z) * deg), 0));
+        }
+        /// t clamped to [0, 1], along the shorter arc.
+        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            double d = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+            if (d < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
+            double wa = 1 - t, wb = t;
+            if (d < 0.9995)
+            {
+                double th = Math.Acos(d), s = Math.Sin(th);
+                wa = Math.Sin((1 - t) * th) / s;
+                wb = Math.Sin(t * th) / s;
+            }
+            Quaternion q = new Quaternion((float)(wa * a.x + wb * b.x), (float)(wa * a.y + wb * b.y), (float)(wa * a.z + wb * b.z), (float)(wa * a.w + wb * b.w));
+            float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+        }
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion(

@@ -2,7 +2,8 @@ using UnityEngine;
 
 // The game's global state. Its object lives in the "Main" scene and is kept across scenes with the
 // persistent loading object (LoadingHandler + LevelLoadFade) that LevelLoadFade shows between scenes.
-public class ConstInstance : MonoBehaviour
+// Level progress, the store and the game server's data stand in the other ConstInstance.*.cs files.
+public partial class ConstInstance : MonoBehaviour
 {
 	public static ConstInstance instance = null;
 
@@ -10,6 +11,59 @@ public class ConstInstance : MonoBehaviour
 	public static Local buildLocal = Local.en_US;
 	public static OperatorChannel operatorChannel = OperatorChannel.AndroidMarket;
 	public static bool useFlurry = true;
+	public static bool useAdMob = false;
+	public static bool useAdwo = false;
+	public static bool useUmeng = false;
+	public static bool showAdMobDebug = false;
+	public static bool useDianJinOfferBanner = false;
+	public static bool useDianJinOfferWall = false;
+	public static bool useTapJoy = false;
+	public static bool useTNKOfferWall = false;
+	public static bool useYijifenOfferWall = false;
+	public static bool useIAPStore = false;
+	public static bool useAndroidIAB = false;
+	public static bool useFENC_CMIAP = false;
+	public static bool useFENC_MMIAP = false;
+	public static bool useFENC_CTIAP = false;
+	public static bool useTStoreIAP = false;
+	public static bool useLGIAP = false;
+	public static bool useKTIAP = false;
+	public static bool useGCM = false;
+	public static bool usePushwoosh = false;
+	public static bool useKaKaoLink = false;
+	public static bool useGPGS = false;
+	// Purchase checks: nothing in the game sets these.
+	public static bool isPaidVersion = false;
+	public static bool isXperiaPlayPaid = false;
+	public static bool isBetaVersion = false;
+	public static string bundleVersion = "1.0";
+	public static int bundleVersionCode = 1;
+
+	// Debug switches, on the options page's debug page (debug builds only).
+	public static bool DebugMode = false;
+	public static bool showFPS = false;
+	public static bool showGUI = false;
+	public static bool unDeadMode = false;
+
+	// Game settings: [0] control (Game_Control), [1] touch sensitivity 0-100, [2] sound volume 0-100,
+	// [3] effect level (Effect_Level), [4] touch shake level 0-3, [5] music volume 0-100,
+	// [6] relative sensitivity 0-100, [7] relative shake level 0-3.
+	public static int[] GameSettings = new int[] { 1, 50, 100, 2, 1, 100, 50, 1 };
+
+	// Links page: [3] is the game's store page (rating); "" hides a link.
+	public static string[] webURL = new string[] {
+		"http://www.company.example",
+		"http://www.company.example/games",
+		"http://www.company.example/support",
+		"market://details?id=com.company.example.shooter"
+	};
+
+	// Rating: 1 once the player was asked; the reward is paid once.
+	public static int hasRatingBonus = 0;
+	public static bool isNoRatingReward = false;
+	public static bool isNoRating = false;
+
+	public static Font customFont = null;
 
 	public static bool isFlurryInit = false;
 	public static bool isFirstInGame = false;
@@ -57,6 +111,74 @@ public class ConstInstance : MonoBehaviour
 		DontDestroyOnLoad(this);
 		loadingTipObject = loadingObject;
 		loadingTipObject.SetActiveRecursively(false);
+		setAudioVolume(GameSettings[2]);
+		setMusicVolume(GameSettings[5]);
+	}
+
+	public static ConstInstance getInstance()
+	{
+		return instance;
+	}
+
+	public static int[] getGameSetting()
+	{
+		return (int[])GameSettings.Clone();
+	}
+
+	public static void updateGameSetting(int[] settings)
+	{
+		GameSettings = (int[])settings.Clone();
+		setAudioVolume(GameSettings[2]);
+		setMusicVolume(GameSettings[5]);
+		storeData(StoreDataType.GameSettings, true);
+		writeFile();
+	}
+
+	public static Game_Control getControlMode()
+	{
+		return (Game_Control)GameSettings[0];
+	}
+
+	// 0-10
+	public static int getControlSensitivity()
+	{
+		return GameSettings[(GameSettings[0] != 0) ? 1 : 6] / 10;
+	}
+
+	public static int getShakeLevel()
+	{
+		return GameSettings[(GameSettings[0] != 0) ? 4 : 7];
+	}
+
+	public static Effect_Level getEffectLevel()
+	{
+		return (Effect_Level)GameSettings[3];
+	}
+
+	// volume 0-100
+	public static void setAudioVolume(int volume)
+	{
+		AudioAmountManager.SetManagerSoundVolume(volume / 100f);
+	}
+
+	public static void setMusicVolume(int volume)
+	{
+		AudioAmountManager.SetManagerMusicVolume(volume / 100f);
+	}
+
+	public static bool getRatingReward()
+	{
+		return hasRatingBonus == 0;
+	}
+
+	public static bool checkDebugMode()
+	{
+		return Debug.isDebugBuild;
+	}
+
+	public static void setDebug(bool debug)
+	{
+		DebugMode = debug;
 	}
 
 	public static string getLoadingTip()
@@ -95,6 +217,7 @@ public class ConstInstance : MonoBehaviour
 		return xplayUI;
 	}
 
+	// Each record is one string in the save, under the StoreDataType's name.
 	// save = true stores the record's values into the save; false reads them back from it.
 	public static void storeData(StoreDataType type, bool save)
 	{
@@ -109,12 +232,32 @@ public class ConstInstance : MonoBehaviour
 			else
 				acceptGamePolicy = PreviewLabs.PlayerPrefs.GetString(key) == "1";
 			break;
+		case StoreDataType.GameSettings:
+			if (save)
+				PreviewLabs.PlayerPrefs.SetString(key, string.Join(",", System.Array.ConvertAll(GameSettings, v => v.ToString())));
+			else
+				GameSettings = System.Array.ConvertAll(PreviewLabs.PlayerPrefs.GetString(key).Split(','), int.Parse);
+			break;
+		case StoreDataType.Rating:
+			if (save)
+				PreviewLabs.PlayerPrefs.SetString(key, hasRatingBonus.ToString());
+			else
+				hasRatingBonus = int.Parse(PreviewLabs.PlayerPrefs.GetString(key));
+			break;
 		default:
-			return;
+			storeProgressData(type, save);
+			storeShopData(type, save);
+			storeServerData(type, save);
+			break;
 		}
 		if (save)
 			needWriteFile = true;
 	}
+
+	// The records of the other ConstInstance files.
+	static partial void storeProgressData(StoreDataType type, bool save);
+	static partial void storeShopData(StoreDataType type, bool save);
+	static partial void storeServerData(StoreDataType type, bool save);
 
 	public static void writeFile()
 	{

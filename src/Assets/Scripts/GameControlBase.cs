@@ -81,6 +81,59 @@ public class GameControlBase : MonoBehaviour
             showPauseMenu(true);
     }
 
+    // 以下由子类 (GameControl, SmallGameControl, SmallGameControl2) 实现
+    public virtual void Update() { }
+    public virtual void OnDestroy() { }
+    public virtual void Pause() { }
+    public virtual void Resume() { }
+    public virtual void reset() { }
+    public virtual void resetGUI() { }
+    public virtual void resetEffect() { }
+    public virtual void preAllocation() { }
+    public virtual void setPause(bool pause) { }
+    public virtual void setGameOver(bool isDead) { }
+    public virtual void InitWaves() { }
+    public virtual void InitSurvivalNextWaves() { }
+    public virtual void NextWave() { }
+    public virtual void setNextWave() { }
+    public virtual void updateWave() { }
+    public virtual bool checkWaveInterval() { return false; }
+    public virtual bool chectWaveLimit(int waveID, int newEnemyID) { return false; }
+    public virtual bool checkModelLimit(int waveID, int newEnemyID) { return false; }
+    public virtual int getModelCount(int waveID) { return 0; }
+    public virtual int[] resetSpecialItem(int[] enemyArray, int swapIdx, int start) { return enemyArray; }
+    public virtual void setEnemy(int enemyID) { }
+    public virtual void setEnemy(int enemyID, int enemyCount) { }
+    public virtual GameObject preGenerateEnemy(int index) { return null; }
+    public virtual void generateEnemy() { }
+    public virtual void generateItem(GameObject gameObject) { }
+    public virtual void generateMoneyItem(GameObject gameObject, int money) { }
+    public virtual void eraseEnemy(GameObject gameObject) { }
+    public virtual void killCurrentEnemy() { }
+    public virtual void killEnemy(GameObject gameObject) { }
+    public virtual void killEnemy(GameObject gameObject, bool updateKill, bool isGunShot) { }
+    public virtual void killEnemy(GameObject gameObject, bool updateKill, bool isGunShot, bool isHeadShot) { }
+    public virtual void killEnemy(GameObject gameObject, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed) { }
+    public virtual void killEnemy(GameObject gameObject, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed, bool isMGL) { }
+    public virtual void updateKill() { }
+    public virtual void updateKill(GameObject gameObject, bool updateKill, bool isGunShot, bool isHeadShot, bool isFlashed, bool isMGL) { }
+    public virtual void updateheadShot() { }
+    public virtual void updateBonus(GameObject gameObject) { }
+    public virtual void updateLeft() { }
+    public virtual void updateTotalLeft() { }
+    public virtual int GetLeftEnemyCount() { return 0; }
+    public virtual void subLeftEnemyCount(int cnt) { }
+    public virtual float GetEnemyToPlayerOffset() { return 0; }
+    public virtual void applyDamage(float damage) { }
+    public virtual void doRevive(bool useMoney) { }
+    public virtual void doReviveIAP() { }
+    public virtual void cancelRevive() { }
+    public virtual void AddShowStageLevelObject(int idx) { }
+    public virtual void ShowStageLevelObject() { }
+    public virtual void DestroyShowStageLevelObject() { }
+    public virtual void TeachingUpdate() { }
+    public virtual void TeachingComplete() { }
+
     // 主函数
     public virtual void Main()
     {

@@ -116,6 +116,41 @@ public class MainMenuHandler : MonoBehaviour
 		setPause(pause);
 	}
 
+	// The "new gift" mark: the child GUITexture named "GiftNew" (ko_KR builds).
+	public void enabledGiftNew(bool is_enable)
+	{
+		Transform giftNew = transform.Find("GiftNew");
+		if (giftNew != null && giftNew.guiTexture != null)
+			giftNew.guiTexture.enabled = is_enable;
+	}
+
+	// Called by the ConnectionPage once the weekly ranking arrived.
+	public void goLeaderBoardScene()
+	{
+		LevelLoadFade.FadeAndLoadLevel(LevelLoadFade.GetSceneVersion("LeaderBoard"), fadeTime);
+	}
+
+	// Called by the ConnectionPage once the gift list arrived.
+	public void goGiftReceiveScene()
+	{
+		LevelLoadFade.FadeAndLoadLevel(LevelLoadFade.GetSceneVersion("GiftReceive"), fadeTime);
+	}
+
+	// The remove-ads item is bought (IAPData has stopped the banners): no button to buy it again.
+	public void doAdsRemove()
+	{
+		GUITexture removeAdTexture = buttonTextures[(int)MMH_UI.RemoveAD];
+		if (removeAdTexture != null)
+			removeAdTexture.gameObject.SetActiveRecursively(false);
+	}
+
+	// After a purchase: what the items bought change on the menu.
+	public void setPurchaseWork()
+	{
+		if (IAPData.instance.getItemStatus(IAPData.Item_Idx_RemoveAds))
+			doAdsRemove();
+	}
+
 	public void AuthenticateGameCenter()
 	{
 		if (!Social.localUser.authenticated)

@@ -12,6 +12,12 @@ namespace Paladin.Util
 		private static int nativeScreenHeight = Screen.height;
 		private static float scaleRatio = 1f;
 
+		public static void updateNativeScreen()
+		{
+			nativeScreenWidth = Screen.width;
+			nativeScreenHeight = Screen.height;
+		}
+
 		// Reads the screen size again; ratio multiplies the scale.
 		public static void updateScale(float ratio)
 		{
@@ -33,6 +39,12 @@ namespace Paladin.Util
 		public static float getCurrentScaleX()
 		{
 			return (float)nativeScreenWidth / DESIGN_SCREEN_WIDTH * scaleRatio;
+		}
+
+		// Left edge of the design screen, centred on the device's screen.
+		public static float getCurrentOffsetX()
+		{
+			return (nativeScreenWidth - DESIGN_SCREEN_WIDTH * getCurrentScaleX()) / 2;
 		}
 
 		public static float getCurrentScaleY()

@@ -63,6 +63,15 @@ namespace Paladin.Util
 			return onButtonClicked_check(button, false, focused, clicked);
 		}
 
+		// A plain GUITexture: a touch released over it.
+		public static bool onButtonClicked_check(GUITexture texture)
+		{
+			foreach (Touch t in Input.touches)
+				if (t.phase == TouchPhase.Ended && texture.enabled && texture.HitTest(t.position))
+					return true;
+			return false;
+		}
+
 		// Android's back key.
 		public static bool onBack_check()
 		{

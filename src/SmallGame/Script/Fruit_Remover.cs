@@ -81,7 +81,7 @@ public class Fruit_Remover : RemoverBase{
     }
 	
     // 撞到東西死掉
-    public void HitDead() {
+    public override void HitDead() {
 	Dead();
     }
 	

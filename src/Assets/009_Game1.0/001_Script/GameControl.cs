@@ -1139,7 +1139,7 @@ public class GameControl : GameControlBase
 		if(isGameOver || ConstInstance.unDeadMode || isGodMode) return;
 
 		if(!playerInfo.applyDamage(damage)){ // 添加存活機制
-			if(ConstInstance.useVELNENO_CMIAP || ConstInstance.useVELNENO_MMIAP || ConstInstance.useVELNENO_CTIAP || gameReviveHandler.checkReviveCost()){ // ＩＡＰ或遊戲錢夠					
+			if(ConstInstance.useFENC_CMIAP || ConstInstance.useFENC_MMIAP || ConstInstance.useFENC_CTIAP || gameReviveHandler.checkReviveCost()){ // ＩＡＰ或遊戲錢夠					
 				isWaitRevivalIAP = false;
 				reviveState = REVIVE_STATE.REVIVE_ASK;
 				askReviveTimeCnt = Time.realtimeSinceStartup+askReviveTime;
@@ -1182,7 +1182,7 @@ public class GameControl : GameControlBase
 	}
 	
 	// 進入遊戲結束流程
-	public override IEnumerator setGameOver(bool isDead){ // 當玩家死亡 || 當玩家打破level
+	public new IEnumerator setGameOver(bool isDead){ // 當玩家死亡 || 當玩家打破level
 		if(isSlowMotionMode) Time.timeScale = 1.0f;
 		
 		isGameOver = true;

@@ -7,7 +7,7 @@ public partial class LevelData : MonoBehaviour
     public static int[][][] Enemy_Level_Data;
 
     [System.NonSerialized]
-    public static object[][][] Level_Data;
+    public static object[][] Level_Data;
 
     public static int[] getEnemyData(int enemyID)
     {

@@ -26,7 +26,7 @@ public class CMBillingAndroidManager : MonoBehaviour {
 	
 	public void Awake (){
 		
-		if(!ConstInstance.useVELNENO_CMIAP) return;
+		if(!ConstInstance.useFENC_CMIAP) return;
 		
 		if (Instance) {
 			if (Instance != this) {

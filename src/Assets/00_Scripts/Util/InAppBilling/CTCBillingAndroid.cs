@@ -31,7 +31,7 @@ public class CTBillingAndroidManager : MonoBehaviour {
 	
 	public void Awake (){
 		
-		if(!ConstInstance.useVELNENO_CTIAP) return;
+		if(!ConstInstance.useFENC_CTIAP) return;
 
 		if (Instance) {
 			if (Instance != this) {

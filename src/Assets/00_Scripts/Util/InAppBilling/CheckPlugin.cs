@@ -51,16 +51,16 @@ public class CheckPlugin : MonoBehaviour {
 			if(!ConstInstance.useGPGS){
 				destroyFlag = true;
 			}
-		}else if(type == pluginType.VELNENO_CMIAP){
-			if(!ConstInstance.useVELNENO_CMIAP){
+		}else if(type == pluginType.FENC_CMIAP){
+			if(!ConstInstance.useFENC_CMIAP){
 				destroyFlag = true;
 			}
-		}else if(type == pluginType.VELNENO_MMIAP){
-			if(!ConstInstance.useVELNENO_MMIAP){
+		}else if(type == pluginType.FENC_MMIAP){
+			if(!ConstInstance.useFENC_MMIAP){
 				destroyFlag = true;
 			}
-		}else if(type == pluginType.VELNENO_CTIAP){
-			if(!ConstInstance.useVELNENO_CTIAP){
+		}else if(type == pluginType.FENC_CTIAP){
+			if(!ConstInstance.useFENC_CTIAP){
 				destroyFlag = true;
 			}
 		}

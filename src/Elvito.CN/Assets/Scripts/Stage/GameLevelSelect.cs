@@ -6,6 +6,7 @@ using Paladin.Purchase;
 using Paladin.Util;
 using UnityEngine;
 using UnityScript.Lang;
+using Array = System.Array;
 
 [Serializable]
 public class GameLevelSelect : MonoBehaviour
@@ -111,6 +112,8 @@ public class GameLevelSelect : MonoBehaviour
     private bool isPause;
 
     public DailyGiftPage dailyGiftPage;
+    public TeachingPage teachingPage;
+    public enum eSoundEffectList { eSoundEffect_Confirm = 0, eSoundEffect_PageDown = 1 }
     public GUITexture storeBannerTexture;
     private CustomButton storeBannerButton;
 
@@ -1517,6 +1520,13 @@ public class GameLevelSelect : MonoBehaviour
         showAD(false);
 
         ConstInstance.openStorefromGame = false;
+
+        if (teachingPage && ConstInstance.hasTeaching == 0)
+        {
+            teachingPage.setDisplayData(gameObject);
+            teachingPage.showPage(true);
+            return;
+        }
 
         LevelLoadFade.FadeAndLoadLevel("StoreMenu", 0.5f);
     }

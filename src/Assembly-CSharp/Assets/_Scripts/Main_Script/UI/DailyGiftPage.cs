@@ -1,4 +1,7 @@
 using UnityEngine;
+using EDailyGiftUIKind = DG_KIND;
+using EDailyGiftUIIndex = DG_UI;
+using GameSound = GL_SOUND_LIST;
 
 [System.Serializable]
 public class DailyGiftPage : MonoBehaviour
