@@ -85,11 +85,13 @@ public static class Host
 
     static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+    /// A touch down for a frame and released the next; then a frame with no touch, as between two taps of a hand.
     public static void Tap(float x, float y)
     {
         Input.TouchDown(x, y);
         Engine.Step();
         Input.TouchUp();
+        Engine.Step();
         Engine.Step();
     }
 
@@ -104,6 +106,7 @@ public static class Host
             Engine.Step();
         }
         Input.TouchUp();
+        Engine.Step();
         Engine.Step();
     }
 

@@ -112,7 +112,7 @@ public class MainMenuTests : GameTest
     public void AButtonClicksOnceOnReleaseOverItAndNeverWhenReleasedOutside()
     {
         GoToMenu();
-        CustomButton button = new CustomButton(Find("Button_Play").guiTexture);
+        CustomButton button = new CustomButton(Find("MainMenu_Title").guiTexture);
         int clicks = 0;
         void Frame()
         {
@@ -120,7 +120,7 @@ public class MainMenuTests : GameTest
                 && Utility.onButtonClicked_check(button, ConstParameter.COLOR_FOCUSED, ConstParameter.COLOR_CLICKED)) clicks++;
             Engine.Step();
         }
-        Input.TouchDown(400, 320); Frame();
+        Input.TouchDown(480, 500); Frame();
         Assert.Equal(ConstParameter.COLOR_FOCUSED, button.guiTexture.color);
         Frame();
         Input.TouchUp(); Frame();
@@ -129,11 +129,11 @@ public class MainMenuTests : GameTest
         Assert.Equal(1, clicks);
         Assert.Equal(ConstParameter.COLOR_NORMAL, button.guiTexture.color);
 
-        Input.TouchDown(400, 320); Frame();
+        Input.TouchDown(480, 500); Frame();
         Input.TouchMove(100, 100); Frame();
         Input.TouchUp(); Frame();
         Input.TouchDown(100, 100); Frame();
-        Input.TouchMove(400, 320); Frame();
+        Input.TouchMove(480, 500); Frame();
         Input.TouchUp(); Frame();
         Assert.Equal(1, clicks);
 

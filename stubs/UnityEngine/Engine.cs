@@ -453,6 +453,7 @@ namespace UnityEngine
                 }
                 bool known = false;
                 Build(() => known = SceneBuilder != null && SceneBuilder(name));
+                RunDestroys();
                 Event((additive ? "level loaded additively: " : "level loaded: ") + name + (known ? "" : " (no such scene)"));
                 if (!additive) SendToAll("OnLevelWasLoaded", Application.loadedLevel);
             }

@@ -58,7 +58,7 @@ public partial class ConstInstance : MonoBehaviour
 		"market://details?id=com.company.example.shooter"
 	};
 
-	// Rating: 1 once the player was asked; the reward is paid once.
+	// Rating: 1 once the player was asked (the reward is paid then, once).
 	public static int hasRatingBonus = 0;
 	public static bool isNoRatingReward = false;
 	public static bool isNoRating = false;
@@ -166,9 +166,10 @@ public partial class ConstInstance : MonoBehaviour
 		AudioAmountManager.SetManagerMusicVolume(volume / 100f);
 	}
 
+	// Whether this build rewards rating the game (hasRatingBonus tells whether it was asked already).
 	public static bool getRatingReward()
 	{
-		return hasRatingBonus == 0;
+		return !isNoRating;
 	}
 
 	public static bool checkDebugMode()

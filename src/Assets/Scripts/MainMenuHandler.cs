@@ -10,6 +10,12 @@ public class MainMenuHandler : MonoBehaviour
 	public GUITexture aboutButtonTexture;
 	public GameAboutHandler aboutPage;
 	public GameCenterHandler gameCenterPage;
+	public GameWebHandler webPage;
+	public GameOptionHandler optionPage;
+	// The remove-ads dialog (IAPHandler) is made anew each time: it destroys itself when it closes.
+	public GameObject removeAdsPagePrefab;
+	// The first-buy pack (FENC builds; it removes itself in the others).
+	public FirstBuyHandler firstBuyPage;
 	public float fadeTime = 0.5f;
 
 	private CustomButton[] menuButtons;
@@ -27,6 +33,16 @@ public class MainMenuHandler : MonoBehaviour
 		if (aboutButtonTexture != null)
 			aboutButton = new CustomButton(aboutButtonTexture);
 		playSoundScript = GetComponent(typeof(AudioDynamicObject)) as AudioDynamicObject;
+	}
+
+	public void Start()
+	{
+		setPurchaseWork();
+		if (firstBuyPage)
+		{
+			setPause(true);
+			firstBuyPage.showPage(true);
+		}
 	}
 
 	public void Update()
@@ -80,6 +96,30 @@ public class MainMenuHandler : MonoBehaviour
 			setPause(true);
 			gameCenterPage.setDisplayData(gameObject);
 			gameCenterPage.showPage(true);
+			break;
+		case MMH_UI.Link:
+			PlaySound((int)MM_SOUND_LIST.Button);
+			setPause(true);
+			webPage.setDisplayData(gameObject);
+			webPage.showPage(true);
+			break;
+		case MMH_UI.Option:
+			PlaySound((int)MM_SOUND_LIST.Button);
+			setPause(true);
+			optionPage.showPage(true);
+			optionPage.setDisplayData(gameObject, OptionMode.MainPage);
+			break;
+		case MMH_UI.RemoveAD:
+			PlaySound((int)MM_SOUND_LIST.Button);
+			setPause(true);
+			IAPHandler removeAdsPage = (Instantiate(removeAdsPagePrefab) as GameObject).GetComponent(typeof(IAPHandler)) as IAPHandler;
+			removeAdsPage.setDisplayData(gameObject);
+			removeAdsPage.showPage(true);
+			break;
+		case MMH_UI.MoreCash:
+			PlaySound((int)MM_SOUND_LIST.Button);
+			ConstInstance.iapDefaultIdx = IAPData.Item_Idx_Gold1;
+			LevelLoadFade.FadeAndLoadLevel("ProductStore", fadeTime);
 			break;
 		case MMH_UI.Quit:
 			PlaySound((int)MM_SOUND_LIST.Back);
