@@ -141,3 +141,93 @@ public class MainMenuTests : GameTest
         Assert.False(Utility.onButtonClicked_check(null, ConstParameter.COLOR_FOCUSED, ConstParameter.COLOR_CLICKED));
     }
 }
+
+public class MenuPageTests : GameTest
+{
+    [Fact]
+    public void LinksOpenTheirUrlAndAnEmptyOneIsGreyedAndSkipped()
+    {
+        ConstInstance.webURL[1] = "";
+        GoToMenu();
+        Host.Click("Button_Link");
+        Host.Click("Link_1");
+        Assert.Contains("URL opened: " + ConstInstance.webURL[0], Engine.Events);
+        Assert.Contains(FlurryAndroid.events, e => e == "MyLinks {Website=" + ConstInstance.webURL[0] + "}");
+        Assert.Equal(Find("LinkPage").GetComponent<GameWebHandler>().greyBtnColor, Find("Link_2").guiTexture.color);
+        int events = Engine.Events.Count;
+        Host.Click("Link_2");
+        Assert.Equal(events, Engine.Events.Count);
+        Host.Click("LinkClose");
+        Assert.False(Find("LinkPage").activeSelf);
+        Assert.False(Find("MainMenuButton").GetComponent<MainMenuHandler>().getPause());
+    }
+
+    [Fact]
+    public void RatingOkPaysOnceAndBothAnswersAreRemembered()
+    {
+        GoToMenu();
+        Host.Click("Button_Link");
+        Host.Click("Link_4");
+        Host.Click("Rating_OK");
+        Assert.Contains("URL opened: " + ConstInstance.webURL[3], Engine.Events);
+        Assert.Equal(10000, ConstInstance.getPlayerMoney());
+        Assert.True(Find("LinkPage").activeSelf);
+
+        Restart();
+        Assert.Equal(1, ConstInstance.hasRatingBonus);
+        Assert.Equal(10000, ConstInstance.getPlayerMoney());
+        GoToMenu();
+        Host.Click("Button_Link");
+        Host.Click("Link_4");
+        Assert.False(Find("RatingPage").activeSelf);
+        Assert.Equal(10000, ConstInstance.getPlayerMoney());
+    }
+
+    [Fact]
+    public void RatingCancelPaysNothingButIsRemembered()
+    {
+        GoToMenu();
+        Host.Click("Button_Link");
+        Host.Click("Link_4");
+        Host.Click("Rating_Cancel");
+        Assert.DoesNotContain(Engine.Events, e => e.StartsWith("URL opened"));
+        Restart();
+        Assert.Equal(1, ConstInstance.hasRatingBonus);
+        Assert.Equal(0, ConstInstance.getPlayerMoney());
+    }
+
+    [Fact]
+    public void SoundSliderActsAtOnceAcceptKeepsItAndCancelRestoresIt()
+    {
+        GoToMenu();
+        Host.Click("Button_Option");
+        Host.Click("Option_TabEffect");
+        Host.Drag(700, 350, 500, 350);
+        Assert.InRange(AudioAmountManager.GetManagerSoundVolume(), 0.08f, 0.10f);
+        Host.Click("Option_Accept");
+        Assert.False(Find("OptionPage").activeSelf);
+
+        Restart();
+        GoToMenu();
+        Assert.InRange(AudioAmountManager.GetManagerSoundVolume(), 0.08f, 0.10f);
+        Host.Click("Button_Option");
+        Host.Click("Option_TabEffect");
+        Host.Drag(500, 350, 760, 350);
+        Assert.True(AudioAmountManager.GetManagerSoundVolume() > 0.9f);
+        Host.Click("Option_Cancel");
+        Assert.InRange(AudioAmountManager.GetManagerSoundVolume(), 0.08f, 0.10f);
+        Assert.Equal(9, ConstInstance.getGameSetting()[2]);
+    }
+
+    [Fact]
+    public void TheDebugPageStaysShutInAReleaseBuild()
+    {
+        GoToMenu();
+        Host.Click("Button_Option");
+        Input.TouchDown(300, 300, 0);
+        Input.TouchDown(600, 300, 1);
+        Engine.Frames(2);
+        Assert.False(Find("Option_DebugBackground").guiTexture.enabled);
+        Assert.Empty(GUI.Drawn);
+    }
+}
