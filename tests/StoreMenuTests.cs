@@ -157,6 +157,18 @@ public class StoreMenuTests : GameTest
         Assert.False(IAPData.instance.getItemStatus(IAPData.Item_Idx_Gold1));
         Host.Click("Tab_Armor");
         Assert.Equal(3, Cards().getTabIndex());
+
+        Host.Click("Tab_Primary");
+        Swipe(-1);
+        ConstInstance.playerInfo.money = 150;
+        Host.Click("Sub_Buy");
+        Assert.True(page.activeSelf);
+        Assert.StartsWith("코인이 50 ", Text("IapAsk_Text"));
+        Host.Key(KeyCode.Escape);
+        Engine.Wait(1);
+        Assert.False(page.activeSelf);
+        Assert.Equal("StoreMenu", Application.loadedLevelName);
+        Assert.Equal(180, Item(0, 0)[2]);
     }
 
     [Fact]
@@ -223,25 +235,33 @@ public class StoreMenuTests : GameTest
     public void FencBuildSuggestsGunsBeforeTheLevelAndNextPlaysIt()
     {
         Restart("useFENC_CTIAP=true");
-        OpenStore(30000);
+        OpenStore(30000, GameMode.Campaign, 7);
         Host.Click("Store_Play");
         WaitForScene("SuggestPage");
         Engine.Wait(1);
         Assert.Equal("30000", Text("Suggest_Money"));
-        Assert.Equal("1-1", Text("Suggest_NextLevel"));
-        SuggestItemInfo gun = Find("SuggestItem1").GetComponent<SuggestItemInfo>();
-        Assert.Equal(1, gun.mainItemType);
-        int price = StoreItemSelect.getMainItemPrice(1, gun.mainItemID);
+        Assert.Equal("8-1", Text("Suggest_NextLevel"));
+        Assert.Equal("MP7", Text("Suggest_Name1"));
         Host.Click("Suggest_Buy1");
-        Assert.Equal(30000 - price, ConstInstance.getPlayerMoney());
-        Assert.Equal(gun.mainItemID, ConstInstance.getEquipmentIndex(1));
+        Assert.Equal(5000, ConstInstance.getPlayerMoney());
+        Assert.Equal(4, ConstInstance.getEquipmentIndex(1));
         Assert.True(Shown("Suggest_Equipped1"));
-        Assert.Equal("" + (30000 - price), Text("Suggest_Money"));
+        Assert.Equal("5000", Text("Suggest_Money"));
+
+        SuggestItemInfo gun = Find("SuggestItem0").GetComponent<SuggestItemInfo>();
+        Assert.True(gun.mainItemID >= 12);
+        Host.Click("Suggest_Buy0");
+        Engine.Wait(1);
+        Assert.Contains(Engine.Events, e => e.StartsWith("purchase asked: "));
+        Assert.Equal(5000, ConstInstance.getPlayerMoney());
+        Assert.Equal(0, Item(0, gun.mainItemID)[1]);
+        Assert.True(Shown("Suggest_Buy0"));
 
         Host.Click("Suggest_Next");
-        WaitForScene("Stage01");
+        WaitForScene("Stage08");
         Restart();
-        Assert.Equal(gun.mainItemID, ConstInstance.getEquipmentIndex(1));
+        Assert.Equal(4, ConstInstance.getEquipmentIndex(1));
+        Assert.Equal(5000, ConstInstance.getPlayerMoney());
     }
 
     [Fact]
