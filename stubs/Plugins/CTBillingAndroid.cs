@@ -18,6 +18,7 @@ public class CTBillingAndroid
     public void DoBilling(string payCode)
     {
         Engine.Event("purchase asked: " + payCode);
+        if (BillingAnswer.silent) return;
         GameObject receiver = GameObject.Find("CTBillingAndroidManager");
         if (receiver != null) receiver.SendMessage("onBillingResult", payCode + "|" + (BillingAnswer.paid ? "1" : "0"));
     }

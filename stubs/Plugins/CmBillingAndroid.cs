@@ -32,6 +32,7 @@ public class CmBillingAndroid
     public void DoBilling(bool useSms, bool isRepeated, string billingIndex, string cpParam, string gameObjectName, string callbackMethod)
     {
         Engine.Event("purchase asked: " + billingIndex);
+        if (BillingAnswer.silent) return;
         bool paid = BillingAnswer.paid;
         if (paid && !isRepeated) activated.Add(billingIndex);
         GameObject receiver = GameObject.Find(gameObjectName);

@@ -26,6 +26,7 @@ public static class GoogleIAB
     public static void purchaseProduct(string productId)
     {
         Engine.Event("purchase asked: " + productId);
+        if (BillingAnswer.silent) return;
         if (BillingAnswer.paid)
             GoogleIABManager.purchaseSucceeded(productId);
         else

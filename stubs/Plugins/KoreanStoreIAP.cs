@@ -66,7 +66,7 @@ public class InAppStoreManager : MonoBehaviour
         isPurchaseCheckDone = false;
         isPurchaseSucceeded = false;
         Engine.Event("purchase asked: " + itemId);
-        gameObject.SendMessage("onPurchaseResult", itemId + "|" + (BillingAnswer.paid ? "1" : "0"));
+        if (!BillingAnswer.silent) gameObject.SendMessage("onPurchaseResult", itemId + "|" + (BillingAnswer.paid ? "1" : "0"));
         while (!isPurchaseCheckDone) yield return null;
     }
 

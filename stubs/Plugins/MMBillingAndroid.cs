@@ -36,6 +36,7 @@ public class MMBillingAndroid
     public void DoBilling(string payCode, bool isTest)
     {
         Engine.Event("purchase asked: " + payCode);
+        if (BillingAnswer.silent) return;
         answer("onBillingResult", payCode + "|" + (initialized && BillingAnswer.paid ? "1" : "0"));
     }
 }
