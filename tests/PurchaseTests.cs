@@ -92,8 +92,6 @@ public class PurchaseTests : GameTest
 	{
 		Restart("operatorChannel=" + channel, "use" + channel + "IAP=true");
 		GoToMenu();
-		string[] plugins = { "CMBillingAndroidManager", "MMBillingAndroidManager", "CTBillingAndroidManager", "MyGoogleIABEventListener", "TStoreIAP" };
-		Assert.Equal(new[] { manager }, plugins.Where(p => Find(p) != null));
 		MainMenuHandler menu = Find("MainMenuButton").GetComponent<MainMenuHandler>();
 		Assert.True(Find("FirstBuyView").activeSelf);
 		Assert.True(menu.getPause());
@@ -110,6 +108,8 @@ public class PurchaseTests : GameTest
 		Assert.Equal(money + IAPData.iapAddMoneyList[3], ConstInstance.getPlayerMoney());
 		Assert.False(Find("FirstBuyView").activeSelf);
 		Assert.False(menu.getPause());
+		string[] plugins = { "CMBillingAndroidManager", "MMBillingAndroidManager", "CTBillingAndroidManager", "MyGoogleIABEventListener", "TStoreIAP", "LGIAP", "KTIAP" };
+		Assert.Equal(new[] { manager }, plugins.Where(p => Find(p) != null));
 	}
 
 	[Fact]
