@@ -33,6 +33,7 @@ public abstract class GameTest : IDisposable
             else if (now is IList list) { list.Clear(); foreach (object x in (IList)value) list.Add(x); }
             else if (now is IDictionary dict) { dict.Clear(); foreach (DictionaryEntry e in (IDictionary)value) dict[e.Key] = e.Value; }
         }
+        PreviewLabs.PlayerPrefs.deleteCurrentRecord();
         typeof(ConstInstance).GetMethod("readFile").Invoke(null, null);
         foreach (string s in settings) Host.ApplySetting(s);
         Host.Start();
