@@ -58,7 +58,7 @@ public class MainMenuTests : GameTest
         Host.Click("Button_Play");
         Assert.True(ConstInstance.loadingTipObject.activeSelf);
         Engine.Wait(1);
-        Assert.Contains("level loaded: GameLevelSelect (no such scene)", Engine.Events);
+        Assert.Contains("level loaded: GameLevelSelect", Engine.Events);
     }
 
     [Fact]
