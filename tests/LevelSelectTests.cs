@@ -202,7 +202,15 @@ public class LevelSelectTests : GameTest
         GoToMenu();
         Host.Click("Button_Play");
         Assert.True(Loaded("GameLevelSelect"));
-        Assert.True(Find("DailyGiftPage").activeSelf);
+        Host.Click("DailyGift_Exit");
+        Assert.False(Find("DailyGiftPage").activeSelf);
+        Assert.Equal(money + prize, ConstInstance.getPlayerMoney());
+
+        Restart();
+        GoToMenu();
+        Host.Click("Button_Play");
+        Assert.True(Loaded("GameLevelSelect"));
+        Assert.False(Find("DailyGiftPage").activeSelf);
     }
 
     [Fact]

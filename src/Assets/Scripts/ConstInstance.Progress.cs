@@ -277,7 +277,7 @@ public partial class ConstInstance
 		storeData(StoreDataType.LevleStatus, true);
 	}
 
-	// True once a calendar day: the level select then shows the daily gift.
+	// True once a calendar day (saved at once): the level select then shows the daily gift.
 	public static bool getDailyGift()
 	{
 		resumeDailyGiftCount();
@@ -285,6 +285,8 @@ public partial class ConstInstance
 			return false;
 		dailyGiftCount--;
 		dailyGiftDate = today();
+		storeData(StoreDataType.DailyGift, true);
+		writeFile();
 		return true;
 	}
 
