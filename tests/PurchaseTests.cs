@@ -38,7 +38,7 @@ public class PurchaseTests : GameTest
     [Fact]
     public void PaidPurchasesGiveTheirCoinsAndItemsForGoodAndAnOwnedItemIsNotSoldAgain()
     {
-        Restart("useAndroidIAB=true");
+        Restart("useIAPStore=true", "useAndroidIAB=true");
         int money = ConstInstance.getPlayerMoney();
         OpenProductStore();
         BillingAnswer.paid = true;
@@ -51,7 +51,7 @@ public class PurchaseTests : GameTest
         Buy("item_freebullets");
         Assert.Equal(asked, Engine.Events.Count);
 
-        Restart("useAndroidIAB=true");
+        Restart("useIAPStore=true", "useAndroidIAB=true");
         Assert.Equal(money + IAPData.iapAddMoneyList[0], ConstInstance.getPlayerMoney());
         Assert.True(ConstInstance.playerInfo.freeBullet);
         OpenProductStore();
@@ -126,7 +126,7 @@ public class PurchaseTests : GameTest
     [Fact]
     public void APurchaseThatTimesOutIsNotPaidEvenAfterAPaidOne()
     {
-        Restart("operatorChannel=FENC_CT", "useFENC_CTIAP=true");
+        Restart("operatorChannel=FENC_CT", "useFENC_CTIAP=true", "useIAPStore=true");
         GoToMenu();
         Host.Click("FirstBuy_Exit");
         int money = ConstInstance.getPlayerMoney();

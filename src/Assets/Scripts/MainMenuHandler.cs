@@ -33,6 +33,18 @@ public class MainMenuHandler : MonoBehaviour
 		if (aboutButtonTexture != null)
 			aboutButton = new CustomButton(aboutButtonTexture);
 		playSoundScript = GetComponent(typeof(AudioDynamicObject)) as AudioDynamicObject;
+		// The remove-ads dialog buys through Google IAB; the product store needs the IAP store.
+		if (!ConstInstance.useAndroidIAB)
+			hideButton(MMH_UI.RemoveAD);
+		if (!ConstInstance.useIAPStore)
+			hideButton(MMH_UI.MoreCash);
+	}
+
+	private void hideButton(MMH_UI button)
+	{
+		GUITexture texture = buttonTextures[(int)button];
+		if (texture != null)
+			texture.gameObject.SetActiveRecursively(false);
 	}
 
 	public void Start()
@@ -179,9 +191,7 @@ public class MainMenuHandler : MonoBehaviour
 	// The remove-ads item is bought (IAPData has stopped the banners): no button to buy it again.
 	public void doAdsRemove()
 	{
-		GUITexture removeAdTexture = buttonTextures[(int)MMH_UI.RemoveAD];
-		if (removeAdTexture != null)
-			removeAdTexture.gameObject.SetActiveRecursively(false);
+		hideButton(MMH_UI.RemoveAD);
 	}
 
 	// After a purchase: what the items bought change on the menu.
