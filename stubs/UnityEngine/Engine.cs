@@ -107,7 +107,10 @@ namespace UnityEngine
         internal static Object[] FindObjects(Type type)
         {
             if (type == typeof(GameObject)) return Objects().Where(g => g.activeInHierarchy).ToArray();
-            return Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents(type)).ToArray();
+            Object[] found = Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents(type)).ToArray();
+            Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+            found.CopyTo(typed, 0);
+            return typed;
         }
 
         static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();

@@ -14,6 +14,12 @@ namespace UnityScript.Lang
         public Array(int length) { for (int i = 0; i < length; i++) Add(null); }
         public Array(params object[] items) : base(items) { }
         public int length { get { return Count; } }
+        /// Setting past the end grows the array, as in UnityScript.
+        public override object this[int index]
+        {
+            get { return base[index]; }
+            set { while (Count <= index) Add(null); base[index] = value; }
+        }
         /// UnityScript turns a built-in array into an Array of its elements.
         public static explicit operator Array(System.Array items) { return new Array(items.Cast<object>().ToArray()); }
         /// A typed .NET array of the elements.
