@@ -65,7 +65,7 @@ public class EnemyDoing : MonoBehaviour
 				deadObject.SetActiveRecursively(false);
 			}
 		}else {
-			aiAnimation = (AIAnimation_Base)GetComponent("AIAnimation_Base");
+			aiAnimation = (AIAnimation_Base)GetComponent(typeof(AIAnimation_Base));
 		}
 	}
 	public virtual void Update() {

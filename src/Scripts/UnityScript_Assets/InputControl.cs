@@ -1800,6 +1800,6 @@ public class InputControl : MonoBehaviour
 		// M134 aim
 	public virtual bool IsUseM134()
 	{
-		return (!(ConstInstance.gameMode != GameMode.Minigame && ConstInstance.getEquipmentIndex(0) == 15));
+		return (ConstInstance.gameMode != GameMode.Minigame && ConstInstance.getEquipmentIndex(0) == 15);
 	}
 }

@@ -952,7 +952,7 @@ public class GameControl : GameControlBase
 
 		var pointer = 0;
 		var i = 0;
-		for( i = 5; i < 7; i++){
+		for( i = 7; i < 9; i++){
 			for(int j = 0; j < LevelData.DropItemWeight[(int)ConstInstance.gameMode][i]; j++){					
 				drop[pointer] = i;
 				pointer++;

@@ -92,10 +92,10 @@ public class EnemyAI_Base : MonoBehaviour
 		foreach (float value in LevelData.Enemy_AI_Data[aiDataID]) AI_Data.Add(value);
 
 		AI_Attack_Wait_Action = new Array();
-		foreach (float[] row in LevelData.Enemy_AI_Attack_Wait_Action[aiDataID]) AI_Attack_Wait_Action.Add(new Array(row));
+		foreach (float[] row in LevelData.Enemy_AI_Attack_Wait_Action[aiDataID]) AI_Attack_Wait_Action.Add((Array)row);
 
 		AI_Attack_Action = new Array();
-		foreach (float[] row in LevelData.Enemy_AI_Attack_Action[aiDataID]) AI_Attack_Action.Add(new Array(row));
+		foreach (float[] row in LevelData.Enemy_AI_Attack_Action[aiDataID]) AI_Attack_Action.Add((Array)row);
 	}
 
 	// next point of the route (after the last one the route starts again); isRandom spreads the stop around the point

@@ -1,0 +1,271 @@
+// The level scenes (every name of ConstInstance.mainLevelName and the teaching level share one layout) and the
+// prefabs they load: the enemies, the drop items, the grenades and the air strike.
+using System;
+using System.Linq;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void AddLevelScenes()
+	{
+		foreach (string name in ConstInstance.mainLevelName.Take(2).SelectMany(n => n).Concat(new[] { ConstInstance.teachingLevelName }).Distinct())
+			builders[name] = LevelScene;
+		foreach (string model in LevelData.Enemy_Model_Prefab)
+		{
+			string m = model;
+			Resources.Register("Prefab/ENEMY_TYPE_" + m, () => Engine.BuildAsset(() => EnemyPrefab("ENEMY_TYPE_" + m, m.StartsWith("M70_"))));
+		}
+		foreach (string item in LevelData.Drop_Item_Prefab)
+		{
+			string i = item;
+			Resources.Register("Prefab/Item/Item_" + i, () => Engine.BuildAsset(() => Solid("Item_" + i, "Item", 0.5f)));
+		}
+		foreach (string grenade in new[] { "Prefab/Grenade_Bomb", "Prefab/Grenade_Flash", "Prefab/Grenade_MGL", LevelData.BigBomb_Prefab })
+		{
+			string g = grenade;
+			Resources.Register(g, () => Engine.BuildAsset(() =>
+			{
+				GameObject bomb = Obj(g.Substring(g.LastIndexOf('/') + 1));
+				bomb.AddComponent<Rigidbody>();
+				bomb.AddComponent<RemoverMyObject>().removeTime = 3;
+				return bomb;
+			}));
+		}
+	}
+
+	/// A box of the given size on a layer, drawn by a renderer.
+	static GameObject Solid(string name, string layer, float size, Transform parent = null)
+	{
+		GameObject g = Obj(name, parent);
+		g.layer = LayerMask.NameToLayer(layer);
+		g.AddComponent<Renderer>();
+		g.AddComponent<BoxCollider>().size = Vector3.one * size;
+		return g;
+	}
+
+	/// An enemy: body and "head" colliders on layer Enemy, its clips in the order of its AIAnimation.
+	static GameObject EnemyPrefab(string name, bool flies)
+	{
+		GameObject enemy = Obj(name);
+		enemy.tag = "Tag_Enemy";
+		enemy.layer = LayerMask.NameToLayer("Enemy");
+		enemy.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+		GameObject head = Solid("head", "Enemy", 0.4f, enemy.transform);
+		head.tag = "Tag_Enemy";
+		head.transform.localPosition = new Vector3(0, 1.2f, 0);
+		Animation animation = enemy.AddComponent<Animation>();
+		string[] clips = flies
+			? new[] { "attack_l", "attack_r", "idle_l", "idle_r", "move_l", "move_r", "wait_l", "wait_r", "dead_1", "dead_2" }
+			: new[] { "attack_l", "attack_r", "idle_l", "idle_r", "move_l", "move_r", "wait_l", "wait_r", "reload_l", "reload_r", "flashed_l", "flashed_r", "dead_1", "dead_2" };
+		foreach (string clip in clips) animation.AddClip(new AnimationClip { name = clip, length = 0.5f }, clip);
+		if (flies) enemy.AddComponent<AIAnimation_Fly>(); else enemy.AddComponent<AIAnimation_Forward>();
+		enemy.AddComponent<EnemyDoing>().AllRenderer = new Renderer[0];
+		enemy.AddComponent<EnemyExtraDoing>();
+		return enemy;
+	}
+
+	static void LevelScene()
+	{
+		GameObject player = Obj("Player");
+		player.tag = "Player";
+		player.transform.position = new Vector3(0, 1.5f, 0);
+		GameObject camera = Obj("Main Camera", player.transform);
+		camera.tag = "MainCamera";
+		camera.transform.localPosition = Vector3.zero;
+		camera.AddComponent<Camera>();
+
+		AudioObjectResource sounds = player.AddComponent<AudioObjectResource>();
+		sounds.IsLoadResource = false;
+		sounds.Clips = new[] { "FireA", "ReloadA", "FireB", "ReloadB" }.Select(c => Art<AudioClip>("Sound/" + c)).ToArray();
+		sounds.OtherClips = new[] { "Button", "Back", "Empty", "Tip" }.Select(c => Art<AudioClip>("Sound/" + c)).ToArray();
+		player.AddComponent<WeaponsManager>().ShellCaseParticle = new GameObject[2];
+		player.AddComponent<AimHeart>();
+
+		InputControl input = player.AddComponent<InputControl>();
+		input.gui = Tex("Touch_Panel", 0, 0, 960, 640);
+		input.weaponTexture = new[]
+		{
+			Tex("Button_Fire", 820, 40, 120, 120), Tex("Button_Reload", 700, 40, 100, 60),
+			Tex("Button_WeaponA", 820, 300, 120, 60), Tex("Button_WeaponB", 820, 220, 120, 60), Tex("Button_Grenade", 700, 120, 100, 60),
+		};
+		input.bulletText = new[] { Text("Bullet_WeaponA", 880, 290, ""), Text("Bullet_WeaponB", 880, 210, ""), Text("Bullet_Grenade", 750, 110, "") };
+		input.reloadAnimation = Tex("Reload_Animation", 430, 400, 100, 40).gameObject;
+		input.reloadAnimation.AddComponent<AnimatedTextureUV>();
+		input.aimTexture = new[] { Tex("Aim_WeaponA", 448, 288, 64, 64), Tex("Aim_WeaponB", 448, 288, 64, 64), Tex("Aim_Grenade", 448, 288, 64, 64) };
+		input.weaponTips = Text("Weapon_Tips", 480, 560, "");
+		input.weaponTipsTexture = Tex("Weapon_TipsTexture", 280, 540, 400, 40);
+		input.layerMask = ~0;
+
+		GameControl control = player.AddComponent<GameControl>();
+		control.gui_levelCount = Text("HUD_Level", 60, 620, "");
+		control.gui_waveCount = Text("HUD_Wave", 150, 620, "");
+		control.gui_leftCount = Text("HUD_Left", 240, 620, "");
+		control.gui_totalShot = Text("HUD_TotalShot", 60, 590, "");
+		control.gui_totalHit = Text("HUD_TotalHit", 150, 590, "");
+		control.gui_headShot = Text("HUD_HeadShot", 240, 590, "");
+		control.gui_hitRate = Text("HUD_HitRate", 330, 590, "");
+		control.gui_playerKill = Text("HUD_Kill", 600, 620, "", Obj("HUD_KillBar").transform);
+		Tex("HUD_KillBarFill", 640, 610, 200, 16, control.gui_playerKill.transform.parent).gameObject.AddComponent<BloodBar>();
+		control.gui_waveLeft = Text("HUD_WaveLeft", 600, 620, "", Obj("HUD_WaveBar").transform);
+		control.gui_playerHP = Text("HUD_HP", 40, 40, "", Obj("HUD_HPBar").transform);
+		Tex("HUD_HPBarFill", 80, 30, 200, 16, control.gui_playerHP.transform.parent).gameObject.AddComponent<BloodBar>();
+		control.gui_playerDefent = Text("HUD_Armor", 40, 70, "", Obj("HUD_ArmorBar").transform);
+		Tex("HUD_ArmorBarFill", 80, 60, 200, 16, control.gui_playerDefent.transform.parent).gameObject.AddComponent<BloodBar>();
+		control.gui_hitMoney = Effect3D<TextMesh>("HitMoney");
+		control.gui_hitScore = Effect3D<TextMesh>("HitScore");
+		control.gui_hitTexture = Effect3D<MeshFilter>("HitTexture");
+		control.gui_hitTexture_icon = Effect3D<MeshFilter>("HitTextureIcon");
+		control.menuTextures = new[] { Tex("Button_Menu", 880, 560, 60, 60) };
+		control.showStageLevelDummy = Obj("StageWordDummy", camera.transform).transform;
+		control.showStageLevelDummy.localPosition = new Vector3(0, 0, 5);
+		control.showStageLevelObject = new[] { "Ready", "SurvivalReady", "Fail", "Clear", "Help" }.Select(StageWord).ToArray();
+
+		LevelPages(player, control);
+
+		GameObject model = Obj("EnemyModel");
+		model.transform.position = new Vector3(0, -100, 0);
+		// eight routes in front of the player, each taking any kind of enemy: in at step 1, attack at step 2, out at step 3
+		EnemyKind[] kinds = (EnemyKind[])Enum.GetValues(typeof(EnemyKind));
+		for (int route = 1; route <= 8; route++)
+		{
+			float x = (route - 4.5f) * 3;
+			for (int step = 1; step <= 3; step++)
+			{
+				EnemyWayPoint point = Obj("WayPoint_" + route + "_" + step).AddComponent<EnemyWayPoint>();
+				point.pointID = route;
+				point.stepID = step;
+				point.supportEnemyKind = kinds;
+				point.randomRange = 0;
+				point.transform.position = new Vector3(step == 3 ? x * 3 : x, 0, step == 2 ? 15 : 30);
+			}
+		}
+		for (int type = 0; type < 3; type++)
+		{
+			EnemyFlyPath path = Obj("FlyPath_" + type).AddComponent<EnemyFlyPath>();
+			path.pathType = type;
+			path.pathID = 1;
+			path.transform.position = new Vector3(0, 8, 25);
+			path.gameObject.AddComponent<Animation>().AddClip(new AnimationClip { name = "Take 001", length = 2 }, "Take 001");
+			GameObject dummy = Obj("PathDummy", path.transform);
+			dummy.tag = "Tag_PathDummy";
+		}
+	}
+
+	/// One item of the in-level store: its picture, counts and price, and the button that buys more.
+	static GameObject StoreItem(int i, Transform parent)
+	{
+		GameObject g = Obj("GameStore_Item" + i, parent);
+		GameStoreItemInfo item = g.AddComponent<GameStoreItemInfo>();
+		float y = 460 - 130 * i;
+		item.mainItemTexture = Tex("GameStore_Item" + i + "_Picture", 120, y, 200, 100, g.transform);
+		item.subItemText1 = Text("GameStore_Item" + i + "_Text1", 420, y + 80, "", g.transform);
+		item.subItemText2 = Text("GameStore_Item" + i + "_Text2", 420, y + 40, "", g.transform);
+		item.subItemText3 = Text("GameStore_Item" + i + "_Limit", 560, y + 80, "", g.transform);
+		item.subItemArg1 = Text("GameStore_Item" + i + "_Count", 520, y + 80, "", g.transform);
+		item.subItemArg2 = Text("GameStore_Item" + i + "_Price", 520, y + 40, "", g.transform);
+		item.subItemTexture = Tex("GameStore_Item" + i + "_Label", 340, y + 30, 100, 60, g.transform);
+		item.subButtonTexture = Tex("GameStore_Item" + i + "_Buy", 680, y + 20, 140, 60, g.transform);
+		return g;
+	}
+
+	/// A 3D text or texture effect shown over a hit, copied from this hidden template.
+	static T Effect3D<T>(string name) where T : Component
+	{
+		GameObject g = Obj(name);
+		g.AddComponent<Renderer>();
+		T t = g.AddComponent<T>();
+		g.AddComponent<Animated3DText>();
+		return t;
+	}
+
+	/// A stage word (READY with the level digits, FAIL, CLEAR...) that takes itself away when its animation ends.
+	static GameObject StageWord(string name)
+	{
+		return Engine.BuildAsset(() =>
+		{
+			GameObject word = Obj("StageWord_" + name);
+			ShowStageEvent stage = word.AddComponent<ShowStageEvent>();
+			stage.DummyLevelBig = Obj("LevelBig", word.transform).transform;
+			stage.DummyLevelSmall = Obj("LevelSmall", word.transform).transform;
+			stage.LevelNumberObject = Enumerable.Range(1, 10).Select(n => Engine.BuildAsset(() => Obj("Digit_" + n))).ToArray();
+			word.AddComponent<RemoverMyObject>().removeTime = 2;
+			return word;
+		});
+	}
+
+	/// The result, pause (with the options page), store, revive, unlock and rating pages of a level.
+	static void LevelPages(GameObject player, GameControl control)
+	{
+		GameObject options = Page("GameOptionPage", OptionPage);
+		GameObject rating = Page("GameRatingPage", page =>
+		{
+			GameRatingHandler popup = page.AddComponent<GameRatingHandler>();
+			popup.bgGUI = Tex("GameRating_Background", 230, 170, 500, 300, page.transform);
+			popup.ratingRewardBG = Art<Texture2D>("GUI/Rating_RewardBackground");
+			popup.buttonTextures = new[] { Tex("GameRating_Cancel", 280, 190, 180, 70, page.transform), Tex("GameRating_OK", 500, 190, 180, 70, page.transform) };
+		});
+		GameObject unlock = Page("GameUnlockPage", page => page.AddComponent<GameUnlockHandler>());
+
+		control.gamePauseObject = Page("GamePausePage", page =>
+		{
+			GamePauseHandler pause = page.AddComponent<GamePauseHandler>();
+			pause.mainObject = player;
+			pause.gameOptionObject = options;
+			pause.resumeTexture = Tex("Pause_Resume", 380, 380, 200, 70, page.transform);
+			pause.optionTexture = Tex("Pause_Option", 380, 290, 200, 70, page.transform);
+			pause.quitTexture = Tex("Pause_Quit", 380, 200, 200, 70, page.transform);
+		});
+
+		GameObject result = Obj("GameResultObject");
+		result.tag = "Tag_GameResult";
+		control.gameStoreObject = Page("GameStorePage", page =>
+		{
+			GameStoreHandler store = page.AddComponent<GameStoreHandler>();
+			store.mainObject = player;
+			store.ItemGroups = Enumerable.Range(0, 3).Select(i => StoreItem(i, page.transform)).ToArray();
+			store.menuTexture = Tex("GameStore_Menu", 40, 40, 160, 60, page.transform);
+			store.nextTexture = Tex("GameStore_Next", 760, 40, 160, 60, page.transform);
+			store.nextButtonText = Text("GameStore_NextText", 840, 70, "", page.transform);
+			store.board_money = Text("GameStore_Money", 480, 600, "", page.transform);
+			store.freeBulletTexture = Tex("GameStore_FreeBullet", 300, 40, 160, 60, page.transform);
+			store.freeGrenadeTexture = Tex("GameStore_FreeGrenade", 500, 40, 160, 60, page.transform);
+		});
+
+		GameResultHandler results = result.AddComponent<GameResultHandler>();
+		results.mainObject = player;
+		results.pauseObject = control.gamePauseObject;
+		results.gameStoreObject = control.gameStoreObject;
+		results.gameUnlockObject = unlock;
+		results.gameRatingObject = rating;
+		Transform page = Obj("GameResultPage", result.transform).transform;
+		Tex("Result_Background", 80, 40, 800, 560, page);
+		results.buttonTextures = new[]
+		{
+			Tex("Result_Quit", 100, 60, 140, 60, page), Tex("Result_Retry", 260, 60, 140, 60, page), Tex("Result_Store", 420, 60, 140, 60, page),
+			Tex("Result_Menu", 580, 60, 140, 60, page), Tex("Result_Next", 740, 60, 120, 60, page),
+		};
+		results.nextButtonText = Text("Result_NextText", 800, 140, "", page);
+		results.stageTexts = Text("Result_Stage", 480, 560, "", page);
+		results.resultTexts = Tex("Result_Title", 330, 480, 300, 60, page);
+		results.resultTextures = new[] { Art<Texture2D>("GUI/Result_Fail"), Art<Texture2D>("GUI/Result_Clear") };
+		results.lineTexts = Enumerable.Range(0, 5).Select(i => Text("Result_Line" + i, 200, 440 - 40 * i, "", page)).ToArray();
+		results.argTexts = Enumerable.Range(0, 4).Select(i => Text("Result_Arg" + i, 320, 440 - 40 * i, "", page)).ToArray();
+		results.scoreTexts = Enumerable.Range(0, 7).Select(i => Text("Result_Score" + i, 640, 440 - 40 * i, "", page)).ToArray();
+		results.starTexture = Enumerable.Range(0, 4).Select(i => Tex("Result_Star" + i, 560 + 50 * i, 180, 40, 40, page)).ToArray();
+		results.localTextures = Enumerable.Range(0, 8).Select(i => Tex("Result_Label" + i, 120, 430 - 40 * i, 60, 20, page)).ToArray();
+		results.newGUITextures = new[] { Tex("Result_NewBest", 760, 280, 60, 30, page), Tex("Result_NewStage", 760, 240, 60, 30, page) };
+
+		control.gameReviveHandler = Page("GameRevivePage", rp =>
+		{
+			GameReviveHandler revive = rp.AddComponent<GameReviveHandler>();
+			revive.mainObject = player;
+			revive.uiPanel = Tex("Revive_Background", 230, 170, 500, 300, rp.transform).gameObject;
+			revive.barScript = Tex("Revive_TimeBar", 280, 400, 400, 20, rp.transform).gameObject.AddComponent<BloodBar>();
+			revive.revive_Cost = Text("Revive_Cost", 480, 340, "", rp.transform);
+			revive.own_Coin = Text("Revive_Coins", 480, 300, "", rp.transform);
+			revive.coin_Board = Tex("Revive_CoinBoard", 380, 280, 200, 80, rp.transform);
+			revive.reviveBtnTexture = Tex("Revive_OK", 500, 190, 180, 70, rp.transform);
+			revive.cancelBtnTexture = Tex("Revive_Cancel", 280, 190, 180, 70, rp.transform);
+		}).GetComponent<GameReviveHandler>();
+	}
+}
