@@ -53,10 +53,98 @@ public class LevelTests : GameTest
 		Assert.Equal("W:3", Hud("Wave"));
 		Assert.Equal("000", Hud("Kill"));
 		Assert.Contains("Result_Clear", Find("Result_Title").guiTexture.texture.name);
+		int hurt = int.Parse(Find("Result_Arg0").guiText.text);
+		Assert.Equal(100 - int.Parse(Hud("HP")), hurt);
+		Assert.Equal((10000 - 100 * hurt).ToString(), Find("Result_Score3").guiText.text);
 		Assert.True(Find("Result_Star0").guiTexture.enabled);
-		Assert.True(ConstInstance.getPlayerMoney() > 0);
+		Assert.False(Find("Result_Star1").guiTexture.enabled);
+		Assert.Equal("500 = 500", Find("Result_Score6").guiText.text);
+		Assert.Equal(500, ConstInstance.getPlayerMoney());
 		Restart();
 		Assert.Equal(1, ConstInstance.SubLevelData[0][0][1][0]);
 		Assert.Equal(0, ConstInstance.SubLevelData[0][0][2][0]);
+	}
+
+	[Fact]
+	public void AtZeroHitPointsTheLevelFailsWithNoStarsAndNothingUnlocked()
+	{
+		StartLevel(GameMode.Campaign, 7, 0);
+		WaitForResult();
+		Assert.Equal("000", Hud("HP"));
+		Assert.Contains("Result_Fail", Find("Result_Title").guiTexture.texture.name);
+		Assert.False(Find("Result_Star0").guiTexture.enabled);
+		Assert.Equal(0, ConstInstance.SubLevelData[0][7][1][0]);
+	}
+
+	[Fact]
+	public void SurvivalCountsTheWavesSurvived()
+	{
+		StartLevel(GameMode.Survival, 0, 0);
+		Engine.Wait(1);
+		Assert.Equal("001", Hud("WaveLeft"));
+		for (int i = 0; i < 60 * 30 && Hud("WaveLeft") == "001"; i++) Engine.Step();
+		Assert.Equal("002", Hud("WaveLeft"));
+		WaitForResult(600);
+		int waves = int.Parse(Hud("WaveLeft"));
+		Assert.Equal((Hud("HP") == "000" ? waves - 1 : waves).ToString(), Find("Result_Arg0").guiText.text);
+	}
+
+	/// Each comes in along its route or fly path, then either attacks (the player's HP falls) or leaves.
+	[Theory]
+	[InlineData(0, 0, typeof(EnemyAI_Forward))]
+	[InlineData(0, 0, typeof(EnemyAI_UP))]
+	[InlineData(2, 0, typeof(EnemyAI_Zombie))]
+	[InlineData(3, 0, typeof(EnemyAI_Fly))]
+	[InlineData(4, 0, typeof(EnemyAI_Pathing))]
+	[InlineData(6, 7, typeof(EnemyAI_Boss))]
+	public void EachEnemyAIComesInActsAndGoes(int stage, int sub, System.Type ai)
+	{
+		StartLevel(GameMode.Campaign, stage, sub);
+		// the boss comes late: the debug page's UnDead switch keeps the player alive until then
+		ConstInstance.unDeadMode = ai == typeof(EnemyAI_Boss);
+		Component enemy = null;
+		for (int i = 0; i < 200 * 30 && enemy == null; i++)
+		{
+			Engine.Step();
+			enemy = Engine.AllObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent(ai)).FirstOrDefault(c => c != null);
+		}
+		Assert.NotNull(enemy);
+		Vector3 start = enemy.transform.position;
+		string hp = Hud("HP");
+		bool moved = false;
+		for (int i = 0; i < 120 * 30 && enemy != null && Hud("HP") == hp; i++)
+		{
+			Engine.Step();
+			if (enemy != null && enemy.transform.position != start) moved = true;
+		}
+		Assert.True(moved);
+		Assert.True(enemy == null || Hud("HP") != hp);
+	}
+
+	/// Each wave keeps to the row's weight capacity, model limit and per-wave maximum, and holds no item-drop
+	/// enemy before 20% of the waves nor a boss before 50%.
+	[Fact]
+	public void WavesKeepTheLevelsLimits()
+	{
+		GameControl control = StartLevel(GameMode.Campaign, 6, 7);
+		Engine.Wait(1);
+		int[] row = LevelData.getLevelData();
+		Hashtable waves = (Hashtable)typeof(GameControl).GetField("current_level_waves_id", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+		Assert.Equal(row[0], waves.Count);
+		int total = 0;
+		for (int w = 0; w < row[0]; w++)
+		{
+			int[] ids = ((Array)waves[w]).Cast<int>().ToArray();
+			int[][] data = ids.Select(LevelData.getEnemyData).ToArray();
+			Assert.NotEmpty(ids);
+			Assert.InRange(data.Sum(d => d[LevelData.ENEMY_DATA_WEIGHT]), 1, row[2]);
+			Assert.InRange(data.Select(d => d[LevelData.ENEMY_DATA_MODEL_ID]).Distinct().Count(), 1, row[1]);
+			if (w < row[0] * LevelData.START_WAVE_ITEMDROP / 100) Assert.DoesNotContain(data, d => d[LevelData.ENEMY_DATA_UNIT_TYPE] == LevelData.ENEMY_UNIT_ITEMDROP);
+			if (w < row[0] * LevelData.START_WAVE_BOSS / 100) Assert.DoesNotContain(data, d => d[LevelData.ENEMY_DATA_UNIT_TYPE] == LevelData.ENEMY_UNIT_BOSS);
+			for (int e = 0; e < row[4]; e++)
+				if (row[5 + e * 7 + 2] > 0) Assert.InRange(ids.Count(id => id == row[5 + e * 7]), 0, row[5 + e * 7 + 2]);
+			total += ids.Length;
+		}
+		Assert.Equal(total.ToString("000"), Hud("Kill"));
 	}
 }

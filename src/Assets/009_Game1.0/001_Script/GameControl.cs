@@ -437,7 +437,7 @@ public class GameControl : GameControlBase
 				}
 				wave_enemys.Add(enemys[i]);
 				
-				((int[])usedModel[i])[enemy_data[LevelData.ENEMY_DATA_MODEL_ID]] = 1;
+				((int[])usedModel[i])[LevelData.getEnemyData(enemys[i])[LevelData.ENEMY_DATA_MODEL_ID]] = 1;
 			}
 		}
 
