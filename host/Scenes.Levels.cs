@@ -20,6 +20,19 @@ public static partial class Scenes
 			string i = item;
 			Resources.Register("Prefab/Item/Item_" + i, () => Engine.BuildAsset(() => Solid("Item_" + i, "Item", 0.5f)));
 		}
+		// the shell cases and muzzle flash of each gun (slot 0 main, 1 sub)
+		for (int slot = 0; slot < 2; slot++)
+			for (int item = 0; item < LevelData.ItemFullData[slot].Length; item++)
+				foreach (string kind in new[] { "ShellCase_", "FireLight_" })
+				{
+					string path = "Prefab/" + kind + slot + "_" + item;
+					Resources.Register(path, () => Engine.BuildAsset(() =>
+					{
+						GameObject g = Obj(path.Substring(7));
+						g.AddComponent<ParticleEmitter>().emit = false;
+						return g;
+					}));
+				}
 		foreach (string grenade in new[] { "Prefab/Grenade_Bomb", "Prefab/Grenade_Flash", "Prefab/Grenade_MGL", LevelData.BigBomb_Prefab })
 		{
 			string g = grenade;
@@ -89,9 +102,12 @@ public static partial class Scenes
 			Tex("Button_WeaponA", 820, 300, 120, 60), Tex("Button_WeaponB", 820, 220, 120, 60), Tex("Button_Grenade", 700, 120, 100, 60),
 		};
 		input.bulletText = new[] { Text("Bullet_WeaponA", 880, 290, ""), Text("Bullet_WeaponB", 880, 210, ""), Text("Bullet_Grenade", 750, 110, "") };
-		input.reloadAnimation = Tex("Reload_Animation", 430, 400, 100, 40).gameObject;
+		input.reloadAnimation = Obj("Reload_Animation", camera.transform);
+		input.reloadAnimation.transform.localPosition = new Vector3(0, 0.3f, 2);
+		input.reloadAnimation.AddComponent<Renderer>();
 		input.reloadAnimation.AddComponent<AnimatedTextureUV>();
 		input.aimTexture = new[] { Tex("Aim_WeaponA", 448, 288, 64, 64), Tex("Aim_WeaponB", 448, 288, 64, 64), Tex("Aim_Grenade", 448, 288, 64, 64) };
+		foreach (GUITexture aim in input.aimTexture) aim.gameObject.AddComponent<Paladin.Util.AdjustGUIOnScreenScript>();
 		input.weaponTips = Text("Weapon_Tips", 480, 560, "");
 		input.weaponTipsTexture = Tex("Weapon_TipsTexture", 280, 540, 400, 40);
 		input.layerMask = ~0;

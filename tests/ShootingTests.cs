@@ -1,0 +1,121 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ShootingTests : LevelTests
+{
+	/// Waits until an enemy stands at its attack point, and returns it.
+	static EnemyDoing WaitForEnemy()
+	{
+		for (int i = 0; i < 60 * 30; i++)
+		{
+			Engine.Step();
+			EnemyDoing enemy = Engine.AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<EnemyAI_Base>() != null && Mathf.Abs(g.transform.position.z - 15) < 0.2f)
+				.Select(g => g.GetComponent<EnemyDoing>()).FirstOrDefault();
+			if (enemy != null) return enemy;
+		}
+		return null;
+	}
+
+	/// Aims at a world point by a tap on the touch panel (the aim follows the touch, scaled by the sensitivity).
+	static void AimAt(Vector3 point)
+	{
+		Vector3 screen = Camera.main.WorldToScreenPoint(point);
+		float scale = 960 / Find("Touch_Panel").guiTexture.pixelInset.width;
+		Host.Tap(screen.x / scale, screen.y / scale);
+	}
+
+	static string Bullets(string weapon) { return Find("Bullet_" + weapon).guiText.text; }
+
+	[Fact]
+	public void FireAtAnEnemyCountsAShotAndAHitAndEnoughHitsKillIt()
+	{
+		StartLevel(GameMode.Campaign, 0, 0);
+		EnemyDoing enemy = WaitForEnemy();
+		float hp = enemy.HP;
+		string left = Hud("Left"), total = Hud("Kill");
+		AimAt(enemy.transform.position);
+		Host.Click("Button_Fire");
+		Assert.Equal("TS:1", Hud("TotalShot"));
+		Assert.Equal("TH:1", Hud("TotalHit"));
+		Assert.Equal("HR:100%", Hud("HitRate"));
+		Assert.Equal(hp - LevelData.Weapons_Data_List[0][0][5], enemy.HP);
+		Assert.Equal("29/150", Bullets("WeaponA"));
+
+		int[] row = LevelData.getLevelData();
+		int type = Enumerable.Range(0, row[4]).First(t => row[5 + t * 7] == enemy.GetComponent<EnemyAI_Base>().enemyID);
+		for (int i = 0; i < 10 && enemy.HP > 0; i++) Host.Click("Button_Fire");
+		Assert.Equal(0, enemy.HP);
+		Assert.Equal("En:" + (int.Parse(left.Substring(3)) - 1), Hud("Left"));
+		Assert.Equal((int.Parse(total) - 1).ToString("000"), Hud("Kill"));
+		Assert.Equal(1, ConstInstance.playerInfo.getResult()[2]);
+		Assert.Equal(row[5 + type * 7 + 5], ConstInstance.playerInfo.killScore);
+		Assert.Equal(row[5 + type * 7 + 6], ConstInstance.playerInfo.killMoney);
+	}
+
+	[Fact]
+	public void AShotAtTheHeadCountsAHeadshotForDoubleDamageAndAShotAtNothingOnlyAShot()
+	{
+		StartLevel(GameMode.Campaign, 0, 0);
+		EnemyDoing enemy = WaitForEnemy();
+		float hp = enemy.HP;
+		AimAt(enemy.transform.Find("head").position);
+		Host.Click("Button_Fire");
+		Assert.Equal("HS:1", Hud("HeadShot"));
+		Assert.Equal(hp - 2 * LevelData.Weapons_Data_List[0][0][5], enemy.HP);
+
+		AimAt(enemy.transform.position + new Vector3(0, 8, 0));
+		Host.Click("Button_Fire");
+		Assert.Equal("TS:2", Hud("TotalShot"));
+		Assert.Equal("TH:1", Hud("TotalHit"));
+		Assert.Equal("HR:50%", Hud("HitRate"));
+		Assert.Equal("HS:1", Hud("HeadShot"));
+	}
+
+	[Fact]
+	public void ReloadRefillsTheMagazineFromTheReserveAfterTheReloadTime()
+	{
+		StartLevel(GameMode.Campaign, 0, 0);
+		Engine.Wait(3);
+		for (int i = 0; i < 3; i++) Host.Click("Button_Fire");
+		Assert.Equal("27/150", Bullets("WeaponA"));
+		Host.Click("Button_Reload");
+		Engine.Wait(LevelData.Weapons_Data_List[0][0][7] - 0.3f);
+		Assert.Equal("27/150", Bullets("WeaponA"));
+		Engine.Wait(0.5f);
+		Assert.Equal("30/147", Bullets("WeaponA"));
+	}
+
+	[Fact]
+	public void AnEmptyMagazineWithNoReserveFiresNothing()
+	{
+		ConstInstance.StoreItemData[0][0][2] = 2;
+		ConstInstance.StoreItemData[1][0][2] = 0;
+		StartLevel(GameMode.Campaign, 0, 0);
+		Engine.Wait(3);
+		Assert.Equal("2/0", Bullets("WeaponA"));
+		for (int i = 0; i < 4; i++) Host.Click("Button_Fire");
+		Assert.Equal("0/0", Bullets("WeaponA"));
+		Assert.Equal("TS:2", Hud("TotalShot"));
+	}
+
+	[Fact]
+	public void WeaponButtonSwitchesTheGunItsAimAndItsCounts()
+	{
+		StartLevel(GameMode.Campaign, 0, 0);
+		Engine.Wait(3);
+		Host.Click("Button_WeaponA");
+		Engine.Wait(0.5f);
+		Assert.Contains(Host.Visible(), e => e.name == "Button_WeaponB");
+		Assert.DoesNotContain(Host.Visible(), e => e.name == "Button_WeaponA" || e.name == "Aim_WeaponA");
+		Assert.Contains(Host.Visible(), e => e.name == "Aim_WeaponB");
+		int magazine = (int)LevelData.Weapons_Data_List[1][0][0];
+		Assert.StartsWith(magazine + "/", Bullets("WeaponB"));
+		Host.Click("Button_Fire");
+		Assert.StartsWith(magazine - 1 + "/", Bullets("WeaponB"));
+		Assert.Equal("TS:1", Hud("TotalShot"));
+		Host.Click("Button_WeaponB");
+		Engine.Wait(0.5f);
+		Assert.Equal("30/150", Bullets("WeaponA"));
+	}
+}
