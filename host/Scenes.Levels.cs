@@ -63,9 +63,9 @@ public static partial class Scenes
 		enemy.tag = "Tag_Enemy";
 		enemy.layer = LayerMask.NameToLayer("Enemy");
 		enemy.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
-		GameObject head = Solid("head", "Enemy", 0.4f, enemy.transform);
+		GameObject head = Solid("head", "Enemy", 0.6f, enemy.transform);
 		head.tag = "Tag_Enemy";
-		head.transform.localPosition = new Vector3(0, 1.2f, 0);
+		head.transform.localPosition = new Vector3(0, 1.3f, 0);
 		Animation animation = enemy.AddComponent<Animation>();
 		string[] clips = flies
 			? new[] { "attack_l", "attack_r", "idle_l", "idle_r", "move_l", "move_r", "wait_l", "wait_r", "dead_1", "dead_2" }
@@ -140,7 +140,8 @@ public static partial class Scenes
 
 		GameObject model = Obj("EnemyModel");
 		model.transform.position = new Vector3(0, -100, 0);
-		// eight routes in front of the player, each taking any kind of enemy: in at step 1, attack at step 2, out at step 3
+		// eight routes in front of the player, each taking any kind of enemy: in at step 1, attack at step 2 (15 m
+		// away, or 25 m on the even routes), out at step 3
 		EnemyKind[] kinds = (EnemyKind[])Enum.GetValues(typeof(EnemyKind));
 		for (int route = 1; route <= 8; route++)
 		{
@@ -152,7 +153,7 @@ public static partial class Scenes
 				point.stepID = step;
 				point.supportEnemyKind = kinds;
 				point.randomRange = 0;
-				point.transform.position = new Vector3(step == 3 ? x * 3 : x, 0, step == 2 ? 15 : 30);
+				point.transform.position = new Vector3(step == 3 ? x * 3 : x, 0, step != 2 ? 30 : route % 2 == 0 ? 25 : 15);
 			}
 		}
 		for (int type = 0; type < 3; type++)

@@ -5,12 +5,15 @@ using UnityEngine;
 using Xunit;
 using Array = UnityScript.Lang.Array;
 
-public class LevelTests : GameTest
+/// A level started as the store menu's Play starts it.
+public abstract class LevelTest : GameTest
 {
 	/// Starts a level as the store menu's Play does: the mode, stage and sub-level set, then its scene loaded.
+	/// The engine's random numbers start from the same seed each time, so the waves come the same way.
 	protected static GameControl StartLevel(GameMode mode, int stage, int sub)
 	{
 		GoToMenu();
+		Random.InitState(1);
 		ConstInstance.gameMode = mode;
 		ConstInstance.mainLevelSelectIndex[(int)mode] = stage;
 		ConstInstance.subLevelSelectIndex = sub;
@@ -27,7 +30,10 @@ public class LevelTests : GameTest
 		for (int i = 0; i < seconds * 30 && !Find("GameResultPage").activeSelf; i++) Engine.Step();
 		Assert.True(Find("GameResultPage").activeSelf);
 	}
+}
 
+public class LevelTests : LevelTest
+{
 	[Fact]
 	public void CampaignLevelShowsItsWavesAndEnemiesWhoseAttacksHurtThePlayer()
 	{
@@ -42,7 +48,8 @@ public class LevelTests : GameTest
 		int hp = int.Parse(Hud("HP"));
 		Assert.InRange(hp, 80, 95);
 		Assert.Equal(bar * hp / 100, Find("HUD_HPBarFill").guiTexture.pixelInset.width, 2);
-		Assert.Equal(1, GameObject.FindGameObjectsWithTag("Tag_Enemy").Count(e => e.GetComponent<EnemyAI_Base>() != null && Mathf.Abs(e.transform.position.z - 15) < 0.2f));
+		Assert.Contains(GameObject.FindGameObjectsWithTag("Tag_Enemy"), e => e.GetComponent<EnemyAI_Base>() != null
+			&& Vector3.Distance(e.transform.position, Find("WayPoint_" + e.GetComponent<EnemyAI_Base>().enemyWayPointID + "_2").transform.position) < 0.2f);
 	}
 
 	[Fact]

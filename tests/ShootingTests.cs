@@ -2,19 +2,41 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class ShootingTests : LevelTests
+public class ShootingTests : LevelTest
 {
-	/// Waits until an enemy stands at its attack point, and returns it.
-	static EnemyDoing WaitForEnemy()
+	/// Waits until an enemy stands at its attack point 15 m away (or, far, 25 m away), and returns it.
+	static EnemyDoing WaitForEnemy(bool far = false)
 	{
 		for (int i = 0; i < 60 * 30; i++)
 		{
 			Engine.Step();
-			EnemyDoing enemy = Engine.AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<EnemyAI_Base>() != null && Mathf.Abs(g.transform.position.z - 15) < 0.2f)
-				.Select(g => g.GetComponent<EnemyDoing>()).FirstOrDefault();
+			EnemyDoing enemy = Engine.AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<EnemyAI_Base>() != null)
+				.Select(g => g.GetComponent<EnemyDoing>()).FirstOrDefault(e =>
+				{
+					Vector3 point = Find("WayPoint_" + e.GetComponent<EnemyAI_Base>().enemyWayPointID + "_2").transform.position;
+					return point.z == (far ? 25 : 15) && Vector3.Distance(e.transform.position, point) < 0.2f;
+				});
 			if (enemy != null) return enemy;
 		}
 		return null;
+	}
+
+	/// Holds a finger on Fire for a second.
+	static void HoldFire()
+	{
+		Rect fire = Find("Button_Fire").guiTexture.GetScreenRect();
+		Input.TouchDown(fire.x + fire.width / 2, fire.y + fire.height / 2);
+		Engine.Wait(1);
+		Input.TouchUp();
+		Engine.Frames(2);
+	}
+
+	/// Equips the main gun `item` with 60 bullets, as the store leaves it after buying.
+	static void EquipMainGun(int item)
+	{
+		ConstInstance.StoreItemData[0][item][1] = 2;
+		ConstInstance.StoreItemData[0][item][2] = 60;
+		ConstInstance.playerInfo.EquipmentIndex[0] = item;
 	}
 
 	/// Aims at a world point by a tap on the touch panel (the aim follows the touch, scaled by the sensitivity).
@@ -117,5 +139,50 @@ public class ShootingTests : LevelTests
 		Host.Click("Button_WeaponB");
 		Engine.Wait(0.5f);
 		Assert.Equal("30/150", Bullets("WeaponA"));
+	}
+
+	[Fact]
+	public void AnAutomaticGunFiresWhileHeldAndASingleShotGunOnce()
+	{
+		StartLevel(GameMode.Campaign, 0, 0);
+		Engine.Wait(3);
+		HoldFire();
+		int auto = int.Parse(Hud("TotalShot").Substring(3));
+		Assert.InRange(auto, 8, 11);
+		Host.Click("Button_WeaponA");
+		Engine.Wait(0.5f);
+		HoldFire();
+		Assert.Equal("TS:" + (auto + 1), Hud("TotalShot"));
+	}
+
+	/// A shotgun's pellets each lose damage with distance (28 - 1 a metre), down to the minimum damage of 10:
+	/// far off each pellet that hits does 10, near by less than 28 and more than 10.
+	[Fact]
+	public void PelletsLoseDamageWithDistanceDownToTheMinimum()
+	{
+		EquipMainGun(7);
+		StartLevel(GameMode.Campaign, 0, 0);
+		EnemyDoing far = WaitForEnemy(true);
+		float hp = far.HP;
+		for (int i = 0; i < 8 && far.HP == hp; i++)
+		{
+			AimAt(far.transform.position);
+			Host.Click("Button_Fire");
+			Assert.Equal("TS:" + (i + 1), Hud("TotalShot"));
+			Engine.Wait(0.7f);
+		}
+		float loss = hp - far.HP;
+		Assert.True(loss > 0 && loss % 10 == 0, "far: " + loss);
+
+		EnemyDoing near = WaitForEnemy();
+		hp = near.HP;
+		for (int i = 0; i < 8 && near.HP == hp; i++)
+		{
+			AimAt(near.transform.position);
+			Host.Click("Button_Fire");
+			Engine.Wait(0.7f);
+		}
+		loss = hp - near.HP;
+		Assert.True(loss > 0 && loss % 10 != 0 && loss % LevelData.Weapons_Data_List[0][7][5] != 0, "near: " + loss);
 	}
 }
