@@ -108,6 +108,15 @@ public static partial class Scenes
 		input.reloadAnimation.AddComponent<AnimatedTextureUV>();
 		input.aimTexture = new[] { Tex("Aim_WeaponA", 448, 288, 64, 64), Tex("Aim_WeaponB", 448, 288, 64, 64), Tex("Aim_Grenade", 448, 288, 64, 64) };
 		foreach (GUITexture aim in input.aimTexture) aim.gameObject.AddComponent<Paladin.Util.AdjustGUIOnScreenScript>();
+		// the scope of a sniper gun: a second camera over a 200 x 200 rect that follows the aim
+		input.sniperCamera = Obj("Sniper Camera", camera.transform).AddComponent<Camera>();
+		input.sniperCamera.pixelRect = new Rect(380, 220, 200, 200);
+		input.sniperCamera.gameObject.AddComponent<AdjustSniperCamera>();
+		input.sniperAimCurser = Tex("Aim_Sniper", 380, 220, 200, 200);
+		input.sniperAimCurser.gameObject.AddComponent<Paladin.Util.AdjustGUIOnScreenScript>();
+		input.sniperAimCurser_In = Tex("Aim_SniperInside", 380, 220, 200, 200, input.sniperAimCurser.transform);
+		input.sniperDummy = Obj("Sniper_Dummy", camera.transform);
+		input.sniperDummy.transform.localPosition = new Vector3(0, 0, 10);
 		input.weaponTips = Text("Weapon_Tips", 480, 560, "");
 		input.weaponTipsTexture = Tex("Weapon_TipsTexture", 280, 540, 400, 40);
 		input.layerMask = ~0;

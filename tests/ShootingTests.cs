@@ -185,4 +185,18 @@ public class ShootingTests : LevelTest
 		loss = hp - near.HP;
 		Assert.True(loss > 0 && loss % 10 != 0 && loss % LevelData.Weapons_Data_List[0][7][5] != 0, "near: " + loss);
 	}
+
+	[Fact]
+	public void ASniperGunAimsThroughItsScope()
+	{
+		EquipMainGun(9);
+		StartLevel(GameMode.Campaign, 0, 0);
+		EnemyDoing enemy = WaitForEnemy();
+		Assert.Contains(Host.Visible(), e => e.name == "Aim_Sniper");
+		Assert.DoesNotContain(Host.Visible(), e => e.name == "Aim_WeaponA");
+		AimAt(enemy.transform.position);
+		Host.Click("Button_Fire");
+		Assert.Equal("TH:1", Hud("TotalHit"));
+		Assert.Equal(0, enemy.HP);
+	}
 }
