@@ -37,17 +37,26 @@ public class LevelTests : LevelTest
 	[Fact]
 	public void CampaignLevelShowsItsWavesAndEnemiesWhoseAttacksHurtThePlayer()
 	{
+		// a Kevlar vest (durability 100, blocks 30%) bought and worn
+		ConstInstance.StoreItemData[3][0][1] = 2;
+		ConstInstance.StoreItemData[3][0][2] = 100;
+		ConstInstance.playerInfo.EquipmentIndex[3] = 0;
 		StartLevel(GameMode.Campaign, 0, 0);
 		Engine.Wait(1);
 		Assert.Equal("Lv:1-1", Hud("Level"));
 		Assert.Equal("W:1", Hud("Wave"));
 		Assert.Matches("^En:[12]$", Hud("Left"));
 		Assert.Equal("004", Hud("Kill"));
-		float bar = Find("HUD_HPBarFill").guiTexture.pixelInset.width;
+		Assert.Equal("100", Hud("Armor"));
+		float hpBar = Find("HUD_HPBarFill").guiTexture.pixelInset.width, armourBar = Find("HUD_ArmorBarFill").guiTexture.pixelInset.width;
 		for (int i = 0; i < 30 * 30 && Hud("HP") == "100"; i++) Engine.Step();
-		int hp = int.Parse(Hud("HP"));
-		Assert.InRange(hp, 80, 95);
-		Assert.Equal(bar * hp / 100, Find("HUD_HPBarFill").guiTexture.pixelInset.width, 2);
+		PlayerInfo player = ConstInstance.playerInfo;
+		Assert.Equal(5 * 0.7f, 100 - player.hp, 3);
+		Assert.Equal(5 * 0.3f, 100 - player.defent, 3);
+		Assert.Equal(player.hp.ToString("000"), Hud("HP"));
+		Assert.Equal(player.defent.ToString("000"), Hud("Armor"));
+		Assert.Equal(hpBar * player.hp / 100, Find("HUD_HPBarFill").guiTexture.pixelInset.width, 2);
+		Assert.Equal(armourBar * player.defent / 100, Find("HUD_ArmorBarFill").guiTexture.pixelInset.width, 2);
 		Assert.Contains(GameObject.FindGameObjectsWithTag("Tag_Enemy"), e => e.GetComponent<EnemyAI_Base>() != null
 			&& Vector3.Distance(e.transform.position, Find("WayPoint_" + e.GetComponent<EnemyAI_Base>().enemyWayPointID + "_2").transform.position) < 0.2f);
 	}
