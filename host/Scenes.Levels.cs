@@ -143,7 +143,7 @@ public static partial class Scenes
 		control.menuTextures = new[] { Tex("Button_Menu", 880, 560, 60, 60) };
 		control.showStageLevelDummy = Obj("StageWordDummy", camera.transform).transform;
 		control.showStageLevelDummy.localPosition = new Vector3(0, 0, 5);
-		control.showStageLevelObject = new[] { "Ready", "SurvivalReady", "Fail", "Clear", "Help" }.Select(StageWord).ToArray();
+		control.showStageLevelObject = new[] { "Ready", "SurvivalReady", "Fail", "Clear" }.Select(StageWord).Concat(new[] { Engine.BuildAsset(HelpPrefab) }).ToArray();
 
 		LevelPages(player, control);
 
@@ -217,6 +217,17 @@ public static partial class Scenes
 			word.AddComponent<RemoverMyObject>().removeTime = 2;
 			return word;
 		});
+	}
+
+	/// The help shown before the first levels: a tap takes it away and shows READY.
+	static GameObject HelpPrefab()
+	{
+		GameObject help = Obj("StageHelp");
+		ShowHelpInfo info = help.AddComponent<ShowHelpInfo>();
+		info.blackGround = Tex("Help_Black", 0, 0, 960, 640, help.transform);
+		info.helpInfoBG = Tex("Help_Info", 130, 120, 700, 440, help.transform);
+		info.tipWord = Tex("Help_TouchToStart", 330, 60, 300, 50, help.transform);
+		return help;
 	}
 
 	/// The result, pause (with the options page), store, revive, unlock and rating pages of a level.

@@ -19,15 +19,28 @@ public abstract class LevelTest : GameTest
 		ConstInstance.subLevelSelectIndex = sub;
 		Application.LoadLevel(ConstInstance.mainLevelName[(int)mode][stage]);
 		WaitForScene(ConstInstance.mainLevelName[(int)mode][stage]);
+		Engine.Frames(2);
+		if (Find("StageHelp(Clone)") != null)
+		{
+			Engine.Wait(1);
+			Host.Tap(480, 600);
+			Engine.Wait(1);
+		}
 		return Find("Player").GetComponent<GameControl>();
 	}
 
 	protected static string Hud(string name) { return Find("HUD_" + name).guiText.text; }
 
-	/// Runs until the result page shows (at most `seconds`).
-	protected static void WaitForResult(float seconds = 200)
+	/// Runs until the result page shows (at most `seconds`), after the stage word ("Clear" or "Fail") if one is given.
+	protected static void WaitForResult(float seconds = 200, string word = null)
 	{
-		for (int i = 0; i < seconds * 30 && !Find("GameResultPage").activeSelf; i++) Engine.Step();
+		bool shown = word == null;
+		for (int i = 0; i < seconds * 30 && !Find("GameResultPage").activeSelf; i++)
+		{
+			Engine.Step();
+			shown |= Find("StageWord_" + word + "(Clone)") != null;
+		}
+		Assert.True(shown);
 		Assert.True(Find("GameResultPage").activeSelf);
 	}
 }
@@ -42,7 +55,13 @@ public class LevelTests : LevelTest
 		ConstInstance.StoreItemData[3][0][2] = 100;
 		ConstInstance.playerInfo.EquipmentIndex[3] = 0;
 		StartLevel(GameMode.Campaign, 0, 0);
+		Assert.Equal(2, ConstInstance.playerInfo.showHelpCnt);
+		GameObject word = Find("StageWord_Ready(Clone)");
+		Assert.Equal(2, Engine.AllObjects().Count(g => g.name == "Digit_1(Clone)" && g.transform.root == word.transform));
+		Engine.Wait(1.5f);
+		Assert.DoesNotContain(Engine.AllObjects(), g => g.activeInHierarchy && g.GetComponent<EnemyAI_Base>() != null);
 		Engine.Wait(1);
+		Assert.True(word == null);
 		Assert.Equal("Lv:1-1", Hud("Level"));
 		Assert.Equal("W:1", Hud("Wave"));
 		Assert.Matches("^En:[12]$", Hud("Left"));
@@ -65,7 +84,7 @@ public class LevelTests : LevelTest
 	public void ClearingEveryWaveScoresTheLevelAndUnlocksTheNextSubLevel()
 	{
 		StartLevel(GameMode.Campaign, 0, 0);
-		WaitForResult();
+		WaitForResult(200, "Clear");
 		Assert.Equal("W:3", Hud("Wave"));
 		Assert.Equal("000", Hud("Kill"));
 		Assert.Contains("Result_Clear", Find("Result_Title").guiTexture.texture.name);
@@ -85,7 +104,7 @@ public class LevelTests : LevelTest
 	public void AtZeroHitPointsTheLevelFailsWithNoStarsAndNothingUnlocked()
 	{
 		StartLevel(GameMode.Campaign, 7, 0);
-		WaitForResult();
+		WaitForResult(200, "Fail");
 		Assert.Equal("000", Hud("HP"));
 		Assert.Contains("Result_Fail", Find("Result_Title").guiTexture.texture.name);
 		Assert.False(Find("Result_Star0").guiTexture.enabled);
