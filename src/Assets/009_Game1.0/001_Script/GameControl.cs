@@ -437,7 +437,7 @@ public class GameControl : GameControlBase
 				}
 				wave_enemys.Add(enemys[i]);
 				
-				((int[])usedModel[i])[enemy_data[LevelData.ENEMY_DATA_MODEL_ID]] = 1;
+				((int[])usedModel[i])[LevelData.getEnemyData(enemys[i])[LevelData.ENEMY_DATA_MODEL_ID]] = 1;
 			}
 		}
 
@@ -952,7 +952,7 @@ public class GameControl : GameControlBase
 
 		var pointer = 0;
 		var i = 0;
-		for( i = 5; i < 7; i++){
+		for( i = 7; i < 9; i++){
 			for(int j = 0; j < LevelData.DropItemWeight[(int)ConstInstance.gameMode][i]; j++){					
 				drop[pointer] = i;
 				pointer++;

@@ -1,0 +1,202 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ShootingTests : LevelTest
+{
+	/// Waits until an enemy stands at its attack point 15 m away (or, far, 25 m away), and returns it.
+	static EnemyDoing WaitForEnemy(bool far = false)
+	{
+		for (int i = 0; i < 60 * 30; i++)
+		{
+			Engine.Step();
+			EnemyDoing enemy = Engine.AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<EnemyAI_Base>() != null)
+				.Select(g => g.GetComponent<EnemyDoing>()).FirstOrDefault(e =>
+				{
+					Vector3 point = Find("WayPoint_" + e.GetComponent<EnemyAI_Base>().enemyWayPointID + "_2").transform.position;
+					return point.z == (far ? 25 : 15) && Vector3.Distance(e.transform.position, point) < 0.2f;
+				});
+			if (enemy != null) return enemy;
+		}
+		return null;
+	}
+
+	/// Holds a finger on Fire for a second.
+	static void HoldFire()
+	{
+		Rect fire = Find("Button_Fire").guiTexture.GetScreenRect();
+		Input.TouchDown(fire.x + fire.width / 2, fire.y + fire.height / 2);
+		Engine.Wait(1);
+		Input.TouchUp();
+		Engine.Frames(2);
+	}
+
+	/// Equips the main gun `item` with 60 bullets, as the store leaves it after buying.
+	static void EquipMainGun(int item)
+	{
+		ConstInstance.StoreItemData[0][item][1] = 2;
+		ConstInstance.StoreItemData[0][item][2] = 60;
+		ConstInstance.playerInfo.EquipmentIndex[0] = item;
+	}
+
+	/// Aims at a world point by a tap on the touch panel (the aim follows the touch, scaled by the sensitivity).
+	static void AimAt(Vector3 point)
+	{
+		Vector3 screen = Camera.main.WorldToScreenPoint(point);
+		float scale = 960 / Find("Touch_Panel").guiTexture.pixelInset.width;
+		Host.Tap(screen.x / scale, screen.y / scale);
+	}
+
+	static string Bullets(string weapon) { return Find("Bullet_" + weapon).guiText.text; }
+
+	[Fact]
+	public void FireAtAnEnemyCountsAShotAndAHitAndEnoughHitsKillIt()
+	{
+		StartLevel(GameMode.Campaign, 0, 0);
+		EnemyDoing enemy = WaitForEnemy();
+		float hp = enemy.HP;
+		string left = Hud("Left"), total = Hud("Kill");
+		AimAt(enemy.transform.position);
+		Host.Click("Button_Fire");
+		Assert.Equal("TS:1", Hud("TotalShot"));
+		Assert.Equal("TH:1", Hud("TotalHit"));
+		Assert.Equal("HR:100%", Hud("HitRate"));
+		Assert.Equal(hp - LevelData.Weapons_Data_List[0][0][5], enemy.HP);
+		Assert.Equal("29/150", Bullets("WeaponA"));
+
+		int[] row = LevelData.getLevelData();
+		int type = Enumerable.Range(0, row[4]).First(t => row[5 + t * 7] == enemy.GetComponent<EnemyAI_Base>().enemyID);
+		for (int i = 0; i < 10 && enemy.HP > 0; i++) Host.Click("Button_Fire");
+		Assert.Equal(0, enemy.HP);
+		Assert.Equal("En:" + (int.Parse(left.Substring(3)) - 1), Hud("Left"));
+		Assert.Equal((int.Parse(total) - 1).ToString("000"), Hud("Kill"));
+		Assert.Equal(1, ConstInstance.playerInfo.getResult()[2]);
+		Assert.Equal(row[5 + type * 7 + 5], ConstInstance.playerInfo.killScore);
+		Assert.Equal(row[5 + type * 7 + 6], ConstInstance.playerInfo.killMoney);
+	}
+
+	[Fact]
+	public void AShotAtTheHeadCountsAHeadshotForDoubleDamageAndAShotAtNothingOnlyAShot()
+	{
+		StartLevel(GameMode.Campaign, 0, 0);
+		EnemyDoing enemy = WaitForEnemy();
+		float hp = enemy.HP;
+		AimAt(enemy.transform.Find("head").position);
+		Host.Click("Button_Fire");
+		Assert.Equal("HS:1", Hud("HeadShot"));
+		Assert.Equal(hp - 2 * LevelData.Weapons_Data_List[0][0][5], enemy.HP);
+
+		AimAt(enemy.transform.position + new Vector3(0, 8, 0));
+		Host.Click("Button_Fire");
+		Assert.Equal("TS:2", Hud("TotalShot"));
+		Assert.Equal("TH:1", Hud("TotalHit"));
+		Assert.Equal("HR:50%", Hud("HitRate"));
+		Assert.Equal("HS:1", Hud("HeadShot"));
+	}
+
+	[Fact]
+	public void ReloadRefillsTheMagazineFromTheReserveAfterTheReloadTime()
+	{
+		StartLevel(GameMode.Campaign, 0, 0);
+		Engine.Wait(3);
+		for (int i = 0; i < 3; i++) Host.Click("Button_Fire");
+		Assert.Equal("27/150", Bullets("WeaponA"));
+		Host.Click("Button_Reload");
+		Engine.Wait(LevelData.Weapons_Data_List[0][0][7] - 0.3f);
+		Assert.Equal("27/150", Bullets("WeaponA"));
+		Engine.Wait(0.5f);
+		Assert.Equal("30/147", Bullets("WeaponA"));
+	}
+
+	[Fact]
+	public void AnEmptyMagazineWithNoReserveFiresNothing()
+	{
+		ConstInstance.StoreItemData[0][0][2] = 2;
+		ConstInstance.StoreItemData[1][0][2] = 0;
+		StartLevel(GameMode.Campaign, 0, 0);
+		Engine.Wait(3);
+		Assert.Equal("2/0", Bullets("WeaponA"));
+		for (int i = 0; i < 4; i++) Host.Click("Button_Fire");
+		Assert.Equal("0/0", Bullets("WeaponA"));
+		Assert.Equal("TS:2", Hud("TotalShot"));
+	}
+
+	[Fact]
+	public void WeaponButtonSwitchesTheGunItsAimAndItsCounts()
+	{
+		StartLevel(GameMode.Campaign, 0, 0);
+		Engine.Wait(3);
+		Host.Click("Button_WeaponA");
+		Engine.Wait(0.5f);
+		Assert.Contains(Host.Visible(), e => e.name == "Button_WeaponB");
+		Assert.DoesNotContain(Host.Visible(), e => e.name == "Button_WeaponA" || e.name == "Aim_WeaponA");
+		Assert.Contains(Host.Visible(), e => e.name == "Aim_WeaponB");
+		int magazine = (int)LevelData.Weapons_Data_List[1][0][0];
+		Assert.StartsWith(magazine + "/", Bullets("WeaponB"));
+		Host.Click("Button_Fire");
+		Assert.StartsWith(magazine - 1 + "/", Bullets("WeaponB"));
+		Assert.Equal("TS:1", Hud("TotalShot"));
+		Host.Click("Button_WeaponB");
+		Engine.Wait(0.5f);
+		Assert.Equal("30/150", Bullets("WeaponA"));
+	}
+
+	[Fact]
+	public void AnAutomaticGunFiresWhileHeldAndASingleShotGunOnce()
+	{
+		StartLevel(GameMode.Campaign, 0, 0);
+		Engine.Wait(3);
+		HoldFire();
+		int auto = int.Parse(Hud("TotalShot").Substring(3));
+		Assert.InRange(auto, 8, 11);
+		Host.Click("Button_WeaponA");
+		Engine.Wait(0.5f);
+		HoldFire();
+		Assert.Equal("TS:" + (auto + 1), Hud("TotalShot"));
+	}
+
+	/// A shotgun's pellets each lose damage with distance (28 - 1 a metre), down to the minimum damage of 10:
+	/// far off each pellet that hits does 10, near by less than 28 and more than 10.
+	[Fact]
+	public void PelletsLoseDamageWithDistanceDownToTheMinimum()
+	{
+		EquipMainGun(7);
+		StartLevel(GameMode.Campaign, 0, 0);
+		EnemyDoing far = WaitForEnemy(true);
+		float hp = far.HP;
+		for (int i = 0; i < 8 && far.HP == hp; i++)
+		{
+			AimAt(far.transform.position);
+			Host.Click("Button_Fire");
+			Assert.Equal("TS:" + (i + 1), Hud("TotalShot"));
+			Engine.Wait(0.7f);
+		}
+		float loss = hp - far.HP;
+		Assert.True(loss > 0 && loss % 10 == 0, "far: " + loss);
+
+		EnemyDoing near = WaitForEnemy();
+		hp = near.HP;
+		for (int i = 0; i < 8 && near.HP == hp; i++)
+		{
+			AimAt(near.transform.position);
+			Host.Click("Button_Fire");
+			Engine.Wait(0.7f);
+		}
+		loss = hp - near.HP;
+		Assert.True(loss > 0 && loss % 10 != 0 && loss % LevelData.Weapons_Data_List[0][7][5] != 0, "near: " + loss);
+	}
+
+	[Fact]
+	public void ASniperGunAimsThroughItsScope()
+	{
+		EquipMainGun(9);
+		StartLevel(GameMode.Campaign, 0, 0);
+		EnemyDoing enemy = WaitForEnemy();
+		Assert.Contains(Host.Visible(), e => e.name == "Aim_Sniper");
+		Assert.DoesNotContain(Host.Visible(), e => e.name == "Aim_WeaponA");
+		AimAt(enemy.transform.position);
+		Host.Click("Button_Fire");
+		Assert.Equal("TH:1", Hud("TotalHit"));
+		Assert.Equal(0, enemy.HP);
+	}
+}
