@@ -4,8 +4,9 @@ using Xunit;
 
 public class ShootingTests : LevelTest
 {
-	/// Waits until an enemy stands at its attack point 15 m away (or, far, 25 m away), and returns it.
-	static EnemyDoing WaitForEnemy(bool far = false)
+	/// Waits until an enemy stands at its attack point 15 m away (or, far, 25 m away; or, central, at any
+	/// distance away from the screen's edges), and returns it.
+	static EnemyDoing WaitForEnemy(bool far = false, bool central = false)
 	{
 		for (int i = 0; i < 60 * 30; i++)
 		{
@@ -14,10 +15,11 @@ public class ShootingTests : LevelTest
 				.Select(g => g.GetComponent<EnemyDoing>()).FirstOrDefault(e =>
 				{
 					Vector3 point = Find("WayPoint_" + e.GetComponent<EnemyAI_Base>().enemyWayPointID + "_2").transform.position;
-					return point.z == (far ? 25 : 15) && Vector3.Distance(e.transform.position, point) < 0.2f;
+					return (central ? Mathf.Abs(point.x) < 8 : point.z == (far ? 25 : 15)) && Vector3.Distance(e.transform.position, point) < 0.2f;
 				});
 			if (enemy != null) return enemy;
 		}
+		Assert.Fail("no enemy at its attack point");
 		return null;
 	}
 
@@ -191,7 +193,7 @@ public class ShootingTests : LevelTest
 	{
 		EquipMainGun(9);
 		StartLevel(GameMode.Campaign, 0, 0);
-		EnemyDoing enemy = WaitForEnemy();
+		EnemyDoing enemy = WaitForEnemy(false, true);
 		Assert.Contains(Host.Visible(), e => e.name == "Aim_Sniper");
 		Assert.DoesNotContain(Host.Visible(), e => e.name == "Aim_WeaponA");
 		AimAt(enemy.transform.position);
