@@ -65,6 +65,7 @@ public class ShootingTests : LevelTest
 		Assert.Equal("HR:100%", Hud("HitRate"));
 		Assert.Equal(hp - LevelData.Weapons_Data_List[0][0][5], enemy.HP);
 		Assert.Equal("29/150", Bullets("WeaponA"));
+		Assert.Equal("Sound/FireA", Find("MyFireSound").audio.clip.name);
 
 		int[] row = LevelData.getLevelData();
 		int type = Enumerable.Range(0, row[4]).First(t => row[5 + t * 7] == enemy.GetComponent<EnemyAI_Base>().enemyID);
@@ -200,5 +201,21 @@ public class ShootingTests : LevelTest
 		Host.Click("Button_Fire");
 		Assert.Equal("TH:1", Hud("TotalHit"));
 		Assert.Equal(0, enemy.HP);
+	}
+
+	/// In Relative mode the aim moves with the finger's drag anywhere on the screen, by the saved sensitivity.
+	[Fact]
+	public void InRelativeModeADragMovesTheAim()
+	{
+		ConstInstance.GameSettings[0] = (int)Game_Control.Relative;
+		ConstInstance.GameSettings[6] = 100;
+		ConstInstance.GameSettings[7] = 0;
+		StartLevel(GameMode.Campaign, 0, 0);
+		Engine.Wait(3);
+		Rect aim = Find("Aim_WeaponA").guiTexture.pixelInset;
+		Host.Drag(300, 500, 400, 500);
+		Rect moved = Find("Aim_WeaponA").guiTexture.pixelInset;
+		Assert.InRange(moved.x - aim.x, 100, 400);
+		Assert.Equal(aim.y, moved.y, 1);
 	}
 }
