@@ -218,4 +218,20 @@ public class ShootingTests : LevelTest
 		Assert.InRange(moved.x - aim.x, 100, 400);
 		Assert.Equal(aim.y, moved.y, 1);
 	}
+
+	/// Below the High effect level a killed enemy plays its death clip, then goes.
+	[Fact]
+	public void BelowHighEffectsAKilledEnemyPlaysItsDeathThenGoes()
+	{
+		ConstInstance.GameSettings[3] = (int)Effect_Level.Normal;
+		StartLevel(GameMode.Campaign, 0, 0);
+		EnemyDoing enemy = WaitForEnemy();
+		AimAt(enemy.transform.position);
+		for (int i = 0; i < 10 && enemy.HP > 0; i++) Host.Click("Button_Fire");
+		Assert.Equal(1, ConstInstance.playerInfo.getResult()[2]);
+		Assert.Null(enemy.GetComponent<EnemyAI_Base>());
+		Assert.True(enemy.animation.IsPlaying("dead_1") || enemy.animation.IsPlaying("dead_2"));
+		Engine.Wait(1.5f);
+		Assert.True(enemy == null);
+	}
 }
