@@ -4,8 +4,9 @@ using Xunit;
 
 public class ShootingTests : LevelTest
 {
-	/// Waits until an enemy stands at its attack point 15 m away (or, far, 25 m away), and returns it.
-	static EnemyDoing WaitForEnemy(bool far = false)
+	/// Waits until an enemy stands at its attack point 15 m away (or, far, 25 m away; or, central, at any
+	/// distance away from the screen's edges), and returns it.
+	static EnemyDoing WaitForEnemy(bool far = false, bool central = false)
 	{
 		for (int i = 0; i < 60 * 30; i++)
 		{
@@ -14,10 +15,11 @@ public class ShootingTests : LevelTest
 				.Select(g => g.GetComponent<EnemyDoing>()).FirstOrDefault(e =>
 				{
 					Vector3 point = Find("WayPoint_" + e.GetComponent<EnemyAI_Base>().enemyWayPointID + "_2").transform.position;
-					return point.z == (far ? 25 : 15) && Vector3.Distance(e.transform.position, point) < 0.2f;
+					return (central ? Mathf.Abs(point.x) < 8 : point.z == (far ? 25 : 15)) && Vector3.Distance(e.transform.position, point) < 0.2f;
 				});
 			if (enemy != null) return enemy;
 		}
+		Assert.Fail("no enemy at its attack point");
 		return null;
 	}
 
@@ -63,6 +65,7 @@ public class ShootingTests : LevelTest
 		Assert.Equal("HR:100%", Hud("HitRate"));
 		Assert.Equal(hp - LevelData.Weapons_Data_List[0][0][5], enemy.HP);
 		Assert.Equal("29/150", Bullets("WeaponA"));
+		Assert.Equal("Sound/FireA", Find("MyFireSound").audio.clip.name);
 
 		int[] row = LevelData.getLevelData();
 		int type = Enumerable.Range(0, row[4]).First(t => row[5 + t * 7] == enemy.GetComponent<EnemyAI_Base>().enemyID);
@@ -191,12 +194,44 @@ public class ShootingTests : LevelTest
 	{
 		EquipMainGun(9);
 		StartLevel(GameMode.Campaign, 0, 0);
-		EnemyDoing enemy = WaitForEnemy();
+		EnemyDoing enemy = WaitForEnemy(false, true);
 		Assert.Contains(Host.Visible(), e => e.name == "Aim_Sniper");
 		Assert.DoesNotContain(Host.Visible(), e => e.name == "Aim_WeaponA");
 		AimAt(enemy.transform.position);
 		Host.Click("Button_Fire");
 		Assert.Equal("TH:1", Hud("TotalHit"));
 		Assert.Equal(0, enemy.HP);
+	}
+
+	/// In Relative mode the aim moves with the finger's drag anywhere on the screen, by the saved sensitivity.
+	[Fact]
+	public void InRelativeModeADragMovesTheAim()
+	{
+		ConstInstance.GameSettings[0] = (int)Game_Control.Relative;
+		ConstInstance.GameSettings[6] = 100;
+		ConstInstance.GameSettings[7] = 0;
+		StartLevel(GameMode.Campaign, 0, 0);
+		Engine.Wait(3);
+		Rect aim = Find("Aim_WeaponA").guiTexture.pixelInset;
+		Host.Drag(300, 500, 400, 500);
+		Rect moved = Find("Aim_WeaponA").guiTexture.pixelInset;
+		Assert.InRange(moved.x - aim.x, 100, 400);
+		Assert.Equal(aim.y, moved.y, 1);
+	}
+
+	/// Below the High effect level a killed enemy plays its death clip, then goes.
+	[Fact]
+	public void BelowHighEffectsAKilledEnemyPlaysItsDeathThenGoes()
+	{
+		ConstInstance.GameSettings[3] = (int)Effect_Level.Normal;
+		StartLevel(GameMode.Campaign, 0, 0);
+		EnemyDoing enemy = WaitForEnemy();
+		AimAt(enemy.transform.position);
+		for (int i = 0; i < 10 && enemy.HP > 0; i++) Host.Click("Button_Fire");
+		Assert.Equal(1, ConstInstance.playerInfo.getResult()[2]);
+		Assert.Null(enemy.GetComponent<EnemyAI_Base>());
+		Assert.True(enemy.animation.IsPlaying("dead_1") || enemy.animation.IsPlaying("dead_2"));
+		Engine.Wait(1.5f);
+		Assert.True(enemy == null);
 	}
 }
