@@ -51,6 +51,7 @@ namespace UnityEngine
             deferDepth = assetDepth = 0;
             QuitRequested = false;
             Time.Reset();
+            Random.InitState(1);
             Input.Reset();
             Resources.Reset();
             AudioListener.pause = false;
