@@ -26,7 +26,6 @@ namespace UnityEngine
         public float time;
         public float speed = 1f;
         public float length { get { return clip.length; } }
-        public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
         /// Default follows the Animation's wrapMode (itself Default: play once).
         public WrapMode wrapMode { get { return mode; } set { mode = value; } }
         internal WrapMode Effective { get { WrapMode m = mode != WrapMode.Default ? mode : owner.wrapMode; return m == WrapMode.Default ? WrapMode.Once : m; } }

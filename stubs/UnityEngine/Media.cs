@@ -23,7 +23,6 @@ namespace UnityEngine
             pixels = new Color[width * height];
         }
         public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
-        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
         public void Apply() { }
     }
 
@@ -78,8 +77,6 @@ namespace UnityEngine
                 return looping || t < playing.length;
             }
         }
-        /// The clip heard last (Play or PlayOneShot).
-        public AudioClip lastPlayed { get { return playing; } }
 
         public void Play() { Play(0UL); }
         public void Play(ulong delaySamples) { Start(clip, loop, delaySamples / 44100f); }

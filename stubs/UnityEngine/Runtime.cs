@@ -60,22 +60,19 @@ namespace UnityEngine
     public static class Input
     {
         static readonly List<Touch> touchList = new List<Touch>();
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         static bool mouseHeld, mouseDown, mouseUp;
 
         public static int touchCount { get { return touchList.Count; } }
         public static Touch[] touches { get { return touchList.ToArray(); } }
         public static Touch GetTouch(int index) { return touchList[index]; }
         public static Vector3 mousePosition { get; private set; }
-        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
         public static bool GetKey(KeyCode key) { return key == KeyCode.Mouse0 ? mouseHeld : held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Mouse0 ? mouseDown : down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Mouse0 ? mouseUp : up.Contains(key); }
         /// Unity's default input axes: "Fire1" is the left mouse button; no other button is ever pressed here.
         public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && mouseDown; }
-        public static bool anyKey { get { return held.Count > 0 || mouseHeld; } }
         public static bool anyKeyDown { get { return down.Count > 0 || mouseDown; } }
 
         /// Puts finger `finger` down at a screen point (pixels, origin bottom-left); finger 0 is also the mouse.
@@ -110,7 +107,7 @@ namespace UnityEngine
         }
         public static void PressKey(KeyCode key) { if (held.Add(key)) down.Add(key); }
         internal static List<KeyCode> KeysDown() { return down.ToList(); }
-        public static void ReleaseKey(KeyCode key) { if (held.Remove(key)) up.Add(key); }
+        public static void ReleaseKey(KeyCode key) { held.Remove(key); }
 
         internal static void EndFrame()
         {
@@ -122,12 +119,12 @@ namespace UnityEngine
                 t.deltaPosition = Vector2.zero;
                 touchList[i] = t;
             }
-            down.Clear(); up.Clear();
+            down.Clear();
             mouseDown = mouseUp = false;
         }
         internal static void Reset()
         {
-            touchList.Clear(); held.Clear(); down.Clear(); up.Clear();
+            touchList.Clear(); held.Clear(); down.Clear();
             mouseHeld = mouseDown = mouseUp = false;
             mousePosition = Vector3.zero;
         }
