@@ -144,7 +144,7 @@ public static partial class Scenes
     static void MainMenuScene()
     {
         Tex("MainMenu_Background", 0, 0, 960, 640);
-        GUITexture title = Tex("MainMenu_Title", 180, 400, 600, 200);
+        Tex("MainMenu_Title", 180, 400, 600, 200);
 
         MusicObject music = Obj("MainMenu_Music").AddComponent<MusicObject>();
         music.Clips = new[] { Art<AudioClip>("Sound/MainMenu") };
@@ -152,9 +152,6 @@ public static partial class Scenes
         music.playOnAwake = false;
 
         Obj("LoadMainButtonScene").AddComponent<LoadMainButtonScene>().musicScript = music;
-
-        LoadingEffect effect = Tex("MainMenu_TouchToStart", 330, 60, 300, 50).gameObject.AddComponent<LoadingEffect>();
-        effect.buttonObject = new[] { title };
 
         Tex("GameRatings_KR", 0, 0, 960, 640).gameObject.AddComponent<GameRatings_KR>();
     }
@@ -173,6 +170,10 @@ public static partial class Scenes
         handler.buttonTextures[(int)MMH_UI.RemoveAD] = Tex("Button_RemoveAD", 660, 40, 100, 100);
         handler.buttonTextures[(int)MMH_UI.MoreCash] = Tex("Button_MoreCash", 780, 500, 140, 100);
         handler.buttonTextures[(int)MMH_UI.Quit] = Tex("Button_Quit", 820, 40, 100, 100);
+
+        LoadingEffect effect = Tex("MainMenu_TouchToStart", 330, 60, 300, 50).gameObject.AddComponent<LoadingEffect>();
+        effect.pMainScript = handler;
+        effect.buttonObject = handler.buttonTextures.Where(t => t != null).Append(handler.aboutButtonTexture).ToArray();
 
         handler.aboutPage = Page("AboutPage", page =>
         {

@@ -62,25 +62,27 @@ public class BootTests : GameTest
     public void TheMenuBlinksOnTheFirstVisitOnly()
     {
         WaitForScene("MainMenu");
-        GUITexture title = Find("MainMenu_Title").guiTexture;
+        Engine.Frames(1);
+        GUITexture play = Find("Button_Play").guiTexture;
         GUITexture blink = Find("MainMenu_TouchToStart").guiTexture;
         float least = 1, most = 0;
-        for (int i = 0; i < 150; i++)
+        for (int i = 0; i < 140; i++)
         {
             Engine.Step();
-            Assert.False(title.enabled);
+            Assert.False(play.enabled);
             least = Mathf.Min(least, blink.color.a);
             most = Mathf.Max(most, blink.color.a);
         }
         Assert.True(least < 0.1f && most > 0.9f);
+        Assert.Throws<System.ArgumentException>(() => Host.Click("Button_Play"));
         Engine.Wait(1.5f);
-        Assert.True(title.enabled);
+        Assert.True(play.enabled);
         Engine.Wait(1);
         Assert.Null(Find("MainMenu_TouchToStart"));
 
         Application.LoadLevel("MainMenu");
-        Engine.Frames(2);
-        Assert.True(Find("MainMenu_Title").guiTexture.enabled);
+        Engine.Frames(3);
+        Assert.True(Find("Button_Play").guiTexture.enabled);
         Engine.Wait(1.2f);
         Assert.Null(Find("MainMenu_TouchToStart"));
     }
