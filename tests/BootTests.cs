@@ -59,6 +59,19 @@ public class BootTests : GameTest
     }
 
     [Fact]
+    public void EachStartOfTheProgramDrawsOtherRandomNumbers()
+    {
+        string[] draws = new string[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Engine.Reset();
+            Host.Start();
+            draws[i] = string.Join(",", Enumerable.Range(0, 4).Select(_ => Random.Range(0, 1000)));
+        }
+        Assert.NotEqual(draws[0], draws[1]);
+    }
+
+    [Fact]
     public void TheMenuBlinksOnTheFirstVisitOnly()
     {
         WaitForScene("MainMenu");

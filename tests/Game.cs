@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
     protected void Restart(params string[] settings)
     {
         Engine.Reset();
+        UnityEngine.Random.InitState(1); // the same draws on every test run
         foreach (var (field, value) in Initial.Value)
         {
             object now = field.GetValue(null);

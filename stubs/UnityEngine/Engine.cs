@@ -51,7 +51,7 @@ namespace UnityEngine
             deferDepth = assetDepth = 0;
             QuitRequested = false;
             Time.Reset();
-            Random.InitState(1);
+            Random.InitState((int)DateTime.Now.Ticks);
             Input.Reset();
             Resources.Reset();
             AudioListener.pause = false;

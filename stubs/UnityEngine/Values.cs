@@ -207,7 +207,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random(1);
+        // Seeded from the clock when the program starts, as Unity's player is.
+        static System.Random rng = new System.Random((int)DateTime.Now.Ticks);
         public static void InitState(int seed) { rng = new System.Random(seed); }
         public static float value { get { return (float)rng.NextDouble(); } }
         /// Float range: min and max both included; int range: max excluded.
