@@ -21,6 +21,7 @@ public static class Program
             return 2;
         }
         Engine.OnEvent = e => Console.WriteLine("* " + e);
+        Scenes.StartGameServer();
         Host.Start();
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)

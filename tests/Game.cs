@@ -13,10 +13,13 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     protected readonly string saveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    /// The Korean game server of this test, on a free loopback port.
+    protected readonly GameServer server = new GameServer(0);
 
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saveDir);
+        Environment.SetEnvironmentVariable("WWW_HOST_MAP", server.HostMap);
         _ = Initial.Value;
         Restart();
     }
@@ -88,6 +91,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        server.Dispose();
         Assert.Empty(Engine.Errors);
         if (Directory.Exists(saveDir)) Directory.Delete(saveDir, true);
     }

@@ -113,7 +113,8 @@ namespace UnityEngine
 
         static void Pass(System.Action<string> send, EventType type, Vector2 mouse, KeyCode key = KeyCode.None)
         {
-            Event.current = new Event { type = type, mousePosition = mouse, keyCode = key };
+            char digit = key >= KeyCode.Alpha0 && key <= KeyCode.Alpha9 ? (char)('0' + (key - KeyCode.Alpha0)) : '\0';
+            Event.current = new Event { type = type, mousePosition = mouse, keyCode = key, character = digit };
             GUILayout.Begin();
             send("OnGUI");
         }

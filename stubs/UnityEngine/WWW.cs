@@ -1,7 +1,8 @@
 // Stand-in for the Unity 4 engine's WWW download: a real HTTP GET. The setting WWW_HOST_MAP (environment
 // variable, e.g. `gameapi.example=127.0.0.1:18080`, several separated by `,` or `;`) points a host name that the
 // code names at another host and port. A coroutine that yields a WWW goes on when it is done; the frame waits
-// for the answer, so in game time a download takes one frame.
+// for the answer, so in game time a download takes one frame. It waits at most 2 s of real time: a server that takes
+// longer answers in a later frame, while the game's time goes on as it does on the device.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -14,6 +15,7 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Task task;
         string body, failure;
+        bool waited;
 
         public WWW(string url)
         {
@@ -40,11 +42,15 @@ namespace UnityEngine
             catch (Exception e) { failure = e.InnerException?.Message ?? e.Message; }
         }
 
-        /// Waits for the answer (the HTTP timeout bounds it).
+        /// Waits for the answer, the first time it is asked (at most 2 s).
         internal bool Finish()
         {
-            try { task.Wait(); } catch (AggregateException) { }
-            return true;
+            if (!waited)
+            {
+                waited = true;
+                try { task.Wait(TimeSpan.FromSeconds(2)); } catch (AggregateException) { }
+            }
+            return task.IsCompleted;
         }
 
         static string MapHost(string url)

@@ -16,10 +16,14 @@ public class MainMenuHandler : MonoBehaviour
 	public GameObject removeAdsPagePrefab;
 	// The first-buy pack (FENC builds; it removes itself in the others).
 	public FirstBuyHandler firstBuyPage;
+	// ko_KR: the game server's panel, and the ranking, gift box and VIP code entries (serverButtonTextures 0, 1, 2).
+	public ConnectionPage connectionPage;
+	public GUITexture[] serverButtonTextures = new GUITexture[3];
 	public float fadeTime = 0.5f;
 
 	private CustomButton[] menuButtons;
 	private CustomButton aboutButton;
+	private CustomButton[] serverButtons;
 	private AudioDynamicObject playSoundScript;
 	private AudioSource myAudioSource;
 	private bool isPause = false;
@@ -32,6 +36,10 @@ public class MainMenuHandler : MonoBehaviour
 				menuButtons[i] = new CustomButton(buttonTextures[i]);
 		if (aboutButtonTexture != null)
 			aboutButton = new CustomButton(aboutButtonTexture);
+		serverButtons = new CustomButton[serverButtonTextures.Length];
+		for (int i = 0; i < serverButtons.Length; i++)
+			if (serverButtonTextures[i] != null)
+				serverButtons[i] = new CustomButton(serverButtonTextures[i]);
 		playSoundScript = GetComponent(typeof(AudioDynamicObject)) as AudioDynamicObject;
 		// The remove-ads dialog buys through Google IAB; the product store needs the IAP store.
 		if (!ConstInstance.useAndroidIAB)
@@ -54,6 +62,19 @@ public class MainMenuHandler : MonoBehaviour
 		{
 			setPause(true);
 			firstBuyPage.showPage(true);
+		}
+		// Once a visit from the level select (which clears hasConnectBBS): log in and fetch the player's record,
+		// gifts and popup; the menu waits while a new player registers. On the other returns: the gift mark.
+		if (connectionPage)
+		{
+			if (!ConstInstance.hasConnectBBS)
+			{
+				ConstInstance.hasConnectBBS = true;
+				if (connectionPage.setLoginConnectStat(ConstInstance.getUserInfoData().id))
+					setPause(true);
+			}
+			else
+				connectionPage.setGiftCountConnectStat();
 		}
 	}
 
@@ -89,6 +110,32 @@ public class MainMenuHandler : MonoBehaviour
 				aboutPage.showPage(true);
 			}
 		}
+		for (int i = 0; i < serverButtons.Length; i++)
+		{
+			if (Utility.onButtonFocused_check(serverButtons[i], ConstParameter.COLOR_NORMAL, ConstParameter.COLOR_FOCUSED)
+				&& Utility.onButtonClicked_check(serverButtons[i], ConstParameter.COLOR_FOCUSED, ConstParameter.COLOR_CLICKED))
+			{
+				serverButtons[i].reset(ConstParameter.COLOR_NORMAL);
+				OnServerButton(i);
+				return;
+			}
+		}
+	}
+
+	// The ranking and the gift box wait for the server (goLeaderBoardScene, goGiftReceiveScene); the VIP code page asks it itself.
+	public void OnServerButton(int idx)
+	{
+		PlaySound((int)MM_SOUND_LIST.Button);
+		if (idx == 2)
+		{
+			LevelLoadFade.FadeAndLoadLevel(LevelLoadFade.GetSceneVersion("VIPRK"), fadeTime);
+			return;
+		}
+		setPause(true);
+		if (idx == 0)
+			connectionPage.setRankConnectStat();
+		else
+			connectionPage.setGiftConnectStat();
 	}
 
 	public void OnButton(MMH_UI button)

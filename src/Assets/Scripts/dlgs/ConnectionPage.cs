@@ -119,7 +119,7 @@ public class ConnectionPage : MonoBehaviour
 	}
 	public void setGiftCountConnectStat ()
 	{
-		int [] state = new int[14] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0 };
+		int [] state = new int[13] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0 };
 		connectState = state;
 		enabledGameObject(true);
 		enableConnectButton(false);
