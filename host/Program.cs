@@ -61,6 +61,7 @@ public static class Host
     public static void Start()
     {
         Scenes.Install();
+        SceneEditor.Clear();
         Engine.Start("Logo");
     }
 
@@ -78,6 +79,8 @@ public static class Host
             case "click": Click(line.Substring(line.IndexOf("click") + 5).Trim()); return "";
             case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); return "";
             case "screen": return Screen();
+            case "add": SceneEditor.Add(w[1], w[2]); return "";
+            case "set": SceneEditor.Set(w[1], w[2], w[3], line.Trim().Split((char[])null, 5, StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(4) ?? ""); return "";
             case "quit": return null;
             default: throw new ArgumentException("unknown command: " + w[0]);
         }

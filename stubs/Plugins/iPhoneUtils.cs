@@ -1,5 +1,5 @@
 // Stand-in for Unity 3's iOS movie player (iPhoneUtils.PlayMovie): there is no screen to play on, so the movie
-// is not played.
+// played is printed as an engine event.
 using UnityEngine;
 
 public enum iPhoneMovieControlMode
@@ -9,5 +9,5 @@ public enum iPhoneMovieControlMode
 
 public static class iPhoneUtils
 {
-	public static void PlayMovie(string path, Color bgColor, iPhoneMovieControlMode controlMode) { }
+	public static void PlayMovie(string path, Color bgColor, iPhoneMovieControlMode controlMode) { Engine.Event("movie played: " + path); }
 }

@@ -117,7 +117,26 @@ public class ProdectStoreMain : MonoBehaviour
 		{
 			PlaySound(0);	//buy button sound		
 			loadingTexture.enabled = true;
+			
+			savePurchaseIdx = idx;
+			waitToContinueCnt = waitToContinue;
+			backTexture.enabled = false;
+			for(int i = 0; i < buyTexture.Length; i++)
+				buyTexture[i].enabled = false;
+			StartCoroutine(doPurchase());
 		}
+	}
+	
+	private System.Collections.IEnumerator doPurchase()
+	{
+		yield return IAPData.instance.StartCoroutine(IAPData.instance.doItemPurchase(savePurchaseIdx));
+		if(IAPData.instance.isPurchaseSucceeded())
+		{
+			IAPData.instance.PurchaseWork(savePurchaseIdx);
+			SetPurchaseWork(savePurchaseIdx);
+		}
+		else
+			waitToContinueCnt = 0.1f;
 	}
 	
 	public virtual void  updateMoney(int useMoney)
