@@ -120,4 +120,33 @@ public class ComponentTests : GameTest
         Assert.True(first == null);
         Assert.Equal(5, coconuts().Length);
     }
+
+    /// Without the game server (its stand-in comes with the Korean server's issue) each request fails at once:
+    /// the demo takes the empty answer and is ready for the next button.
+    [Fact]
+    public void ServerDemoButtonsSendTheirRequestsAndTheDemoGoesOnWhenNoServerAnswers()
+    {
+        Environment.SetEnvironmentVariable("WWW_HOST_MAP", "gameapi.example=127.0.0.1:1");
+        try
+        {
+            Restart("buildLocal=ko_KR");
+            Run("add BBServerAPI Server", "add BBServerAPIDemo Demo", "set Demo BBServerAPIDemo bbServerAPI Server", "frames 1");
+            BBServerAPIDemo demo = Find("Demo").GetComponent<BBServerAPIDemo>();
+            BBServerAPI api = demo.bbServerAPI;
+            Assert.Equal(12, GUI.Drawn.Count(d => d.kind == "button"));
+            Host.Tap(110, 570);
+            Engine.Frames(2);
+            Assert.True(api.checkIsError());
+            Assert.False(demo.waitWWW);
+            Assert.Equal("", demo.id);
+            Host.Tap(320, 520);
+            Engine.Frames(2);
+            Assert.True(api.checkIsDone() && api.checkIsError());
+            Assert.Equal(BBServerAPIDemo.API_NONE, demo.wait_command);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("WWW_HOST_MAP", null);
+        }
+    }
 }
