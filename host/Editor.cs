@@ -110,7 +110,14 @@ public static class SceneEditor
         }
         if (t == typeof(string)) return value;
         if (t.IsEnum) return Enum.Parse(t, value);
-        if (!typeof(UnityEngine.Object).IsAssignableFrom(t)) return Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
+        if (!typeof(UnityEngine.Object).IsAssignableFrom(t))
+        {
+            try { return Convert.ChangeType(value, t, CultureInfo.InvariantCulture); }
+            catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
+            {
+                throw new ArgumentException("not a " + t.Name + ": " + value);
+            }
+        }
         if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) return Resources.Load(value, t);
         GameObject g = Find(value);
         if (g == null) throw new ArgumentException("no object named " + value);
