@@ -15,7 +15,7 @@ public static class Program
         {
             foreach (string arg in args) Host.ApplySetting(arg);
         }
-        catch (ArgumentException e)
+        catch (Exception e) when (e is ArgumentException || e is FormatException)
         {
             Console.Error.WriteLine(e.Message);
             return 2;

@@ -72,6 +72,17 @@ public class BootTests : GameTest
     }
 
     [Fact]
+    public void ASettingOfTheWrongFormEndsTheHostLikeAnUnknownOne()
+    {
+        var error = new System.IO.StringWriter();
+        System.IO.TextWriter before = System.Console.Error;
+        System.Console.SetError(error);
+        try { Assert.Equal(2, Program.Main(new[] { "useIAPStore=1" })); }
+        finally { System.Console.SetError(before); }
+        Assert.Contains("Boolean", error.ToString());
+    }
+
+    [Fact]
     public void TheMenuBlinksOnTheFirstVisitOnly()
     {
         WaitForScene("MainMenu");
