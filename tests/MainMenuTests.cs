@@ -44,7 +44,9 @@ public class MainMenuTests : GameTest
         Host.Click("Button_GameCenter");
         Assert.True(Find("GameCenterPage").activeSelf);
         Host.Click("GameCenter_Leaderboards");
+        Host.Click("GameCenter_Achievements");
         Assert.False(Social.localUser.authenticated);
+        Assert.Equal(3, Engine.Events.Count(e => e == "Game Center sign-in asked: not signed in"));
         Assert.True(Find("GameCenterPage").activeSelf);
         Host.Key(KeyCode.Escape);
         Assert.False(Find("GameCenterPage").activeSelf);

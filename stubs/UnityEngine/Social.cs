@@ -1,5 +1,6 @@
 // Stand-in for Unity's Social API (UnityEngine.Social): Game Center / game services. No service can be
-// reached here: signing in answers "not signed in", and the leaderboard and achievement views are not shown.
+// reached here: signing in answers "not signed in" (printed as an engine event), and the leaderboard and
+// achievement views are not shown.
 using System;
 
 namespace UnityEngine
@@ -10,6 +11,7 @@ namespace UnityEngine
         public void Authenticate(Action<bool> callback)
         {
             authenticated = false;
+            Engine.Event("Game Center sign-in asked: not signed in");
             callback(false);
         }
     }
