@@ -10,6 +10,7 @@ public static partial class Scenes
 	{
 		foreach (string name in ConstInstance.mainLevelName.Take(2).SelectMany(n => n).Concat(new[] { ConstInstance.teachingLevelName }).Distinct())
 			builders[name] = LevelScene;
+		builders[ConstInstance.teachingLevelName] = TeachingScene;
 		foreach (string model in LevelData.Enemy_Model_Prefab)
 		{
 			string m = model;
@@ -143,7 +144,7 @@ public static partial class Scenes
 		control.menuTextures = new[] { Tex("Button_Menu", 880, 560, 60, 60) };
 		control.showStageLevelDummy = Obj("StageWordDummy", camera.transform).transform;
 		control.showStageLevelDummy.localPosition = new Vector3(0, 0, 5);
-		control.showStageLevelObject = new[] { "Ready", "SurvivalReady", "Fail", "Clear" }.Select(StageWord).Concat(new[] { Engine.BuildAsset(HelpPrefab) }).ToArray();
+		control.showStageLevelObject = new[] { "Ready", "SurvivalReady", "Fail", "Clear" }.Select(StageWord).Concat(new[] { Engine.BuildAsset(HelpPrefab), Engine.BuildAsset(AllPassPrefab) }).ToArray();
 
 		LevelPages(player, control);
 
@@ -230,6 +231,65 @@ public static partial class Scenes
 		return help;
 	}
 
+	/// The page after the last sub-level of the last stage: a tap takes it away and the result shows.
+	static GameObject AllPassPrefab()
+	{
+		GameObject pass = Obj("StageAllPass");
+		ShowAllPassInfo info = pass.AddComponent<ShowAllPassInfo>();
+		info.blackGround = Tex("AllPass_Black", 0, 0, 960, 640, pass.transform);
+		info.helpInfoBG = Tex("AllPass_Info", 130, 120, 700, 440, pass.transform);
+		return pass;
+	}
+
+	/// The teaching level: the level's layout, its tutorial steps from the start, and the step hints over the HUD.
+	static void TeachingScene()
+	{
+		LevelScene();
+		GameControl control = GameObject.Find("Player").GetComponent<GameControl>();
+		control.teachingStep = 0;
+		control.gameTeachingObject = Obj("GameTeaching");
+		GameTeachingHandler teaching = control.gameTeachingObject.AddComponent<GameTeachingHandler>();
+		Transform t = control.gameTeachingObject.transform;
+		teaching.stepTexture = Enumerable.Range(1, 3).Select(i => Art<Texture2D>("GUI/Teaching_Step" + i)).ToArray();
+		teaching.stepBG = Tex("Teaching_StepBackground", 130, 120, 700, 440, t);
+		teaching.aim = Tex("Teaching_Aim", 380, 360, 200, 60, t);
+		teaching.fire = Tex("Teaching_Fire", 760, 170, 200, 60, t);
+		teaching.reload = Tex("Teaching_Reload", 640, 110, 200, 60, t);
+		teaching.switchw = Tex("Teaching_Switch", 760, 370, 200, 60, t);
+		teaching.grenade = Tex("Teaching_Grenade", 640, 190, 200, 60, t);
+		teaching.enemy = Tex("Teaching_Enemy", 0, 0, 200, 60, t);
+		foreach (GUITexture hint in new[] { teaching.aim, teaching.fire, teaching.reload, teaching.switchw, teaching.grenade, teaching.enemy }) hint.enabled = false;
+	}
+
+	/// The armour offered after a death in a carrier build: the result page finds it by name, so its root stays
+	/// active and its view shows and hides; Next goes back to the result, Store to the product store.
+	static void SuggestArmorPage()
+	{
+		GameObject root = Obj("SuggestArmorPage");
+		AudioDynamicObject sounds = Sounds(root, "Button", "Error", "Back", "Buy", "Armor");
+		SuggestItemHandler handler = root.AddComponent<SuggestItemHandler>();
+		handler.playSoundScript = sounds;
+		handler.viewObject = Page("SuggestArmorView", view =>
+		{
+			view.transform.parent = root.transform;
+			Tex("SuggestArmor_Background", 180, 60, 600, 520, view.transform);
+			handler.board_money = Text("SuggestArmor_Money", 680, 550, "", view.transform);
+			handler.storeTuxture = Tex("SuggestArmor_Store", 560, 80, 160, 60, view.transform);
+			handler.nextTexture = Tex("SuggestArmor_Next", 240, 80, 160, 60, view.transform);
+			GameObject row = Obj("SuggestArmorItem", view.transform);
+			SuggestItemInfo item = row.AddComponent<SuggestItemInfo>();
+			item.playSoundScript = sounds;
+			item.mainItemTexture = Tex("SuggestArmor_Picture", 330, 300, 300, 160, row.transform);
+			item.itemName = Text("SuggestArmor_Name", 480, 270, "", row.transform);
+			item.armorTexture = Tex("SuggestArmor_Armor", 330, 250, 300, 40, row.transform);
+			item.itemPrice = Text("SuggestArmor_Price", 500, 220, "", row.transform);
+			item.iconPrice = Tex("SuggestArmor_PriceIcon", 410, 205, 30, 30, row.transform);
+			item.buyButtonTexture = Tex("SuggestArmor_Buy", 400, 150, 160, 60, row.transform);
+			item.equippedTexture = Tex("SuggestArmor_Equipped", 400, 150, 160, 60, row.transform);
+			handler.ItemGroups = new[] { row };
+		});
+	}
+
 	/// The result, pause (with the options page), store, revive, unlock and rating pages of a level.
 	static void LevelPages(GameObject player, GameControl control)
 	{
@@ -288,8 +348,8 @@ public static partial class Scenes
 		Tex("Result_Background", 80, 40, 800, 560, page);
 		results.buttonTextures = new[]
 		{
-			Tex("Result_Quit", 100, 60, 140, 60, page), Tex("Result_Retry", 260, 60, 140, 60, page), Tex("Result_Store", 420, 60, 140, 60, page),
-			Tex("Result_Menu", 580, 60, 140, 60, page), Tex("Result_Next", 740, 60, 120, 60, page),
+			Tex("Result_TryAgain", 100, 60, 140, 60, page), Tex("Result_Store", 260, 60, 140, 60, page), Tex("Result_BuyBullets", 420, 60, 140, 60, page),
+			Tex("Result_Quit", 580, 60, 140, 60, page), Tex("Result_Next", 740, 60, 120, 60, page),
 		};
 		results.nextButtonText = Text("Result_NextText", 800, 140, "", page);
 		results.stageTexts = Text("Result_Stage", 480, 560, "", page);
@@ -314,5 +374,8 @@ public static partial class Scenes
 			revive.reviveBtnTexture = Tex("Revive_OK", 500, 190, 180, 70, rp.transform);
 			revive.cancelBtnTexture = Tex("Revive_Cancel", 280, 190, 180, 70, rp.transform);
 		}).GetComponent<GameReviveHandler>();
+		SuggestArmorPage();
+		// the revive page shows and hides by its root only (showReviveConfirm): its parts stay active under it
+		foreach (Transform part in control.gameReviveHandler.transform) part.gameObject.SetActive(true);
 	}
 }

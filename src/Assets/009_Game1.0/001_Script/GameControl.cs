@@ -181,6 +181,7 @@ public class GameControl : GameControlBase
 
 		// inputControl
 		inputControl = GetComponent(typeof (InputControl)) as InputControl;
+		if(gameTeachingObject) gameTeachingHander = gameTeachingObject.GetComponent(typeof (GameTeachingHandler)) as GameTeachingHandler;
 
 		// show store
 		gameStoreHandler = gameStoreObject.GetComponent(typeof (GameStoreHandler)) as GameStoreHandler;
@@ -275,7 +276,7 @@ public class GameControl : GameControlBase
 	    				gameResult == GAME_RESULT.LEVEL_CLEAR
 	    				){// 已完成所有通關
 	    					isShowAllPass = true;
-	    					AddShowStageLevelObject(4);// ALL_PASS
+	    					AddShowStageLevelObject(5);// ALL_PASS
 	    				}else{
 	    					setPause (true);
 	    					gameResultHandler.showGameResult(true);
