@@ -21,6 +21,7 @@ public static partial class Scenes
     static partial void AddLevelSelectScenes();
     static partial void AddStoreMenuScenes();
     static partial void AddLevelScenes();
+    static partial void AddSmallGameScenes();
     static partial void AddServerScenes();
     /// The Main scene's kept objects of the other parts: billing plugins, the game server client.
     static partial void AddMainScenePurchaseObjects();
@@ -39,6 +40,7 @@ public static partial class Scenes
             AddLevelSelectScenes();
             AddStoreMenuScenes();
             AddLevelScenes();
+            AddSmallGameScenes();
             AddServerScenes();
         }
         Engine.SceneNames = builders.Keys.ToList();

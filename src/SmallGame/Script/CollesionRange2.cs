@@ -39,6 +39,7 @@ public class CollisionRange2: MonoBehaviour
                 Fruit_Remover tmpscript =(Fruit_Remover)otherThing.transform.root.GetComponent(typeof(Fruit_Remover));			
 			    if (tmpscript.isGod){
 	                smallGameControl.killCurrentEnemy();
+	                Destroy(otherThing.transform.root.gameObject);
 			    }
 			    else{
 			        smallGameControl.eraseEnemy(otherThing.transform.root.gameObject);

@@ -25,14 +25,14 @@ public class Fruit_Remover : RemoverBase{
 	
 	
     // 設定爆炸半徑	
-    public void SetbombRadius(float rad){
+    public override void SetbombRadius(float rad){
         Radius = rad; 
     }
 	
     private bool isDead = false;
 	
     // 死掉方法
-    public void Dead() {
+    public override void Dead() {
         if(isDead) return;	
         if(!isGod)
         {

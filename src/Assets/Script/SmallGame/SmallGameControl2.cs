@@ -160,7 +160,7 @@ public class SmallGameControl2 : GameControlBase {
 		
 		foreach( TroopsPointBase point in ConveyorObject.GetComponentsInChildren<TroopsPointBase>() ) {
 			WaveNumber = point.GetWaveNumber();
-			if(WaveNumber > WaveNumbers.Length) WaveNumbers = new int[WaveNumber];
+			if(WaveNumber > WaveNumbers.Length) System.Array.Resize(ref WaveNumbers, WaveNumber);
 			
 			for(int i=0; i<WaveNumber; i++) {
 				WaveNumbers[i] += point.GetWaveObjectNumber(i);
@@ -315,6 +315,7 @@ public class SmallGameControl2 : GameControlBase {
 	
 	public override void updateBonus( GameObject gameObject ) {
 		TextMesh ts = (TextMesh)Instantiate( gui_hitScore );
+		ts.gameObject.SetActive(true);
 		ts.transform.position = gameObject.transform.position;
 		ts.text = "+" + bonusUnit;
 		ts.renderer.material.color = Color.yellow;

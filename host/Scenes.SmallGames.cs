@@ -1,0 +1,264 @@
+// The two small games of the Minigame tab (ConstInstance.mainLevelName[2]): SmallGame01, objects carried along a
+// conveyor belt (a shot knocks one off the back of the belt into the catch zone; one that reaches the belt's end
+// escapes), and SmallGame02, fruits thrown up from below (a shot breaks one; one that falls back down escapes).
+using System;
+using System.Linq;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void AddSmallGameScenes()
+	{
+		builders[ConstInstance.mainLevelName[2][0]] = SmallGame01Scene;
+		builders[ConstInstance.mainLevelName[2][1]] = SmallGame02Scene;
+	}
+
+	/// The player with the camera, the guns and the touch controls, as in a level.
+	static GameObject SmallGamePlayer()
+	{
+		GameObject player = Obj("Player");
+		player.tag = "Player";
+		player.transform.position = new Vector3(0, 1.5f, 0);
+		GameObject camera = Obj("Main Camera", player.transform);
+		camera.tag = "MainCamera";
+		camera.transform.localPosition = Vector3.zero;
+		camera.AddComponent<Camera>();
+
+		AudioObjectResource sounds = player.AddComponent<AudioObjectResource>();
+		sounds.IsLoadResource = false;
+		sounds.Clips = new[] { "FireA", "ReloadA", "FireB", "ReloadB" }.Select(c => Art<AudioClip>("Sound/" + c)).ToArray();
+		sounds.OtherClips = new[] { "Button", "Back", "Empty", "Tip" }.Select(c => Art<AudioClip>("Sound/" + c)).ToArray();
+		WeaponsManager weapons = player.AddComponent<WeaponsManager>();
+		weapons.ShellCaseParticle = new GameObject[2];
+		// what a shot leaves on a hit object or fruit
+		weapons.bulletMark = Engine.BuildAsset(() =>
+		{
+			GameObject mark = Obj("BulletMark");
+			mark.AddComponent<Renderer>();
+			mark.AddComponent<BulletMarks>();
+			return mark;
+		});
+		weapons.fruitRedParticle = Engine.BuildAsset(() =>
+		{
+			GameObject juice = Obj("FruitRedParticle");
+			juice.AddComponent<RemoverMyObject>().removeTime = 1;
+			return juice;
+		});
+		player.AddComponent<AimHeart>();
+
+		InputControl input = player.AddComponent<InputControl>();
+		input.gui = Tex("Touch_Panel", 0, 0, 960, 640);
+		input.weaponTexture = new[]
+		{
+			Tex("Button_Fire", 820, 40, 120, 120), Tex("Button_Reload", 700, 40, 100, 60),
+			Tex("Button_WeaponA", 820, 300, 120, 60), Tex("Button_WeaponB", 820, 220, 120, 60), Tex("Button_Grenade", 700, 120, 100, 60),
+		};
+		input.bulletText = new[] { Text("Bullet_WeaponA", 880, 290, ""), Text("Bullet_WeaponB", 880, 210, ""), Text("Bullet_Grenade", 750, 110, "") };
+		input.reloadAnimation = Obj("Reload_Animation", camera.transform);
+		input.reloadAnimation.transform.localPosition = new Vector3(0, 0.3f, 2);
+		input.reloadAnimation.AddComponent<Renderer>();
+		input.reloadAnimation.AddComponent<AnimatedTextureUV>();
+		input.aimTexture = new[] { Tex("Aim_WeaponA", 448, 288, 64, 64), Tex("Aim_WeaponB", 448, 288, 64, 64), Tex("Aim_Grenade", 448, 288, 64, 64) };
+		foreach (GUITexture aim in input.aimTexture) aim.gameObject.AddComponent<Paladin.Util.AdjustGUIOnScreenScript>();
+		input.sniperCamera = Obj("Sniper Camera", camera.transform).AddComponent<Camera>();
+		input.sniperCamera.pixelRect = new Rect(380, 220, 200, 200);
+		input.sniperCamera.gameObject.AddComponent<AdjustSniperCamera>();
+		input.sniperAimCurser = Tex("Aim_Sniper", 380, 220, 200, 200);
+		input.sniperAimCurser.gameObject.AddComponent<Paladin.Util.AdjustGUIOnScreenScript>();
+		input.sniperAimCurser_In = Tex("Aim_SniperInside", 380, 220, 200, 200, input.sniperAimCurser.transform);
+		input.sniperDummy = Obj("Sniper_Dummy", camera.transform);
+		input.sniperDummy.transform.localPosition = new Vector3(0, 0, 10);
+		input.weaponTips = Text("Weapon_Tips", 480, 560, "");
+		input.weaponTipsTexture = Tex("Weapon_TipsTexture", 280, 540, 400, 40);
+		input.layerMask = ~0;
+		return player;
+	}
+
+	/// The fields both controllers share: HUD texts, menu button, start and end banners, pause, result, store and
+	/// unlock pages. `game` is 1 or 2 (SmallGameControl or SmallGameControl2 and their pages).
+	static void SmallGameParts(GameObject player, GameControlBase control, int game)
+	{
+		Type type = control.GetType();
+		void Set(string field, object value) { type.GetField(field).SetValue(control, value); }
+		Set("gui_leftCount", Text("HUD_Left", 60, 620, ""));
+		Set("gui_currentEnemyCount", Text("HUD_Current", 150, 620, ""));
+		Set("gui_totalShot", Text("HUD_TotalShot", 60, 590, ""));
+		Set("gui_totalHit", Text("HUD_TotalHit", 150, 590, ""));
+		Set("gui_hitRate", Text("HUD_HitRate", 240, 590, ""));
+		Set("gui_headShot", Text("HUD_Exit", 330, 590, ""));
+		Set("gui_Wave", Text("HUD_Wave", 480, 620, ""));
+		Set("gui_ShootDown", Text("HUD_Kill", 600, 620, ""));
+		Set("gui_playerHP", Text("HUD_Escapes", 720, 620, ""));
+		Set("menuTextures", new[] { Tex("Button_Menu", 880, 560, 60, 60) });
+		Transform dummy = Obj("StageWordDummy", player.GetComponentInChildren<Camera>().transform).transform;
+		dummy.localPosition = new Vector3(0, 0, 5);
+		Set("showStageLevelDummy", dummy);
+		Set("showStageLevelObject", new[] { "Start", "End" }.Select(w => Engine.BuildAsset(() =>
+		{
+			GameObject word = Obj("StageWord_" + w);
+			word.AddComponent<RemoverMyObject>().removeTime = 2;
+			return word;
+		})).ToArray());
+
+		GameObject options = Page("GameOptionPage", OptionPage);
+		GameObject pause = Page("GamePausePage", page =>
+		{
+			MonoBehaviour handler = game == 1 ? page.AddComponent<SmallGamePauseHandler>() : (MonoBehaviour)page.AddComponent<SmallGamePauseHandler2>();
+			Type t = handler.GetType();
+			t.GetField("mainObject").SetValue(handler, player);
+			t.GetField("gameOptionObject").SetValue(handler, options);
+			t.GetField("resumeTexture").SetValue(handler, Tex("Pause_Resume", 380, 380, 200, 70, page.transform));
+			t.GetField("optionTexture").SetValue(handler, Tex("Pause_Option", 380, 290, 200, 70, page.transform));
+			t.GetField("quitTexture").SetValue(handler, Tex("Pause_Quit", 380, 200, 200, 70, page.transform));
+		});
+		Set("gamePauseObject", pause);
+
+		GameObject unlock = Page("GameUnlockPage", page =>
+		{
+			GameUnlockHandler popup = page.AddComponent<GameUnlockHandler>();
+			Tex("Unlock_Background", 230, 170, 500, 300, page.transform);
+			popup.texture_thumb = Tex("Unlock_Thumb", 270, 300, 140, 140, page.transform);
+			popup.text_GameMode = Text("Unlock_GameMode", 560, 400, "", page.transform);
+			popup.text_StageName = Text("Unlock_StageName", 560, 350, "", page.transform);
+			popup.texture_GameMode = Tex("Unlock_GameModeTexture", 440, 380, 240, 40, page.transform);
+			popup.texture_StageName = Tex("Unlock_StageNameTexture", 440, 330, 240, 40, page.transform);
+			popup.quitTexture = Tex("Unlock_Close", 390, 190, 180, 70, page.transform);
+		});
+
+		GameObject store = Obj("GameStorePage");
+		GameObject result = Obj("GameResultPage");
+		MonoBehaviour storeHandler = game == 1 ? store.AddComponent<SmallGameStoreHandler>() : (MonoBehaviour)store.AddComponent<SmallGameStoreHandler2>();
+		Type st = storeHandler.GetType();
+		st.GetField("mainObject").SetValue(storeHandler, player);
+		st.GetField("gameResultObject").SetValue(storeHandler, result);
+		st.GetField("ItemGroups").SetValue(storeHandler, Enumerable.Range(0, 3).Select(i => StoreItem(i, store.transform)).ToArray());
+		st.GetField("menuTexture").SetValue(storeHandler, Tex("GameStore_Menu", 40, 40, 160, 60, store.transform));
+		st.GetField("nextTexture").SetValue(storeHandler, Tex("GameStore_Next", 760, 40, 160, 60, store.transform));
+		st.GetField("nextButtonText").SetValue(storeHandler, Text("GameStore_NextText", 840, 70, "", store.transform));
+		st.GetField("board_money").SetValue(storeHandler, Text("GameStore_Money", 480, 600, "", store.transform));
+		store.SetActiveRecursively(false);
+
+		MonoBehaviour results = game == 1 ? result.AddComponent<SmallGameResultHandler>() : (MonoBehaviour)result.AddComponent<SmallGameResultHandler2>();
+		Type rt = results.GetType();
+		void R(string field, object value) { rt.GetField(field).SetValue(results, value); }
+		Transform p = result.transform;
+		R("mainObject", player);
+		R("pauseObject", pause);
+		R("gameStoreObject", store);
+		R("gameUnlockObject", unlock);
+		Tex("Result_Background", 80, 40, 800, 560, p);
+		R("buttonTextures", new[]
+		{
+			Tex("Result_Retry", 100, 60, 140, 60, p), Tex("Result_Store", 260, 60, 140, 60, p), Tex("Result_BuyBullet", 420, 60, 140, 60, p),
+			Tex("Result_Quit", 580, 60, 140, 60, p), Tex("Result_Next", 740, 60, 120, 60, p),
+		});
+		R("nextButtonText", Text("Result_NextText", 800, 140, "", p));
+		R("stageTexts", Text("Result_Stage", 480, 560, "", p));
+		R("lineTexts", Enumerable.Range(0, 5).Select(i => Text("Result_Line" + i, 200, 440 - 40 * i, "", p)).ToArray());
+		R("argTexts", Enumerable.Range(0, 4).Select(i => Text("Result_Arg" + i, 320, 440 - 40 * i, "", p)).ToArray());
+		R("scoreTexts", Enumerable.Range(0, 7).Select(i => Text("Result_Score" + i, 640, 440 - 40 * i, "", p)).ToArray());
+		R("starTexture", Enumerable.Range(0, 4).Select(i => Tex("Result_Star" + i, 560 + 50 * i, 180, 40, 40, p)).ToArray());
+		R("localTextures", Enumerable.Range(0, 7).Select(i => Tex("Result_Label" + i, 120, 430 - 40 * i, 60, 20, p)).ToArray());
+		R("newGUITextures", new[] { Tex("Result_NewGun", 760, 280, 60, 30, p), Tex("Result_NewStage", 760, 240, 60, 30, p) });
+		result.SetActiveRecursively(false);
+		Set("gameResultObject", result);
+	}
+
+	/// A catch zone: a box collider of the given size.
+	static GameObject Zone(string name, Vector3 position, Vector3 size)
+	{
+		GameObject zone = Obj(name);
+		zone.transform.position = position;
+		zone.AddComponent<BoxCollider>().size = size;
+		return zone;
+	}
+
+	/// The belt runs along x at z = 10, from its spawn point (x = -8) to the FAILURE zone at its end (x = 9); a shot
+	/// pushes an object back (+z) into the SUCCESS zone behind the belt. Waves of 3, 5 and 8 objects.
+	static void SmallGame01Scene()
+	{
+		GameObject player = SmallGamePlayer();
+		SmallGameControl control = player.AddComponent<SmallGameControl>();
+		control.WaveNumbers = new[] { 3, 5, 8 };
+		SmallGameParts(player, control, 1);
+
+		GameObject conveyor = Obj("Conveyor");
+		conveyor.transform.position = new Vector3(0, 0, 10);
+		conveyor.AddComponent<Renderer>();
+		conveyor.AddComponent<Conveyor>();
+		Animation belt = conveyor.AddComponent<Animation>();
+		belt.AddClip(new AnimationClip { name = "Take 001", length = 1 }, "Take 001");
+		control.ConveyorObject = conveyor;
+
+		TroopsPoint point = Obj("TroopsPoint", conveyor.transform).AddComponent<TroopsPoint>();
+		point.transform.position = new Vector3(-8, 0.5f, 10);
+		point.ConveyorObject = conveyor;
+		point.ConyerorAnimation = new[] { belt };
+		point.AllGameObject = new[] { Engine.BuildAsset(() =>
+		{
+			GameObject box = Solid("BeltObject", "Can", 0.8f);
+			Rigidbody body = box.AddComponent<Rigidbody>();
+			body.useGravity = false;
+			body.velocity = new Vector3(2, 0, 0);
+			box.AddComponent<OutDestroy>();
+			return box;
+		}) };
+		point.TroopsData = new[] { (1.5f, 1f), (1.2f, 1.5f), (1f, 2f) }
+			.Select(w => new TroopsStruct { ObjectIdx = new[] { 0 }, TimeOut = w.Item1, ConveyorSpeed = w.Item2 }).ToArray();
+
+		Zone("Range_Success", new Vector3(0, 0, 13.5f), new Vector3(40, 10, 2)).AddComponent<CollisionRange>().RangeKind = RANGE_KIND.SUCCESS;
+		Zone("Range_Failure", new Vector3(9.5f, 0, 10), new Vector3(2, 4, 3)).AddComponent<CollisionRange>().RangeKind = RANGE_KIND.FAILURE;
+	}
+
+	/// Two throw points below the view at z = 12 send fruits up (gravity -3); one that falls back reaches the
+	/// CollisionRange2 zone at y = -5. The left point throws 2 waves, the right one 3; its last fruit is a god fruit.
+	static void SmallGame02Scene()
+	{
+		GameObject player = SmallGamePlayer();
+		SmallGameControl2 control = player.AddComponent<SmallGameControl2>();
+		control.WaveNumbers = new int[0];
+		control.gui_hitScore = Effect3D<TextMesh>("HitScore");
+		SmallGameParts(player, control, 2);
+
+		GameObject dead = Engine.BuildAsset(() =>
+		{
+			GameObject broken = Obj("FruitPieces");
+			broken.AddComponent<Fruit_Dead>().layerMask = ~0;
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject piece = Solid("FruitPiece" + i, "Default", 0.3f, broken.transform);
+				piece.transform.localPosition = new Vector3(i * 0.4f - 0.2f, 0, 0);
+				piece.AddComponent<Rigidbody>();
+				piece.AddComponent<RemoverMyObject>().removeTime = 2;
+			}
+			return broken;
+		});
+		GameObject Fruit(string name, bool god) => Engine.BuildAsset(() =>
+		{
+			GameObject fruit = Solid(name, "Fruit", 0.8f);
+			fruit.tag = "Tag_FruitRed";
+			fruit.AddComponent<Rigidbody>();
+			fruit.AddComponent<FallResistance>();
+			Fruit_Remover remover = fruit.AddComponent<Fruit_Remover>();
+			remover.deadObject = dead;
+			remover.isGod = god;
+			return fruit;
+		});
+		GameObject apple = Fruit("Fruit", false), god = Fruit("GodFruit", true);
+
+		GameObject range = Obj("FruitRange");
+		control.ConveyorObject = range;
+		TroopsF Point(float x, params int[][] waves)
+		{
+			TroopsF point = Obj("TroopsF", range.transform).AddComponent<TroopsF>();
+			point.transform.position = new Vector3(x, -3, 12);
+			point.AllGameObject = new[] { apple, god };
+			point.TroopsFData = waves.Select(w => new TroopsFStruct { ObjectIdx = w, TimeOut = 0.8f, ForcePower = new Vector3(-x / 8, 6, 0), Resistance = 0.1f }).ToArray();
+			return point;
+		}
+		Point(-4, new[] { 0, 0 }, new[] { 0, 0, 0 });
+		Point(4, new[] { 0 }, new[] { 0, 0 }, new[] { 0, 0, 1 });
+
+		Zone("Range_Fall", new Vector3(0, -5, 12), new Vector3(40, 1, 10)).AddComponent<CollisionRange2>();
+	}
+}

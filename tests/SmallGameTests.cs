@@ -1,0 +1,102 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// The two small games of the level select's Minigame tab: SmallGame01 (conveyor belt) and SmallGame02 (fruits).
+public class SmallGameTests : GameTest
+{
+	/// Starts the Minigame stage as the level select's stage button does.
+	static void StartSmallGame(int stage)
+	{
+		GoToMenu();
+		Random.InitState(1);
+		ConstInstance.gameMode = GameMode.Minigame;
+		ConstInstance.mainLevelSelectIndex[2] = stage;
+		Application.LoadLevel(ConstInstance.mainLevelName[2][stage]);
+		WaitForScene(ConstInstance.mainLevelName[2][stage]);
+		Engine.Frames(2);
+	}
+
+	static string Hud(string name) { return Find("HUD_" + name).guiText.text; }
+
+	/// Runs until `done` holds (at most `seconds`).
+	static void Until(System.Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds * 30 && !done(); i++) Engine.Step();
+		Assert.True(done());
+	}
+
+	/// Aims at a world point by a tap on the touch panel, then fires one shot.
+	static void ShootAt(Vector3 point)
+	{
+		Vector3 screen = Camera.main.WorldToScreenPoint(point);
+		float scale = 960 / Find("Touch_Panel").guiTexture.pixelInset.width;
+		Host.Tap(screen.x / scale, screen.y / scale);
+		Host.Click("Button_Fire");
+	}
+
+	static GameObject[] Live(string name) { return Engine.AllObjects().Where(g => g.name == name + "(Clone)" && g.activeInHierarchy).ToArray(); }
+
+	static bool ResultShown() { return Find("GameResultPage").activeSelf; }
+
+	/// The result page: kills, hit rate and waves scored by 200, 100 and 200; at least a star; kills x 10 plus 500 a
+	/// star added to the money and saved.
+	static void AssertResult()
+	{
+		int kills = int.Parse(Find("Result_Arg0").guiText.text), waves = int.Parse(Find("Result_Arg2").guiText.text);
+		int rate = int.Parse(Find("Result_Arg1").guiText.text.TrimEnd('%'));
+		Assert.Equal(int.Parse(Hud("Kill")), kills);
+		Assert.Equal((kills * 200).ToString(), Find("Result_Score0").guiText.text);
+		int score = kills * 200 + rate * 100 + waves * 200;
+		Assert.Equal(score.ToString(), Find("Result_Score3").guiText.text);
+		int stars = Enumerable.Range(0, 3).Count(i => Find("Result_Star" + i).guiTexture.enabled);
+		Assert.Equal(score >= 12000 ? 3 : score >= 8000 ? 2 : 1, stars);
+		Assert.Equal(kills * 10 + stars * 500, ConstInstance.getPlayerMoney());
+		Assert.Equal(stars * 500 + " = " + (kills * 10 + stars * 500), Find("Result_Score6").guiText.text);
+		Assert.False(Find("Result_Next").guiTexture.enabled);
+	}
+
+	[Fact]
+	public void ConveyorObjectsShotOffTheBeltCountKillsAndTenEscapesEndTheGame()
+	{
+		StartSmallGame(0);
+		Until(() => Live("BeltObject").Any(o => o.transform.position.x > -6), 10);
+		Assert.Equal("001", Hud("Wave"));
+		GameObject target = Live("BeltObject").First(o => o.transform.position.x > -6);
+		ShootAt(target.transform.position + new Vector3(0.3f, 0, 0));
+		Assert.Equal("TS:1", Hud("TotalShot"));
+		Assert.Equal("TH:1", Hud("TotalHit"));
+		Until(() => Hud("Kill") == "001", 3);
+
+		Until(() => Hud("Escapes") == "0/10", 200);
+		Assert.False(ResultShown());
+		Until(ResultShown, 4);
+		Assert.True(Time.timeScale == 0);
+		AssertResult();
+		int money = ConstInstance.getPlayerMoney();
+		Restart();
+		Assert.Equal(money, ConstInstance.getPlayerMoney());
+	}
+
+	[Fact]
+	public void ThrownFruitsBreakWhenShotUnderLowGravityAndTenThatFallBackEndTheGame()
+	{
+		StartSmallGame(1);
+		Assert.Equal(-3, Physics.gravity.y);
+		GameObject fruit = null;
+		Until(() => (fruit = Live("Fruit").FirstOrDefault(f => f.rigidbody.velocity.y < 1)) != null, 10);
+		ShootAt(fruit.transform.position);
+		Assert.True(fruit == null);
+		// the pieces fly apart on their own
+		Assert.Equal(2, Engine.AllObjects().Count(g => g.name.StartsWith("FruitPiece") && g.transform.parent == null));
+		Assert.Equal("001", Hud("Kill"));
+
+		Until(() => Hud("Escapes") == "0/10", 200);
+		Until(ResultShown, 4);
+		AssertResult();
+		int money = ConstInstance.getPlayerMoney();
+		Restart();
+		Assert.Equal(money, ConstInstance.getPlayerMoney());
+		Assert.Equal(-9.81f, Physics.gravity.y, 2);
+	}
+}
