@@ -77,6 +77,8 @@ public static class Host
             case "drag": Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4])); return "";
             case "click": Click(line.Substring(line.IndexOf("click") + 5).Trim()); return "";
             case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); return "";
+            case "pause": Engine.SendToAll("OnApplicationPause", true); Engine.Step(); Engine.SendToAll("OnApplicationPause", false); Engine.Step(); return "";
+            case "push": Engine.SendToAll("onMessageEvent", line.Substring(line.IndexOf("push") + 4).Trim()); Engine.Step(); return "";
             case "screen": return Screen();
             case "quit": return null;
             default: throw new ArgumentException("unknown command: " + w[0]);

@@ -25,6 +25,8 @@ public static partial class Scenes
     /// The Main scene's kept objects of the other parts: billing plugins, the game server client.
     static partial void AddMainScenePurchaseObjects();
     static partial void AddMainSceneServerObjects();
+    static partial void AddMainScenePlatformObjects();
+    static partial void AddMainMenuPlatformObjects();
     /// The main menu's pages of the other parts.
     static partial void AddMainMenuPages(MainMenuHandler handler);
 
@@ -138,6 +140,7 @@ public static partial class Scenes
         Obj("ConstInstance").AddComponent<ConstInstance>().loadingObject = loading;
         AddMainScenePurchaseObjects();
         AddMainSceneServerObjects();
+        AddMainScenePlatformObjects();
         Obj("LoadMainMenu").AddComponent<LoadMainMenu>();
     }
 
@@ -157,6 +160,7 @@ public static partial class Scenes
         effect.buttonObject = new[] { title };
 
         Tex("GameRatings_KR", 0, 0, 960, 640).gameObject.AddComponent<GameRatings_KR>();
+        AddMainMenuPlatformObjects();
     }
 
     static void MainMenuButtonScene()

@@ -1,6 +1,7 @@
 // Stand-in for the Sony Xperia PLAY input wrapper: the slide-out game pad (XperiaPlayInput) and the focus grid
-// that moves a highlight between a page's buttons with the pad (XperiaPlayUI). This device has no pad:
-// the game asks for them only on an Xperia PLAY (ConstInstance.GetXPlayInputObject).
+// that moves a highlight between a page's buttons with the pad (XperiaPlayUI). The game asks for them only on an
+// Xperia PLAY (ConstInstance.GetXPlayInputObject), whose pad is then slid open; its arrows and X button reach the
+// game as keys (Paladin.Util.Utility: the arrow keys, JoystickButton0).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,7 +13,7 @@ public class XperiaPlayInput : UnityEngine.Object
     public Vector2 MovePos;
 
     /// Whether the pad is slid open.
-    public bool GetKeyboardState() { return false; }
+    public bool GetKeyboardState() { return true; }
     public bool GetKeyState(XperiaEvent key) { return false; }
     public Vector2 GetLeftStickVectorPos() { return Vector2.zero; }
     public bool GetStickDownState() { return false; }

@@ -23,6 +23,9 @@ public class MainMenuHandler : MonoBehaviour
 	private AudioDynamicObject playSoundScript;
 	private AudioSource myAudioSource;
 	private bool isPause = false;
+	// The Xperia PLAY pad's focus order (the arrows move it, X presses the button); About comes last.
+	private static MMH_UI[] xplayOrder = { MMH_UI.Play, MMH_UI.Option, MMH_UI.HelpPage, MMH_UI.Link, MMH_UI.MoreCash, MMH_UI.GameCenter, MMH_UI.RemoveAD, MMH_UI.Quit };
+	private XperiaPlayUI xplayUI;
 
 	public void Awake()
 	{
@@ -50,6 +53,7 @@ public class MainMenuHandler : MonoBehaviour
 	public void Start()
 	{
 		setPurchaseWork();
+		initXPlayUI();
 		if (firstBuyPage)
 		{
 			setPause(true);
@@ -65,6 +69,22 @@ public class MainMenuHandler : MonoBehaviour
 		{
 			OnButton(MMH_UI.Quit);
 			return;
+		}
+		if (xplayUI != null)
+		{
+			xplayUI.ShowEffect(true);
+			if (Utility.onXBtn_check())
+			{
+				if (xplayUI.Index < xplayOrder.Length)
+					OnButton(xplayOrder[xplayUI.Index]);
+				else
+					openAboutPage();
+				return;
+			}
+			if (Utility.onUpArrow_check() || Utility.onLeftArrow_check())
+				xplayUI.NextIndexShowEffectObject(false);
+			else if (Utility.onDownArrow_check() || Utility.onRightArrow_check())
+				xplayUI.NextIndexShowEffectObject(true);
 		}
 		for (int i = 0; i < menuButtons.Length; i++)
 		{
@@ -83,12 +103,35 @@ public class MainMenuHandler : MonoBehaviour
 			if (Utility.onButtonClicked_check(aboutButton, ConstParameter.COLOR_FOCUSED, ConstParameter.COLOR_CLICKED))
 			{
 				aboutButton.reset(ConstParameter.COLOR_NORMAL);
-				PlaySound((int)MM_SOUND_LIST.Button);
-				setPause(true);
-				aboutPage.setDisplayData(gameObject);
-				aboutPage.showPage(true);
+				openAboutPage();
 			}
 		}
+	}
+
+	private void openAboutPage()
+	{
+		PlaySound((int)MM_SOUND_LIST.Button);
+		setPause(true);
+		aboutPage.setDisplayData(gameObject);
+		aboutPage.showPage(true);
+	}
+
+	// The pages use the pad's focus list too: the menu lists its shown buttons again whenever it is live again.
+	private void initXPlayUI()
+	{
+		xplayUI = ConstInstance.GetXPlayUIObject();
+		if (xplayUI == null)
+			return;
+		xplayUI.Init();
+		for (int i = 0; i < xplayOrder.Length; i++)
+		{
+			GUITexture texture = buttonTextures[(int)xplayOrder[i]];
+			xplayUI.Add(texture != null ? texture.gameObject : null, 0, i, texture != null && texture.gameObject.activeSelf);
+		}
+		xplayUI.Add(aboutButtonTexture != null ? aboutButtonTexture.gameObject : null, 0, xplayOrder.Length, aboutButtonTexture != null);
+		xplayUI.SetObjectMaxKind();
+		xplayUI.SetObjectMaxIndex(0);
+		xplayUI.SetShowEffectObject(0, 0);
 	}
 
 	public void OnButton(MMH_UI button)
@@ -159,6 +202,8 @@ public class MainMenuHandler : MonoBehaviour
 	public void setPause(bool pause)
 	{
 		isPause = pause;
+		if (!pause)
+			initXPlayUI();
 	}
 
 	public void setPause(bool pause, bool playBackSound)
