@@ -14,7 +14,6 @@ public class PlatformTests : GameTest
     {
         Restart(wall);
         GoToMenu();
-        ConstInstance.gameMode = GameMode.Campaign;
         LevelLoadFade.FadeAndLoadLevel("StoreMenu", 0.5f);
         WaitForScene("StoreMenu");
         Engine.Wait(1);
