@@ -212,10 +212,11 @@ public class LevelPageTests : LevelTest
 	}
 
 	[Fact]
-	public void ClearingASubLevelThatUnlocksAStageShowsTheUnlockPopup()
+	public void ClearingASubLevelThatUnlocksAStageShowsTheUnlockPopupThenTheRatingPopup()
 	{
 		// 11 stars earned: the first clear brings the 12 that open stage 2
 		for (int sub = 1; sub <= 6; sub++) ConstInstance.SubLevelData[0][0][sub][1] = sub < 6 ? 2 : 1;
+		ConstInstance.currentPassingCount = 1;
 		StartLevel(GameMode.Campaign, 0, 0);
 		WaitForResult(200, "Clear");
 		WaitFor("Unlock_Close", 2);
@@ -226,7 +227,13 @@ public class LevelPageTests : LevelTest
 		Assert.Equal(1, ConstInstance.MainLevelData[0][1]);
 		Host.Click("Unlock_Close");
 		Assert.False(Shown("GameUnlockPage"));
+		// this clear was the one that earns the rating request: it follows the unlock popup
+		WaitFor("GameRating_Cancel", 2);
+		Assert.False(Shown("GameResultPage"));
+		Host.Click("GameRating_Cancel");
+		Engine.Frames(2);
 		Assert.True(Shown("GameResultPage"));
+		Assert.Equal(1, ConstInstance.hasRatingBonus);
 	}
 
 	[Fact]
