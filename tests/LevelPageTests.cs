@@ -159,6 +159,35 @@ public class LevelPageTests : LevelTest
 		Assert.Equal(0, ConstInstance.getPlayerMoney());
 	}
 
+	/// In a carrier build the result offers free bullets and free grenades once a level when they ran out.
+	[Fact]
+	public void InACarrierBuildTheResultOffersFreeAmmoOnceWhenItRanOut()
+	{
+		Restart("operatorChannel=FENC_CM", "useFENC_CMIAP=true");
+		StartLevel(GameMode.Campaign, 1, 0);
+		for (int round = 0; round < 2; round++)
+		{
+			if (round == 1)
+			{
+				// a carrier build's Try again first offers the guns the player lacks
+				Host.Click("Result_TryAgain");
+				WaitForScene("SuggestPage");
+				Engine.Wait(1);
+				Host.Click("Suggest_Next");
+				WaitForScene("Stage02");
+				Engine.Wait(1);
+			}
+			foreach (int weapon in new[] { 0, 2 })
+				ConstInstance.playerInfo.bulletCurrentCount[weapon] = ConstInstance.playerInfo.bulletCurrentTotal[weapon] = 0;
+			Engine.Events.Clear();
+			QuitToResult();
+			Engine.Wait(2);
+			string[] asked = Engine.Events.Where(e => e.StartsWith("purchase asked")).ToArray();
+			Assert.Equal(round == 0 ? new[] { "purchase asked: item_freebullets", "purchase asked: item_freegrenades" } : new string[0], asked);
+			Assert.True(Shown("GameResultPage"));
+		}
+	}
+
 	/// Each result button does its job, and a tap on the page does not press the level's buttons under it.
 	[Theory]
 	[InlineData("Result_TryAgain", "Stage01")]
