@@ -43,9 +43,15 @@ public class LevelPageTests : LevelTest
 		Host.Click("Option_Cancel");
 		Assert.False(Shown("GameOptionPage"));
 		Assert.True(Shown("GamePausePage"));
+		// the options' Accept comes back to the pause page too, and the level takes the new control mode on Resume
+		Host.Click("Pause_Option");
+		Host.Click("Option_Relative");
+		Host.Click("Option_Accept");
+		Assert.True(Shown("GamePausePage"));
 		Host.Click("Pause_Resume");
 		Assert.False(Shown("GamePausePage"));
 		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(Game_Control.Relative, Find("Player").GetComponent<InputControl>().controlMode);
 
 		Host.Key(KeyCode.Escape);
 		Assert.True(Shown("GamePausePage"));
