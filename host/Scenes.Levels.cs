@@ -165,13 +165,26 @@ public static partial class Scenes
 				point.transform.position = new Vector3(step == 3 ? x * 3 : x, 0, step != 2 ? 30 : route % 2 == 0 ? 25 : 15);
 			}
 		}
+		// the fly paths' clips move their PathDummy: in from high on the left to a hover point 8 m up, 25 m ahead,
+		// around a loop back to it, out to the right
+		Vector3[][] flights =
+		{
+			new[] { new Vector3(-20, 6, 15), new Vector3(-8, 3, 5), Vector3.zero },
+			new[] { Vector3.zero, new Vector3(5, 1, -3), new Vector3(0, 2, -6), new Vector3(-5, 1, -3), Vector3.zero },
+			new[] { Vector3.zero, new Vector3(10, 3, 5), new Vector3(25, 8, 15) },
+		};
 		for (int type = 0; type < 3; type++)
 		{
 			EnemyFlyPath path = Obj("FlyPath_" + type).AddComponent<EnemyFlyPath>();
 			path.pathType = type;
 			path.pathID = 1;
 			path.transform.position = new Vector3(0, 8, 25);
-			path.gameObject.AddComponent<Animation>().AddClip(new AnimationClip { name = "Take 001", length = 2 }, "Take 001");
+			AnimationClip clip = new AnimationClip { name = "Take 001", length = 3 };
+			Vector3[] keys = flights[type];
+			clip.SetCurve("PathDummy", typeof(Transform), "localPosition.x", new AnimationCurve(keys.Select((k, i) => new Keyframe(3f * i / (keys.Length - 1), k.x)).ToArray()));
+			clip.SetCurve("PathDummy", typeof(Transform), "localPosition.y", new AnimationCurve(keys.Select((k, i) => new Keyframe(3f * i / (keys.Length - 1), k.y)).ToArray()));
+			clip.SetCurve("PathDummy", typeof(Transform), "localPosition.z", new AnimationCurve(keys.Select((k, i) => new Keyframe(3f * i / (keys.Length - 1), k.z)).ToArray()));
+			path.gameObject.AddComponent<Animation>().AddClip(clip, "Take 001");
 			GameObject dummy = Obj("PathDummy", path.transform);
 			dummy.tag = "Tag_PathDummy";
 		}

@@ -147,12 +147,16 @@ public class LevelTests : LevelTest
 		Vector3 start = enemy.transform.position;
 		string hp = Hud("HP");
 		bool moved = false;
+		float top = 0;
 		for (int i = 0; i < 120 * 30 && enemy != null && Hud("HP") == hp; i++)
 		{
 			Engine.Step();
 			if (enemy != null && enemy.transform.position != start) moved = true;
+			if (enemy != null) top = Mathf.Max(top, enemy.transform.position.y);
 		}
 		Assert.True(moved);
+		// the helicopter flies in along its path, high over the ground
+		Assert.True(ai != typeof(EnemyAI_Fly) || top > 5);
 		Assert.True(enemy == null || Hud("HP") != hp);
 	}
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity 4 engine's legacy animation (UnityEngine.Animation, AnimationState, AnimationClip):
 // clips by name with a length (1 s unless the scene or prefab gives one); the playing states' time moves on by
-// Time.deltaTime * speed each frame; a clip that does not loop stops at its end. Nothing is posed or drawn.
+// Time.deltaTime * speed each frame; a clip that does not loop stops at its end. A clip's local position curves
+// (SetCurve) move the transforms they name; nothing else is posed, and nothing is drawn.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +15,29 @@ namespace UnityEngine
     {
         /// Seconds; a placeholder clip lasts one second.
         public float length = 1f;
+        internal readonly List<(string path, string property, AnimationCurve curve)> curves = new List<(string, string, AnimationCurve)>();
+        /// Only the curves of a Transform's "localPosition.x", ".y" or ".z" move anything here.
+        public void SetCurve(string relativePath, System.Type type, string propertyName, AnimationCurve curve) { curves.Add((relativePath, propertyName, curve)); }
+    }
+
+    public struct Keyframe
+    {
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
+    }
+
+    /// Straight between its keys (no tangents); held before the first key and after the last.
+    public class AnimationCurve
+    {
+        public Keyframe[] keys;
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public float Evaluate(float time)
+        {
+            int i = System.Array.FindIndex(keys, k => k.time >= time);
+            if (i <= 0) return keys[i < 0 ? keys.Length - 1 : 0].value;
+            Keyframe a = keys[i - 1], b = keys[i];
+            return a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
+        }
     }
 
     public class AnimationState
@@ -114,6 +138,22 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return States.ToList().GetEnumerator(); }
 
+        /// Poses the clip's animated transforms (their local positions) at the given time.
+        void Sample(AnimationClip c, float time)
+        {
+            foreach (var (path, property, curve) in c.curves)
+            {
+                Transform target = path == "" ? transform : transform.Find(path);
+                if (target == null) continue;
+                Vector3 p = target.localPosition;
+                float v = curve.Evaluate(time);
+                if (property == "localPosition.x") p.x = v;
+                else if (property == "localPosition.y") p.y = v;
+                else if (property == "localPosition.z") p.z = v;
+                target.localPosition = p;
+            }
+        }
+
         /// Once a frame, after Update and the coroutines: the playing states of active animations move on.
         internal static void Tick(float deltaTime)
         {
@@ -123,6 +163,7 @@ namespace UnityEngine
                 foreach (AnimationState s in a.States.Where(x => x.enabled).ToList())
                 {
                     s.time += deltaTime * s.speed;
+                    a.Sample(s.clip, Mathf.Clamp(s.time, 0, s.length));
                     bool ended = s.speed >= 0 ? s.time >= s.length : s.time <= 0;
                     if (ended && s.Effective == WrapMode.Once) { s.enabled = false; s.time = 0; }
                 }
