@@ -99,4 +99,93 @@ public class SmallGameTests : GameTest
 		Assert.Equal(money, ConstInstance.getPlayerMoney());
 		Assert.Equal(-9.81f, Physics.gravity.y, 2);
 	}
+
+	/// Menu opens the pause page and stops the game; Option shows the options page and its Cancel comes back; Resume
+	/// and the back key go on; Quit ends the game (not as dead: the result gives its star).
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	public void PauseResumesShowsTheOptionsAndQuitEndsTheGame(int stage)
+	{
+		StartSmallGame(stage);
+		Engine.Wait(3);
+		Host.Click("Button_Menu");
+		Assert.True(Find("GamePausePage").activeSelf);
+		Assert.True(Time.timeScale == 0);
+		Host.Click("Pause_Option");
+		Assert.False(Find("GamePausePage").activeSelf);
+		Assert.True(Find("GameOptionPage").activeSelf);
+		Host.Click("Option_Cancel");
+		Assert.False(Find("GameOptionPage").activeSelf);
+		Assert.True(Find("GamePausePage").activeSelf);
+		Host.Click("Pause_Resume");
+		Assert.False(Find("GamePausePage").activeSelf);
+		Assert.True(Time.timeScale == 1);
+		Host.Key(KeyCode.Escape);
+		Assert.True(Find("GamePausePage").activeSelf);
+		Host.Key(KeyCode.Escape);
+		Assert.False(Find("GamePausePage").activeSelf);
+
+		Host.Click("Button_Menu");
+		Host.Click("Pause_Quit");
+		Assert.False(Find("GamePausePage").activeSelf);
+		Assert.NotEqual("0/10", Hud("Escapes"));
+		Until(ResultShown, 4);
+		Assert.True(Find("Result_Star0").guiTexture.enabled);
+		AssertResult();
+		Host.Click("Result_Quit");
+		WaitForScene("GameLevelSelect", 5);
+	}
+
+	/// The next wave comes 3 s after the last object of the wave has gone, not before; the belt's spawn point waits.
+	[Fact]
+	public void TheNextConveyorWaveWaitsUntilTheBeltIsEmpty()
+	{
+		StartSmallGame(0);
+		Until(() => Hud("Current") == "CEn:3", 10);
+		Assert.Equal("En:0", Hud("Left"));
+		int spawned = Live("BeltObject").Length;
+		Until(() => Hud("Current") == "CEn:0", 20);
+		Assert.Equal("001", Hud("Wave"));
+		Assert.Equal(3, spawned);
+		float empty = Time.time;
+		Until(() => Hud("Wave") == "002", 5);
+		Assert.InRange(Time.time - empty, 2.95f, 3.2f);
+		// the first of the five at once
+		Assert.Equal("En:4", Hud("Left"));
+	}
+
+	/// The waves add up the throw points' fruits (the second point has a wave more than the first), and the next
+	/// wave comes 3 s after the last fruit has gone.
+	[Fact]
+	public void FruitWavesAddUpEveryThrowPointAndWaitUntilTheFruitsAreGone()
+	{
+		StartSmallGame(1);
+		Assert.Equal(new[] { 3, 5, 3 }, Find("Player").GetComponent<SmallGameControl2>().WaveNumbers);
+		Until(() => Hud("Current") == "CEn:3", 5);
+		Assert.Equal("En:0", Hud("Left"));
+		Until(() => Hud("Current") == "CEn:0", 20);
+		Assert.Equal("001", Hud("Wave"));
+		float empty = Time.time;
+		Until(() => Hud("Wave") == "002", 5);
+		Assert.InRange(Time.time - empty, 2.95f, 3.2f);
+		Assert.Equal(5, Find("Player").GetComponent<SmallGameControl2>().GetLeftEnemyCount());
+	}
+
+	/// A god fruit does not break: a shot at it shows a floating +100 and adds 100 to the bonus, no kill; when it
+	/// falls out of the game the fruit count goes down once.
+	[Fact]
+	public void AShotGodFruitGivesTheBonusAndStays()
+	{
+		StartSmallGame(1);
+		GameObject god = null;
+		Until(() => (god = Live("GodFruit").FirstOrDefault(f => f.rigidbody.velocity.y < 1)) != null, 40);
+		ShootAt(god.transform.position);
+		Assert.True(god != null);
+		Assert.Equal("000", Hud("Kill"));
+		Assert.Equal(100, Find("Player").GetComponent<SmallGameControl2>().bonusScore);
+		Assert.Contains(Live("HitScore"), t => t.GetComponent<TextMesh>().text == "+100");
+		Until(() => god == null, 10);
+		Assert.Equal("CEn:0", Hud("Current"));
+	}
 }
