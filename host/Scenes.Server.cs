@@ -11,13 +11,12 @@ public static partial class Scenes
     static GameServer gameServer;
 
     /// In a ko_KR build, unless WWW_HOST_MAP already says where the game's host names go: starts the server stand-in
-    /// on 127.0.0.1 (port: the GAME_SERVER_PORT setting, else 18080; its records kept beside the save, GameServer.json)
-    /// and points gameapi.example at it.
+    /// on 127.0.0.1 (port: the GAME_SERVER_PORT setting, else 18080; its records kept in ./GameServer.json, shared by
+    /// every save started here, as one server serves every device) and points gameapi.example at it.
     public static void StartGameServer()
     {
         if (ConstInstance.buildLocal != Local.ko_KR || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("WWW_HOST_MAP"))) return;
-        Directory.CreateDirectory(Application.persistentDataPath);
-        gameServer = GameServer.StartFromSetting(Path.Combine(Application.persistentDataPath, "GameServer.json"));
+        gameServer = GameServer.StartFromSetting(Path.GetFullPath("GameServer.json"));
         Environment.SetEnvironmentVariable("WWW_HOST_MAP", gameServer.HostMap);
     }
 
@@ -54,6 +53,7 @@ public static partial class Scenes
         GameObject g = Obj("ConnectionPage");
         ConnectionPage page = g.AddComponent<ConnectionPage>();
         page.bbServerManager = g.AddComponent<BBServerManager>();
+        page.bbServerManager.id = "";
         page.frameTexture = Tex("Connect_Frame", 230, 170, 500, 300, g.transform);
         page.textInfoTexture = Tex("Connect_Text", 280, 320, 400, 100, g.transform);
         page.loadingTexture = Tex("Connect_Loading", 430, 200, 100, 100, g.transform);
