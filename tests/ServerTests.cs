@@ -163,7 +163,7 @@ public class ServerTests : LevelTest
         Assert.Equal("/setInfo.asp?number=1000001&state=2&role=5", server.Requests.Last());
         Assert.Contains("\"state\":2,", Ask("getInfo.asp?number=1000001"));
 
-        Restart("buildLocal=ko_KR");
+        RestartKorean();
         Assert.Equal(2, ConstInstance.getUserInfoData().flagIdx);
         Assert.Equal(5, ConstInstance.getUserInfoData().playerIdx);
     }
@@ -194,7 +194,7 @@ public class ServerTests : LevelTest
         Host.Click("Connect_Exit");
         Assert.Contains("\"cnt\":1,", Ask("getInfo.asp?number=" + friend));
 
-        Restart("buildLocal=ko_KR");
+        RestartKorean();
         Assert.Equal(1000, ConstInstance.getPlayerMoney());
         Assert.Equal(1, ConstInstance.hasVIPRK);
         GoToMenu();
@@ -209,17 +209,23 @@ public class ServerTests : LevelTest
     public void AGiftTheServerHoldsIsListedReceivedCreditedAndGoneFromTheBox()
     {
         StartKorean();
-        server.AddGift("1000001", "Event coins", 0, 500);
+        for (int i = 1; i <= 11; i++) server.AddGift("1000001", "Event coins " + i, 0, 100);
         Host.Click("Button_Gift");
         WaitForScene("GiftReceive");
         Engine.Wait(1);
         Assert.Equal("1.", Find("Gift_0").guiText.text);
-        Assert.Equal("Event coins", Find("Gift_0_Text").guiText.text);
-        Assert.Equal("1/1", Find("Gift_Page").guiText.text);
+        Assert.Equal("Event coins 1", Find("Gift_0_Text").guiText.text);
+        Assert.Equal("Event coins 10", Find("Gift_9_Text").guiText.text);
+        Assert.Equal("10/11", Find("Gift_Page").guiText.text);
+        Host.Click("Gift_PageRight");
+        Assert.Equal("11.", Find("Gift_0").guiText.text);
+        Assert.Equal("Event coins 11", Find("Gift_0_Text").guiText.text);
+        Assert.False(Shown("Gift_1"));
+        Assert.Equal("11/11", Find("Gift_Page").guiText.text);
         Host.Click("Gift_Receive");
         Engine.Wait(1);
         Assert.Equal("/setSaveItem.asp?number=1000001&itemname=", server.Requests.Last());
-        Assert.Equal(500, ConstInstance.getPlayerMoney());
+        Assert.Equal(1100, ConstInstance.getPlayerMoney());
         Assert.False(Shown("Gift_0"));
         Assert.False(Shown("Connect_Frame"));
         Assert.Equal("[]", Ask("getGift.asp?number=1000001"));
@@ -230,8 +236,8 @@ public class ServerTests : LevelTest
         Assert.False(Shown("Connect_Frame"));
         Assert.False(Find("GiftNew").guiTexture.enabled);
 
-        Restart("buildLocal=ko_KR");
-        Assert.Equal(500, ConstInstance.getPlayerMoney());
+        RestartKorean();
+        Assert.Equal(1100, ConstInstance.getPlayerMoney());
     }
 
     [Fact]
@@ -260,7 +266,7 @@ public class ServerTests : LevelTest
         Assert.True(IAPData.instance.getItemStatus(IAPData.Item_Idx_FreeBullets));
         Assert.Equal(0, ConstInstance.giftNumber);
 
-        Restart("buildLocal=ko_KR");
+        RestartKorean();
         Assert.Equal(1, ConstInstance.StoreItemData[0][2][1]);
         Assert.Equal(0, ConstInstance.getEquipmentIndex(3));
         Assert.True(ConstInstance.playerInfo.freeBullet);

@@ -168,9 +168,9 @@ public class GiftReceiveMain : MonoBehaviour
 				giftGameObject[_idx].guiText.text = (1+pageNumber*onePageSize+_idx)+".";
 				giftGameObject[_idx].SetActiveRecursively(true);
 				
-				if(_idx < ConstInstance.giftDataBBS.Length)
+				if(pageNumber*onePageSize+_idx < ConstInstance.giftDataBBS.Length)
 				{
-					GiftDataBBS _giftData = ConstInstance.giftDataBBS[_idx];
+					GiftDataBBS _giftData = ConstInstance.giftDataBBS[pageNumber*onePageSize+_idx];
 					
 					if(_giftData.@event != -1)
 					{
