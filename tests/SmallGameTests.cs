@@ -188,4 +188,29 @@ public class SmallGameTests : GameTest
 		Until(() => god == null, 10);
 		Assert.Equal("CEn:0", Hud("Current"));
 	}
+
+	/// With 31 stars, the star the conveyor game gives opens the fruit game (32 stars): the unlock popup shows it
+	/// over the result page, its close goes back, and Next plays it.
+	[Fact]
+	public void TheResultsStarUnlocksTheFruitGameAndNextPlaysIt()
+	{
+		for (int sub = 0; sub < 10; sub++) ConstInstance.SubLevelData[0][0][sub][1] = 3;
+		ConstInstance.SubLevelData[0][1][0][1] = 1;
+		ConstInstance.MainLevelData[0][1] = ConstInstance.MainLevelData[0][2] = 1;
+		StartSmallGame(0);
+		Engine.Wait(3);
+		Host.Click("Button_Menu");
+		Host.Click("Pause_Quit");
+		Until(ResultShown, 4);
+		Until(() => Find("GameUnlockPage").activeSelf, 2);
+		Assert.False(ResultShown());
+		Assert.Equal("Fruit Shoot", Find("Unlock_StageName").guiText.text);
+		Assert.Equal("GUI/btn_stage_S02", Find("Unlock_Thumb").guiTexture.texture.name);
+		Host.Click("Unlock_Close");
+		Assert.True(ResultShown());
+		Assert.Equal(1, ConstInstance.MainLevelData[2][1]);
+		Assert.Equal("2-1", Find("Result_NextText").guiText.text);
+		Host.Click("Result_Next");
+		WaitForScene("SmallGame02", 5);
+	}
 }
