@@ -80,10 +80,10 @@ public static partial class Scenes
         return Enumerable.Range(0, 10).Select(i => Art<Texture2D>("Flag/flag_" + i)).ToArray();
     }
 
-    /// A player's page: avatar and flag with their arrows, id, friends, kills and ranks, return.
-    static PlayerInfoPage PlayerPage(Transform parent)
+    /// A player's page: avatar and flag with their arrows, id, friends, kills and ranks, and (on the leaderboard) return.
+    static PlayerInfoPage PlayerPage(bool withReturn)
     {
-        GameObject g = Obj("PlayerInfoPage", parent);
+        GameObject g = Obj("PlayerInfoPage");
         Sounds(g, "Button", "Error", "Tip", "Back");
         PlayerInfoPage page = g.AddComponent<PlayerInfoPage>();
         Transform t = g.transform;
@@ -99,7 +99,7 @@ public static partial class Scenes
         page.weekKillDataText = Text("Player_WeekKills", 640, 280, "", t);
         page.oldRabkDataText = Text("Player_LastWeekRank", 640, 240, "", t);
         page.weekRankDataText = Text("Player_WeekRank", 640, 200, "", t);
-        page.returnTexture = Tex("Player_Return", 820, 20, 120, 60, t);
+        if (withReturn) page.returnTexture = Tex("Player_Return", 820, 20, 120, 60, t);
         page.playerPics = Enumerable.Range(0, 6).Select(i => Art<Texture2D>("Player/player_" + i)).ToArray();
         page.flagPics = Flags();
         return page;
@@ -130,7 +130,7 @@ public static partial class Scenes
         }).ToArray();
         main.exitTexture = Tex("LeaderBoard_Exit", 820, 20, 120, 60, page);
         main.flagPics = Flags();
-        main.playerInfoPageScript = PlayerPage(null);
+        main.playerInfoPageScript = PlayerPage(true);
         main.playerInfoPageScript.mainScript = main;
         main.playerInfoPage = main.playerInfoPageScript.gameObject;
         main.connectionPageScript = ConnectionPanel();
@@ -185,7 +185,7 @@ public static partial class Scenes
         page.inputLoginText = "";
         main.vipScript = page;
 
-        main.playerScript = PlayerPage(null);
+        main.playerScript = PlayerPage(false);
         main.connectPageScript = ConnectionPanel();
         main.connectPageScript.VIPRKMainScript = main;
     }
