@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Linq;
+using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -121,32 +123,36 @@ public class ComponentTests : GameTest
         Assert.Equal(5, coconuts().Length);
     }
 
-    /// Without the game server (its stand-in comes with the Korean server's issue) each request fails at once:
-    /// the demo takes the empty answer and is ready for the next button.
-    [Fact]
-    public void ServerDemoButtonsSendTheirRequestsAndTheDemoGoesOnWhenNoServerAnswers()
+    /// What another device asks the game server.
+    string Ask(string page)
     {
-        Environment.SetEnvironmentVariable("WWW_HOST_MAP", "gameapi.example=127.0.0.1:1");
-        try
-        {
-            Restart("buildLocal=ko_KR");
-            Run("add BBServerAPI Server", "add BBServerAPIDemo Demo", "set Demo BBServerAPIDemo bbServerAPI Server", "frames 1");
-            BBServerAPIDemo demo = Find("Demo").GetComponent<BBServerAPIDemo>();
-            BBServerAPI api = demo.bbServerAPI;
-            Assert.Equal(12, GUI.Drawn.Count(d => d.kind == "button"));
-            Host.Tap(110, 570);
-            Engine.Frames(2);
-            Assert.True(api.checkIsError());
-            Assert.False(demo.waitWWW);
-            Assert.Equal("", demo.id);
-            Host.Tap(320, 520);
-            Engine.Frames(2);
-            Assert.True(api.checkIsDone() && api.checkIsError());
-            Assert.Equal(BBServerAPIDemo.API_NONE, demo.wait_command);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("WWW_HOST_MAP", null);
-        }
+        using (HttpClient client = new HttpClient())
+            return client.GetStringAsync("http://127.0.0.1:" + server.Port + "/" + page).Result;
+    }
+
+    /// The demo's buttons against this test's game server: getID registers the device, and the pages after it answer
+    /// from what the server holds for that id (its weekly kills ranked behind another device's, the item it saved).
+    [Fact]
+    public void ServerDemoButtonsSendTheirRequestsAndTakeTheServersReplies()
+    {
+        Restart("buildLocal=ko_KR");
+        Run("add BBServerAPI Server", "add BBServerAPIDemo Demo", "set Demo BBServerAPIDemo bbServerAPI Server", "frames 1");
+        BBServerAPIDemo demo = Find("Demo").GetComponent<BBServerAPIDemo>();
+        Assert.Equal(12, GUI.Drawn.Count(d => d.kind == "button"));
+        Func<float, float, string> press = (x, y) => { Host.Tap(x, y); Engine.Frames(2); Assert.False(demo.waitWWW); return demo.result; };
+        Assert.Equal("0", press(320, 320)); // getUsableID, no id yet
+        Assert.Equal("1000001", press(110, 570)); // getID
+        Assert.Equal("1000001", demo.id);
+        Assert.Equal("1", press(320, 320));
+        string other = Ask("getID.asp?phonenum=01099999999&aid=other"); // another device, 20 kills this week
+        Assert.Equal("OK", Ask("setPoint.asp?number=" + other + "&point=20"));
+        Assert.Equal("OK", press(110, 420)); // setPoint 10
+        Hashtable row = (Hashtable)Assert.Single(press(110, 320).arrayListFromJson()); // getMyRank
+        Assert.Equal(new object[] { "1000001", 10.0, 2.0 }, new[] { row["number"], row["point"], row["cur_rank"] });
+        Assert.Equal("0", press(320, 370)); // getSaveItem "aaaa"
+        Assert.Equal("OK", press(110, 370)); // setSaveItem "aaaa"
+        Assert.Equal("1", press(320, 370));
+        Assert.Equal(new[] { "/getUsableID.asp?number=", "/getID.asp?phonenum=01000000000&aid=0000000000000001", "/getUsableID.asp?number=1000001" },
+            server.Requests.Take(3));
     }
 }

@@ -1,10 +1,12 @@
 // Stand-in for the Korean game server (gameapi.example) that BBServerAPI talks to: its ASP pages served by
-// HttpListener on 127.0.0.1, with the users, kill points, recommendations and gifts kept in memory. Answers are in
-// the forms BBServerAPI and ConnectionPage read: a plain id (getID), "OK" / "ALREADY" / "FAIL", "0" / "1", or a JSON
-// array of rows ("[]" when there is none). The ranking is the week's kills (Korean time); when a new week starts,
-// each user keeps last week's rank as before_rank and the week's points start again at 0. It announces no web popup.
-// Given a records file, it loads its users from it and writes them back after each request, so that the next run
-// of the host finds the players it registered.
+// HttpListener on 127.0.0.1, with the users, kill points, recommendations, gifts and saved items kept in memory.
+// Answers are in the forms BBServerAPI and ConnectionPage read: a plain id (getID), "OK" / "ALREADY" / "FAIL",
+// "0" / "1", or a JSON array of rows ("[]" when there is none). The ranking is the week's kills (Korean time); when a
+// new week starts, each user keeps last week's rank as before_rank and the week's points start again at 0. getMyRank
+// gives the user's own row (cur_rank from that ranking); setSaveItem keeps the item name it is given, and getSaveItem
+// answers "1" when the user has saved that item; getUsableID answers "1" for an id the server gave out. It announces
+// no web popup. Given a records file, it loads its users from it and writes them back after each request, so that
+// the next run of the host finds the players it registered.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -38,6 +40,7 @@ public sealed class GameServer : IDisposable
 		public int state, role, cnt, totalpoint, point, beforeRank;
 		public DateTime regdate;
 		public List<Gift> gifts = new List<Gift>();
+		public List<string> items = new List<string>();
 	}
 
 	class Gift
@@ -161,11 +164,14 @@ public sealed class GameServer : IDisposable
 		{
 		case "getid.asp": return getID(q["phonenum"] ?? "", q["aid"] ?? "");
 		case "setinfo.asp": return setInfo(find(q["number"]), q["state"], q["role"]);
-		case "getinfo.asp": return rows(find(q["number"]) == null ? new User[0] : new User[] { find(q["number"]) }, userRow);
+		case "getinfo.asp":
+		case "getmyrank.asp": return rows(find(q["number"]) == null ? new User[0] : new User[] { find(q["number"]) }, userRow);
 		case "setrecommand.asp": return setRecommand(find(q["number"]), q["rnumber"]);
 		case "getgift.asp": return rows(find(q["number"]) == null ? new Gift[0] : find(q["number"]).gifts.ToArray(), giftRow);
 		case "getisgift.asp": return find(q["number"]) != null && find(q["number"]).gifts.Count > 0 ? "1" : "0";
-		case "setsaveitem.asp": return setSaveItem(find(q["number"]));
+		case "setsaveitem.asp": return setSaveItem(find(q["number"]), q["itemname"]);
+		case "getsaveitem.asp": return find(q["number"]) != null && find(q["number"]).items.Contains(q["itemname"] ?? "") ? "1" : "0";
+		case "getusableid.asp": return find(q["number"]) != null ? "1" : "0";
 		case "setpoint.asp": return setPoint(find(q["number"]), q["point"]);
 		case "getranking.asp": return rows(ranked().Take(10).ToArray(), userRow);
 		case "getpopup.asp": return "0";
@@ -219,11 +225,13 @@ public sealed class GameServer : IDisposable
 		return "OK";
 	}
 
-	// The game takes every gift in the box at once, then reports it here.
-	string setSaveItem(User user)
+	// The game takes every gift in the box at once, then reports it here (with no item name).
+	string setSaveItem(User user, string itemname)
 	{
 		if (user == null)
 			return "FAIL";
+		if (!string.IsNullOrEmpty(itemname))
+			user.items.Add(itemname);
 		user.gifts.Clear();
 		return "OK";
 	}
