@@ -18,7 +18,7 @@ public static partial class Scenes
 		foreach (string item in LevelData.Drop_Item_Prefab)
 		{
 			string i = item;
-			Resources.Register("Prefab/Item/Item_" + i, () => Engine.BuildAsset(() => Solid("Item_" + i, "Item", 0.5f)));
+			Resources.Register("Prefab/Item/Item_" + i, () => Engine.BuildAsset(() => ItemPrefab("Item_" + i)));
 		}
 		// the shell cases and muzzle flash of each gun (slot 0 main, 1 sub)
 		for (int slot = 0; slot < 2; slot++)
@@ -36,13 +36,7 @@ public static partial class Scenes
 		foreach (string grenade in new[] { "Prefab/Grenade_Bomb", "Prefab/Grenade_Flash", "Prefab/Grenade_MGL", LevelData.BigBomb_Prefab })
 		{
 			string g = grenade;
-			Resources.Register(g, () => Engine.BuildAsset(() =>
-			{
-				GameObject bomb = Obj(g.Substring(g.LastIndexOf('/') + 1));
-				bomb.AddComponent<Rigidbody>();
-				bomb.AddComponent<RemoverMyObject>().removeTime = 3;
-				return bomb;
-			}));
+			Resources.Register(g, () => PlayerGrenade(g));
 		}
 	}
 
@@ -74,6 +68,7 @@ public static partial class Scenes
 		if (flies) enemy.AddComponent<AIAnimation_Fly>(); else enemy.AddComponent<AIAnimation_Forward>();
 		enemy.AddComponent<EnemyDoing>().AllRenderer = new Renderer[0];
 		enemy.AddComponent<EnemyExtraDoing>();
+		EnemyWeapons(enemy, name);
 		return enemy;
 	}
 
@@ -92,6 +87,7 @@ public static partial class Scenes
 		sounds.Clips = new[] { "FireA", "ReloadA", "FireB", "ReloadB" }.Select(c => Art<AudioClip>("Sound/" + c)).ToArray();
 		sounds.OtherClips = new[] { "Button", "Back", "Empty", "Tip" }.Select(c => Art<AudioClip>("Sound/" + c)).ToArray();
 		player.AddComponent<WeaponsManager>().ShellCaseParticle = new GameObject[2];
+		WeaponEffects(player.GetComponent<WeaponsManager>());
 		player.AddComponent<AimHeart>();
 
 		InputControl input = player.AddComponent<InputControl>();
@@ -147,6 +143,7 @@ public static partial class Scenes
 
 		LevelPages(player, control);
 
+		ExplosiveObjects();
 		GameObject model = Obj("EnemyModel");
 		model.transform.position = new Vector3(0, -100, 0);
 		// eight routes in front of the player, each taking any kind of enemy: in at step 1, attack at step 2 (15 m

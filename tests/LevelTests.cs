@@ -135,12 +135,14 @@ public class LevelTests : LevelTest
 	public void EachEnemyAIComesInActsAndGoes(int stage, int sub, System.Type ai)
 	{
 		StartLevel(GameMode.Campaign, stage, sub);
-		// the boss comes late: the debug page's UnDead switch keeps the player alive until then
-		ConstInstance.unDeadMode = ai == typeof(EnemyAI_Boss);
+		// the boss comes late, among other enemies: the player is healed after each hit but the boss's own (its
+		// grenade, of its damage)
+		bool boss = ai == typeof(EnemyAI_Boss);
 		Component enemy = null;
 		for (int i = 0; i < 200 * 30 && enemy == null; i++)
 		{
 			Engine.Step();
+			if (boss) ConstInstance.playerInfo.hp = PlayerInfo.MAX_HP;
 			enemy = Engine.AllObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent(ai)).FirstOrDefault(c => c != null);
 		}
 		Assert.NotNull(enemy);
@@ -149,8 +151,14 @@ public class LevelTests : LevelTest
 		bool moved = false;
 		for (int i = 0; i < 120 * 30 && enemy != null && Hud("HP") == hp; i++)
 		{
+			float before = ConstInstance.playerInfo.hp;
 			Engine.Step();
 			if (enemy != null && enemy.transform.position != start) moved = true;
+			if (boss && enemy != null && before - ConstInstance.playerInfo.hp != enemy.GetComponent<EnemyDoing>().GetWeaponDamage())
+			{
+				ConstInstance.playerInfo.hp = PlayerInfo.MAX_HP;
+				hp = Hud("HP");
+			}
 		}
 		Assert.True(moved);
 		Assert.True(enemy == null || Hud("HP") != hp);

@@ -939,6 +939,7 @@ public class GameControl : GameControlBase
 				}
 			}
 		}
+		itemCore.itemType = (DropItem)idx;
 		
 	}
 	

@@ -34,6 +34,15 @@ public partial class LevelData
 
 	// AI data sets, indexes of Enemy_AI_Data (ENEMY_AI_FORWARD_DATA_1 ... ENEMY_AI_BOSS_DATA_M67 = 0 ... 5)
 	[NonSerialized] public static int ENEMY_AI_PATHING_HOSTAGE_1 = 6;
+	// the sets of the grenade throwers, the machine gunners (a continuous gun's bullet path) and the rocket men
+	[NonSerialized] public static int ENEMY_AI_FORWARD_GRENADE = 7;
+	[NonSerialized] public static int ENEMY_AI_UP_GRENADE = 8;
+	[NonSerialized] public static int ENEMY_AI_FORWARD_M249 = 9;
+	[NonSerialized] public static int ENEMY_AI_UP_M249 = 10;
+	[NonSerialized] public static int ENEMY_AI_FORWARD_RPG7 = 11;
+	[NonSerialized] public static int ENEMY_AI_UP_RPG7 = 12;
+	[NonSerialized] public static int ENEMY_AI_BOSS_M249 = 13;
+	[NonSerialized] public static int ENEMY_AI_BOSS_RPG7 = 14;
 
 	// AI data of each set: AI_Data (the ITEM_ID_* of the set's AI), the wait rows [action, crossfade, restart
 	// (, effect time, weapon kind)] and the attack rows [action, crossfade, restart, fire time, weapon kind, damage].
@@ -179,7 +188,16 @@ public partial class LevelData
 			// BOSS_DATA_M67: as forward, then the legs to walk and the interrupted action
 			new float[] {move, move, 2f, 1f, 3f, 2f, move, 2f, 3f, idle},
 			// PATHING_HOSTAGE_1: walks
-			new float[] {0f, move, 2f, 1.5f}
+			new float[] {0f, move, 2f, 1.5f},
+			// FORWARD_GRENADE, UP_GRENADE, FORWARD_M249, UP_M249, FORWARD_RPG7, UP_RPG7, BOSS_M249, BOSS_RPG7
+			new float[] {move, move, 3f, 1f, 3f, 2f, move, 3f},
+			new float[] {idle, move, 2f, 1f, 3f, 2f, move, 2f},
+			new float[] {move, move, 3f, 1f, 2.5f, 3f, move, 3f},
+			new float[] {idle, move, 2f, 1f, 2.5f, 3f, move, 2f},
+			new float[] {move, move, 3f, 1f, 3.5f, 2f, move, 3f},
+			new float[] {idle, move, 2f, 1f, 3.5f, 2f, move, 2f},
+			new float[] {move, move, 2f, 1f, 3f, 2f, move, 2f, 3f, idle},
+			new float[] {move, move, 2f, 1f, 3.5f, 2f, move, 2f, 3f, idle}
 		};
 		Enemy_AI_Attack_Wait_Action = new float[][][] {
 			new float[][] {new float[] {wait, 0.3f, 0f}},
@@ -188,9 +206,13 @@ public partial class LevelData
 			new float[][] {new float[] {AIAnimation_Fly.ANIMATION_WAIT_ATTACK, 0.3f, 0f}},
 			new float[][] {new float[] {idle, 0.3f, 0f, 0f, 1f}},
 			new float[][] {new float[] {wait, 0.3f, 0f}},
-			new float[][] {new float[] {idle, 0.3f, 0f, 0f, 1f}}
+			new float[][] {new float[] {idle, 0.3f, 0f, 0f, 1f}},
+			new float[][] {new float[] {wait, 0.3f, 0f}}, new float[][] {new float[] {wait, 0.3f, 0f}}, new float[][] {new float[] {wait, 0.3f, 0f}},
+			new float[][] {new float[] {wait, 0.3f, 0f}}, new float[][] {new float[] {wait, 0.3f, 0f}}, new float[][] {new float[] {wait, 0.3f, 0f}},
+			new float[][] {new float[] {wait, 0.3f, 0f}}, new float[][] {new float[] {wait, 0.3f, 0f}}
 		};
 		// weapon kind 0 grenade, 1 gun, 2 and 3 continuous gun, 4 rocket; damage 1 = the shot itself hurts the player
+		// (a grenade, a rocket and a bullet path hurt it themselves when they reach it)
 		Enemy_AI_Attack_Action = new float[][][] {
 			new float[][] {new float[] {attack, 0.15f, 0f, 0.2f, 1f, 1f}, new float[] {reload, 0.15f, 0f, 0f, 1f, 0f}},
 			new float[][] {new float[] {attack, 0.15f, 0f, 0.2f, 1f, 1f}, new float[] {reload, 0.15f, 0f, 0f, 1f, 0f}},
@@ -198,37 +220,45 @@ public partial class LevelData
 			new float[][] {new float[] {AIAnimation_Fly.ANIMATION_ATTACK, 0.15f, 0f, 0.3f, 1f, 1f}},
 			new float[][] {},
 			new float[][] {new float[] {attack, 0.15f, 0f, 0.4f, 0f, 0f}, new float[] {reload, 0.15f, 0f, 0f, 0f, 0f}},
-			new float[][] {}
+			new float[][] {},
+			new float[][] {new float[] {attack, 0.15f, 0f, 0.4f, 0f, 0f}, new float[] {reload, 0.15f, 0f, 0f, 0f, 0f}},
+			new float[][] {new float[] {attack, 0.15f, 0f, 0.4f, 0f, 0f}, new float[] {reload, 0.15f, 0f, 0f, 0f, 0f}},
+			new float[][] {new float[] {attack, 0.15f, 0f, 0.2f, 2f, 0f}},
+			new float[][] {new float[] {attack, 0.15f, 0f, 0.2f, 2f, 0f}},
+			new float[][] {new float[] {attack, 0.15f, 0f, 0.3f, 4f, 0f}, new float[] {reload, 0.15f, 0f, 0f, 4f, 0f}},
+			new float[][] {new float[] {attack, 0.15f, 0f, 0.3f, 4f, 0f}, new float[] {reload, 0.15f, 0f, 0f, 4f, 0f}},
+			new float[][] {new float[] {attack, 0.15f, 0f, 0.2f, 2f, 0f}},
+			new float[][] {new float[] {attack, 0.15f, 0f, 0.3f, 4f, 0f}, new float[] {reload, 0.15f, 0f, 0f, 4f, 0f}}
 		};
 
 		// [weight, model, unit type, AI type, AI data, EnemyKind, flashable, flashed time min, flashed time reduction]
 		Enemy_Level_Data = new int[][][] {
 			// level 1 - bomb
 			new int[][] {
-				new int[] {1, (int)Model.M01_BOMB, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_GRENADE, 1, 2, 1},	// E01_BOMB_FORWARD_1
+				new int[] {1, (int)Model.M01_BOMB, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_GRENADE, (int)EnemyKind.FORWARD_GRENADE, 1, 2, 1},	// E01_BOMB_FORWARD_1
 				new int[] {1, (int)Model.M01_RIFLE_STAND, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_All_DISTANCE, 1, 2, 1},	// E01_RIFLE_STAND_FORWARD_2
 				new int[] {1, (int)Model.M01_RIFLE_AIM, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE, 1, 2, 1},	// E01_RIFLE_AIM_FORWARD_3
 				new int[] {1, (int)Model.M01_RIFLE_KNEEL, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_MIDDLE_LONG, 1, 2, 1},	// E01_RIFLE_KNEEL_FORWARD_4
 				new int[] {1, (int)Model.M01_RIFLE_ROLL, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_All_DISTANCE, 1, 2, 1},	// E01_RIFLE_ROLL_FORWARD_5
-				new int[] {1, (int)Model.M01_BOMB, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_GRENADE, 1, 2, 1},	// E01_BOMB_UP_1
+				new int[] {1, (int)Model.M01_BOMB, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_GRENADE, (int)EnemyKind.UP_GRENADE, 1, 2, 1},	// E01_BOMB_UP_1
 				new int[] {1, (int)Model.M01_RIFLE_STAND, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_All_DISTANCE, 1, 2, 1},	// E01_RIFLE_STAND_UP_2
 				new int[] {1, (int)Model.M01_RIFLE_AIM, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_SHORT_MIDDLE, 1, 2, 1},	// E01_RIFLE_AIM_UP_3
 				new int[] {1, (int)Model.M01_RIFLE_KNEEL, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_MIDDLE_LONG, 1, 2, 1},	// E01_RIFLE_KNEEL_UP_4
 			},
 			// level 2 - m249
 			new int[][] {
-				new int[] {1, (int)Model.M02_M249, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE, 1, 2, 1},	// E02_M249_FORWARD_6
-				new int[] {1, (int)Model.M02_M249_KNEEL, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE_KNEEL, 1, 2, 1},	// E02_M249_KNEEL_FORWARD_7
+				new int[] {1, (int)Model.M02_M249, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_M249, (int)EnemyKind.FORWARD_SHORT_MIDDLE, 1, 2, 1},	// E02_M249_FORWARD_6
+				new int[] {1, (int)Model.M02_M249_KNEEL, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_M249, (int)EnemyKind.FORWARD_SHORT_MIDDLE_KNEEL, 1, 2, 1},	// E02_M249_KNEEL_FORWARD_7
 				new int[] {1, (int)Model.M02_SNIPER, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_MIDDLE_LONG, 1, 2, 1},	// E02_SNIPER_FORWARD_8
-				new int[] {1, (int)Model.M02_M249, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_SHORT_MIDDLE, 1, 2, 1},	// E02_M249_UP_5
+				new int[] {1, (int)Model.M02_M249, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_M249, (int)EnemyKind.UP_SHORT_MIDDLE, 1, 2, 1},	// E02_M249_UP_5
 				new int[] {1, (int)Model.M02_SNIPER, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_MIDDLE_LONG, 1, 2, 1},	// E02_SNIPER_UP_6
 			},
 			// level 3 - knife
 			new int[][] {
 				new int[] {1, (int)Model.M03_KNIFE, ENEMY_UNIT_ARMY, ENEMY_AI_ZOMBIE, ENEMY_AI_ZOMBIE_DATA_1, (int)EnemyKind.ZOMBIE, 1, 2, 1},	// E03_KNIFE_ZOMBIE_1
 				new int[] {1, (int)Model.M03_KNIFE, ENEMY_UNIT_ITEMDROP, ENEMY_AI_ZOMBIE, ENEMY_AI_ZOMBIE_DATA_1, (int)EnemyKind.ZOMBIE, 1, 2, 1},	// E03_KNIFE_ZOMBIE_2
-				new int[] {1, (int)Model.M03_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_RPG7, 1, 2, 1},	// E03_RPG7_FORWARD_9
-				new int[] {1, (int)Model.M03_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_RPG7, 1, 2, 1},	// E03_RPG7_UP_7
+				new int[] {1, (int)Model.M03_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_RPG7, (int)EnemyKind.FORWARD_RPG7, 1, 2, 1},	// E03_RPG7_FORWARD_9
+				new int[] {1, (int)Model.M03_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_RPG7, (int)EnemyKind.UP_RPG7, 1, 2, 1},	// E03_RPG7_UP_7
 			},
 			// level 4 - heli
 			new int[][] {
@@ -272,15 +302,15 @@ public partial class LevelData
 			// level 8 - thug
 			new int[][] {
 				new int[] {1, (int)Model.M06_BAT, ENEMY_UNIT_ARMY, ENEMY_AI_ZOMBIE, ENEMY_AI_ZOMBIE_DATA_1, (int)EnemyKind.ZOMBIE, 1, 2, 1},	// E06_BAT_ZOMBIE_1
-				new int[] {1, (int)Model.M06_GRENADE, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_GRENADE, 1, 2, 1},	// E06_GRENADE_FORWARD_1
-				new int[] {1, (int)Model.M06_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_RPG7, 1, 2, 1},	// E06_RPG7_FORWARD_9
-				new int[] {1, (int)Model.M06_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_RPG7, 1, 2, 1},	// E06_RPG7_UP_7
+				new int[] {1, (int)Model.M06_GRENADE, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_GRENADE, (int)EnemyKind.FORWARD_GRENADE, 1, 2, 1},	// E06_GRENADE_FORWARD_1
+				new int[] {1, (int)Model.M06_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_RPG7, (int)EnemyKind.FORWARD_RPG7, 1, 2, 1},	// E06_RPG7_FORWARD_9
+				new int[] {1, (int)Model.M06_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_RPG7, (int)EnemyKind.UP_RPG7, 1, 2, 1},	// E06_RPG7_UP_7
 			},
 			// level 9 - gunfight
 			new int[][] {
 				new int[] {1, (int)Model.M07_EAGLE_KNEEL, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE_KNEEL, 1, 2, 1},	// E07_EAGLE_KNEEL
 				new int[] {1, (int)Model.M07_EAGLE_STAND, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE, 1, 2, 1},	// E07_EAGLE_STAND
-				new int[] {1, (int)Model.M07_GRENADE, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_GRENADE, 1, 2, 1},	// E07_GRENADE
+				new int[] {1, (int)Model.M07_GRENADE, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_GRENADE, (int)EnemyKind.FORWARD_GRENADE, 1, 2, 1},	// E07_GRENADE
 				new int[] {1, (int)Model.M07_RIFLE_AIM, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_MIDDLE_LONG, 1, 2, 1},	// E07_RIFLE_AIM
 				new int[] {1, (int)Model.M07_RIFLE_KNEEL, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_MIDDLE_LONG_KNEEL, 1, 2, 1},	// E07_RIFLE_KNEEL
 				new int[] {1, (int)Model.M07_RIFLE_AIM, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_MIDDLE_LONG, 1, 2, 1},	// E07_RIFLE_AIM_UP
@@ -296,22 +326,22 @@ public partial class LevelData
 			// level 12 - extend
 			new int[][] {
 				new int[] {1, (int)Model.M09_AXE, ENEMY_UNIT_ARMY, ENEMY_AI_ZOMBIE, ENEMY_AI_ZOMBIE_DATA_1, (int)EnemyKind.ZOMBIE, 1, 2, 1},	// E09_AXE
-				new int[] {1, (int)Model.M09_RPG7, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_RPG7, 1, 2, 1},	// E09_RPG7
-				new int[] {1, (int)Model.M09_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_RPG7, 1, 2, 1},	// E09_RPG7_UP
+				new int[] {1, (int)Model.M09_RPG7, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_RPG7, (int)EnemyKind.FORWARD_RPG7, 1, 2, 1},	// E09_RPG7
+				new int[] {1, (int)Model.M09_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_RPG7, (int)EnemyKind.UP_RPG7, 1, 2, 1},	// E09_RPG7_UP
 			},
 			// level 13 - learn
 			new int[][] {
 				new int[] {1, (int)Model.M10_SAW, ENEMY_UNIT_ARMY, ENEMY_AI_ZOMBIE, ENEMY_AI_ZOMBIE_DATA_1, (int)EnemyKind.ZOMBIE, 1, 2, 1},	// E10_SAW_ZOMBIE_1
-				new int[] {1, (int)Model.M10_GRENADE, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_GRENADE, 1, 2, 1},	// E10_GRENADE_FORWARD_1
-				new int[] {1, (int)Model.M10_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_RPG7, 1, 2, 1},	// E10_RPG7_FORWARD_9
-				new int[] {1, (int)Model.M10_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_RPG7, 1, 2, 1},	// E10_RPG7_UP_7
+				new int[] {1, (int)Model.M10_GRENADE, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_GRENADE, (int)EnemyKind.FORWARD_GRENADE, 1, 2, 1},	// E10_GRENADE_FORWARD_1
+				new int[] {1, (int)Model.M10_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_RPG7, (int)EnemyKind.FORWARD_RPG7, 1, 2, 1},	// E10_RPG7_FORWARD_9
+				new int[] {1, (int)Model.M10_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_RPG7, (int)EnemyKind.UP_RPG7, 1, 2, 1},	// E10_RPG7_UP_7
 			},
 			// level 14 - M249 + more
 			new int[][] {
-				new int[] {1, (int)Model.M11_M249, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE, 1, 2, 1},	// E11_M249_FORWARD_6
-				new int[] {1, (int)Model.M11_M249_KNEEL, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE_KNEEL, 1, 2, 1},	// E11_M249_KNEEL_FORWARD_7
+				new int[] {1, (int)Model.M11_M249, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_M249, (int)EnemyKind.FORWARD_SHORT_MIDDLE, 1, 2, 1},	// E11_M249_FORWARD_6
+				new int[] {1, (int)Model.M11_M249_KNEEL, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_M249, (int)EnemyKind.FORWARD_SHORT_MIDDLE_KNEEL, 1, 2, 1},	// E11_M249_KNEEL_FORWARD_7
 				new int[] {1, (int)Model.M11_SNIPER, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_MIDDLE_LONG, 1, 2, 1},	// E11_SNIPER_FORWARD_8
-				new int[] {1, (int)Model.M11_M249, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_SHORT_MIDDLE, 1, 2, 1},	// E11_M249_UP_5
+				new int[] {1, (int)Model.M11_M249, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_M249, (int)EnemyKind.UP_SHORT_MIDDLE, 1, 2, 1},	// E11_M249_UP_5
 				new int[] {1, (int)Model.M11_SNIPER, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_MIDDLE_LONG, 1, 2, 1},	// E11_SNIPER_UP_6
 			},
 			// level 15 - Parkour
@@ -326,12 +356,12 @@ public partial class LevelData
 			},
 			// level 16 - Bomb Run
 			new int[][] {
-				new int[] {1, (int)Model.M13_BOMB, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_GRENADE, 1, 2, 1},	// E13_BOMB_FORWARD_1
+				new int[] {1, (int)Model.M13_BOMB, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_GRENADE, (int)EnemyKind.FORWARD_GRENADE, 1, 2, 1},	// E13_BOMB_FORWARD_1
 				new int[] {1, (int)Model.M13_RIFLE_STAND, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_All_DISTANCE, 1, 2, 1},	// E13_RIFLE_STAND_FORWARD_2
 				new int[] {1, (int)Model.M13_RIFLE_AIM, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE, 1, 2, 1},	// E13_RIFLE_AIM_FORWARD_3
 				new int[] {1, (int)Model.M13_RIFLE_KNEEL, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_MIDDLE_LONG, 1, 2, 1},	// E13_RIFLE_KNEEL_FORWARD_4
 				new int[] {1, (int)Model.M13_RIFLE_ROLL, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_All_DISTANCE, 1, 2, 1},	// E13_RIFLE_ROLL_FORWARD_5
-				new int[] {1, (int)Model.M13_BOMB, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_GRENADE, 1, 2, 1},	// E13_BOMB_UP_1
+				new int[] {1, (int)Model.M13_BOMB, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_GRENADE, (int)EnemyKind.UP_GRENADE, 1, 2, 1},	// E13_BOMB_UP_1
 				new int[] {1, (int)Model.M13_RIFLE_STAND, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_All_DISTANCE, 1, 2, 1},	// E13_RIFLE_STAND_UP_2
 				new int[] {1, (int)Model.M13_RIFLE_AIM, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_SHORT_MIDDLE, 1, 2, 1},	// E13_RIFLE_AIM_UP_3
 				new int[] {1, (int)Model.M13_RIFLE_KNEEL, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_MIDDLE_LONG, 1, 2, 1},	// E13_RIFLE_KNEEL_UP_4
@@ -339,29 +369,29 @@ public partial class LevelData
 			},
 			// level 17 - Fire Storm
 			new int[][] {
-				new int[] {1, (int)Model.M14_M249, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE, 1, 2, 1},	// E14_M249_FORWARD_6
-				new int[] {1, (int)Model.M14_M249_KNEEL, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE_KNEEL, 1, 2, 1},	// E14_M249_KNEEL_FORWARD_7
+				new int[] {1, (int)Model.M14_M249, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_M249, (int)EnemyKind.FORWARD_SHORT_MIDDLE, 1, 2, 1},	// E14_M249_FORWARD_6
+				new int[] {1, (int)Model.M14_M249_KNEEL, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_M249, (int)EnemyKind.FORWARD_SHORT_MIDDLE_KNEEL, 1, 2, 1},	// E14_M249_KNEEL_FORWARD_7
 				new int[] {1, (int)Model.M14_SNIPER, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_MIDDLE_LONG, 1, 2, 1},	// E14_SNIPER_FORWARD_8
-				new int[] {1, (int)Model.M14_M249, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_SHORT_MIDDLE, 1, 2, 1},	// E14_M249_UP_5
+				new int[] {1, (int)Model.M14_M249, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_M249, (int)EnemyKind.UP_SHORT_MIDDLE, 1, 2, 1},	// E14_M249_UP_5
 				new int[] {1, (int)Model.M14_SNIPER, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_MIDDLE_LONG, 1, 2, 1},	// E14_SNIPER_UP_6
-				new int[] {4, (int)Model.M14_M249_BOSS, ENEMY_UNIT_BOSS, ENEMY_AI_BOSS, ENEMY_AI_BOSS_DATA_M67, (int)EnemyKind.BOSS, 1, 1, 2},	// E14_M249_BOSS
+				new int[] {4, (int)Model.M14_M249_BOSS, ENEMY_UNIT_BOSS, ENEMY_AI_BOSS, ENEMY_AI_BOSS_M249, (int)EnemyKind.BOSS, 1, 1, 2},	// E14_M249_BOSS
 			},
 			// level 18 - Nightmare
 			new int[][] {
 				new int[] {1, (int)Model.M15_KNIFE, ENEMY_UNIT_ARMY, ENEMY_AI_ZOMBIE, ENEMY_AI_ZOMBIE_DATA_1, (int)EnemyKind.ZOMBIE, 1, 2, 1},	// E15_KNIFE_ZOMBIE_1
 				new int[] {1, (int)Model.M15_KNIFE, ENEMY_UNIT_ITEMDROP, ENEMY_AI_ZOMBIE, ENEMY_AI_ZOMBIE_DATA_1, (int)EnemyKind.ZOMBIE, 1, 2, 1},	// E15_KNIFE_ZOMBIE_2
-				new int[] {1, (int)Model.M15_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_RPG7, 1, 2, 1},	// E15_RPG7_FORWARD_9
-				new int[] {1, (int)Model.M15_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_RPG7, 1, 2, 1},	// E15_RPG7_UP_7
-				new int[] {4, (int)Model.M15_RPG7_BOSS, ENEMY_UNIT_BOSS, ENEMY_AI_BOSS, ENEMY_AI_BOSS_DATA_M67, (int)EnemyKind.BOSS, 1, 1, 2},	// E15_RPG7_BOSS
+				new int[] {1, (int)Model.M15_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_RPG7, (int)EnemyKind.FORWARD_RPG7, 1, 2, 1},	// E15_RPG7_FORWARD_9
+				new int[] {1, (int)Model.M15_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_RPG7, (int)EnemyKind.UP_RPG7, 1, 2, 1},	// E15_RPG7_UP_7
+				new int[] {4, (int)Model.M15_RPG7_BOSS, ENEMY_UNIT_BOSS, ENEMY_AI_BOSS, ENEMY_AI_BOSS_RPG7, (int)EnemyKind.BOSS, 1, 1, 2},	// E15_RPG7_BOSS
 			},
 			// level 21 - Skirmish
 			new int[][] {
-				new int[] {1, (int)Model.M16_BOMB, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_GRENADE, 1, 2, 1},	// E16_BOMB_FORWARD_1
+				new int[] {1, (int)Model.M16_BOMB, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_GRENADE, (int)EnemyKind.FORWARD_GRENADE, 1, 2, 1},	// E16_BOMB_FORWARD_1
 				new int[] {1, (int)Model.M16_RIFLE_STAND, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_All_DISTANCE, 1, 2, 1},	// E16_RIFLE_STAND_FORWARD_2
 				new int[] {1, (int)Model.M16_RIFLE_AIM, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE, 1, 2, 1},	// E16_RIFLE_AIM_FORWARD_3
 				new int[] {1, (int)Model.M16_RIFLE_KNEEL, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_MIDDLE_LONG, 1, 2, 1},	// E16_RIFLE_KNEEL_FORWARD_4
 				new int[] {1, (int)Model.M16_RIFLE_ROLL, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_All_DISTANCE, 1, 2, 1},	// E16_RIFLE_ROLL_FORWARD_5
-				new int[] {1, (int)Model.M16_BOMB, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_GRENADE, 1, 2, 1},	// E16_BOMB_UP_1
+				new int[] {1, (int)Model.M16_BOMB, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_GRENADE, (int)EnemyKind.UP_GRENADE, 1, 2, 1},	// E16_BOMB_UP_1
 				new int[] {1, (int)Model.M16_RIFLE_STAND, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_All_DISTANCE, 1, 2, 1},	// E16_RIFLE_STAND_UP_2
 				new int[] {1, (int)Model.M16_RIFLE_AIM, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_SHORT_MIDDLE, 1, 2, 1},	// E16_RIFLE_AIM_UP_3
 				new int[] {1, (int)Model.M16_RIFLE_KNEEL, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_MIDDLE_LONG, 1, 2, 1},	// E16_RIFLE_KNEEL_UP_4
@@ -369,20 +399,20 @@ public partial class LevelData
 			},
 			// level 23 - Heat Condition
 			new int[][] {
-				new int[] {1, (int)Model.M17_M249, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE, 1, 2, 1},	// E17_M249_FORWARD_6
-				new int[] {1, (int)Model.M17_M249_KNEEL, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_SHORT_MIDDLE_KNEEL, 1, 2, 1},	// E17_M249_KNEEL_FORWARD_7
+				new int[] {1, (int)Model.M17_M249, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_M249, (int)EnemyKind.FORWARD_SHORT_MIDDLE, 1, 2, 1},	// E17_M249_FORWARD_6
+				new int[] {1, (int)Model.M17_M249_KNEEL, ENEMY_UNIT_ITEMDROP, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_M249, (int)EnemyKind.FORWARD_SHORT_MIDDLE_KNEEL, 1, 2, 1},	// E17_M249_KNEEL_FORWARD_7
 				new int[] {1, (int)Model.M17_SNIPER, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_MIDDLE_LONG, 1, 2, 1},	// E17_SNIPER_FORWARD_8
-				new int[] {1, (int)Model.M17_M249, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_SHORT_MIDDLE, 1, 2, 1},	// E17_M249_UP_5
+				new int[] {1, (int)Model.M17_M249, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_M249, (int)EnemyKind.UP_SHORT_MIDDLE, 1, 2, 1},	// E17_M249_UP_5
 				new int[] {1, (int)Model.M17_SNIPER, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_MIDDLE_LONG, 1, 2, 1},	// E17_SNIPER_UP_6
-				new int[] {4, (int)Model.M17_M249_BOSS, ENEMY_UNIT_BOSS, ENEMY_AI_BOSS, ENEMY_AI_BOSS_DATA_M67, (int)EnemyKind.BOSS, 1, 1, 2},	// E17_M249_BOSS
+				new int[] {4, (int)Model.M17_M249_BOSS, ENEMY_UNIT_BOSS, ENEMY_AI_BOSS, ENEMY_AI_BOSS_M249, (int)EnemyKind.BOSS, 1, 1, 2},	// E17_M249_BOSS
 			},
 			// level 24 - 24 kill
 			new int[][] {
 				new int[] {1, (int)Model.M18_KNIFE, ENEMY_UNIT_ARMY, ENEMY_AI_ZOMBIE, ENEMY_AI_ZOMBIE_DATA_1, (int)EnemyKind.ZOMBIE, 1, 2, 1},	// E18_KNIFE_ZOMBIE_1
 				new int[] {1, (int)Model.M18_KNIFE, ENEMY_UNIT_ITEMDROP, ENEMY_AI_ZOMBIE, ENEMY_AI_ZOMBIE_DATA_1, (int)EnemyKind.ZOMBIE, 1, 2, 1},	// E18_KNIFE_ZOMBIE_2
-				new int[] {1, (int)Model.M18_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_DATA_1, (int)EnemyKind.FORWARD_RPG7, 1, 2, 1},	// E18_RPG7_FORWARD_9
-				new int[] {1, (int)Model.M18_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_DATA_1, (int)EnemyKind.UP_RPG7, 1, 2, 1},	// E18_RPG7_UP_7
-				new int[] {4, (int)Model.M18_RPG7_BOSS, ENEMY_UNIT_BOSS, ENEMY_AI_BOSS, ENEMY_AI_BOSS_DATA_M67, (int)EnemyKind.BOSS, 1, 1, 2},	// E18_RPG7_BOSS
+				new int[] {1, (int)Model.M18_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_FORWARD, ENEMY_AI_FORWARD_RPG7, (int)EnemyKind.FORWARD_RPG7, 1, 2, 1},	// E18_RPG7_FORWARD_9
+				new int[] {1, (int)Model.M18_RPG7, ENEMY_UNIT_ARMY, ENEMY_AI_UP, ENEMY_AI_UP_RPG7, (int)EnemyKind.UP_RPG7, 1, 2, 1},	// E18_RPG7_UP_7
+				new int[] {4, (int)Model.M18_RPG7_BOSS, ENEMY_UNIT_BOSS, ENEMY_AI_BOSS, ENEMY_AI_BOSS_RPG7, (int)EnemyKind.BOSS, 1, 1, 2},	// E18_RPG7_BOSS
 			},
 		};
 
