@@ -940,6 +940,7 @@ public class GameControl : GameControlBase
 				}
 			}
 		}
+		itemCore.itemType = (DropItem)idx;
 		
 	}
 	
