@@ -73,12 +73,13 @@ public static partial class Scenes
 		return enemy;
 	}
 
-	static void LevelScene()
+	/// The player with the camera, the guns and the touch controls (a level's and a small game's).
+	static GameObject LevelPlayer(out GameObject camera)
 	{
 		GameObject player = Obj("Player");
 		player.tag = "Player";
 		player.transform.position = new Vector3(0, 1.5f, 0);
-		GameObject camera = Obj("Main Camera", player.transform);
+		camera = Obj("Main Camera", player.transform);
 		camera.tag = "MainCamera";
 		camera.transform.localPosition = Vector3.zero;
 		camera.AddComponent<Camera>();
@@ -88,7 +89,6 @@ public static partial class Scenes
 		sounds.Clips = new[] { "FireA", "ReloadA", "FireB", "ReloadB" }.Select(c => Art<AudioClip>("Sound/" + c)).ToArray();
 		sounds.OtherClips = new[] { "Button", "Back", "Empty", "Tip" }.Select(c => Art<AudioClip>("Sound/" + c)).ToArray();
 		player.AddComponent<WeaponsManager>().ShellCaseParticle = new GameObject[2];
-		WeaponEffects(player.GetComponent<WeaponsManager>());
 		player.AddComponent<AimHeart>();
 
 		InputControl input = player.AddComponent<InputControl>();
@@ -117,6 +117,13 @@ public static partial class Scenes
 		input.weaponTips = Text("Weapon_Tips", 480, 560, "");
 		input.weaponTipsTexture = Tex("Weapon_TipsTexture", 280, 540, 400, 40);
 		input.layerMask = ~0;
+		return player;
+	}
+
+	static void LevelScene()
+	{
+		GameObject player = LevelPlayer(out GameObject camera);
+		WeaponEffects(player.GetComponent<WeaponsManager>());
 
 		GameControl control = player.AddComponent<GameControl>();
 		control.gui_levelCount = Text("HUD_Level", 60, 620, "");

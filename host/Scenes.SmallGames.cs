@@ -13,24 +13,11 @@ public static partial class Scenes
 		builders[ConstInstance.mainLevelName[2][1]] = SmallGame02Scene;
 	}
 
-	/// The player with the camera, the guns and the touch controls, as in a level.
+	/// A level's player (LevelPlayer), with what a shot leaves on a hit object or fruit.
 	static GameObject SmallGamePlayer()
 	{
-		GameObject player = Obj("Player");
-		player.tag = "Player";
-		player.transform.position = new Vector3(0, 1.5f, 0);
-		GameObject camera = Obj("Main Camera", player.transform);
-		camera.tag = "MainCamera";
-		camera.transform.localPosition = Vector3.zero;
-		camera.AddComponent<Camera>();
-
-		AudioObjectResource sounds = player.AddComponent<AudioObjectResource>();
-		sounds.IsLoadResource = false;
-		sounds.Clips = new[] { "FireA", "ReloadA", "FireB", "ReloadB" }.Select(c => Art<AudioClip>("Sound/" + c)).ToArray();
-		sounds.OtherClips = new[] { "Button", "Back", "Empty", "Tip" }.Select(c => Art<AudioClip>("Sound/" + c)).ToArray();
-		WeaponsManager weapons = player.AddComponent<WeaponsManager>();
-		weapons.ShellCaseParticle = new GameObject[2];
-		// what a shot leaves on a hit object or fruit
+		GameObject player = LevelPlayer(out _);
+		WeaponsManager weapons = player.GetComponent<WeaponsManager>();
 		weapons.bulletMark = Engine.BuildAsset(() =>
 		{
 			GameObject mark = Obj("BulletMark");
@@ -44,33 +31,6 @@ public static partial class Scenes
 			juice.AddComponent<RemoverMyObject>().removeTime = 1;
 			return juice;
 		});
-		player.AddComponent<AimHeart>();
-
-		InputControl input = player.AddComponent<InputControl>();
-		input.gui = Tex("Touch_Panel", 0, 0, 960, 640);
-		input.weaponTexture = new[]
-		{
-			Tex("Button_Fire", 820, 40, 120, 120), Tex("Button_Reload", 700, 40, 100, 60),
-			Tex("Button_WeaponA", 820, 300, 120, 60), Tex("Button_WeaponB", 820, 220, 120, 60), Tex("Button_Grenade", 700, 120, 100, 60),
-		};
-		input.bulletText = new[] { Text("Bullet_WeaponA", 880, 290, ""), Text("Bullet_WeaponB", 880, 210, ""), Text("Bullet_Grenade", 750, 110, "") };
-		input.reloadAnimation = Obj("Reload_Animation", camera.transform);
-		input.reloadAnimation.transform.localPosition = new Vector3(0, 0.3f, 2);
-		input.reloadAnimation.AddComponent<Renderer>();
-		input.reloadAnimation.AddComponent<AnimatedTextureUV>();
-		input.aimTexture = new[] { Tex("Aim_WeaponA", 448, 288, 64, 64), Tex("Aim_WeaponB", 448, 288, 64, 64), Tex("Aim_Grenade", 448, 288, 64, 64) };
-		foreach (GUITexture aim in input.aimTexture) aim.gameObject.AddComponent<Paladin.Util.AdjustGUIOnScreenScript>();
-		input.sniperCamera = Obj("Sniper Camera", camera.transform).AddComponent<Camera>();
-		input.sniperCamera.pixelRect = new Rect(380, 220, 200, 200);
-		input.sniperCamera.gameObject.AddComponent<AdjustSniperCamera>();
-		input.sniperAimCurser = Tex("Aim_Sniper", 380, 220, 200, 200);
-		input.sniperAimCurser.gameObject.AddComponent<Paladin.Util.AdjustGUIOnScreenScript>();
-		input.sniperAimCurser_In = Tex("Aim_SniperInside", 380, 220, 200, 200, input.sniperAimCurser.transform);
-		input.sniperDummy = Obj("Sniper_Dummy", camera.transform);
-		input.sniperDummy.transform.localPosition = new Vector3(0, 0, 10);
-		input.weaponTips = Text("Weapon_Tips", 480, 560, "");
-		input.weaponTipsTexture = Tex("Weapon_TipsTexture", 280, 540, 400, 40);
-		input.layerMask = ~0;
 		return player;
 	}
 
