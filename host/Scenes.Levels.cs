@@ -307,6 +307,19 @@ public static partial class Scenes
 		});
 	}
 
+	/// The stage-unlocked popup of a level's or a small game's result.
+	static void UnlockPage(GameObject page)
+	{
+		GameUnlockHandler popup = page.AddComponent<GameUnlockHandler>();
+		Tex("Unlock_Background", 230, 170, 500, 300, page.transform);
+		popup.texture_thumb = Tex("Unlock_Thumb", 270, 300, 140, 140, page.transform);
+		popup.text_GameMode = Text("Unlock_GameMode", 560, 400, "", page.transform);
+		popup.text_StageName = Text("Unlock_StageName", 560, 350, "", page.transform);
+		popup.texture_GameMode = Tex("Unlock_GameModeTexture", 440, 380, 240, 40, page.transform);
+		popup.texture_StageName = Tex("Unlock_StageNameTexture", 440, 330, 240, 40, page.transform);
+		popup.quitTexture = Tex("Unlock_Close", 390, 190, 180, 70, page.transform);
+	}
+
 	/// The result, pause (with the options page), store, revive, unlock and rating pages of a level.
 	static void LevelPages(GameObject player, GameControl control)
 	{
@@ -318,17 +331,7 @@ public static partial class Scenes
 			popup.ratingRewardBG = Art<Texture2D>("GUI/Rating_RewardBackground");
 			popup.buttonTextures = new[] { Tex("GameRating_Cancel", 280, 190, 180, 70, page.transform), Tex("GameRating_OK", 500, 190, 180, 70, page.transform) };
 		});
-		GameObject unlock = Page("GameUnlockPage", page =>
-		{
-			GameUnlockHandler popup = page.AddComponent<GameUnlockHandler>();
-			Tex("Unlock_Background", 230, 170, 500, 300, page.transform);
-			popup.texture_thumb = Tex("Unlock_Thumb", 270, 300, 140, 140, page.transform);
-			popup.text_GameMode = Text("Unlock_GameMode", 560, 400, "", page.transform);
-			popup.text_StageName = Text("Unlock_StageName", 560, 350, "", page.transform);
-			popup.texture_GameMode = Tex("Unlock_GameModeTexture", 440, 380, 240, 40, page.transform);
-			popup.texture_StageName = Tex("Unlock_StageNameTexture", 440, 330, 240, 40, page.transform);
-			popup.quitTexture = Tex("Unlock_Close", 390, 190, 180, 70, page.transform);
-		});
+		GameObject unlock = Page("GameUnlockPage", UnlockPage);
 
 		control.gamePauseObject = Page("GamePausePage", page =>
 		{

@@ -73,17 +73,7 @@ public static partial class Scenes
 		});
 		Set("gamePauseObject", pause);
 
-		GameObject unlock = Page("GameUnlockPage", page =>
-		{
-			GameUnlockHandler popup = page.AddComponent<GameUnlockHandler>();
-			Tex("Unlock_Background", 230, 170, 500, 300, page.transform);
-			popup.texture_thumb = Tex("Unlock_Thumb", 270, 300, 140, 140, page.transform);
-			popup.text_GameMode = Text("Unlock_GameMode", 560, 400, "", page.transform);
-			popup.text_StageName = Text("Unlock_StageName", 560, 350, "", page.transform);
-			popup.texture_GameMode = Tex("Unlock_GameModeTexture", 440, 380, 240, 40, page.transform);
-			popup.texture_StageName = Tex("Unlock_StageNameTexture", 440, 330, 240, 40, page.transform);
-			popup.quitTexture = Tex("Unlock_Close", 390, 190, 180, 70, page.transform);
-		});
+		GameObject unlock = Page("GameUnlockPage", UnlockPage);
 
 		GameObject store = Obj("GameStorePage");
 		GameObject result = Obj("GameResultPage");
