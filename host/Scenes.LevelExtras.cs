@@ -22,12 +22,12 @@ public static partial class Scenes
     /// A grenade or rocket that goes off through its Grenade_Remover: the player's flies by its Rigidbody and goes
     /// off after its fuse (a rocket where it hits); an enemy's is lobbed at the player by its Bomb. On the Weapon
     /// layer the player's shots set it off.
-    static GameObject Grenade(string name, float fuse, float radius, bool thrownByPlayer)
+    static GameObject Grenade(string name, float fuse, float radius, bool thrownByPlayer, float size = 0.15f)
     {
         return Engine.BuildAsset(() =>
         {
             GameObject g = Obj(name);
-            g.AddComponent<SphereCollider>().radius = 0.15f;
+            g.AddComponent<SphereCollider>().radius = size;
             if (thrownByPlayer) g.AddComponent<Rigidbody>();
             else
             {
@@ -42,12 +42,14 @@ public static partial class Scenes
         });
     }
 
-    /// The player's grenades by Resources path: the bomb and the MGL's shell hurt the enemies within 3.5 m, the
-    /// flash stuns those within 8 m, the air strike (its rigidbody falls) hurts every enemy in front.
+    /// The player's grenades by Resources path: the bomb and the MGL's shell (which goes off where it hits) hurt the
+    /// enemies within 3.5 m, the flash stuns those within 8 m, the air strike (its rigidbody falls) hurts every enemy
+    /// in front.
     static GameObject PlayerGrenade(string path)
     {
         string name = path.Substring(path.LastIndexOf('/') + 1);
-        return name == "Grenade_Flash" ? Grenade(name, 1, 8, true) : name == "BigBomb" ? Grenade(name, 1.5f, 60, true) : Grenade(name, 1, 3.5f, true);
+        return name == "Grenade_Flash" ? Grenade(name, 1, 8, true) : name == "BigBomb" ? Grenade(name, 1.5f, 60, true)
+            : name == "Grenade_MGL" ? Grenade(name, 3, 3.5f, true, 0.3f) : Grenade(name, 1, 3.5f, true);
     }
 
     /// A drop item: a box on the Item layer that the player shoots to take it, with the sound of the hit.

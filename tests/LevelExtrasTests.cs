@@ -44,15 +44,36 @@ public class LevelExtrasTests : LevelTest
         StartLevel(GameMode.Campaign, 0, 0);
         EnemyDoing enemy = WaitForEnemyAt(15);
         int grenades = Grenades();
+        Assert.Equal(grenades.ToString(), Find("Bullet_Grenade").guiText.text);
         AimAt(enemy.transform.position);
         Host.Click("Button_Grenade");
         Assert.Equal(grenades - 1, Grenades());
+        Assert.Equal((grenades - 1).ToString(), Find("Bullet_Grenade").guiText.text);
         Assert.NotNull(Find("Grenade_Bomb(Clone)"));
         Engine.Wait(1.5f);
         Assert.True(enemy == null || enemy.HP == 0);
         Assert.NotNull(Find("Grenade_Bomb_Boom(Clone)"));
         Assert.Equal(1, ConstInstance.playerInfo.getResult()[2]);
         Assert.Equal(1, ConstInstance.playerInfo.weaponKills[2]);
+    }
+
+    /// The MGL's shell goes off where it hits: the enemy it hits dies (and any other near it), kills of the main weapon.
+    [Fact]
+    public void AnMGLShellGoesOffWhereItHits()
+    {
+        ConstInstance.StoreItemData[0][14][1] = 2;
+        ConstInstance.StoreItemData[0][14][2] = 12;
+        ConstInstance.playerInfo.EquipmentIndex[0] = 14;
+        StartLevel(GameMode.Campaign, 0, 0);
+        EnemyDoing enemy = WaitForEnemyAt(25);
+        AimAt(enemy.transform.position);
+        Host.Click("Button_Fire");
+        Assert.NotNull(Find("Grenade_MGL(Clone)"));
+        Engine.Wait(0.5f);
+        Assert.Null(Find("Grenade_MGL(Clone)"));
+        Assert.True(enemy == null || enemy.HP == 0);
+        Assert.InRange(ConstInstance.playerInfo.getResult()[2], 1, 2);
+        Assert.Equal(ConstInstance.playerInfo.getResult()[2], ConstInstance.playerInfo.weaponKills[0]);
     }
 
     [Fact]

@@ -161,7 +161,7 @@ public class LevelTests : LevelTest
 			}
 		}
 		Assert.True(moved);
-		Assert.True(enemy == null || Hud("HP") != hp);
+		Assert.True((enemy == null && !boss) || Hud("HP") != hp);
 	}
 
 	/// Each wave keeps to the row's weight capacity, model limit and per-wave maximum, and holds no item-drop

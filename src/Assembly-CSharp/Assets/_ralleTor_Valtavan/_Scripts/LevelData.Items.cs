@@ -80,6 +80,7 @@ public partial class LevelData
 	// [0] magazine, [1] shoot mode (0 single, 1 auto, 2 sniper, 4 auto sniper, 3 or 5+ pellets, 100 rocket,
 	// 101 auto launcher), [2] shot interval s, [3] accuracy deviation px, [4] recoil, [5] power, [6] power lost a metre,
 	// [7] reload s, [8] recoil recovery unit, [9] recovery time s, [10] hit-fly power (100 and more throws the body).
+	// The grenades' magazine holds all the player carries (up to the limit): the HUD shows it, a pick-up adds to it.
 	[System.NonSerialized]
 	public static float[][][] Weapons_Data_List = new float[][][] {
 		new float[][] {
@@ -97,7 +98,7 @@ public partial class LevelData
 			new float[] {100, 1, 0.07f, 14, 5, 40, 0.3f, 5.0f, 2, 0.15f, 40},
 			new float[] {5, 4, 0.5f, 0, 12, 130, 0, 3.2f, 6, 0.6f, 100},
 			new float[] {40, 1, 0.09f, 8, 5, 60, 0.2f, 2.5f, 2, 0.2f, 50},
-			new float[] {6, 101, 0.7f, 0, 20, 300, 0, 4.0f, 8, 0.8f, 150},
+			new float[] {6, 100, 0.7f, 0, 20, 300, 0, 4.0f, 8, 0.8f, 150},
 			new float[] {200, 1, 0.04f, 16, 3, 35, 0.3f, 6.0f, 1, 0.1f, 40}
 		},
 		new float[][] {
@@ -108,8 +109,8 @@ public partial class LevelData
 			new float[] {40, 1, 0.06f, 9, 3, 24, 0.5f, 1.8f, 2, 0.15f, 10}
 		},
 		new float[][] {
-			new float[] {1, 0, 1.0f, 0, 0, 200, 0, 1.0f, 0, 0, 150},
-			new float[] {1, 0, 1.0f, 0, 0, 3, 0, 1.0f, 0, 0, 0}
+			new float[] {15, 0, 1.0f, 0, 0, 200, 0, 1.0f, 0, 0, 150},
+			new float[] {15, 0, 1.0f, 0, 0, 3, 0, 1.0f, 0, 0, 0}
 		}
 	};
 }
