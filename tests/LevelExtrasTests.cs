@@ -76,6 +76,27 @@ public class LevelExtrasTests : LevelTest
         Assert.Equal(ConstInstance.playerInfo.getResult()[2], ConstInstance.playerInfo.weaponKills[0]);
     }
 
+    /// The M134 spins up for 0.3 s while Fire is held, firing nothing, then fires as often as its 0.04 s interval and
+    /// the frames allow until let go; its aim cursor turns with it.
+    [Fact]
+    public void TheM134SpinsUpThenFiresWhileHeld()
+    {
+        ConstInstance.StoreItemData[0][15][1] = 2;
+        ConstInstance.StoreItemData[0][15][2] = 400;
+        ConstInstance.playerInfo.EquipmentIndex[0] = 15;
+        StartLevel(GameMode.Campaign, 0, 0);
+        Engine.Wait(3);
+        Rect fire = Find("Button_Fire").guiTexture.GetScreenRect();
+        Input.TouchDown(fire.x + fire.width / 2, fire.y + fire.height / 2);
+        Engine.Wait(0.25f);
+        Assert.Equal("TS:0", Hud("TotalShot"));
+        Engine.Wait(0.75f);
+        Input.TouchUp();
+        Engine.Frames(2);
+        Assert.InRange(int.Parse(Hud("TotalShot").Substring(3)), 10, 14);
+        Assert.StartsWith("GUI/Aim/" + LevelData.ItemFullData[0][15][LevelData.ITEM_AIM_TEXTURE] + "_", Find("Aim_WeaponA").guiTexture.texture.name);
+    }
+
     [Fact]
     public void WithNoGrenadesLeftTheButtonThrowsNothing()
     {
