@@ -354,6 +354,47 @@ public class LevelExtrasTests : LevelTest
         Assert.NotNull(Find("EnemyGrenade_Boom(Clone)"));
     }
 
+    /// A machine gunner's sweep (a continuous gun's bullet path) hurts the player by the gunner's damage when it ends;
+    /// a gunner shot dead takes its sweep away unfinished.
+    [Fact]
+    public void AMachineGunnersBulletPathHurtsThePlayerWhenItEndsUnlessTheGunnerDies()
+    {
+        StartLevel(GameMode.Campaign, 1, 0);
+        PlayerInfo player = ConstInstance.playerInfo;
+        GameObject path = null;
+        for (int i = 0; i < 60 * 30 && path == null; i++)
+        {
+            Engine.Step();
+            player.hp = PlayerInfo.MAX_HP;
+            path = Find("BulletPath(Clone)");
+        }
+        Assert.NotNull(path);
+        float before = 0;
+        int frames = 0;
+        for (; frames < 3 * 30 && path != null; frames++)
+        {
+            player.hp = PlayerInfo.MAX_HP;
+            before = player.hp;
+            Engine.Step();
+        }
+        Assert.InRange(frames, 40, 50);
+        Assert.True(before - player.hp >= LevelData.getLevelData()[5 + 4]);
+
+        for (int i = 0; i < 30 * 30 && (path = Find("BulletPath(Clone)")) == null; i++)
+        {
+            Engine.Step();
+            player.hp = PlayerInfo.MAX_HP;
+        }
+        EnemyDoing gunner = Engine.AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<EnemyAI_Base>() != null)
+            .Select(g => g.GetComponent<EnemyDoing>()).OrderByDescending(e => Vector3.Dot(path.transform.forward, (e.transform.position - path.transform.position).normalized)).First();
+        Assert.Equal(EnemyExtraDoing.WEAPONS_KIND.CONTINUOUS_GUN_2, gunner.GetComponent<EnemyExtraDoing>().WeaponsKind);
+        AimAt(gunner.transform.position);
+        for (int i = 0; i < 15 && gunner.HP > 0; i++) Host.Click("Button_Fire");
+        Assert.Equal(0, gunner.HP);
+        Engine.Step();
+        Assert.True(path == null);
+    }
+
     /// On Low effects the effect managers keep at most 2 explosions, 2 hit effects, 5 shells and 1 sound, and the
     /// surface and blood effects are off; past its cap a manager drops its oldest.
     [Fact]
