@@ -151,6 +151,24 @@ public class LevelExtrasTests : LevelTest
         Assert.Equal(1, shots);
     }
 
+    /// An enemy shot dead while stunned counts in the flashed combo and as a grenade kill.
+    [Fact]
+    public void AKillWhileFlashedFeedsTheFlashedCombo()
+    {
+        ConstInstance.StoreItemData[2][1][1] = 2;
+        ConstInstance.StoreItemData[2][1][2] = 5;
+        ConstInstance.playerInfo.EquipmentIndex[2] = 1;
+        StartLevel(GameMode.Campaign, 0, 0);
+        EnemyDoing enemy = WaitForEnemyAt(15);
+        AimAt(enemy.transform.position);
+        Host.Click("Button_Grenade");
+        for (int i = 0; i < 60 && !enemy.GetComponent<EnemyAI_Base>().isFlashed; i++) Engine.Step();
+        for (int i = 0; i < 10 && enemy.HP > 0; i++) Host.Click("Button_Fire");
+        Assert.Equal(0, enemy.HP);
+        Assert.Equal(1, ConstInstance.playerInfo.currentFlashedKillCombo);
+        Assert.Equal(1, ConstInstance.playerInfo.weaponKills[2]);
+    }
+
     [Fact]
     public void AShotBarrelExplodesAndKillsTheEnemiesNearIt()
     {
@@ -213,7 +231,8 @@ public class LevelExtrasTests : LevelTest
     }
 
     /// Shooting each pick-up applies it: Medic +40 HP, Ammo and Grenade a supply of the equipped one, Cash twice and
-    /// Gold three times its money, Helmet no damage for its time, SlowMotion the slow time scale for its time.
+    /// Gold three times its money, Helmet no damage for its time, SlowMotion the slow time scale for its time,
+    /// WalkieTalkie an air strike on the enemies in front.
     [Theory]
     [InlineData(DropItem.Medic)]
     [InlineData(DropItem.Ammo)]
@@ -222,6 +241,7 @@ public class LevelExtrasTests : LevelTest
     [InlineData(DropItem.Gold)]
     [InlineData(DropItem.Helmet)]
     [InlineData(DropItem.SlowMotion)]
+    [InlineData(DropItem.WalkieTalkie)]
     public void AShotPickUpAppliesIt(DropItem type)
     {
         StartLevel(GameMode.Campaign, 0, 0);
@@ -254,6 +274,12 @@ public class LevelExtrasTests : LevelTest
                 Assert.Equal(LevelData.SLOW_MOTION_NUMBER, Time.timeScale);
                 Engine.Wait(0.4f);
                 Assert.Equal(1, Time.timeScale);
+                break;
+            case DropItem.WalkieTalkie:
+                int enemies = Engine.AllObjects().Count(g => g.activeInHierarchy && g.GetComponent<EnemyAI_Base>() != null);
+                Assert.InRange(enemies, 1, 4);
+                Engine.Wait(2);
+                Assert.Equal(enemies, player.getResult()[2]);
                 break;
         }
         Assert.Equal(1, player.getResult()[7]);
