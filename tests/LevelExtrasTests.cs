@@ -380,6 +380,24 @@ public class LevelExtrasTests : LevelTest
         Assert.NotNull(Find("EnemyGrenade_Boom(Clone)"));
     }
 
+    /// On High effects an enemy shot dead is replaced by its dead body, which goes after 5 s, and drops its gun.
+    [Fact]
+    public void OnHighEffectsAKilledEnemyLeavesItsBodyAndDropsItsGun()
+    {
+        StartLevel(GameMode.Campaign, 0, 0);
+        EnemyDoing enemy = WaitForEnemyAt(15);
+        string model = enemy.name.Replace("(Clone)", "");
+        Engine.Wait(1.5f);
+        AimAt(enemy.transform.position);
+        for (int i = 0; i < 10 && enemy.HP > 0; i++) Host.Click("Button_Fire");
+        Assert.True(enemy == null);
+        GameObject body = Find(model + "_Dead(Clone)");
+        Assert.True(body.activeInHierarchy && body.transform.parent == null);
+        Assert.NotNull(Find("Gun_Dropped(Clone)"));
+        Engine.Wait(5);
+        Assert.True(body == null);
+    }
+
     /// A machine gunner's sweep (a continuous gun's bullet path) hurts the player by the gunner's damage when it ends;
     /// a gunner shot dead takes its sweep away unfinished.
     [Fact]
