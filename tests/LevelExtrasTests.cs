@@ -38,6 +38,7 @@ public class LevelExtrasTests : LevelTest
 
     static int Grenades() { return ConstInstance.playerInfo.bulletCurrentCount[2] + ConstInstance.playerInfo.bulletCurrentTotal[2]; }
 
+    /// The count falls at the throw and is saved with the equipment when the level ends.
     [Fact]
     public void AThrownGrenadeLowersTheCountAndKillsTheEnemyInItsRadius()
     {
@@ -55,6 +56,9 @@ public class LevelExtrasTests : LevelTest
         Assert.NotNull(Find("Grenade_Bomb_Boom(Clone)"));
         Assert.Equal(1, ConstInstance.playerInfo.getResult()[2]);
         Assert.Equal(1, ConstInstance.playerInfo.weaponKills[2]);
+        WaitForResult();
+        Restart();
+        Assert.Equal(grenades - 1, ConstInstance.StoreItemData[2][0][2]);
     }
 
     /// The MGL's shell goes off where it hits: the enemy it hits dies (and any other near it), kills of the main weapon.
@@ -254,11 +258,11 @@ public class LevelExtrasTests : LevelTest
         Host.Click("Button_Fire");
         switch (type)
         {
-            case DropItem.Medic: Assert.Equal("090", Hud("HP")); break;
+            case DropItem.Medic: Assert.Equal("090", Hud("HP")); Floating("+40"); break;
             case DropItem.Ammo: Assert.Equal(ammo + int.Parse(LevelData.ItemFullData[0][0][LevelData.ITEM_SUBITEM_SUPPLY]), player.bulletCurrentTotal[0]); break;
             case DropItem.Grenade: Assert.Equal(grenades + int.Parse(LevelData.ItemFullData[2][0][LevelData.ITEM_SUBITEM_SUPPLY]), Grenades()); break;
-            case DropItem.Cash: Assert.Equal(money + 200, player.killMoney); break;
-            case DropItem.Gold: Assert.Equal(money + 300, player.killMoney); break;
+            case DropItem.Cash: Assert.Equal(money + 200, player.killMoney); Floating("200"); break;
+            case DropItem.Gold: Assert.Equal(money + 300, player.killMoney); Floating("300"); break;
             case DropItem.Helmet:
                 Find("Player").GetComponent<GameControl>().applyDamage(10);
                 Engine.Wait(LevelData.I_AM_GOD_TIME - 0.2f);
@@ -270,6 +274,7 @@ public class LevelExtrasTests : LevelTest
                 break;
             case DropItem.SlowMotion:
                 Assert.Equal(LevelData.SLOW_MOTION_NUMBER, Time.timeScale);
+                Floating("SLOW MOTION");
                 Engine.Wait(LevelData.SLOW_MOTION_TIME - 0.2f);
                 Assert.Equal(LevelData.SLOW_MOTION_NUMBER, Time.timeScale);
                 Engine.Wait(0.4f);
@@ -283,6 +288,12 @@ public class LevelExtrasTests : LevelTest
                 break;
         }
         Assert.Equal(1, player.getResult()[7]);
+    }
+
+    /// The floating text over a pick-up.
+    static void Floating(string text)
+    {
+        Assert.Contains(Engine.AllObjects(), g => g.name == "HitScore(Clone)" && g.activeInHierarchy && g.GetComponent<TextMesh>().text == text);
     }
 
     /// A Scope gives the enemies on the field a 1.5 times head for BIG_HEAD_TIME s.
