@@ -364,22 +364,25 @@ public class LevelExtrasTests : LevelTest
         return count;
     }
 
-    /// A grenade thrower's grenade, lobbed at the player, hurts it by the thrower's damage where it lands.
-    [Fact]
-    public void AnEnemyGrenadeHurtsThePlayer()
+    /// A grenade thrower's grenade and a rocket man's rocket, lobbed at the player, hurt it by the thrower's damage
+    /// (its level row's entry) where they land.
+    [Theory]
+    [InlineData(0, 6, "EnemyGrenade", 6)]
+    [InlineData(2, 6, "EnemyRocket", 1)]
+    public void AnEnemyGrenadeOrRocketHurtsThePlayer(int stage, int sub, string name, int entry)
     {
-        StartLevel(GameMode.Campaign, 0, 6);
+        StartLevel(GameMode.Campaign, stage, sub);
         PlayerInfo player = ConstInstance.playerInfo;
         Grenade_Remover grenade = null;
         for (int i = 0; i < 120 * 30 && grenade == null; i++)
         {
             Engine.Step();
             player.hp = PlayerInfo.MAX_HP;
-            grenade = Engine.AllObjects().Where(g => g.name == "EnemyGrenade(Clone)").Select(g => g.GetComponent<Grenade_Remover>()).FirstOrDefault();
+            grenade = Engine.AllObjects().Where(g => g.name == name + "(Clone)").Select(g => g.GetComponent<Grenade_Remover>()).FirstOrDefault();
         }
         Assert.NotNull(grenade);
         float damage = grenade.bombDamage, before = 0;
-        Assert.Equal(LevelData.getLevelData()[5 + 6 * 7 + 4], damage);
+        Assert.Equal(LevelData.getLevelData()[5 + entry * 7 + 4], damage);
         for (int i = 0; i < 5 * 30 && grenade != null; i++)
         {
             player.hp = PlayerInfo.MAX_HP;
@@ -388,7 +391,7 @@ public class LevelExtrasTests : LevelTest
         }
         Assert.True(grenade == null);
         Assert.True(before - player.hp >= damage);
-        Assert.NotNull(Find("EnemyGrenade_Boom(Clone)"));
+        Assert.NotNull(Find(name + "_Boom(Clone)"));
     }
 
     /// On High effects an enemy shot dead is replaced by its dead body, which goes after 5 s, and drops its gun.
