@@ -38,21 +38,67 @@ public class LevelExtrasTests : LevelTest
 
     static int Grenades() { return ConstInstance.playerInfo.bulletCurrentCount[2] + ConstInstance.playerInfo.bulletCurrentTotal[2]; }
 
+    /// The count falls at the throw and is saved with the equipment when the level ends.
     [Fact]
     public void AThrownGrenadeLowersTheCountAndKillsTheEnemyInItsRadius()
     {
         StartLevel(GameMode.Campaign, 0, 0);
         EnemyDoing enemy = WaitForEnemyAt(15);
         int grenades = Grenades();
+        Assert.Equal(grenades.ToString(), Find("Bullet_Grenade").guiText.text);
         AimAt(enemy.transform.position);
         Host.Click("Button_Grenade");
         Assert.Equal(grenades - 1, Grenades());
+        Assert.Equal((grenades - 1).ToString(), Find("Bullet_Grenade").guiText.text);
         Assert.NotNull(Find("Grenade_Bomb(Clone)"));
         Engine.Wait(1.5f);
         Assert.True(enemy == null || enemy.HP == 0);
         Assert.NotNull(Find("Grenade_Bomb_Boom(Clone)"));
         Assert.Equal(1, ConstInstance.playerInfo.getResult()[2]);
         Assert.Equal(1, ConstInstance.playerInfo.weaponKills[2]);
+        WaitForResult();
+        Restart();
+        Assert.Equal(grenades - 1, ConstInstance.StoreItemData[2][0][2]);
+    }
+
+    /// The MGL's shell goes off where it hits: the enemy it hits dies (and any other near it), kills of the main weapon.
+    [Fact]
+    public void AnMGLShellGoesOffWhereItHits()
+    {
+        ConstInstance.StoreItemData[0][14][1] = 2;
+        ConstInstance.StoreItemData[0][14][2] = 12;
+        ConstInstance.playerInfo.EquipmentIndex[0] = 14;
+        StartLevel(GameMode.Campaign, 0, 0);
+        EnemyDoing enemy = WaitForEnemyAt(25);
+        AimAt(enemy.transform.position);
+        Host.Click("Button_Fire");
+        Assert.NotNull(Find("Grenade_MGL(Clone)"));
+        Engine.Wait(0.5f);
+        Assert.Null(Find("Grenade_MGL(Clone)"));
+        Assert.True(enemy == null || enemy.HP == 0);
+        Assert.InRange(ConstInstance.playerInfo.getResult()[2], 1, 2);
+        Assert.Equal(ConstInstance.playerInfo.getResult()[2], ConstInstance.playerInfo.weaponKills[0]);
+    }
+
+    /// The M134 spins up for 0.3 s while Fire is held, firing nothing, then fires as often as its 0.04 s interval and
+    /// the frames allow until let go; its aim cursor turns with it.
+    [Fact]
+    public void TheM134SpinsUpThenFiresWhileHeld()
+    {
+        ConstInstance.StoreItemData[0][15][1] = 2;
+        ConstInstance.StoreItemData[0][15][2] = 400;
+        ConstInstance.playerInfo.EquipmentIndex[0] = 15;
+        StartLevel(GameMode.Campaign, 0, 0);
+        Engine.Wait(3);
+        Rect fire = Find("Button_Fire").guiTexture.GetScreenRect();
+        Input.TouchDown(fire.x + fire.width / 2, fire.y + fire.height / 2);
+        Engine.Wait(0.25f);
+        Assert.Equal("TS:0", Hud("TotalShot"));
+        Engine.Wait(0.75f);
+        Input.TouchUp();
+        Engine.Frames(2);
+        Assert.InRange(int.Parse(Hud("TotalShot").Substring(3)), 10, 14);
+        Assert.StartsWith("GUI/Aim/" + LevelData.ItemFullData[0][15][LevelData.ITEM_AIM_TEXTURE] + "_", Find("Aim_WeaponA").guiTexture.texture.name);
     }
 
     [Fact]
@@ -107,6 +153,24 @@ public class LevelExtrasTests : LevelTest
             shots += NewShells(enemy, seen);
         }
         Assert.Equal(1, shots);
+    }
+
+    /// An enemy shot dead while stunned counts in the flashed combo and as a grenade kill.
+    [Fact]
+    public void AKillWhileFlashedFeedsTheFlashedCombo()
+    {
+        ConstInstance.StoreItemData[2][1][1] = 2;
+        ConstInstance.StoreItemData[2][1][2] = 5;
+        ConstInstance.playerInfo.EquipmentIndex[2] = 1;
+        StartLevel(GameMode.Campaign, 0, 0);
+        EnemyDoing enemy = WaitForEnemyAt(15);
+        AimAt(enemy.transform.position);
+        Host.Click("Button_Grenade");
+        for (int i = 0; i < 60 && !enemy.GetComponent<EnemyAI_Base>().isFlashed; i++) Engine.Step();
+        for (int i = 0; i < 10 && enemy.HP > 0; i++) Host.Click("Button_Fire");
+        Assert.Equal(0, enemy.HP);
+        Assert.Equal(1, ConstInstance.playerInfo.currentFlashedKillCombo);
+        Assert.Equal(1, ConstInstance.playerInfo.weaponKills[2]);
     }
 
     [Fact]
@@ -171,7 +235,8 @@ public class LevelExtrasTests : LevelTest
     }
 
     /// Shooting each pick-up applies it: Medic +40 HP, Ammo and Grenade a supply of the equipped one, Cash twice and
-    /// Gold three times its money, Helmet no damage for its time, SlowMotion the slow time scale for its time.
+    /// Gold three times its money, Helmet no damage for its time, SlowMotion the slow time scale for its time,
+    /// WalkieTalkie an air strike on the enemies in front.
     [Theory]
     [InlineData(DropItem.Medic)]
     [InlineData(DropItem.Ammo)]
@@ -180,6 +245,7 @@ public class LevelExtrasTests : LevelTest
     [InlineData(DropItem.Gold)]
     [InlineData(DropItem.Helmet)]
     [InlineData(DropItem.SlowMotion)]
+    [InlineData(DropItem.WalkieTalkie)]
     public void AShotPickUpAppliesIt(DropItem type)
     {
         StartLevel(GameMode.Campaign, 0, 0);
@@ -192,11 +258,11 @@ public class LevelExtrasTests : LevelTest
         Host.Click("Button_Fire");
         switch (type)
         {
-            case DropItem.Medic: Assert.Equal("090", Hud("HP")); break;
+            case DropItem.Medic: Assert.Equal("090", Hud("HP")); Floating("+40"); break;
             case DropItem.Ammo: Assert.Equal(ammo + int.Parse(LevelData.ItemFullData[0][0][LevelData.ITEM_SUBITEM_SUPPLY]), player.bulletCurrentTotal[0]); break;
             case DropItem.Grenade: Assert.Equal(grenades + int.Parse(LevelData.ItemFullData[2][0][LevelData.ITEM_SUBITEM_SUPPLY]), Grenades()); break;
-            case DropItem.Cash: Assert.Equal(money + 200, player.killMoney); break;
-            case DropItem.Gold: Assert.Equal(money + 300, player.killMoney); break;
+            case DropItem.Cash: Assert.Equal(money + 200, player.killMoney); Floating("200"); break;
+            case DropItem.Gold: Assert.Equal(money + 300, player.killMoney); Floating("300"); break;
             case DropItem.Helmet:
                 Find("Player").GetComponent<GameControl>().applyDamage(10);
                 Engine.Wait(LevelData.I_AM_GOD_TIME - 0.2f);
@@ -208,13 +274,26 @@ public class LevelExtrasTests : LevelTest
                 break;
             case DropItem.SlowMotion:
                 Assert.Equal(LevelData.SLOW_MOTION_NUMBER, Time.timeScale);
+                Floating("SLOW MOTION");
                 Engine.Wait(LevelData.SLOW_MOTION_TIME - 0.2f);
                 Assert.Equal(LevelData.SLOW_MOTION_NUMBER, Time.timeScale);
                 Engine.Wait(0.4f);
                 Assert.Equal(1, Time.timeScale);
                 break;
+            case DropItem.WalkieTalkie:
+                int enemies = Engine.AllObjects().Count(g => g.activeInHierarchy && g.GetComponent<EnemyAI_Base>() != null);
+                Assert.InRange(enemies, 1, 4);
+                Engine.Wait(2);
+                Assert.Equal(enemies, player.getResult()[2]);
+                break;
         }
         Assert.Equal(1, player.getResult()[7]);
+    }
+
+    /// The floating text over a pick-up.
+    static void Floating(string text)
+    {
+        Assert.Contains(Engine.AllObjects(), g => g.name == "HitScore(Clone)" && g.activeInHierarchy && g.GetComponent<TextMesh>().text == text);
     }
 
     /// A Scope gives the enemies on the field a 1.5 times head for BIG_HEAD_TIME s.
@@ -285,22 +364,25 @@ public class LevelExtrasTests : LevelTest
         return count;
     }
 
-    /// A grenade thrower's grenade, lobbed at the player, hurts it by the thrower's damage where it lands.
-    [Fact]
-    public void AnEnemyGrenadeHurtsThePlayer()
+    /// A grenade thrower's grenade and a rocket man's rocket, lobbed at the player, hurt it by the thrower's damage
+    /// (its level row's entry) where they land.
+    [Theory]
+    [InlineData(0, 6, "EnemyGrenade", 6)]
+    [InlineData(2, 6, "EnemyRocket", 1)]
+    public void AnEnemyGrenadeOrRocketHurtsThePlayer(int stage, int sub, string name, int entry)
     {
-        StartLevel(GameMode.Campaign, 0, 6);
+        StartLevel(GameMode.Campaign, stage, sub);
         PlayerInfo player = ConstInstance.playerInfo;
         Grenade_Remover grenade = null;
         for (int i = 0; i < 120 * 30 && grenade == null; i++)
         {
             Engine.Step();
             player.hp = PlayerInfo.MAX_HP;
-            grenade = Engine.AllObjects().Where(g => g.name == "EnemyGrenade(Clone)").Select(g => g.GetComponent<Grenade_Remover>()).FirstOrDefault();
+            grenade = Engine.AllObjects().Where(g => g.name == name + "(Clone)").Select(g => g.GetComponent<Grenade_Remover>()).FirstOrDefault();
         }
         Assert.NotNull(grenade);
         float damage = grenade.bombDamage, before = 0;
-        Assert.Equal(LevelData.getLevelData()[5 + 6 * 7 + 4], damage);
+        Assert.Equal(LevelData.getLevelData()[5 + entry * 7 + 4], damage);
         for (int i = 0; i < 5 * 30 && grenade != null; i++)
         {
             player.hp = PlayerInfo.MAX_HP;
@@ -309,7 +391,66 @@ public class LevelExtrasTests : LevelTest
         }
         Assert.True(grenade == null);
         Assert.True(before - player.hp >= damage);
-        Assert.NotNull(Find("EnemyGrenade_Boom(Clone)"));
+        Assert.NotNull(Find(name + "_Boom(Clone)"));
+    }
+
+    /// On High effects an enemy shot dead is replaced by its dead body, which goes after 5 s, and drops its gun.
+    [Fact]
+    public void OnHighEffectsAKilledEnemyLeavesItsBodyAndDropsItsGun()
+    {
+        StartLevel(GameMode.Campaign, 0, 0);
+        EnemyDoing enemy = WaitForEnemyAt(15);
+        string model = enemy.name.Replace("(Clone)", "");
+        Engine.Wait(1.5f);
+        AimAt(enemy.transform.position);
+        for (int i = 0; i < 10 && enemy.HP > 0; i++) Host.Click("Button_Fire");
+        Assert.True(enemy == null);
+        GameObject body = Find(model + "_Dead(Clone)");
+        Assert.True(body.activeInHierarchy && body.transform.parent == null);
+        Assert.NotNull(Find("Gun_Dropped(Clone)"));
+        Engine.Wait(5);
+        Assert.True(body == null);
+    }
+
+    /// A machine gunner's sweep (a continuous gun's bullet path) hurts the player by the gunner's damage when it ends;
+    /// a gunner shot dead takes its sweep away unfinished.
+    [Fact]
+    public void AMachineGunnersBulletPathHurtsThePlayerWhenItEndsUnlessTheGunnerDies()
+    {
+        StartLevel(GameMode.Campaign, 1, 0);
+        PlayerInfo player = ConstInstance.playerInfo;
+        GameObject path = null;
+        for (int i = 0; i < 60 * 30 && path == null; i++)
+        {
+            Engine.Step();
+            player.hp = PlayerInfo.MAX_HP;
+            path = Find("BulletPath(Clone)");
+        }
+        Assert.NotNull(path);
+        float before = 0;
+        int frames = 0;
+        for (; frames < 3 * 30 && path != null; frames++)
+        {
+            player.hp = PlayerInfo.MAX_HP;
+            before = player.hp;
+            Engine.Step();
+        }
+        Assert.InRange(frames, 40, 50);
+        Assert.True(before - player.hp >= LevelData.getLevelData()[5 + 4]);
+
+        for (int i = 0; i < 30 * 30 && (path = Find("BulletPath(Clone)")) == null; i++)
+        {
+            Engine.Step();
+            player.hp = PlayerInfo.MAX_HP;
+        }
+        EnemyDoing gunner = Engine.AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<EnemyAI_Base>() != null)
+            .Select(g => g.GetComponent<EnemyDoing>()).OrderByDescending(e => Vector3.Dot(path.transform.forward, (e.transform.position - path.transform.position).normalized)).First();
+        Assert.Equal(EnemyExtraDoing.WEAPONS_KIND.CONTINUOUS_GUN_2, gunner.GetComponent<EnemyExtraDoing>().WeaponsKind);
+        AimAt(gunner.transform.position);
+        for (int i = 0; i < 15 && gunner.HP > 0; i++) Host.Click("Button_Fire");
+        Assert.Equal(0, gunner.HP);
+        Engine.Step();
+        Assert.True(path == null);
     }
 
     /// On Low effects the effect managers keep at most 2 explosions, 2 hit effects, 5 shells and 1 sound, and the

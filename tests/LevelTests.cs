@@ -165,7 +165,7 @@ public class LevelTests : LevelTest
 		Assert.True(moved);
 		// the helicopter flies in along its path, high over the ground
 		Assert.True(ai != typeof(EnemyAI_Fly) || top > 5);
-		Assert.True(enemy == null || Hud("HP") != hp);
+		Assert.True((enemy == null && !boss) || Hud("HP") != hp);
 	}
 
 	/// Each wave keeps to the row's weight capacity, model limit and per-wave maximum, and holds no item-drop
