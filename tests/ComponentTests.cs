@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -97,8 +96,8 @@ public class ComponentTests : GameTest
         Assert.True(Find("Button_Quit").activeSelf);
 
         Run("add showDebugObject Debug", "set Debug showDebugObject debugObjects Button_About", "frames 1");
-        Assert.DoesNotContain(Host.Visible(), e => e.name == "Button_About");
-        Assert.Contains(Host.Visible(), e => e.name == "Button_Option");
+        Assert.False(Visible("Button_About"));
+        Assert.True(Visible("Button_Option"));
     }
 
     [Fact]
@@ -121,13 +120,6 @@ public class ComponentTests : GameTest
         Engine.Wait(1);
         Assert.True(first == null);
         Assert.Equal(5, coconuts().Length);
-    }
-
-    /// What another device asks the game server.
-    string Ask(string page)
-    {
-        using (HttpClient client = new HttpClient())
-            return client.GetStringAsync("http://127.0.0.1:" + server.Port + "/" + page).Result;
     }
 
     /// The demo's buttons against this test's game server: getID registers the device, and the pages after it answer

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -75,6 +76,16 @@ public abstract class GameTest : IDisposable
     }
 
     protected static GameObject Find(string name) { return Engine.AllObjects().FirstOrDefault(g => g.name == name); }
+
+    /// Whether the named picture or text shows on the screen.
+    protected static bool Visible(string name) { return Host.Visible().Any(e => e.name == name); }
+
+    /// What another device (or the operator's page) asks this test's game server.
+    protected string Ask(string page)
+    {
+        using (HttpClient client = new HttpClient())
+            return client.GetStringAsync("http://127.0.0.1:" + server.Port + "/" + page).Result;
+    }
 
     /// Runs frames until the scene is loaded (at most `seconds`).
     protected static void WaitForScene(string scene, float seconds = 20)

@@ -8,8 +8,6 @@ public class LevelPageTests : LevelTest
 {
 	static bool Shown(string page) { return Find(page).activeSelf; }
 
-	static bool Visible(string name) { return Host.Visible().Any(e => e.name == name); }
-
 	/// Runs until the named picture or text shows (at most `seconds`).
 	static void WaitFor(string name, float seconds = 20)
 	{

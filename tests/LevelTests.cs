@@ -31,6 +31,36 @@ public abstract class LevelTest : GameTest
 
 	protected static string Hud(string name) { return Find("HUD_" + name).guiText.text; }
 
+	/// Waits until an enemy stands at its attack point `z` m away (0: any) (and, if given, is of that unit type), and
+	/// returns it; the player is healed meanwhile.
+	protected static EnemyDoing WaitForEnemyAt(float z, int unitType = -1, float seconds = 60)
+	{
+		for (int i = 0; i < seconds * 30; i++)
+		{
+			Engine.Step();
+			ConstInstance.playerInfo.hp = PlayerInfo.MAX_HP;
+			EnemyDoing enemy = Engine.AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<EnemyAI_Base>() != null)
+				.Select(g => g.GetComponent<EnemyDoing>()).FirstOrDefault(e =>
+				{
+					EnemyAI_Base ai = e.GetComponent<EnemyAI_Base>();
+					Vector3 point = Find("WayPoint_" + ai.enemyWayPointID + "_2").transform.position;
+					return (z == 0 || point.z == z) && Vector3.Distance(e.transform.position, point) < 0.2f
+						&& (unitType < 0 || LevelData.getEnemyData(ai.enemyID)[LevelData.ENEMY_DATA_UNIT_TYPE] == unitType);
+				});
+			if (enemy != null) return enemy;
+		}
+		Assert.Fail("no enemy at its attack point");
+		return null;
+	}
+
+	/// Aims at a world point by a tap on the touch panel (the aim follows the touch, scaled by the sensitivity).
+	protected static void AimAt(Vector3 point)
+	{
+		Vector3 screen = Camera.main.WorldToScreenPoint(point);
+		float scale = 960 / Find("Touch_Panel").guiTexture.pixelInset.width;
+		Host.Tap(screen.x / scale, screen.y / scale);
+	}
+
 	/// Runs until the result page shows (at most `seconds`), after the stage word ("Clear" or "Fail") if one is given.
 	protected static void WaitForResult(float seconds = 200, string word = null)
 	{

@@ -2,7 +2,6 @@
 // page, VIP code, gift box, kill upload; the request queue's timeout and retries, the gift rules.
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
@@ -20,18 +19,9 @@ public class ServerTests : LevelTest
 
     void RestartKorean() { Restart("buildLocal=ko_KR"); }
 
-    /// What another device (or the operator's page) asks the server.
-    string Ask(string page)
-    {
-        using (HttpClient client = new HttpClient())
-            return client.GetStringAsync("http://127.0.0.1:" + server.Port + "/" + page).Result;
-    }
-
     static MainMenuHandler Menu() { return Find("MainMenuButton").GetComponent<MainMenuHandler>(); }
 
     static string PanelText() { return Find("Connect_Text").guiTexture.texture.name; }
-
-    static bool Shown(string name) { return Host.Visible().Any(e => e.name == name); }
 
     static void Type(string digits)
     {
@@ -47,10 +37,10 @@ public class ServerTests : LevelTest
         WaitForScene("MainMenu");
         for (int i = 0; i < 60 && Find("MainMenuButton") == null; i++) Engine.Step();
         Engine.Step();
-        Assert.True(Shown("Connect_Loading"));
+        Assert.True(Visible("Connect_Loading"));
         Assert.True(Menu().getPause());
         GoToMenu();
-        Assert.False(Shown("Connect_Frame"));
+        Assert.False(Visible("Connect_Frame"));
         Assert.False(Menu().getPause());
         Assert.Equal("/getID.asp?phonenum=01000000000&aid=0000000000000001", server.Requests[0]);
         Assert.Equal(new[] { "/getInfo.asp?number=1000001", "/getGift.asp?number=1000001", "/getPopup.asp" }, server.Requests.Skip(1));
@@ -61,7 +51,7 @@ public class ServerTests : LevelTest
         RestartKorean();
         GoToMenu();
         Assert.Equal(new[] { "/getInfo.asp?number=1000001", "/getGift.asp?number=1000001", "/getPopup.asp" }, server.Requests.Skip(4));
-        Assert.False(Shown("Connect_Frame"));
+        Assert.False(Visible("Connect_Frame"));
         Assert.Equal("1000001", ConstInstance.userIDBBS);
         Assert.Equal(1, ConstInstance.giftNumber);
         Assert.True(Find("GiftNew").guiTexture.enabled);
@@ -75,12 +65,12 @@ public class ServerTests : LevelTest
         server.Dispose();
         StartKorean();
         Assert.Equal("GUI/Connect_FailToPlay", PanelText());
-        Assert.True(Shown("Connect_TryAgain"));
+        Assert.True(Visible("Connect_TryAgain"));
         Host.Click("Button_Play");
         Engine.Wait(2);
         Assert.Equal("MainMenu", Application.loadedLevelName);
         Host.Click("Connect_TryAgain");
-        Assert.True(Shown("Connect_Loading"));
+        Assert.True(Visible("Connect_Loading"));
         Engine.Wait(3);
         Assert.Equal("GUI/Connect_FailToPlay", PanelText());
         Host.Click("Connect_Exit");
@@ -105,10 +95,10 @@ public class ServerTests : LevelTest
             Engine.Wait(4.5f);
             Assert.Equal(1, Taken());
             Engine.Wait(10);
-            Assert.True(Shown("Connect_Loading"));
+            Assert.True(Visible("Connect_Loading"));
             Engine.Wait(1.5f);
             Assert.Equal("GUI/Connect_FailToPlay", PanelText());
-            Assert.True(Shown("Connect_TryAgain"));
+            Assert.True(Visible("Connect_TryAgain"));
             Assert.Equal(3, Taken());
         }
         finally
@@ -126,7 +116,7 @@ public class ServerTests : LevelTest
         Assert.Equal("OK", Ask("setPoint.asp?number=" + other + "&point=7"));
         Assert.Equal("OK", Ask("setPoint.asp?number=1000001&point=3"));
         Host.Click("Button_Ranking");
-        Assert.True(Shown("Connect_Loading"));
+        Assert.True(Visible("Connect_Loading"));
         WaitForScene("LeaderBoard");
         Engine.Wait(1);
         Assert.Equal(new[] { "1", other, "7" }, new[] { "Rank", "Id", "Kills" }.Select(t => Find("Rank_0_" + t).guiText.text));
@@ -134,7 +124,7 @@ public class ServerTests : LevelTest
         Assert.Equal(new[] { "2", "1000001", "3" }, new[] { "Rank", "Id", "Kills" }.Select(t => Find("Rank_10_" + t).guiText.text));
         Assert.NotEqual("Font/font_rank_self", Find("Rank_0_Id").guiText.material.name);
         Assert.Equal("Font/font_rank_self", Find("Rank_1_Id").guiText.material.name);
-        Assert.False(Shown("Rank_2_Id"));
+        Assert.False(Visible("Rank_2_Id"));
         Host.Click("LeaderBoard_Exit");
         WaitForScene("MainMenu");
     }
@@ -149,7 +139,7 @@ public class ServerTests : LevelTest
         Engine.Wait(1);
         Host.Click("Rank_1_Row");
         Assert.Equal(other, Find("Player_Id").guiText.text);
-        Assert.False(Shown("Player_FlagRight"));
+        Assert.False(Visible("Player_FlagRight"));
         Host.Click("Player_Return");
         Host.Click("Rank_10_Row");
         Assert.Equal("1000001", Find("Player_Id").guiText.text);
@@ -190,7 +180,7 @@ public class ServerTests : LevelTest
         Assert.Equal("/setRecommand.asp?number=1000002&rnumber=" + friend, server.Requests.Last());
         Assert.Equal("GUI/Connect_GetMoney", PanelText());
         Assert.Equal(1000, ConstInstance.getPlayerMoney());
-        Assert.False(Shown("VIP_LoginButton"));
+        Assert.False(Visible("VIP_LoginButton"));
         Host.Click("Connect_Exit");
         Assert.Contains("\"cnt\":1,", Ask("getInfo.asp?number=" + friend));
 
@@ -201,7 +191,7 @@ public class ServerTests : LevelTest
         Host.Click("Button_VIP");
         WaitForScene("VIPRK");
         Engine.Wait(1);
-        Assert.False(Shown("VIP_LoginButton"));
+        Assert.False(Visible("VIP_LoginButton"));
         Assert.Equal("ALREADY", Ask("setRecommand.asp?number=1000002&rnumber=" + friend));
     }
 
@@ -220,20 +210,20 @@ public class ServerTests : LevelTest
         Host.Click("Gift_PageRight");
         Assert.Equal("11.", Find("Gift_0").guiText.text);
         Assert.Equal("Event coins 11", Find("Gift_0_Text").guiText.text);
-        Assert.False(Shown("Gift_1"));
+        Assert.False(Visible("Gift_1"));
         Assert.Equal("11/11", Find("Gift_Page").guiText.text);
         Host.Click("Gift_Receive");
         Engine.Wait(1);
         Assert.Equal("/setSaveItem.asp?number=1000001&itemname=", server.Requests.Last());
         Assert.Equal(1100, ConstInstance.getPlayerMoney());
-        Assert.False(Shown("Gift_0"));
-        Assert.False(Shown("Connect_Frame"));
+        Assert.False(Visible("Gift_0"));
+        Assert.False(Visible("Connect_Frame"));
         Assert.Equal("[]", Ask("getGift.asp?number=1000001"));
         Host.Click("Gift_Exit");
         WaitForScene("MainMenu");
         Engine.Wait(2);
         Assert.Equal("/getisgift.asp?number=1000001", server.Requests.Last());
-        Assert.False(Shown("Connect_Frame"));
+        Assert.False(Visible("Connect_Frame"));
         Assert.False(Find("GiftNew").guiTexture.enabled);
 
         RestartKorean();
@@ -279,17 +269,8 @@ public class ServerTests : LevelTest
         GameControl control = StartLevel(GameMode.Campaign, 0, 0);
         Assert.Same(control, Find("ConnectionPage").GetComponent<ConnectionPage>().gameControlScript);
         // an enemy at its attack point 15 m away, aimed at by a tap and shot
-        EnemyDoing enemy = null;
-        for (int i = 0; i < 60 * 30 && enemy == null; i++)
-        {
-            Engine.Step();
-            enemy = Engine.AllObjects().Where(g => g.activeInHierarchy && g.GetComponent<EnemyAI_Base>() != null).Select(g => g.GetComponent<EnemyDoing>())
-                .FirstOrDefault(e => Vector3.Distance(e.transform.position, Find("WayPoint_" + e.GetComponent<EnemyAI_Base>().enemyWayPointID + "_2").transform.position) < 0.2f
-                    && e.transform.position.z > 14 && e.transform.position.z < 16);
-        }
-        Vector3 screen = Camera.main.WorldToScreenPoint(enemy.transform.position);
-        float scale = 960 / Find("Touch_Panel").guiTexture.pixelInset.width;
-        Host.Tap(screen.x / scale, screen.y / scale);
+        EnemyDoing enemy = WaitForEnemyAt(15);
+        AimAt(enemy.transform.position);
         for (int i = 0; i < 10 && enemy.HP > 0; i++) Host.Click("Button_Fire");
         Assert.Equal(1, ConstInstance.playerInfo.getResult()[2]);
         WaitForResult();

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// The two small games of the level select's Minigame tab: SmallGame01 (conveyor belt) and SmallGame02 (fruits).
-public class SmallGameTests : GameTest
+public class SmallGameTests : LevelTest
 {
 	/// Starts the Minigame stage as the level select's stage button does.
 	static void StartSmallGame(int stage)
@@ -17,8 +17,6 @@ public class SmallGameTests : GameTest
 		Engine.Frames(2);
 	}
 
-	static string Hud(string name) { return Find("HUD_" + name).guiText.text; }
-
 	/// Runs until `done` holds (at most `seconds`).
 	static void Until(System.Func<bool> done, float seconds)
 	{
@@ -29,9 +27,7 @@ public class SmallGameTests : GameTest
 	/// Aims at a world point by a tap on the touch panel, then fires one shot.
 	static void ShootAt(Vector3 point)
 	{
-		Vector3 screen = Camera.main.WorldToScreenPoint(point);
-		float scale = 960 / Find("Touch_Panel").guiTexture.pixelInset.width;
-		Host.Tap(screen.x / scale, screen.y / scale);
+		AimAt(point);
 		Host.Click("Button_Fire");
 	}
 
