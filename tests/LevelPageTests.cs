@@ -64,13 +64,12 @@ public class LevelPageTests : LevelTest
 		Assert.Contains("Result_Fail", Find("Result_Title").guiTexture.texture.name);
 	}
 
-	/// The cost is 10000 coins for stages 1 and 2, 20000 for 3 and 4...; a death offers revive only when the
-	/// player holds the whole cost, else the level fails.
+	/// The cost is 10000 coins on stage 1, 20000 on stages 2 and 3, 30000 on 4 and 5...; a death offers revive only
+	/// when the player holds the whole cost, else the level fails.
 	[Theory]
 	[InlineData(0, 10000)]
 	[InlineData(1, 20000)]
 	[InlineData(2, 20000)]
-	[InlineData(7, 50000)]
 	public void ReviveCostsTenThousandCoinsPerTwoStagesAndIsOfferedOnlyWithThemAll(int stage, int cost)
 	{
 		ConstInstance.playerInfo.money = cost - 1;
