@@ -5,18 +5,6 @@ using Xunit;
 /// The two small games of the level select's Minigame tab: SmallGame01 (conveyor belt) and SmallGame02 (fruits).
 public class SmallGameTests : LevelTest
 {
-	/// Starts the Minigame stage as the level select's stage button does.
-	static void StartSmallGame(int stage)
-	{
-		GoToMenu();
-		Random.InitState(1);
-		ConstInstance.gameMode = GameMode.Minigame;
-		ConstInstance.mainLevelSelectIndex[2] = stage;
-		Application.LoadLevel(ConstInstance.mainLevelName[2][stage]);
-		WaitForScene(ConstInstance.mainLevelName[2][stage]);
-		Engine.Frames(2);
-	}
-
 	/// Runs until `done` holds (at most `seconds`).
 	static void Until(System.Func<bool> done, float seconds)
 	{
@@ -55,7 +43,7 @@ public class SmallGameTests : LevelTest
 	[Fact]
 	public void ConveyorObjectsShotOffTheBeltCountKillsAndTenEscapesEndTheGame()
 	{
-		StartSmallGame(0);
+		StartLevel(GameMode.Minigame, 0, 0);
 		Until(() => Live("BeltObject").Any(o => o.transform.position.x > -6), 10);
 		Assert.Equal("001", Hud("Wave"));
 		GameObject target = Live("BeltObject").First(o => o.transform.position.x > -6);
@@ -77,7 +65,7 @@ public class SmallGameTests : LevelTest
 	[Fact]
 	public void ThrownFruitsBreakWhenShotUnderLowGravityAndTenThatFallBackEndTheGame()
 	{
-		StartSmallGame(1);
+		StartLevel(GameMode.Minigame, 1, 0);
 		Assert.Equal(-3, Physics.gravity.y);
 		GameObject fruit = null;
 		Until(() => (fruit = Live("Fruit").FirstOrDefault(f => f.rigidbody.velocity.y < 1)) != null, 10);
@@ -103,7 +91,7 @@ public class SmallGameTests : LevelTest
 	[InlineData(1)]
 	public void PauseResumesShowsTheOptionsAndQuitEndsTheGame(int stage)
 	{
-		StartSmallGame(stage);
+		StartLevel(GameMode.Minigame, stage, 0);
 		Engine.Wait(3);
 		Host.Click("Button_Menu");
 		Assert.True(Find("GamePausePage").activeSelf);
@@ -137,7 +125,7 @@ public class SmallGameTests : LevelTest
 	[Fact]
 	public void TheNextConveyorWaveWaitsUntilTheBeltIsEmpty()
 	{
-		StartSmallGame(0);
+		StartLevel(GameMode.Minigame, 0, 0);
 		Until(() => Hud("Current") == "CEn:3", 10);
 		Assert.Equal("En:0", Hud("Left"));
 		int spawned = Live("BeltObject").Length;
@@ -156,7 +144,7 @@ public class SmallGameTests : LevelTest
 	[Fact]
 	public void FruitWavesAddUpEveryThrowPointAndWaitUntilTheFruitsAreGone()
 	{
-		StartSmallGame(1);
+		StartLevel(GameMode.Minigame, 1, 0);
 		Assert.Equal(new[] { 3, 5, 3 }, Find("Player").GetComponent<SmallGameControl2>().WaveNumbers);
 		Until(() => Hud("Current") == "CEn:3", 5);
 		Assert.Equal("En:0", Hud("Left"));
@@ -173,7 +161,7 @@ public class SmallGameTests : LevelTest
 	[Fact]
 	public void AShotGodFruitGivesTheBonusAndStays()
 	{
-		StartSmallGame(1);
+		StartLevel(GameMode.Minigame, 1, 0);
 		GameObject god = null;
 		Until(() => (god = Live("GodFruit").FirstOrDefault(f => f.rigidbody.velocity.y < 1)) != null, 40);
 		ShootAt(god.transform.position);
@@ -193,7 +181,7 @@ public class SmallGameTests : LevelTest
 		for (int sub = 0; sub < 10; sub++) ConstInstance.SubLevelData[0][0][sub][1] = 3;
 		ConstInstance.SubLevelData[0][1][0][1] = 1;
 		ConstInstance.MainLevelData[0][1] = ConstInstance.MainLevelData[0][2] = 1;
-		StartSmallGame(0);
+		StartLevel(GameMode.Minigame, 0, 0);
 		Engine.Wait(3);
 		Host.Click("Button_Menu");
 		Host.Click("Pause_Quit");
