@@ -39,9 +39,7 @@ public static class SceneEditor
     /// object's name (a component field takes that object's component), or a list separated by commas.
     public static void Set(string obj, string cls, string field, string value)
     {
-        Type type = Engine.AllObjects().SelectMany(g => g.GetComponents<Component>()).Select(c => c.GetType()).FirstOrDefault(t => t.Name == cls)
-            ?? typeof(ConstInstance).Assembly.GetType(cls) ?? typeof(Component).Assembly.GetType("UnityEngine." + cls);
-        FieldInfo f = type == null ? null : Fields(type).FirstOrDefault(x => x.Name == field);
+        FieldInfo f = Fields(Engine.FindType(cls)).FirstOrDefault(x => x.Name == field);
         if (f == null) throw new ArgumentException("no public field " + field + " on " + cls);
         Component c = Find(obj)?.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == cls);
         if (c != null) f.SetValue(c, Parse(f.FieldType, value));

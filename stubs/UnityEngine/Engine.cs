@@ -115,7 +115,7 @@ namespace UnityEngine
         }
 
         static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
-        internal static Type FindType(string name)
+        public static Type FindType(string name)
         {
             if (typesByName.TryGetValue(name, out Type t)) return t;
             t = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
