@@ -8,16 +8,13 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    static GameServer gameServer;
-
     /// In a ko_KR build, unless WWW_HOST_MAP already says where the game's host names go: starts the server stand-in
     /// on 127.0.0.1 (port: the GAME_SERVER_PORT setting, else 18080; its records kept in ./GameServer.json, shared by
     /// every save started here, as one server serves every device) and points gameapi.example at it.
     public static void StartGameServer()
     {
         if (ConstInstance.buildLocal != Local.ko_KR || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("WWW_HOST_MAP"))) return;
-        gameServer = GameServer.StartFromSetting(Path.GetFullPath("GameServer.json"));
-        Environment.SetEnvironmentVariable("WWW_HOST_MAP", gameServer.HostMap);
+        Environment.SetEnvironmentVariable("WWW_HOST_MAP", GameServer.StartFromSetting(Path.GetFullPath("GameServer.json")).HostMap);
     }
 
     static partial void AddServerScenes()
