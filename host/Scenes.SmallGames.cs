@@ -99,7 +99,7 @@ public static partial class Scenes
 		Tex("Result_Background", 80, 40, 800, 560, p);
 		R("buttonTextures", new[]
 		{
-			Tex("Result_Retry", 100, 60, 140, 60, p), Tex("Result_Store", 260, 60, 140, 60, p), Tex("Result_BuyBullet", 420, 60, 140, 60, p),
+			Tex("Result_TryAgain", 100, 60, 140, 60, p), Tex("Result_Store", 260, 60, 140, 60, p), Tex("Result_BuyBullets", 420, 60, 140, 60, p),
 			Tex("Result_Quit", 580, 60, 140, 60, p), Tex("Result_Next", 740, 60, 120, 60, p),
 		});
 		R("nextButtonText", Text("Result_NextText", 800, 140, "", p));
