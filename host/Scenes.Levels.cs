@@ -1,5 +1,5 @@
-// The level scenes (every name of ConstInstance.mainLevelName and the teaching level share one layout) and the
-// prefabs they load: the enemies, the drop items, the grenades and the air strike.
+// The level scenes (the campaign and survival names of ConstInstance.mainLevelName, and the teaching level, share
+// one layout) and the prefabs they load: the enemies, the drop items, the grenades and the air strike.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -8,7 +8,7 @@ public static partial class Scenes
 {
 	static partial void AddLevelScenes()
 	{
-		foreach (string name in ConstInstance.mainLevelName.Take(2).SelectMany(n => n).Concat(new[] { ConstInstance.teachingLevelName }).Distinct())
+		foreach (string name in ConstInstance.mainLevelName.Take(2).SelectMany(n => n))
 			builders[name] = LevelScene;
 		builders[ConstInstance.teachingLevelName] = TeachingScene;
 		foreach (string model in LevelData.Enemy_Model_Prefab)
