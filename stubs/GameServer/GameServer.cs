@@ -51,7 +51,6 @@ public sealed class GameServer : IDisposable
 	}
 
 	readonly HttpListener listener = new HttpListener();
-	readonly Thread thread;
 	readonly object sync = new object();
 	readonly List<string> requests = new List<string>();
 	readonly string recordsFile;
@@ -70,8 +69,7 @@ public sealed class GameServer : IDisposable
 		Port = port != 0 ? port : freePort();
 		listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
 		listener.Start();
-		thread = new Thread(serve) { IsBackground = true, Name = "GameServer" };
-		thread.Start();
+		new Thread(serve) { IsBackground = true, Name = "GameServer" }.Start();
 	}
 
 	/// Starts on the port that the GAME_SERVER_PORT setting gives, else on 18080.
