@@ -29,7 +29,7 @@ namespace UnityEngine
     /// Straight between its keys (no tangents); held before the first key and after the last.
     public class AnimationCurve
     {
-        public Keyframe[] keys;
+        readonly Keyframe[] keys;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
         public float Evaluate(float time)
         {
