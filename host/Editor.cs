@@ -25,13 +25,13 @@ public static class SceneEditor
         {
             GameObject g = Find(obj) ?? new GameObject(obj);
             Component c = g.AddComponent(cls);
-            foreach (FieldInfo f in Fields(c.GetType()))
-                if (f.GetValue(c) == null) f.SetValue(c, Placeholder(f, g));
             foreach (var p in pending.Where(p => p.obj == obj && p.cls == cls).ToList())
             {
                 p.field.SetValue(c, Parse(p.field.FieldType, p.value));
                 pending.Remove(p);
             }
+            foreach (FieldInfo f in Fields(c.GetType()))
+                if (f.GetValue(c) == null) f.SetValue(c, Placeholder(f, g));
         });
     }
 
