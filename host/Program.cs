@@ -15,7 +15,7 @@ public static class Program
         {
             foreach (string arg in args) Host.ApplySetting(arg);
         }
-        catch (Exception e) when (e is ArgumentException || e is FormatException)
+        catch (ArgumentException e)
         {
             Console.Error.WriteLine(e.Message);
             return 2;
@@ -56,7 +56,14 @@ public static class Host
             || name.IndexOf("paid", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("unlock", StringComparison.OrdinalIgnoreCase) >= 0)
             throw new ArgumentException("not a build setting: " + name);
         Type t = field.FieldType;
-        field.SetValue(null, t.IsEnum ? Enum.Parse(t, value) : Convert.ChangeType(value, t, CultureInfo.InvariantCulture));
+        try
+        {
+            field.SetValue(null, t.IsEnum ? Enum.Parse(t, value) : Convert.ChangeType(value, t, CultureInfo.InvariantCulture));
+        }
+        catch (Exception e) when (e is FormatException || e is ArgumentException)
+        {
+            throw new ArgumentException("not a value of " + name + ": " + value);
+        }
     }
 
     public static void Start()

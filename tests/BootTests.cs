@@ -79,7 +79,7 @@ public class BootTests : GameTest
         System.Console.SetError(error);
         try { Assert.Equal(2, Program.Main(new[] { "useIAPStore=1" })); }
         finally { System.Console.SetError(before); }
-        Assert.Contains("Boolean", error.ToString());
+        Assert.Equal("not a value of useIAPStore: 1", error.ToString().Trim());
     }
 
     [Fact]
