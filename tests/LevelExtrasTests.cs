@@ -35,9 +35,7 @@ public class LevelExtrasTests : LevelTest
     [Fact]
     public void AnMGLShellGoesOffWhereItHits()
     {
-        ConstInstance.StoreItemData[0][14][1] = 2;
-        ConstInstance.StoreItemData[0][14][2] = 12;
-        ConstInstance.playerInfo.EquipmentIndex[0] = 14;
+        Equip(0, 14, 12);
         StartLevel(GameMode.Campaign, 0, 0);
         EnemyDoing enemy = WaitForEnemyAt(25);
         AimAt(enemy.transform.position);
@@ -55,9 +53,7 @@ public class LevelExtrasTests : LevelTest
     [Fact]
     public void TheM134SpinsUpThenFiresWhileHeld()
     {
-        ConstInstance.StoreItemData[0][15][1] = 2;
-        ConstInstance.StoreItemData[0][15][2] = 400;
-        ConstInstance.playerInfo.EquipmentIndex[0] = 15;
+        Equip(0, 15, 400);
         StartLevel(GameMode.Campaign, 0, 0);
         Engine.Wait(3);
         Rect fire = Find("Button_Fire").guiTexture.GetScreenRect();
@@ -96,9 +92,7 @@ public class LevelExtrasTests : LevelTest
     [Fact]
     public void AFlashGrenadeStopsAnEnemysAttacksForItsStunTime()
     {
-        ConstInstance.StoreItemData[2][1][1] = 2;
-        ConstInstance.StoreItemData[2][1][2] = 5;
-        ConstInstance.playerInfo.EquipmentIndex[2] = 1;
+        Equip(2, 1, 5);
         StartLevel(GameMode.Campaign, 0, 0);
         EnemyDoing enemy = WaitForEnemyAt(15);
         EnemyAI_Base ai = enemy.GetComponent<EnemyAI_Base>();
@@ -129,9 +123,7 @@ public class LevelExtrasTests : LevelTest
     [Fact]
     public void AKillWhileFlashedFeedsTheFlashedCombo()
     {
-        ConstInstance.StoreItemData[2][1][1] = 2;
-        ConstInstance.StoreItemData[2][1][2] = 5;
-        ConstInstance.playerInfo.EquipmentIndex[2] = 1;
+        Equip(2, 1, 5);
         StartLevel(GameMode.Campaign, 0, 0);
         EnemyDoing enemy = WaitForEnemyAt(15);
         AimAt(enemy.transform.position);

@@ -53,6 +53,14 @@ public abstract class LevelTest : GameTest
 		return null;
 	}
 
+	/// Equips `item` in the equipment slot (0 main gun, 2 grenade, 3 armour) with `count`, as the store leaves it after buying.
+	protected static void Equip(int slot, int item, int count)
+	{
+		ConstInstance.StoreItemData[slot][item][1] = 2;
+		ConstInstance.StoreItemData[slot][item][2] = count;
+		ConstInstance.playerInfo.EquipmentIndex[slot] = item;
+	}
+
 	/// Aims at a world point by a tap on the touch panel (the aim follows the touch, scaled by the sensitivity).
 	protected static void AimAt(Vector3 point)
 	{
@@ -81,9 +89,7 @@ public class LevelTests : LevelTest
 	public void CampaignLevelShowsItsWavesAndEnemiesWhoseAttacksHurtThePlayer()
 	{
 		// a Kevlar vest (durability 100, blocks 30%) bought and worn
-		ConstInstance.StoreItemData[3][0][1] = 2;
-		ConstInstance.StoreItemData[3][0][2] = 100;
-		ConstInstance.playerInfo.EquipmentIndex[3] = 0;
+		Equip(3, 0, 100);
 		StartLevel(GameMode.Campaign, 0, 0);
 		Assert.Equal(2, ConstInstance.playerInfo.showHelpCnt);
 		GameObject word = Find("StageWord_Ready(Clone)");

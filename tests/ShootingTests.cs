@@ -33,22 +33,6 @@ public class ShootingTests : LevelTest
 		Engine.Frames(2);
 	}
 
-	/// Equips the main gun `item` with 60 bullets, as the store leaves it after buying.
-	static void EquipMainGun(int item)
-	{
-		ConstInstance.StoreItemData[0][item][1] = 2;
-		ConstInstance.StoreItemData[0][item][2] = 60;
-		ConstInstance.playerInfo.EquipmentIndex[0] = item;
-	}
-
-	/// Aims at a world point by a tap on the touch panel (the aim follows the touch, scaled by the sensitivity).
-	static void AimAt(Vector3 point)
-	{
-		Vector3 screen = Camera.main.WorldToScreenPoint(point);
-		float scale = 960 / Find("Touch_Panel").guiTexture.pixelInset.width;
-		Host.Tap(screen.x / scale, screen.y / scale);
-	}
-
 	static string Bullets(string weapon) { return Find("Bullet_" + weapon).guiText.text; }
 
 	[Fact]
@@ -163,7 +147,7 @@ public class ShootingTests : LevelTest
 	[Fact]
 	public void PelletsLoseDamageWithDistanceDownToTheMinimum()
 	{
-		EquipMainGun(7);
+		Equip(0, 7, 60);
 		StartLevel(GameMode.Campaign, 0, 0);
 		EnemyDoing far = WaitForEnemy(true);
 		float hp = far.HP;
@@ -192,7 +176,7 @@ public class ShootingTests : LevelTest
 	[Fact]
 	public void ASniperGunAimsThroughItsScope()
 	{
-		EquipMainGun(9);
+		Equip(0, 9, 60);
 		StartLevel(GameMode.Campaign, 0, 0);
 		EnemyDoing enemy = WaitForEnemy(false, true);
 		Assert.Contains(Host.Visible(), e => e.name == "Aim_Sniper");
