@@ -34,8 +34,8 @@ public static partial class Scenes
 		return player;
 	}
 
-	/// The fields both controllers share: HUD texts, menu button, start and end banners, pause, result, store and
-	/// unlock pages. `game` is 1 or 2 (SmallGameControl or SmallGameControl2 and their pages).
+	/// The fields both controllers share: HUD texts, menu button, start and end banners, pause, result and unlock
+	/// pages. `game` is 1 or 2 (SmallGameControl or SmallGameControl2 and their pages).
 	static void SmallGameParts(GameObject player, GameControlBase control, int game)
 	{
 		Type type = control.GetType();
@@ -75,26 +75,15 @@ public static partial class Scenes
 
 		GameObject unlock = Page("GameUnlockPage", UnlockPage);
 
-		GameObject store = Obj("GameStorePage");
 		GameObject result = Obj("GameResultPage");
-		MonoBehaviour storeHandler = game == 1 ? store.AddComponent<SmallGameStoreHandler>() : (MonoBehaviour)store.AddComponent<SmallGameStoreHandler2>();
-		Type st = storeHandler.GetType();
-		st.GetField("mainObject").SetValue(storeHandler, player);
-		st.GetField("gameResultObject").SetValue(storeHandler, result);
-		st.GetField("ItemGroups").SetValue(storeHandler, Enumerable.Range(0, 3).Select(i => StoreItem(i, store.transform)).ToArray());
-		st.GetField("menuTexture").SetValue(storeHandler, Tex("GameStore_Menu", 40, 40, 160, 60, store.transform));
-		st.GetField("nextTexture").SetValue(storeHandler, Tex("GameStore_Next", 760, 40, 160, 60, store.transform));
-		st.GetField("nextButtonText").SetValue(storeHandler, Text("GameStore_NextText", 840, 70, "", store.transform));
-		st.GetField("board_money").SetValue(storeHandler, Text("GameStore_Money", 480, 600, "", store.transform));
-		store.SetActiveRecursively(false);
-
 		MonoBehaviour results = game == 1 ? result.AddComponent<SmallGameResultHandler>() : (MonoBehaviour)result.AddComponent<SmallGameResultHandler2>();
 		Type rt = results.GetType();
 		void R(string field, object value) { rt.GetField(field).SetValue(results, value); }
 		Transform p = result.transform;
 		R("mainObject", player);
 		R("pauseObject", pause);
-		R("gameStoreObject", store);
+		// the bullet store page: Result_BuyBullets stays disabled in the small games, so it never opens
+		R("gameStoreObject", Obj("GameStorePage"));
 		R("gameUnlockObject", unlock);
 		Tex("Result_Background", 80, 40, 800, 560, p);
 		R("buttonTextures", new[]
@@ -109,7 +98,9 @@ public static partial class Scenes
 		R("scoreTexts", Enumerable.Range(0, 7).Select(i => Text("Result_Score" + i, 640, 440 - 40 * i, "", p)).ToArray());
 		R("starTexture", Enumerable.Range(0, 4).Select(i => Tex("Result_Star" + i, 560 + 50 * i, 180, 40, 40, p)).ToArray());
 		R("localTextures", Enumerable.Range(0, 7).Select(i => Tex("Result_Label" + i, 120, 430 - 40 * i, 60, 20, p)).ToArray());
-		R("newGUITextures", new[] { Tex("Result_NewGun", 760, 280, 60, 30, p), Tex("Result_NewStage", 760, 240, 60, 30, p) });
+		GUITexture newStage = Tex("Result_NewStage", 760, 240, 60, 30, p);
+		newStage.enabled = false; // no small-game result handler turns it
+		R("newGUITextures", new[] { Tex("Result_NewGun", 760, 280, 60, 30, p), newStage });
 		result.SetActiveRecursively(false);
 		Set("gameResultObject", result);
 	}

@@ -23,7 +23,7 @@ public class SmallGameTests : LevelTest
 
 	static bool ResultShown() { return Find("GameResultPage").activeSelf; }
 
-	/// The result page: kills, hit rate and waves scored by 200, 100 and 200; at least a star; kills x 10 plus 500 a
+	/// The result page: kills, hit rate and waves scored by 200, 100 and 200; a star from 4000; kills x 10 plus 500 a
 	/// star added to the money and saved.
 	static void AssertResult()
 	{
@@ -34,10 +34,11 @@ public class SmallGameTests : LevelTest
 		int score = kills * 200 + rate * 100 + waves * 200;
 		Assert.Equal(score.ToString(), Find("Result_Score3").guiText.text);
 		int stars = Enumerable.Range(0, 3).Count(i => Find("Result_Star" + i).guiTexture.enabled);
-		Assert.Equal(score >= 12000 ? 3 : score >= 8000 ? 2 : 1, stars);
+		Assert.Equal(score >= 12000 ? 3 : score >= 8000 ? 2 : score >= 4000 ? 1 : 0, stars);
 		Assert.Equal(kills * 10 + stars * 500, ConstInstance.getPlayerMoney());
 		Assert.Equal(stars * 500 + " = " + (kills * 10 + stars * 500), Find("Result_Score6").guiText.text);
 		Assert.False(Find("Result_Next").guiTexture.enabled);
+		Assert.False(Visible("Result_NewStage"));
 	}
 
 	[Fact]
@@ -85,7 +86,7 @@ public class SmallGameTests : LevelTest
 	}
 
 	/// Menu opens the pause page and stops the game; Option shows the options page and its Cancel comes back; Resume
-	/// and the back key go on; Quit ends the game (not as dead: the result gives its star).
+	/// and the back key go on; Quit ends the game (not as dead, but a game quit at once earns no star and no coins).
 	[Theory]
 	[InlineData(0)]
 	[InlineData(1)]
@@ -115,7 +116,7 @@ public class SmallGameTests : LevelTest
 		Assert.False(Find("GamePausePage").activeSelf);
 		Assert.NotEqual("0/10", Hud("Escapes"));
 		Until(ResultShown, 4);
-		Assert.True(Find("Result_Star0").guiTexture.enabled);
+		Assert.False(Find("Result_Star0").guiTexture.enabled);
 		AssertResult();
 		Host.Click("Result_Quit");
 		WaitForScene("GameLevelSelect", 5);
@@ -173,7 +174,7 @@ public class SmallGameTests : LevelTest
 		Assert.Equal("CEn:0", Hud("Current"));
 	}
 
-	/// With 31 stars, the star the conveyor game gives opens the fruit game (32 stars): the unlock popup shows it
+	/// With 31 stars, the stars a shot's hit rate earns in the conveyor game open the fruit game (32 stars): the unlock popup shows it
 	/// over the result page, its close goes back, and Next plays it.
 	[Fact]
 	public void TheResultsStarUnlocksTheFruitGameAndNextPlaysIt()
@@ -182,7 +183,8 @@ public class SmallGameTests : LevelTest
 		ConstInstance.SubLevelData[0][1][0][1] = 1;
 		ConstInstance.MainLevelData[0][1] = ConstInstance.MainLevelData[0][2] = 1;
 		StartLevel(GameMode.Minigame, 0, 0);
-		Engine.Wait(3);
+		Until(() => Live("BeltObject").Any(o => o.transform.position.x > -6), 10);
+		ShootAt(Live("BeltObject").First(o => o.transform.position.x > -6).transform.position + new Vector3(0.3f, 0, 0));
 		Host.Click("Button_Menu");
 		Host.Click("Pause_Quit");
 		Until(ResultShown, 4);

@@ -33,7 +33,7 @@ public partial class ConstInstance
 	private static int[][] evaluateLevelScore = new int[][] {
 		new int[] { int.MinValue, 12000, 16000 },
 		new int[] { 5, 10, 15 },
-		new int[] { int.MinValue, 8000, 12000 }
+		new int[] { 4000, 8000, 12000 }
 	};
 	// Coins a star.
 	private static int evaluateCoefficient = 500;
