@@ -134,6 +134,13 @@ public class LevelTests : LevelTest
 		Restart();
 		Assert.Equal(1, ConstInstance.SubLevelData[0][0][1][0]);
 		Assert.Equal(0, ConstInstance.SubLevelData[0][0][2][0]);
+		// a clear fewer before the rating popup, kept with the rating bonus; an older record holds the bonus alone
+		Assert.Equal(4, ConstInstance.currentPassingCount);
+		PreviewLabs.PlayerPrefs.SetString("Rating", "1");
+		PreviewLabs.PlayerPrefs.Flush();
+		Restart();
+		Assert.Equal(1, ConstInstance.hasRatingBonus);
+		Assert.Equal(5, ConstInstance.currentPassingCount);
 	}
 
 	[Fact]

@@ -58,7 +58,7 @@ public partial class ConstInstance : MonoBehaviour
 		"market://details?id=com.company.example.shooter"
 	};
 
-	// Rating: 1 once the player was asked (the reward is paid then, once).
+	// Rating: 1 once the player was asked (the reward is paid then, once); saved with currentPassingCount.
 	public static int hasRatingBonus = 0;
 	public static bool isNoRatingReward = false;
 	public static bool isNoRating = false;
@@ -241,9 +241,15 @@ public partial class ConstInstance : MonoBehaviour
 			break;
 		case StoreDataType.Rating:
 			if (save)
-				PreviewLabs.PlayerPrefs.SetString(key, hasRatingBonus.ToString());
+				PreviewLabs.PlayerPrefs.SetString(key, hasRatingBonus + "," + currentPassingCount);
 			else
-				hasRatingBonus = int.Parse(PreviewLabs.PlayerPrefs.GetString(key));
+			{
+				// an old record holds hasRatingBonus alone
+				string[] rating = PreviewLabs.PlayerPrefs.GetString(key).Split(',');
+				hasRatingBonus = int.Parse(rating[0]);
+				if (rating.Length > 1)
+					currentPassingCount = int.Parse(rating[1]);
+			}
 			break;
 		default:
 			storeProgressData(type, save);
