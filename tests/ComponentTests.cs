@@ -40,18 +40,18 @@ public class ComponentTests : GameTest
         ConstInstance.setPlayerMoney(500);
         ConstInstance.beforeSceneName = "MainMenuHelp_1";
         Run("add ProdectStoreMain Store", "add ProductInfo Product1", "set Product1 ProductInfo mainScript Store",
-            "set Product1 ProductInfo itemIndex 2", "set Store ProdectStoreMain buyTexture buttonTexture", "frames 1");
+            "set Product1 ProductInfo itemIndex 3", "set Store ProdectStoreMain buyTexture buttonTexture", "frames 1");
         Assert.Equal("500", Find("boardMoney").guiText.text);
 
         Host.Click("buttonTexture");
-        Assert.Contains("purchase asked: item_gold2", Engine.Events);
+        Assert.Contains("purchase asked: " + IAPData.ItemCode[IAPData.Item_Idx_PassAllStage], Engine.Events);
         Assert.True(Find("loadingTexture").guiTexture.enabled);
         Assert.False(Find("backTexture").guiTexture.enabled);
         Engine.Wait(0.5f);
         Assert.False(Find("loadingTexture").guiTexture.enabled);
         Assert.True(Find("buttonTexture").guiTexture.enabled);
         Assert.Equal(500, ConstInstance.getPlayerMoney());
-        Assert.Equal(0, ConstInstance.itemStatus[IAPData.Item_Idx_Gold2]);
+        Assert.Equal(0, ConstInstance.itemStatus[IAPData.Item_Idx_PassAllStage]);
 
         Host.Click("backTexture");
         WaitForScene("MainMenuHelp", 3);

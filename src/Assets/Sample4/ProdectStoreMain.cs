@@ -129,10 +129,12 @@ public class ProdectStoreMain : MonoBehaviour
 	
 	private System.Collections.IEnumerator doPurchase()
 	{
-		yield return IAPData.instance.StartCoroutine(IAPData.instance.doItemPurchase(savePurchaseIdx));
+		// this page's products 1, 2 (coin packs) and 3 (ALL STAGE PASS) as IAPData's items
+		int item = new int[] { 0, IAPData.Item_Idx_Gold1, IAPData.Item_Idx_Gold2, IAPData.Item_Idx_PassAllStage }[savePurchaseIdx];
+		yield return IAPData.instance.StartCoroutine(IAPData.instance.doItemPurchase(item));
 		if(IAPData.instance.isPurchaseSucceeded())
 		{
-			IAPData.instance.PurchaseWork(savePurchaseIdx);
+			IAPData.instance.PurchaseWork(item);
 			SetPurchaseWork(savePurchaseIdx);
 		}
 		else
