@@ -14,14 +14,19 @@ public static class Program
         try
         {
             foreach (string arg in args) Host.ApplySetting(arg);
+            Scenes.StartGameServer();
         }
         catch (ArgumentException e)
         {
             Console.Error.WriteLine(e.Message);
             return 2;
         }
+        catch (System.Net.HttpListenerException e)
+        {
+            Console.Error.WriteLine("the game server's port (" + GameServer.PortSetting + ", else " + GameServer.DefaultPort + "): " + e.Message);
+            return 2;
+        }
         Engine.OnEvent = e => Console.WriteLine("* " + e);
-        Scenes.StartGameServer();
         Host.Start();
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)

@@ -46,6 +46,7 @@ public class ServerTests : LevelTest
         Assert.Equal(new[] { "/getInfo.asp?number=1000001", "/getGift.asp?number=1000001", "/getPopup.asp" }, server.Requests.Skip(1));
         Assert.Equal("1000001", ConstInstance.userIDBBS);
         Assert.False(Find("GiftNew").guiTexture.enabled);
+        Assert.DoesNotContain(Engine.Events, e => e.StartsWith("URL opened"));
 
         server.AddGift("1000001", "Welcome", 0, 100);
         RestartKorean();
@@ -57,6 +58,36 @@ public class ServerTests : LevelTest
         Assert.True(Find("GiftNew").guiTexture.enabled);
         Host.Click("Button_Play");
         WaitForScene("GameLevelSelect");
+    }
+
+    /// The operator's web popup, on in the server's records, opens at the menu's start.
+    [Fact]
+    public void AServerWhoseRecordsTurnThePopupOnOpensItsWebViewAtTheStart()
+    {
+        System.IO.Directory.CreateDirectory(saveDir);
+        string records = System.IO.Path.Combine(saveDir, "GameServer.json");
+        System.IO.File.WriteAllText(records, "{\"popup\":1}");
+        using (GameServer withPopup = new GameServer(0, records))
+        {
+            System.Environment.SetEnvironmentVariable("WWW_HOST_MAP", withPopup.HostMap);
+            StartKorean();
+        }
+        Assert.Contains("URL opened: http://popup.example/gsPopup.asp", Engine.Events);
+    }
+
+    /// A game server port already in use ends the start with one line, as a bad setting does.
+    [Fact]
+    public void AGameServerPortInUseEndsTheStartWithOneLine()
+    {
+        System.Environment.SetEnvironmentVariable("WWW_HOST_MAP", null);
+        System.Environment.SetEnvironmentVariable(GameServer.PortSetting, server.Port.ToString());
+        var error = new System.IO.StringWriter();
+        System.IO.TextWriter before = System.Console.Error;
+        System.Console.SetError(error);
+        try { Assert.Equal(2, Program.Main(new[] { "buildLocal=ko_KR" })); }
+        finally { System.Console.SetError(before); System.Environment.SetEnvironmentVariable(GameServer.PortSetting, null); }
+        Assert.Single(error.ToString().Trim().Split('\n'));
+        Assert.StartsWith("the game server's port (GAME_SERVER_PORT, else 18080): ", error.ToString());
     }
 
     [Fact]

@@ -4,9 +4,10 @@
 // "0" / "1", or a JSON array of rows ("[]" when there is none). The ranking is the week's kills (Korean time); when a
 // new week starts, each user keeps last week's rank as before_rank and the week's points start again at 0. getMyRank
 // gives the user's own row (cur_rank from that ranking); setSaveItem keeps the item name it is given, and getSaveItem
-// answers "1" when the user has saved that item; getUsableID answers "1" for an id the server gave out. It announces
-// no web popup. Given a records file, it loads its users from it and writes them back after each request, so that
-// the next run of the host finds the players it registered.
+// answers "1" when the user has saved that item; getUsableID answers "1" for an id the server gave out; getPopup
+// answers the records' popup (the operator's web popup at the game's start: 0, off, unless the records file sets
+// it). Given a records file, it loads its users from it and writes them back after each request, so that the next
+// run of the host finds the players it registered.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -29,7 +30,7 @@ public sealed class GameServer : IDisposable
 	class Records
 	{
 		public string week;
-		public int giftCount;
+		public int giftCount, popup;
 		public List<User> users = new List<User>();
 	}
 
@@ -172,7 +173,7 @@ public sealed class GameServer : IDisposable
 		case "getusableid.asp": return find(q["number"]) != null ? "1" : "0";
 		case "setpoint.asp": return setPoint(find(q["number"]), q["point"]);
 		case "getranking.asp": return rows(ranked().Take(10).ToArray(), userRow);
-		case "getpopup.asp": return "0";
+		case "getpopup.asp": return records.popup.ToString();
 		default: return null;
 		}
 	}
