@@ -1,16 +1,18 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class PlatformTests : GameTest
 {
-    /// The store opens its build's offer wall; points earned there become coins when the game comes back.
+    /// The store opens its build's offer wall (TNK has none to show); points earned there become coins when the game
+    /// comes back.
     [Theory]
-    [InlineData("useTNKOfferWall=true")]
-    [InlineData("useYijifenOfferWall=true")]
-    [InlineData("useDianJinOfferWall=true")]
-    [InlineData("useTapJoy=true")]
-    public void OfferWallPointsBecomeSavedCoinsOnResumeAndTheStoreShowsThem(string wall)
+    [InlineData("useTNKOfferWall=true", null)]
+    [InlineData("useYijifenOfferWall=true", "Yijifen")]
+    [InlineData("useDianJinOfferWall=true", "DianJin")]
+    [InlineData("useTapJoy=true", "Tapjoy")]
+    public void OfferWallPointsBecomeSavedCoinsOnResumeAndTheStoreShowsThem(string wall, string shown)
     {
         Restart(wall);
         GoToMenu();
@@ -19,6 +21,7 @@ public class PlatformTests : GameTest
         Engine.Wait(1);
         Host.Click("Store_Store");
         Engine.Wait(2);
+        Assert.Equal(shown, Engine.Events.Where(e => e.StartsWith("offer wall shown: ")).Select(e => e.Substring(18)).SingleOrDefault());
         Assert.Equal("0", Find("Store_Money").guiText.text);
 
         TNKViewer.points = YijifenViewer.points = DianJinViewer.points = TapjoyAndroid.points = 100;

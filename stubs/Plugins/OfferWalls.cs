@@ -1,7 +1,8 @@
 // Stand-ins for the offer-wall SDKs (Tapjoy, TNK, Yijifen, DianJin) and their Unity listeners: the game's
-// My*EventHandler classes derive from the listeners. No wall is ever shown. Each SDK keeps the player's point
-// balance (0 unless a test sets it); asked for the balance it reports it to every active listener of its kind,
-// and spending points takes them off the balance and reports the spend, as the SDKs' callbacks do.
+// My*EventHandler classes derive from the listeners. A wall asked for is an engine event, never drawn. Each SDK
+// keeps the player's point balance (0 unless a test sets it); asked for the balance it reports it to every active
+// listener of its kind, and spending points takes them off the balance and reports the spend, as the SDKs'
+// callbacks do.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -73,7 +74,7 @@ public static class TapjoyAndroid
 
 	public static void init(string appId, string secretKey, bool debug) { started = true; }
 
-	public static void showOffers() { }
+	public static void showOffers() { Engine.Event("offer wall shown: Tapjoy"); }
 
 	public static void getTapPoints()
 	{
@@ -132,7 +133,7 @@ public class YijifenViewer
 {
 	public static int points = 0;
 
-	public void showOfferWall(bool debug) { }
+	public void showOfferWall(bool debug) { Engine.Event("offer wall shown: Yijifen"); }
 
 	public static void getBalance(bool debug)
 	{
@@ -153,11 +154,10 @@ public class YijifenViewer
 public class DianJinViewer
 {
 	public static int points = 0;
-	public static bool isShowing { get; private set; }
 
-	public void setupAds(bool show, int gravity, bool debug) { isShowing = show; }
+	public void setupAds(bool show, int gravity, bool debug) { }
 
-	public void showOfferWall(bool debug) { }
+	public void showOfferWall(bool debug) { Engine.Event("offer wall shown: DianJin"); }
 
 	public static void getBalance(bool debug)
 	{
