@@ -90,6 +90,7 @@ public static class Host
             case "tap": Tap(F(w[1]), F(w[2])); return "";
             case "drag": Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4])); return "";
             case "click": Click(line.Substring(line.IndexOf("click") + 5).Trim()); return "";
+            case "hold": Hold(w[1], F(w[2])); return "";
             case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); return "";
             case "pause": Engine.SendToAll("OnApplicationPause", true); Engine.Step(); Engine.SendToAll("OnApplicationPause", false); Engine.Step(); return "";
             case "push": Engine.SendToAll("onMessageEvent", line.Substring(line.IndexOf("push") + 4).Trim()); Engine.Step(); return "";
@@ -139,10 +140,27 @@ public static class Host
     /// Taps the centre of the active GUITexture or GUIText whose object is named `name`.
     public static void Click(string name)
     {
+        Vector2 c = Centre(name);
+        Tap(c.x, c.y);
+    }
+
+    /// Presses the centre of `name`, holds it `seconds`, then releases it.
+    public static void Hold(string name, float seconds)
+    {
+        Vector2 c = Centre(name);
+        Input.TouchDown(c.x, c.y);
+        Engine.Wait(seconds);
+        Input.TouchUp();
+        Engine.Step();
+        Engine.Step();
+    }
+
+    static Vector2 Centre(string name)
+    {
         GUIElement e = Visible().FirstOrDefault(x => x.name == name);
         if (e == null) throw new ArgumentException("nothing to click named " + name);
         Rect r = e.GetScreenRect();
-        Tap(r.x + r.width / 2, r.y + r.height / 2);
+        return new Vector2(r.x + r.width / 2, r.y + r.height / 2);
     }
 
     public static GUIElement[] Visible()

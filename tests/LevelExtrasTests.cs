@@ -48,21 +48,18 @@ public class LevelExtrasTests : LevelTest
         Assert.Equal(ConstInstance.playerInfo.getResult()[2], ConstInstance.playerInfo.weaponKills[0]);
     }
 
-    /// The M134 spins up for 0.3 s while Fire is held, firing nothing, then fires as often as its 0.04 s interval and
-    /// the frames allow until let go; its aim cursor turns with it.
+    /// The M134 spins up for 0.3 s while Fire is held (`hold`), firing nothing, then fires as often as its 0.04 s
+    /// interval and the frames allow until let go; its aim cursor turns with it.
     [Fact]
     public void TheM134SpinsUpThenFiresWhileHeld()
     {
         Equip(0, 15, 400);
         StartLevel(GameMode.Campaign, 0, 0);
         Engine.Wait(3);
-        Rect fire = Find("Button_Fire").guiTexture.GetScreenRect();
-        Input.TouchDown(fire.x + fire.width / 2, fire.y + fire.height / 2);
-        Engine.Wait(0.25f);
+        Host.Run("hold Button_Fire 0.2");
         Assert.Equal("TS:0", Hud("TotalShot"));
-        Engine.Wait(0.75f);
-        Input.TouchUp();
-        Engine.Frames(2);
+        Engine.Wait(0.5f); // let go, the spin runs down
+        Host.Run("hold Button_Fire 1");
         Assert.InRange(int.Parse(Hud("TotalShot").Substring(3)), 10, 14);
         Assert.StartsWith("GUI/Aim/" + LevelData.ItemFullData[0][15][LevelData.ITEM_AIM_TEXTURE] + "_", Find("Aim_WeaponA").guiTexture.texture.name);
     }

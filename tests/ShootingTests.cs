@@ -23,16 +23,6 @@ public class ShootingTests : LevelTest
 		return null;
 	}
 
-	/// Holds a finger on Fire for a second.
-	static void HoldFire()
-	{
-		Rect fire = Find("Button_Fire").guiTexture.GetScreenRect();
-		Input.TouchDown(fire.x + fire.width / 2, fire.y + fire.height / 2);
-		Engine.Wait(1);
-		Input.TouchUp();
-		Engine.Frames(2);
-	}
-
 	static string Bullets(string weapon) { return Find("Bullet_" + weapon).guiText.text; }
 
 	[Fact]
@@ -133,12 +123,12 @@ public class ShootingTests : LevelTest
 	{
 		StartLevel(GameMode.Campaign, 0, 0);
 		Engine.Wait(3);
-		HoldFire();
+		Host.Hold("Button_Fire", 1);
 		int auto = int.Parse(Hud("TotalShot").Substring(3));
 		Assert.InRange(auto, 8, 11);
 		Host.Click("Button_WeaponA");
 		Engine.Wait(0.5f);
-		HoldFire();
+		Host.Hold("Button_Fire", 1);
 		Assert.Equal("TS:" + (auto + 1), Hud("TotalShot"));
 	}
 
@@ -201,6 +191,40 @@ public class ShootingTests : LevelTest
 		Rect moved = Find("Aim_WeaponA").guiTexture.pixelInset;
 		Assert.InRange(moved.x - aim.x, 100, 400);
 		Assert.Equal(aim.y, moved.y, 1);
+	}
+
+	/// On an Xperia PLAY the pad's keys play the level: the arrows move the aim, B fires, Y reloads, C switches the
+	/// weapon, X throws a grenade and A pauses.
+	[Fact]
+	public void OnAnXperiaPlayThePadAimsFiresReloadsSwitchesThrowsAndPauses()
+	{
+		System.Environment.SetEnvironmentVariable("DEVICE_MODEL", "R800i");
+		try
+		{
+			StartLevel(GameMode.Campaign, 0, 0);
+			Engine.Wait(3);
+			Rect aim = Find("Aim_WeaponA").guiTexture.pixelInset;
+			Host.Key(KeyCode.RightArrow);
+			Host.Key(KeyCode.UpArrow);
+			Rect moved = Find("Aim_WeaponA").guiTexture.pixelInset;
+			Assert.True(moved.x > aim.x && moved.y > aim.y);
+			Host.Key(KeyCode.JoystickButton2);
+			Assert.Equal("TS:1", Hud("TotalShot"));
+			Host.Key(KeyCode.JoystickButton4);
+			Engine.Wait(LevelData.Weapons_Data_List[0][0][7] + 0.2f);
+			Assert.Equal("30/149", Bullets("WeaponA"));
+			Host.Key(KeyCode.JoystickButton3);
+			Engine.Wait(0.5f);
+			Assert.Contains(Host.Visible(), e => e.name == "Aim_WeaponB");
+			Host.Key(KeyCode.JoystickButton0);
+			Assert.Equal("4", Find("Bullet_Grenade").guiText.text);
+			Host.Key(KeyCode.JoystickButton1);
+			Assert.True(Find("GamePausePage").activeSelf);
+		}
+		finally
+		{
+			System.Environment.SetEnvironmentVariable("DEVICE_MODEL", null);
+		}
 	}
 
 	/// Below the High effect level a killed enemy plays its death clip, then goes.

@@ -1,7 +1,7 @@
 // Stand-in for the Sony Xperia PLAY input wrapper: the slide-out game pad (XperiaPlayInput) and the focus grid
 // that moves a highlight between a page's buttons with the pad (XperiaPlayUI). The game asks for them only on an
-// Xperia PLAY (ConstInstance.GetXPlayInputObject), whose pad is then slid open; its arrows and X button reach the
-// game as keys (Paladin.Util.Utility: the arrow keys, JoystickButton0).
+// Xperia PLAY (ConstInstance.GetXPlayInputObject), whose pad is then slid open; its buttons reach the game as keys
+// (Paladin.Util.Utility: the arrow keys, JoystickButton0 for X), and GetKeyState answers from the same keys.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,11 +10,22 @@ public enum XperiaEvent { A, B, C, X, Y, UP, DOWN, LEFT, RIGHT, MENU, KEYCODE_BA
 public class XperiaPlayInput : UnityEngine.Object
 {
     public float MoveSpeed, EndMoveSpeed, StickVectorRatioX, StickVectorRatioY, StickVectorRatioMini;
-    public Vector2 MovePos;
+    /// The aim's step a frame while an arrow is held: the pad's end speed.
+    public Vector2 MovePos { get { return new Vector2(EndMoveSpeed, EndMoveSpeed); } }
+
+    static readonly Dictionary<XperiaEvent, KeyCode> keys = new Dictionary<XperiaEvent, KeyCode>
+    {
+        { XperiaEvent.UP, KeyCode.UpArrow }, { XperiaEvent.DOWN, KeyCode.DownArrow },
+        { XperiaEvent.LEFT, KeyCode.LeftArrow }, { XperiaEvent.RIGHT, KeyCode.RightArrow },
+        { XperiaEvent.X, KeyCode.JoystickButton0 }, { XperiaEvent.A, KeyCode.JoystickButton1 },
+        { XperiaEvent.B, KeyCode.JoystickButton2 }, { XperiaEvent.C, KeyCode.JoystickButton3 },
+        { XperiaEvent.Y, KeyCode.JoystickButton4 }, { XperiaEvent.MENU, KeyCode.Menu }, { XperiaEvent.KEYCODE_BACK, KeyCode.Escape },
+    };
 
     /// Whether the pad is slid open.
     public bool GetKeyboardState() { return true; }
-    public bool GetKeyState(XperiaEvent key) { return false; }
+    /// Whether a pad button is held (the touch pads are not fed).
+    public bool GetKeyState(XperiaEvent key) { KeyCode code; return keys.TryGetValue(key, out code) && Input.GetKey(code); }
     public Vector2 GetLeftStickVectorPos() { return Vector2.zero; }
     public bool GetStickDownState() { return false; }
     public bool GetMoveDirectionState() { return false; }

@@ -50,7 +50,7 @@ namespace UnityEngine
     {
         None, Backspace, Tab, Return, Escape, Space, Menu,
         UpArrow, DownArrow, RightArrow, LeftArrow,
-        JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3,
+        JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4,
         Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
         /// The left mouse button (finger 0).
         Mouse0
