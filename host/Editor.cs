@@ -24,12 +24,16 @@ public static class SceneEditor
         Engine.Build(() =>
         {
             GameObject g = Find(obj) ?? new GameObject(obj);
-            Component c = g.AddComponent(cls);
-            foreach (var p in pending.Where(p => p.obj == obj && p.cls == cls).ToList())
+            var given = pending.Where(p => p.obj == obj && p.cls == cls).ToList();
+            object[] values = new object[given.Count];
+            for (int i = 0; i < given.Count; i++)
             {
-                p.field.SetValue(c, Parse(p.field.FieldType, p.value));
-                pending.Remove(p);
+                try { values[i] = Parse(given[i].field.FieldType, given[i].value); }
+                catch (ArgumentException) { pending.Remove(given[i]); throw; } // a refused value is dropped; nothing is attached
             }
+            pending.RemoveAll(given.Contains);
+            Component c = g.AddComponent(cls);
+            for (int i = 0; i < given.Count; i++) given[i].field.SetValue(c, values[i]);
             foreach (FieldInfo f in Fields(c.GetType()))
                 if (f.GetValue(c) == null) f.SetValue(c, Placeholder(f, g));
         });

@@ -41,6 +41,14 @@ public static class Program
             {
                 Console.WriteLine(e.Message);
             }
+            catch (IndexOutOfRangeException)
+            {
+                Console.WriteLine("a word is missing: " + line.Trim());
+            }
+            catch (Exception e) when (e is FormatException || e is OverflowException)
+            {
+                Console.WriteLine("not a number: " + line.Trim());
+            }
         }
         return 0;
     }

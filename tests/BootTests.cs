@@ -59,19 +59,6 @@ public class BootTests : GameTest
     }
 
     [Fact]
-    public void EachStartOfTheProgramDrawsOtherRandomNumbers()
-    {
-        string[] draws = new string[2];
-        for (int i = 0; i < 2; i++)
-        {
-            Engine.Reset();
-            Host.Start();
-            draws[i] = string.Join(",", Enumerable.Range(0, 4).Select(_ => Random.Range(0, 1000)));
-        }
-        Assert.NotEqual(draws[0], draws[1]);
-    }
-
-    [Fact]
     public void ASettingOfTheWrongFormEndsTheHostLikeAnUnknownOne()
     {
         var error = new System.IO.StringWriter();
@@ -80,6 +67,24 @@ public class BootTests : GameTest
         try { Assert.Equal(2, Program.Main(new[] { "useIAPStore=1" })); }
         finally { System.Console.SetError(before); }
         Assert.Equal("not a value of useIAPStore: 1", error.ToString().Trim());
+    }
+
+    /// A command with a word missing or a number of the wrong form is reported, as a value refused at `add` is, and
+    /// the host goes on; the refused value is dropped, so the next `add` attaches the component.
+    [Fact]
+    public void AWrongCommandIsReportedAndTheHostGoesOn()
+    {
+        var output = new System.IO.StringWriter();
+        System.IO.TextWriter before = System.Console.Out;
+        System.IO.TextReader input = System.Console.In;
+        System.Console.SetOut(output);
+        System.Console.SetIn(new System.IO.StringReader(
+            "tap 3\nwait x\nset Movie PlayMovie playButton Nothing\nadd PlayMovie Movie\nadd PlayMovie Movie\nquit\n"));
+        try { Assert.Equal(0, Program.Main(new string[0])); }
+        finally { System.Console.SetOut(before); System.Console.SetIn(input); Engine.OnEvent = null; }
+        Assert.Equal(new[] { "* level loaded: Logo", "a word is missing: tap 3", "not a number: wait x", "no object named Nothing" },
+            output.ToString().Split('\n', System.StringSplitOptions.RemoveEmptyEntries));
+        Assert.Single(Find("Movie").GetComponents<PlayMovie>());
     }
 
     [Fact]

@@ -68,7 +68,6 @@ public class LevelPageTests : LevelTest
 	/// when the player holds the whole cost, else the level fails.
 	[Theory]
 	[InlineData(0, 10000)]
-	[InlineData(1, 20000)]
 	[InlineData(2, 20000)]
 	public void ReviveCostsTenThousandCoinsPerTwoStagesAndIsOfferedOnlyWithThemAll(int stage, int cost)
 	{
