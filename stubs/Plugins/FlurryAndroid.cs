@@ -1,14 +1,13 @@
-// Stand-in for the Flurry Analytics Android plugin: records the session and the events it is given.
+// Stand-in for the Flurry Analytics Android plugin: records the events it is given.
 using System.Collections.Generic;
 using System.Linq;
 
 public static class FlurryAndroid
 {
     public static List<string> events = new List<string>();
-    public static bool sessionStarted;
 
     public static void setContinueSessionMillis(long millis) { }
-    public static void onStartSession(string apiKey, bool liveDevice, bool useHttps, bool enableTestAds) { sessionStarted = true; }
+    public static void onStartSession(string apiKey, bool liveDevice, bool useHttps, bool enableTestAds) { }
     public static void onPageView() { events.Add("PageView"); }
     public static void logEvent(string eventName, Dictionary<string, string> parameters)
     {

@@ -98,7 +98,6 @@ public static class TapjoyAndroid
 public class TNKViewer
 {
 	public static int points = 0;
-	public static bool isActionCompleted { get; private set; }
 	static TNKViewer instance;
 
 	public static TNKViewer Instance
@@ -111,7 +110,7 @@ public class TNKViewer
 		}
 	}
 
-	public void actionCompleted() { isActionCompleted = true; }
+	public void actionCompleted() { }
 
 	public void getBalance(bool debug)
 	{

@@ -1,6 +1,6 @@
 // Stand-in for the Unity 4 engine's player loop: it keeps the scene's objects, sends the messages Unity sends
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnLevelWasLoaded...), runs coroutines and
-// Invoke timers, steps physics (Physics.cs) and animations (Animation.cs), destroys at the end of the frame and loads
+// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnLevelWasLoaded...), runs coroutines,
+// steps physics (Physics.cs) and animations (Animation.cs), destroys at the end of the frame and loads
 // levels through the scene builder the host gives it.
 using System;
 using System.Collections;
@@ -29,7 +29,6 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         static readonly List<Component> pendingAwake = new List<Component>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<(MonoBehaviour owner, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
         static readonly List<(Object obj, float at)> toDestroy = new List<(Object, float)>();
         static readonly List<(string name, bool additive)> pendingLoads = new List<(string, bool)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -46,7 +45,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject g in objects.ToList()) MarkDestroyed(g);
-            objects.Clear(); pendingStart.Clear(); pendingAwake.Clear(); coroutines.Clear(); invokes.Clear();
+            objects.Clear(); pendingStart.Clear(); pendingAwake.Clear(); coroutines.Clear();
             toDestroy.Clear(); pendingLoads.Clear(); Events.Clear(); Errors.Clear();
             deferDepth = assetDepth = 0;
             QuitRequested = false;
@@ -70,7 +69,7 @@ namespace UnityEngine
         public static void Frames(int count) { for (int i = 0; i < count; i++) Step(); }
         public static void Wait(float seconds) { Frames(Mathf.CeilToInt(seconds / FrameTime - 0.001f)); }
 
-        /// One frame: Start, FixedUpdate (each followed by a physics step), Update, Invoke, coroutines, animations,
+        /// One frame: Start, FixedUpdate (each followed by a physics step), Update, coroutines, animations,
         /// LateUpdate, OnGUI, destroys, level loads.
         public static void Step()
         {
@@ -83,7 +82,6 @@ namespace UnityEngine
                 Physics.Step(Time.fixedDeltaTime);
             }
             Broadcast("Update");
-            RunInvokes();
             RunCoroutines();
             Animation.Tick(Time.deltaTime);
             Broadcast("LateUpdate");
@@ -297,7 +295,7 @@ namespace UnityEngine
             }
         }
 
-        // ---- coroutines and Invoke ----
+        // ---- coroutines ----
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
         {
             Coroutine co = new Coroutine { owner = owner, method = method, lastFrame = Time.frameCount };
@@ -354,30 +352,6 @@ namespace UnityEngine
             {
                 co.done = true;
                 coroutines.Remove(co);
-            }
-        }
-
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-        {
-            invokes.Add((owner, method, Time.time + time, repeat));
-        }
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == (object)owner && i.method == method);
-        }
-        static void RunInvokes()
-        {
-            foreach (var inv in invokes.ToList())
-            {
-                if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
-                if (Time.time < inv.at || !invokes.Contains(inv)) continue;
-                invokes.Remove(inv);
-                if (inv.repeat > 0) invokes.Add((inv.owner, inv.method, inv.at + inv.repeat, inv.repeat));
-                Call(inv.owner, inv.method, null);
             }
         }
 
@@ -513,7 +487,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
-                    if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!engineType && !f.IsPublic) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             }
@@ -539,8 +513,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
 }

@@ -54,8 +54,6 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -80,7 +78,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public Transform transform { get { return (Transform)components[0]; } }
         public string tag { get { return tagName; } set { tagName = value ?? "Untagged"; } }
-        public bool CompareTag(string t) { return tagName == t; }
         public bool activeSelf { get { return activeSelfFlag; } }
         public bool activeInHierarchy
         {
@@ -140,31 +137,16 @@ namespace UnityEngine
             return Engine.Objects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
 
-        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
-        public void SendMessage(string method, object value, SendMessageOptions options)
+        public void SendMessage(string method, object value)
         {
-            if (!Engine.Send(this, method, value) && options == SendMessageOptions.RequireReceiver)
+            if (!Engine.Send(this, method, value))
                 Debug.LogError("SendMessage " + method + " has no receiver on " + name);
         }
-        public void BroadcastMessage(string method) { BroadcastMessage(method, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string method, object value) { BroadcastMessage(method, value, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string method, object value, SendMessageOptions options)
+        public void SendMessageUpwards(string method)
         {
             bool any = false;
-            foreach (Transform t in transform.Subtree().ToList())
-                if (t.gameObject.activeInHierarchy) any |= Engine.Send(t.gameObject, method, value);
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + method + " has no receiver on " + name);
-        }
-        public void SendMessageUpwards(string method) { SendMessageUpwards(method, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string method, object value) { SendMessageUpwards(method, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string method, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            for (Transform t = transform; t != null; t = t.parent) any |= Engine.Send(t.gameObject, method, value);
-            if (!any && options == SendMessageOptions.RequireReceiver)
+            for (Transform t = transform; t != null; t = t.parent) any |= Engine.Send(t.gameObject, method, null);
+            if (!any)
                 Debug.LogError("SendMessageUpwards " + method + " has no receiver on " + name);
         }
     }
@@ -176,7 +158,6 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.CompareTag(t); }
 
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
@@ -201,15 +182,7 @@ namespace UnityEngine
         /// Unity 4's Component.active: its game object's active state.
         public bool active { get { return go.active; } set { go.active = value; } }
 
-        public void SendMessage(string method) { go.SendMessage(method); }
-        public void SendMessage(string method, object value) { go.SendMessage(method, value); }
-        public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
-        public void BroadcastMessage(string method) { go.BroadcastMessage(method); }
-        public void BroadcastMessage(string method, object value) { go.BroadcastMessage(method, value); }
-        public void BroadcastMessage(string method, object value, SendMessageOptions options) { go.BroadcastMessage(method, value, options); }
         public void SendMessageUpwards(string method) { go.SendMessageUpwards(method); }
-        public void SendMessageUpwards(string method, object value) { go.SendMessageUpwards(method, value); }
-        public void SendMessageUpwards(string method, object value, SendMessageOptions options) { go.SendMessageUpwards(method, value, options); }
     }
 
     public class Behaviour : Component
@@ -235,11 +208,6 @@ namespace UnityEngine
             IEnumerator routine = Engine.CallMethod(this, methodName, value) as IEnumerator;
             return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
         }
-
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
     }
 
     public class Transform : Component, IEnumerable

@@ -1,6 +1,6 @@
 // Stand-in for the Unity 4 engine's rendering components (UnityEngine): Renderer with its materials, MeshFilter
 // and Mesh, TextMesh, the legacy ParticleEmitter, Light, and the editor-only Gizmos and ContextMenu.
-// They keep what the game sets; nothing is drawn, and a particle emitter only counts what it emits.
+// They keep what the game sets; nothing is drawn.
 using System;
 
 namespace UnityEngine
@@ -42,12 +42,11 @@ namespace UnityEngine
         public string text = "";
     }
 
-    /// Counts the particles it is asked to emit; they are never drawn and never die.
+    /// Emits nothing: no particle is ever made.
     public class ParticleEmitter : Component
     {
         public bool emit = true;
-        public int particleCount { get; private set; }
-        public void Emit() { particleCount++; }
+        public void Emit() { }
     }
 
     public class Light : Behaviour

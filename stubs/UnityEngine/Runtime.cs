@@ -42,7 +42,6 @@ namespace UnityEngine
         public Vector2 position { get; internal set; }
         public Vector2 deltaPosition { get; internal set; }
         public float deltaTime { get; internal set; }
-        public int tapCount { get; internal set; }
         public TouchPhase phase { get; internal set; }
     }
 
@@ -80,7 +79,7 @@ namespace UnityEngine
         public static void TouchDown(float x, float y, int finger = 0)
         {
             touchList.RemoveAll(t => t.fingerId == finger);
-            touchList.Add(new Touch { fingerId = finger, position = new Vector2(x, y), phase = TouchPhase.Began, tapCount = 1 });
+            touchList.Add(new Touch { fingerId = finger, position = new Vector2(x, y), phase = TouchPhase.Began });
             if (finger == 0) { mouseHeld = mouseDown = true; mousePosition = new Vector3(x, y, 0); }
         }
         public static void TouchMove(float x, float y, int finger = 0)
