@@ -88,6 +88,7 @@ public static class SceneEditor
                 return g.AddComponent<GUIText>();
             }
             GUITexture tex = g.AddComponent<GUITexture>();
+            g.transform.localScale = new Vector3(0, 0, 1);
             tex.pixelInset = new Rect(x, y, 170, 70);
             tex.texture = Resources.Load<Texture2D>("GUI/" + f.Name);
             return tex;

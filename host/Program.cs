@@ -73,7 +73,7 @@ public static class Host
         {
             field.SetValue(null, t.IsEnum ? Enum.Parse(t, value) : Convert.ChangeType(value, t, CultureInfo.InvariantCulture));
         }
-        catch (Exception e) when (e is FormatException || e is ArgumentException)
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
         {
             throw new ArgumentException("not a value of " + name + ": " + value);
         }

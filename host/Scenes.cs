@@ -67,11 +67,12 @@ public static partial class Scenes
         return Resources.Load<T>(path);
     }
 
-    /// A GUITexture at a screen rect in pixels (origin bottom-left).
+    /// A GUITexture at a screen rect in pixels (origin bottom-left); its scale is (0, 0, 1), so the rect alone sizes it.
     static GUITexture Tex(string name, float x, float y, float w, float h, Transform parent = null)
     {
         GUITexture t = Obj(name, parent).AddComponent<GUITexture>();
         t.transform.position = Vector3.zero;
+        t.transform.localScale = new Vector3(0, 0, 1);
         t.pixelInset = new Rect(x, y, w, h);
         t.texture = Art<Texture2D>("GUI/" + name);
         return t;

@@ -144,6 +144,10 @@ public class ComponentTests : GameTest
         Assert.Equal("0", press(320, 370)); // getSaveItem "aaaa"
         Assert.Equal("OK", press(110, 370)); // setSaveItem "aaaa"
         Assert.Equal("1", press(320, 370));
+        // an item name with spaces, an & and Korean letters reaches the server whole
+        Find("Server").GetComponent<BBServerAPI>().setSaveItem("1000001", "Gold Pack & 골드");
+        Engine.Frames(2);
+        Assert.Equal("1", Ask("getSaveItem.asp?number=1000001&itemname=" + Uri.EscapeDataString("Gold Pack & 골드")));
         Assert.Equal(new[] { "/getUsableID.asp?number=", "/getID.asp?phonenum=01000000000&aid=0000000000000001", "/getUsableID.asp?number=1000001" },
             server.Requests.Take(3));
     }

@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saveDir);
         Environment.SetEnvironmentVariable("WWW_HOST_MAP", server.HostMap);
+        Environment.SetEnvironmentVariable("WWW_TRUSTED_CERTS", server.Thumbprint);
         _ = Initial.Value;
         Restart();
     }

@@ -125,6 +125,8 @@ public class ServerTests : LevelTest
             WaitForScene("MainMenu");
             Engine.Wait(4.5f);
             Assert.Equal(1, Taken());
+            // the phone number and device id go over TLS: the request opens with a TLS handshake record
+            Assert.Equal(0x16, taken[0].GetStream().ReadByte());
             Engine.Wait(10);
             Assert.True(Visible("Connect_Loading"));
             Engine.Wait(1.5f);
@@ -136,6 +138,32 @@ public class ServerTests : LevelTest
         {
             silent.Stop();
             taken.ForEach(c => c.Close());
+        }
+    }
+
+    [Fact]
+    public void ARequestThatTimesOutOnceAndSucceedsWhenSentAgainLogsIn()
+    {
+        TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        System.Environment.SetEnvironmentVariable("WWW_HOST_MAP", GameServer.HostName + "=127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port);
+        try
+        {
+            RestartKorean();
+            Engine.Wait(5);
+            Host.Click("Policy_OK");
+            WaitForScene("MainMenu");
+            Engine.Wait(2);
+            Assert.True(silent.Pending());
+            System.Environment.SetEnvironmentVariable("WWW_HOST_MAP", server.HostMap);
+            GoToMenu();
+            Assert.False(Visible("Connect_Frame"));
+            Assert.False(Menu().getPause());
+            Assert.Equal("1000001", ConstInstance.userIDBBS);
+        }
+        finally
+        {
+            silent.Stop();
         }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Korean game server (gameapi.example) that BBServerAPI talks to: its ASP pages served by
-// HttpListener on 127.0.0.1, with the users, kill points, recommendations, gifts and saved items kept in memory.
+// HttpListener on 127.0.0.1, reached over HTTPS through a TLS front on another loopback port (its certificate made
+// at the start, for gameapi.example and 127.0.0.1; the WWW_TRUSTED_CERTS setting names it to the game), with the users, kill points, recommendations, gifts and saved items kept in memory.
 // Answers are in the forms BBServerAPI and ConnectionPage read: a plain id (getID), "OK" / "ALREADY" / "FAIL",
 // "0" / "1", or a JSON array of rows ("[]" when there is none). The ranking is the week's kills (Korean time); when a
 // new week starts, each user keeps last week's rank as before_rank and the week's points start again at 0. getMyRank
@@ -15,7 +16,10 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
@@ -52,6 +56,8 @@ public sealed class GameServer : IDisposable
 	}
 
 	readonly HttpListener listener = new HttpListener();
+	readonly TcpListener tls = new TcpListener(IPAddress.Loopback, 0);
+	static readonly Lazy<X509Certificate2> certificate = new Lazy<X509Certificate2>(newCertificate);
 	readonly object sync = new object();
 	readonly List<string> requests = new List<string>();
 	readonly string recordsFile;
@@ -60,8 +66,10 @@ public sealed class GameServer : IDisposable
 	static readonly JsonSerializerOptions fields = new JsonSerializerOptions { IncludeFields = true };
 
 	public int Port { get; private set; }
-	/// The WWW_HOST_MAP entry that sends the game's requests here.
-	public string HostMap { get { return HostName + "=127.0.0.1:" + Port; } }
+	/// The WWW_HOST_MAP entry that sends the game's requests here (to the TLS front).
+	public string HostMap { get { return HostName + "=127.0.0.1:" + ((IPEndPoint)tls.LocalEndpoint).Port; } }
+	/// The WWW_TRUSTED_CERTS setting that makes the game trust this server's certificate.
+	public string Thumbprint { get { return certificate.Value.Thumbprint; } }
 	public GameServer(int port, string recordsFile = null)
 	{
 		this.recordsFile = recordsFile;
@@ -71,6 +79,8 @@ public sealed class GameServer : IDisposable
 		listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
 		listener.Start();
 		new Thread(serve) { IsBackground = true, Name = "GameServer" }.Start();
+		tls.Start();
+		new Thread(front) { IsBackground = true, Name = "GameServer TLS" }.Start();
 	}
 
 	/// Starts on the port that the GAME_SERVER_PORT setting gives, else on 18080.
@@ -106,6 +116,7 @@ public sealed class GameServer : IDisposable
 	{
 		if (!listener.IsListening)
 			return;
+		tls.Stop();
 		listener.Stop();
 		listener.Close();
 	}
@@ -117,6 +128,49 @@ public sealed class GameServer : IDisposable
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
 		return port;
+	}
+
+	static X509Certificate2 newCertificate()
+	{
+		using (RSA key = RSA.Create(2048))
+		{
+			CertificateRequest request = new CertificateRequest("CN=" + HostName, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+			SubjectAlternativeNameBuilder names = new SubjectAlternativeNameBuilder();
+			names.AddDnsName(HostName);
+			names.AddIpAddress(IPAddress.Loopback);
+			request.CertificateExtensions.Add(names.Build());
+			using (X509Certificate2 made = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1)))
+				return X509CertificateLoader.LoadPkcs12(made.Export(X509ContentType.Pfx), null);
+		}
+	}
+
+	// Each HTTPS connection: TLS with the client, its bytes passed on to the pages and their answers back.
+	void front()
+	{
+		while (true)
+		{
+			TcpClient client;
+			try { client = tls.AcceptTcpClient(); }
+			catch (Exception) { return; }
+			new Thread(() => relay(client)) { IsBackground = true }.Start();
+		}
+	}
+
+	void relay(TcpClient client)
+	{
+		try
+		{
+			using (client)
+			using (SslStream secure = new SslStream(client.GetStream()))
+			using (TcpClient plain = new TcpClient("127.0.0.1", Port))
+			{
+				secure.AuthenticateAsServer(certificate.Value);
+				NetworkStream pages = plain.GetStream();
+				secure.CopyToAsync(pages).ContinueWith(t => plain.Client.Shutdown(SocketShutdown.Send));
+				pages.CopyTo(secure);
+			}
+		}
+		catch (Exception) { }
 	}
 
 	void serve()

@@ -2,9 +2,14 @@
 // variable, e.g. `gameapi.example=127.0.0.1:18080`, several separated by `,` or `;`) points a host name that the
 // code names at another host and port. A coroutine that yields a WWW goes on when it is done; the frame waits
 // for the answer, so in game time a download takes one frame. It waits at most 2 s of real time: a server that takes
-// longer answers in a later frame, while the game's time goes on as it does on the device.
+// longer answers in a later frame, while the game's time goes on as it does on the device. HTTPS checks the server's
+// certificate as the device does; the setting WWW_TRUSTED_CERTS (thumbprints, separated by `,`) adds certificates
+// that the device trusts, as a certificate installed on it would be (e.g. the game server stand-in's own).
 using System;
+using System.Linq;
 using System.Net.Http;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -12,7 +17,10 @@ namespace UnityEngine
 {
     public sealed class WWW
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        static readonly HttpClient client = new HttpClient(new HttpClientHandler { ServerCertificateCustomValidationCallback = Trusted })
+        {
+            Timeout = TimeSpan.FromSeconds(30)
+        };
         readonly Task task;
         string body, failure;
         bool waited;
@@ -51,6 +59,15 @@ namespace UnityEngine
                 try { task.Wait(TimeSpan.FromSeconds(2)); } catch (AggregateException) { }
             }
             return task.IsCompleted;
+        }
+
+        /// A certificate whose only fault is a root the machine does not know passes when WWW_TRUSTED_CERTS names it.
+        static bool Trusted(HttpRequestMessage request, X509Certificate2 certificate, X509Chain chain, SslPolicyErrors errors)
+        {
+            if (errors == SslPolicyErrors.None) return true;
+            string trusted = Environment.GetEnvironmentVariable("WWW_TRUSTED_CERTS") ?? "";
+            return errors == SslPolicyErrors.RemoteCertificateChainErrors
+                && trusted.Split(',').Any(t => string.Equals(t.Trim(), certificate.Thumbprint, StringComparison.OrdinalIgnoreCase));
         }
 
         static string MapHost(string url)

@@ -40,7 +40,7 @@ public class BBServerAPI : MonoBehaviour {
 	
 	public virtual void getID()
 	{
-		string url = "http://gameapi.example/getID.asp?phonenum=" + AndroidUtilities.getPhoneNumber( Debug.isDebugBuild ) + "&aid=" + AndroidUtilities.getAndroidID( Debug.isDebugBuild ) ;
+		string url = "https://gameapi.example/getID.asp?phonenum=" + System.Uri.EscapeDataString( AndroidUtilities.getPhoneNumber( Debug.isDebugBuild ) ?? "" ) + "&aid=" + AndroidUtilities.getAndroidID( Debug.isDebugBuild ) ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
@@ -52,98 +52,98 @@ public class BBServerAPI : MonoBehaviour {
 	
 	public virtual void setInfo( string id, string state, string role )
 	{
-		string url = "http://gameapi.example/setInfo.asp?number=" + id + "&state=" + state + "&role=" + role ;
+		string url = "https://gameapi.example/setInfo.asp?number=" + id + "&state=" + state + "&role=" + role ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
 	
 	public virtual void getInfo( string id )
 	{
-		string url = "http://gameapi.example/getInfo.asp?number=" + id ;
+		string url = "https://gameapi.example/getInfo.asp?number=" + id ;
 
 		StartCoroutine( performURL( url ) ) ;
 	}
 
 	public virtual void setRecommand( string id, string rid )
 	{
-		string url = "http://gameapi.example/setRecommand.asp?number=" + id + "&rnumber=" + rid ;
+		string url = "https://gameapi.example/setRecommand.asp?number=" + id + "&rnumber=" + rid ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
 
 	public virtual void getRecommand( string id )
 	{
-		string url = "http://gameapi.example/getGift.asp?number=" + id ;
+		string url = "https://gameapi.example/getGift.asp?number=" + id ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
 	
 	public virtual void setPoint( string id, string point )
 	{
-		string url = "http://gameapi.example/setPoint.asp?number=" + id + "&point=" + point ;
+		string url = "https://gameapi.example/setPoint.asp?number=" + id + "&point=" + point ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
 
 	public virtual void getRank( string id )
 	{
-		string url = "http://gameapi.example/getRanking.asp" ;
+		string url = "https://gameapi.example/getRanking.asp" ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
 
 	public virtual void setSaveItem( string id, string itemname )
 	{
-		string url = "http://gameapi.example/setSaveItem.asp?number=" + id + "&itemname=" + itemname ;
+		string url = "https://gameapi.example/setSaveItem.asp?number=" + id + "&itemname=" + System.Uri.EscapeDataString( itemname ?? "" ) ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
 
 	public virtual void getSaveItem( string id, string itemname )
 	{
-		string url = "http://gameapi.example/getSaveItem.asp?number=" + id + "&itemname=" + itemname ;
+		string url = "https://gameapi.example/getSaveItem.asp?number=" + id + "&itemname=" + System.Uri.EscapeDataString( itemname ?? "" ) ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
 
 	public virtual void getMyRank( string id )
 	{
-		string url = "http://gameapi.example/getMyRank.asp?number=" + id ;
+		string url = "https://gameapi.example/getMyRank.asp?number=" + id ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
 
 	public virtual void getUsableID( string id )
 	{
-		string url = "http://gameapi.example/getUsableID.asp?number=" + id ;
+		string url = "https://gameapi.example/getUsableID.asp?number=" + id ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
 
 	public virtual void getPopup()
 	{
-		string url = "http://gameapi.example/getPopup.asp" ;
+		string url = "https://gameapi.example/getPopup.asp" ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
 	
 	public virtual void getGift( string id )
 	{
-		string url = "http://gameapi.example/getisgift.asp?number=" + id ;
+		string url = "https://gameapi.example/getisgift.asp?number=" + id ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
 	
 	public virtual void InsertItemInfo( int gameID, int marketID, int isPaid, string itemCode, string itemName, int itemPrice )
 	{
-		string url = "http://itemlog.example:50008/InsertItemInfo.asp?gameID=" + gameID + "&marketID=" + marketID + "&isPaid=" + isPaid + "&itemCode=" + itemCode + "&itemName=" + itemName + "&itemPrice=" + itemPrice ;
+		string url = "https://itemlog.example:50008/InsertItemInfo.asp?gameID=" + gameID + "&marketID=" + marketID + "&isPaid=" + isPaid + "&itemCode=" + System.Uri.EscapeDataString( itemCode ?? "" ) + "&itemName=" + System.Uri.EscapeDataString( itemName ?? "" ) + "&itemPrice=" + itemPrice ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}
 	
 	public virtual void InsertBuyItemLog( int gameID, int marketID, int isPaid, string itemCode )
 	{
-		string url = "http://itemlog.example:50008/InsertBuyItemLog.asp?gameID=" + gameID + "&marketID=" + marketID + "&isPaid=" + isPaid + "&phoneNum=" + AndroidUtilities.getPhoneNumber( Debug.isDebugBuild ) + "&itemCode=" + itemCode ;
+		string url = "https://itemlog.example:50008/InsertBuyItemLog.asp?gameID=" + gameID + "&marketID=" + marketID + "&isPaid=" + isPaid + "&phoneNum=" + System.Uri.EscapeDataString( AndroidUtilities.getPhoneNumber( Debug.isDebugBuild ) ?? "" ) + "&itemCode=" + System.Uri.EscapeDataString( itemCode ?? "" ) ;
 		
 		StartCoroutine( performURL( url ) ) ;
 	}

@@ -175,12 +175,14 @@ public class ConnectionPage : MonoBehaviour
 					if(tempData.state == ConnectState.TimeUp) {
 						if(Debug.isDebugBuild) Debug.Log(" *ConnectState.TimeUp - tryCnt : " + tempData.tryCnt);
 						bbServerManager.TryAgain(tempData);
-						setConnectState(tempData.apiID, -1);
+						if(tempData.tryCnt <= 0)
+							setConnectState(tempData.apiID, -1);
 					}
 					else if(tempData.state == ConnectState.Fail) {
 						if(Debug.isDebugBuild) Debug.Log(" *ConnectState.Fail - tryCnt : " + tempData.tryCnt);
 						bbServerManager.TryAgain(tempData);
-						setConnectState(tempData.apiID, -1);
+						if(tempData.tryCnt <= 0)
+							setConnectState(tempData.apiID, -1);
 					}
 					else if(tempData.state == ConnectState.Success) {
 						if(Debug.isDebugBuild) Debug.Log(" * ConnectState.Success : API_ID: " +tempData.apiID+" , result : "+tempData.result+" , - tryCnt : "+ tempData.tryCnt);

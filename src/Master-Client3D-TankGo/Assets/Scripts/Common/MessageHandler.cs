@@ -129,7 +129,8 @@ public class MessageHandler : MonoBehaviour
 
         MessageIndex++;
         MessageIndex %= MaxMessageCount;
-        MessageCount++;
+        if (MessageCount < MaxMessageCount)
+            MessageCount++;
 
         hasNewMessage = true;
 	}

@@ -9,7 +9,7 @@ public class MyDianJinAndroidEventHandler : DianJinAndroidEventListener
 		base.getUpdatePointsEvent(points);
 		
 
-		if(points>1)
+		if(points>0)
 		{	
 			DianJinViewer.consume(points, Debug.isDebugBuild);
 		}

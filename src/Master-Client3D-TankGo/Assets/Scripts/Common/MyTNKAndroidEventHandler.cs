@@ -9,7 +9,7 @@ public class MyTNKAndroidEventHandler : TNKAndroidEventListener
 		base.getUpdatePointsEvent(points);
 		
 
-		if(points>1)
+		if(points>0)
 		{	
 			TNKViewer.Instance.consume(points, Debug.isDebugBuild);
 		}

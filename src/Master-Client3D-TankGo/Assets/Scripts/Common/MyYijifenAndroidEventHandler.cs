@@ -9,7 +9,7 @@ public class MyYijifenAndroidEventHandler : YijifenAndroidEventListener
 		base.getUpdatePointsEvent(points);
 		
 
-		if(points>1)
+		if(points>0)
 		{	
 			YijifenViewer.consume(points, Debug.isDebugBuild);
 		}
