@@ -56,6 +56,12 @@ public class BootTests : GameTest
         Assert.Equal("Sound/MainMenu", music.clip.name);
         Engine.Wait(3);
         Assert.True(music.isPlaying);
+        // the music source given again keeps its volume at the manager's share of its own
+        AudioAmountManager.SetManagerMusicVolume(0.5f);
+        float volume = music.volume;
+        AudioAmountManager.AddMusic(music, music.clip, AudioPriorityKind.NORMAL, false, true);
+        AudioAmountManager.AddMusic(music, music.clip, AudioPriorityKind.NORMAL, false, true);
+        Assert.Equal(volume, music.volume);
     }
 
     [Fact]

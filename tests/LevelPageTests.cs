@@ -310,8 +310,31 @@ public class LevelPageTests : LevelTest
 		Assert.False(Shown("GameResultPage"));
 		Engine.Wait(1);
 		Host.Tap(480, 300);
+		Engine.Wait(0.4f);
+		Assert.True(Find("AllPass_Info").guiTexture.color.a < 0.1f);
 		WaitForResult(5);
 		Assert.Null(Find("StageAllPass(Clone)"));
+	}
+
+	/// A tap on the level's help page fades it once (0.5 s), then the Ready word shows; so it does with no tip word.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void ATapFadesTheLevelsHelpPageOnceThenTheReadyWordShows(bool tipWord)
+	{
+		GoToMenu();
+		ConstInstance.gameMode = GameMode.Campaign;
+		Application.LoadLevel(ConstInstance.mainLevelName[0][0]);
+		WaitForScene(ConstInstance.mainLevelName[0][0]);
+		Engine.Frames(2);
+		ShowHelpInfo help = Find("StageHelp(Clone)").GetComponent<ShowHelpInfo>();
+		if (!tipWord) help.tipWord = null;
+		Engine.Wait(1);
+		Host.Tap(480, 600);
+		Engine.Wait(0.4f);
+		Assert.True(help.helpInfoBG.color.a < 0.1f);
+		Engine.Wait(0.3f);
+		Assert.NotNull(Find("StageWord_Ready(Clone)"));
 	}
 
 	[Fact]

@@ -222,6 +222,18 @@ public class MenuPageTests : GameTest
     }
 
     [Fact]
+    public void TheEffectLevelButtonsShowTheChosenLevel()
+    {
+        GoToMenu();
+        Host.Click("Button_Option");
+        Host.Click("Option_TabEffect");
+        Host.Click("Option_EffectNormal");
+        Host.Tap(300, 200); // a touch beside the buttons
+        Assert.Equal(Paladin.Util.ConstParameter.COLOR_NORMAL, Find("Option_EffectNormal").guiTexture.color);
+        Assert.Equal(Paladin.Util.ConstParameter.COLOR_DISABLED, Find("Option_EffectHigh").guiTexture.color);
+    }
+
+    [Fact]
     public void TheDebugPageStaysShutInAReleaseBuild()
     {
         GoToMenu();

@@ -712,7 +712,7 @@ public class GameOptionHandler : MonoBehaviour {
             }
             else {
                 for(int i=0; i < page2Textures.Length; ++i) {
-                    if(Utility.onButtonFocused_check(page2Buttons[i], page1Colors[i], ConstParameter.COLOR_FOCUSED)) {
+                    if(Utility.onButtonFocused_check(page2Buttons[i], page2Colors[i], ConstParameter.COLOR_FOCUSED)) {
                         if(xplayUI != null) {
                             if(xplayUI.Index != xplayPage2FocusedList[i][0]
                                             || xplayUI.Kind != xplayPage2FocusedList[i][1]) {

@@ -20,6 +20,8 @@ namespace Paladin.Util
 
 		private Vector2 baseSize;
 		private float currentScale = 1f;
+		// The screen fit applied so far (CalcAdjustGUI); baseSize and the pivot are design pixels.
+		private float fitScale = 1f;
 
 		public void Awake()
 		{
@@ -34,9 +36,10 @@ namespace Paladin.Util
 
 		public void CalcAdjustGUI()
 		{
-			float scale = ScreenParameter.getCurrentScaleX();
+			float scale = ScreenParameter.getCurrentScaleX() / fitScale;
 			Rect inset = guiTexture.pixelInset;
 			guiTexture.pixelInset = new Rect(inset.x * scale, inset.y * scale, inset.width * scale, inset.height * scale);
+			fitScale = ScreenParameter.getCurrentScaleX();
 		}
 
 		// Scales the texture to rate times its size, keeping its pivot where it is.
@@ -53,8 +56,9 @@ namespace Paladin.Util
 		private void scaleAbout(Vector2 pivot, float rate)
 		{
 			Rect inset = guiTexture.pixelInset;
+			pivot *= fitScale;
 			Vector2 point = new Vector2(inset.x + pivot.x * currentScale, inset.y + pivot.y * currentScale);
-			guiTexture.pixelInset = new Rect(point.x - pivot.x * rate, point.y - pivot.y * rate, baseSize.x * rate, baseSize.y * rate);
+			guiTexture.pixelInset = new Rect(point.x - pivot.x * rate, point.y - pivot.y * rate, baseSize.x * fitScale * rate, baseSize.y * fitScale * rate);
 			currentScale = rate;
 		}
 	}

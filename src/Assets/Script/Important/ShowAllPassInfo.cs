@@ -44,6 +44,7 @@ public class ShowAllPassInfo : MonoBehaviour {
 		}
 		//---等fadeOut
 		if(isFadeOut==autoFadeOut){
+			enabled = false; // fade once: the fade goes on while Update stops
 			StartCoroutine(FadeOut(helpInfoBG,blackGround,fadeOutTime));}
 	}
 	

@@ -47,6 +47,7 @@ public class ShowHelpInfo : MonoBehaviour {
 		}
 		//---等fadeOut
 		if(isFadeOut==autoFadeOut){
+			enabled = false; // fade once: the fade goes on while Update stops
 			StartCoroutine(FadeOut(helpInfoBG,tipWord,blackGround,fadeOutTime));}
 	}
 	
@@ -63,10 +64,12 @@ public class ShowHelpInfo : MonoBehaviour {
 			aColor.a = a;
 			obja.color = aColor;
 			
-			float bTimes = Mathf.Lerp(fadeout_time,0.0f,times)*0.5f;
-			Color bColor = objb.color;
-			bColor.a = bTimes;
-			objb.color = bColor;
+			if(objb!=null){
+				float bTimes = Mathf.Lerp(fadeout_time,0.0f,times)*0.5f;
+				Color bColor = objb.color;
+				bColor.a = bTimes;
+				objb.color = bColor;
+			}
 			
 			float cTimes = Mathf.Lerp(fadeout_time,0.0f,times*bgAlpha)*0.5f;
 			Color cColor = objc.color;

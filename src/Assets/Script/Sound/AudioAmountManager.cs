@@ -122,7 +122,7 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
             instance.MusicVolume = asobj.volume;
         }
         instance.MusicLoop = isloop;
-        instance.MusicAS.volume = instance.ManagerMusicVolume * asobj.volume;
+        instance.MusicAS.volume = instance.ManagerMusicVolume * instance.MusicVolume;
         if (instance.MusicAS.clip != (UnityEngine.Object)clip) {
             instance.MusicAS.clip = clip;
             instance.MusicAS.Play();
@@ -351,13 +351,14 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
                         AudioAmountObject optemp = obj;
                         instance.objectArray[j] = instance.objectArray[i];
                         instance.objectArray[i] = (object)optemp;
+                        ao = optemp;
                     }
                     j++;
                 }
                 i++;
             }
         }
-        if (!go.isPlaying) if (delaytime == AudioDelay.Zero) go.PlayOneShot(clip, go.volume); else go.Play((ulong)(uint)(int)delaytime);
+        if (!go.isPlaying) if (delaytime == AudioDelay.Zero) go.PlayOneShot(clip); else go.Play((ulong)(uint)(int)delaytime);
     }
 
     public static void Clear() {

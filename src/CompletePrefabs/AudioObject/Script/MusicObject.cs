@@ -14,7 +14,7 @@ public class MusicObject : AudioObject {
 	
 	public override void Awake() //LOAD AUDIOSOURCE
 	{
-		if (playOnAwake) 
+		if (playOnAwake && Clips.Length>0) 
 			AudioAmountManager.AddMusic(Clips[0], Kind ,IsBreak,Loop,Priority,Volume);
 	}
 	

@@ -105,7 +105,7 @@ public class GameResultHandler : MonoBehaviour {
         for(int i=0;i<lineTexts.Length;i++)
             lineTexts[i].enabled = (ConstInstance.buildLocal == Local.en_US);
 
-        for(int i=0;i<lineTexts.Length;i++)
+        for(int i=0;i<localTextures.Length;i++)
             localTextures[i].enabled = !(ConstInstance.buildLocal == Local.en_US);
 
         textOffset =(ConstInstance.buildLocal != Local.en_US) ? 8 : 16;

@@ -97,7 +97,7 @@ public class AnimatedCameraMask : UnityEngine.MonoBehaviour
                 {
                     thisTransform.position = UnityEngine.Vector3.Lerp(endPosition, oriPosition, passTime / aniVibraTime);
                 }
-                if (!(passTime <= aniMaskTime))
+                if (!(passTime <= aniMaskTime) && (bool)((UnityEngine.Object)maskRenderer))
                 {
                     maskRenderer.enabled = false;
                 }

@@ -713,7 +713,7 @@ public class GameLevelSelect : MonoBehaviour
                             {
                                 if (!isDragging)
                                 {
-                                    lastdeltaTime += Mathf.Abs(Time.fixedDeltaTime);
+                                    lastdeltaTime += Mathf.Abs(Time.deltaTime);
                                     if (!(lastdeltaTime <= MinmumButtonFocusTime))
                                         isFocusing = true;
 

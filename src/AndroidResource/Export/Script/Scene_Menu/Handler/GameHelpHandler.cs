@@ -26,7 +26,7 @@ public class GameHelpHandler : MonoBehaviour
 	
 	protected XperiaPlayInput xplayInput;
 	protected XperiaPlayUI xplayUI; 
-	protected int[][] xplayFocusedList = new int[][]{new int[]{0,1},new int[]{1,0},new int[]{0,0}}; 
+	protected int[][] xplayFocusedList = new int[][]{new int[]{0,1},new int[]{0,0},new int[]{1,0}}; 
 	
 	AudioDynamicObject playSoundScript;
 	AudioSource myAudioSource;
