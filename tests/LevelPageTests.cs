@@ -299,6 +299,31 @@ public class LevelPageTests : LevelTest
 		Assert.Equal(300, ConstInstance.StoreItemData[0][0][2]);
 	}
 
+	/// On an Xperia PLAY the pad's X buys for the row in focus: with no grenade worn the second row is the armour's.
+	[Fact]
+	public void OnAnXperiaPlayXBuysForTheInGameStoreRowInFocus()
+	{
+		System.Environment.SetEnvironmentVariable("DEVICE_MODEL", "R800i");
+		try
+		{
+			ConstInstance.playerInfo.money = 5000;
+			Equip(3, 0, 50);
+			ConstInstance.playerInfo.EquipmentIndex[2] = -1;
+			StartLevel(GameMode.Campaign, 0, 0);
+			QuitToResult();
+			Host.Click("Result_BuyBullets");
+			Assert.Equal("50", Find("GameStore_Item1_Count").guiText.text);
+			ConstInstance.GetXPlayUIObject().SetShowEffectObject(0, 1); // the pad's focus on the second row
+			Host.Key(KeyCode.JoystickButton0);
+			Engine.Frames(2);
+			Assert.Equal("100", Find("GameStore_Item1_Count").guiText.text);
+		}
+		finally
+		{
+			System.Environment.SetEnvironmentVariable("DEVICE_MODEL", null);
+		}
+	}
+
 	[Fact]
 	public void ClearingTheLastSubLevelOfTheLastStageShowsTheAllPassPageBeforeTheResult()
 	{

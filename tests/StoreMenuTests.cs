@@ -59,6 +59,8 @@ public class StoreMenuTests : GameTest
         Host.Click("Tab_Secondary");
         Assert.Equal(1, Cards().getTabIndex());
         Assert.Equal("M1911", Text("Item_Name"));
+        Assert.Equal("GUI/" + LevelData.ItemFullData[1][0][LevelData.ITEM_LARGE_TEXTURE], Cards().getItemTexture().name);
+        Assert.Equal("GUI/" + LevelData.ItemFullData[1][0][LevelData.ITEM_SUBITEM_TEXTURE], Cards().getSubItemTexture().name);
         Host.Click("Tab_Primary");
         Assert.Equal("AK47", Text("Item_Name"));
     }

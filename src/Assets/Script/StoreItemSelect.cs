@@ -93,6 +93,20 @@ public class StoreItemSelect : MonoBehaviour
 		DragBoundMin = -((groupWidth + groupOffset) / 2 - 1);
 		
 		for(int i = 0; i < storeItemTexture.Length; i ++) storeItemTexture[i] = (Texture2D)Resources.Load("GUI/" + cardTextrure2DName[i], typeof(Texture2D));
+		// each item's large and sub-item pictures, by type
+		ItemLargeTexture = new Array();
+		ItemSubItemTexture = new Array();
+		for(int t = 0; t < LevelData.ItemFullData.Length; t ++)
+		{
+			Array large = new Array(), sub = new Array();
+			foreach(string[] item in LevelData.ItemFullData[t])
+			{
+				large.Add(Resources.Load("GUI/" + item[LevelData.ITEM_LARGE_TEXTURE], typeof(Texture2D)));
+				sub.Add(Resources.Load("GUI/" + item[LevelData.ITEM_SUBITEM_TEXTURE], typeof(Texture2D)));
+			}
+			ItemLargeTexture.Add(large);
+			ItemSubItemTexture.Add(sub);
+		}
 
 		//IAP 아이템 카운팅
 		int i2;
@@ -204,8 +218,8 @@ public class StoreItemSelect : MonoBehaviour
 							if(!isDragging) UISetGunFocused();
 							if(!isDragging)
 							{
-								lastdeltaTime += Mathf.Abs(Time.fixedDeltaTime);
-								if(lastdeltaTime > MinmumButtonFocusTime)
+								lastdeltaTime += Mathf.Abs(Time.deltaTime);
+								if(!isFocusing && lastdeltaTime > MinmumButtonFocusTime)
 								{
 									isFocusing = true;
 									

@@ -235,13 +235,13 @@ public class GameStoreHandler : MonoBehaviour {
 				if (Utility.onXBtn_check() == true) {
 					if (xplayUI.Kind == 0) {
 						if (xplayUI.Index == 0) {
-							if (playerInfo.EquipmentIndex[0] != -1)
+							if (ItemGroups[0].active)
 								GameStoreScripts[0].OnButtonBuyBullet();
 						} else if (xplayUI.Index == 1) {
-							if (playerInfo.EquipmentIndex[2] != -1)
+							if (ItemGroups[1].active)
 								GameStoreScripts[1].OnButtonBuyBullet();
 						} else if (xplayUI.Index == 2) {
-							if (playerInfo.EquipmentIndex[3] != -1)
+							if (ItemGroups[2].active)
 								GameStoreScripts[2].OnButtonBuyBullet();
 						}
 					}

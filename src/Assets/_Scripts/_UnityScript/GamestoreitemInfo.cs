@@ -100,6 +100,9 @@ public class GameStoreItemInfo : MonoBehaviour {
 			if ((bool) o.guiTexture)
 				o.guiTexture.enabled = showItem;
 		}
+		// what the build's language hides (Start) stays hidden
+		subItemText1.enabled = subItemText2.enabled = showItem && (ConstInstance.buildLocal == Local.en_US);
+		subItemTexture.enabled = showItem && !(ConstInstance.buildLocal == Local.en_US);
 	}
 
 	public virtual void UpdateItemInfo(){
