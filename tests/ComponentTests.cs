@@ -122,6 +122,18 @@ public class ComponentTests : GameTest
         Assert.Equal(5, coconuts().Length);
     }
 
+    /// The shell and fruit-effect managers placed in a scene keep the effects given to them.
+    [Fact]
+    public void EffectManagersPlacedInASceneTakeTheirEffects()
+    {
+        GoToMenu();
+        Run("add ShellAmountManager Shells", "add FruitEffectAmountManager Fruits", "frames 1");
+        ShellAmountManager.Add(new GameObject("Shell"));
+        FruitEffectAmountManager.Add(new GameObject("Juice"));
+        Assert.Equal(1, Find("Shells").GetComponent<ShellAmountManager>().objectArray.length);
+        Assert.Equal(1, Find("Fruits").GetComponent<FruitEffectAmountManager>().objectArray.length);
+    }
+
     /// The demo's buttons against this test's game server: getID registers the device, and the pages after it answer
     /// from what the server holds for that id (its weekly kills ranked behind another device's, the item it saved).
     [Fact]

@@ -340,6 +340,16 @@ public class LevelExtrasTests : LevelTest
             grenade = Engine.AllObjects().Where(g => g.name == name + "(Clone)").Select(g => g.GetComponent<Grenade_Remover>()).FirstOrDefault();
         }
         Assert.NotNull(grenade);
+        // turning, the thrower moves the weapon in hand to the hand on that side
+        foreach (EnemyExtraDoing thrower in Engine.AllObjects().Select(g => g.GetComponent<EnemyExtraDoing>())
+            .Where(e => e != null && e.gameObject.activeInHierarchy && e.WeaponsKind == EnemyExtraDoing.WEAPONS_KIND.GRENADE))
+            foreach (int side in new[] { 1, 0, 1 })
+            {
+                thrower.SetDirection(side);
+                thrower.AddDummyObject();
+                Assert.Equal(side, thrower.MySelfDummyRObject.childCount);
+                Assert.Equal(1 - side, thrower.MySelfDummyLObject.childCount);
+            }
         float damage = grenade.bombDamage, before = 0;
         Assert.Equal(LevelData.getLevelData()[5 + entry * 7 + 4], damage);
         for (int i = 0; i < 5 * 30 && grenade != null; i++)

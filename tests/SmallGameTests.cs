@@ -52,6 +52,10 @@ public class SmallGameTests : LevelTest
 		Assert.Equal("TS:1", Hud("TotalShot"));
 		Assert.Equal("TH:1", Hud("TotalHit"));
 		Until(() => Hud("Kill") == "001", 3);
+		// counted once: falling out of the game before it goes (3 s after the range that counted it) adds no kill
+		target.transform.position += new Vector3(0, -10, 0);
+		Engine.Frames(2);
+		Assert.Equal("001", Hud("Kill"));
 
 		Until(() => Hud("Escapes") == "0/10", 200);
 		Assert.False(ResultShown());

@@ -193,7 +193,7 @@ public class WeaponsManager : MonoBehaviour {
 		}else if( tmpcol.tag == "Tag_FruitYellow" ){
 			//fruitYellowParticle
 			if( fruitYellowParticle ){
-				savetype = HitType.FRUIT_WHITE;
+				savetype = HitType.FRUIT_YELLOW;
 				if( OpenFruitEffect ) particle = (GameObject) Instantiate( fruitYellowParticle , insPos, Quaternion.FromToRotation(Vector3.up, normalPos));
 			}
 			hp = 1;
@@ -258,7 +258,7 @@ public class WeaponsManager : MonoBehaviour {
 			}else if( hit.transform.root.tag == "Tag_FruitYellow" ){
 				//fruitYellowParticle
 				if( fruitYellowParticle ){
-					savetype = HitType.FRUIT_WHITE;
+					savetype = HitType.FRUIT_YELLOW;
 					if( OpenFruitEffect ) particle = (GameObject) Instantiate( fruitYellowParticle , insPos, Quaternion.FromToRotation(Vector3.up, normalPos));
 				}
 			}else{
@@ -462,7 +462,7 @@ public class WeaponsManager : MonoBehaviour {
 								Debug.LogError(" *BulletMarks Script is Empty !" );
 								}
 							}
-							timerToCreateDecal = (float)-0.1;
+							timerToCreateDecal = (float)0.1;
 						}
 
 						if( OpenFruitEffect && ( hitFruitArray.length > 0 ) ){
@@ -492,7 +492,7 @@ public class WeaponsManager : MonoBehaviour {
 										Debug.LogError(" *BulletMarks Script is Empty !" );
 										}
 									}
-									timerToCreateDecal = -0.1f;
+									timerToCreateDecal = 0.1f;
 									particle.name = particle.name+"Fruit";
 								}
 								
@@ -597,7 +597,7 @@ public class WeaponsManager : MonoBehaviour {
 
 			if( tmpObj != null ){
 
-			tmpObj.transform.LookAt(hit.transform.position + hit.point);
+			tmpObj.transform.LookAt(hit.point);
 			
 			Bomb boms = (Bomb)tmpObj.GetComponent(typeof(Bomb)) as Bomb;
 			if( boms != null ){

@@ -13,7 +13,7 @@ public class FruitEffectAmountManager : MonoBehaviour {
 	
 	public int maxAmounts = 20;
 	
-	public Array objectArray;
+	public Array objectArray = new Array();
 
 	public void Start () 
 	{

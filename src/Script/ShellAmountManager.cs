@@ -13,7 +13,7 @@ public class ShellAmountManager : MonoBehaviour {
 	
 	public int maxAmounts = 30;
 	
-	public Array objectArray;
+	public Array objectArray = new Array();
 
 	public void Start () 
 	{

@@ -67,7 +67,7 @@ public class OutDestroy : MonoBehaviour
         // 移出區域
 		if (thisTransform.position.y <= OutPosY || timePass >= OutTime){
 			 // 不是武器
-            if (transform.gameObject.layer !=  LayerMask.NameToLayer("Weapon"))
+            if (!IsDead && transform.gameObject.layer !=  LayerMask.NameToLayer("Weapon"))
 				smallGameControl.killEnemy(transform.root.gameObject);
 			 // 消滅BANKUAI
 			 Destroy(gameObject);

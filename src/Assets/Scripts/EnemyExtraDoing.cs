@@ -138,7 +138,7 @@ public class EnemyExtraDoing : MonoBehaviour
 
         if (DynamicObject)
         {
-            if (!IsRightDirection && MySelfDummyRObject)
+            if (IsRightDirection && MySelfDummyRObject)
             {
                 DynamicObject.transform.parent = MySelfDummyRObject;
                 DynamicObject.transform.rotation = MySelfDummyRObject.rotation;
@@ -172,7 +172,7 @@ public class EnemyExtraDoing : MonoBehaviour
 
         if (DynamicObject)
         {
-            if (IsRightDirection && MySelfDummyLObject)
+            if (!IsRightDirection && MySelfDummyLObject)
             {
                 DynamicObject.transform.parent = MySelfDummyLObject;
                 DynamicObject.transform.rotation = MySelfDummyLObject.rotation;

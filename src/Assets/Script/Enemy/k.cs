@@ -21,7 +21,7 @@ public class k : UnityEngine.MonoBehaviour {
         }
     }
 
-    public virtual void Strart() {
+    public virtual void Start() {
         this.StopAnimation();
     }
 
