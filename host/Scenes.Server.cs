@@ -10,7 +10,8 @@ public static partial class Scenes
 {
     /// In a ko_KR build, unless WWW_HOST_MAP already says where the game's host names go: starts the server stand-in
     /// on 127.0.0.1 (port: the GAME_SERVER_PORT setting, else 18080; its records kept in ./GameServer.json, shared by
-    /// every save started here, as one server serves every device), points gameapi.example at it and trusts its certificate.
+    /// every save started here, as one server serves every device), points gameapi.example at it and trusts its
+    /// certificate.
     public static void StartGameServer()
     {
         if (ConstInstance.buildLocal != Local.ko_KR || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("WWW_HOST_MAP"))) return;

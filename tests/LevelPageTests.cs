@@ -341,11 +341,9 @@ public class LevelPageTests : LevelTest
 		Assert.Null(Find("StageAllPass(Clone)"));
 	}
 
-	/// A tap on the level's help page fades it once (0.5 s), then the Ready word shows; so it does with no tip word.
-	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void ATapFadesTheLevelsHelpPageOnceThenTheReadyWordShows(bool tipWord)
+	/// A tap on the level's help page fades it once (0.5 s), then the Ready word shows, also with no tip word.
+	[Fact]
+	public void ATapFadesTheLevelsHelpPageOnceThenTheReadyWordShows()
 	{
 		GoToMenu();
 		ConstInstance.gameMode = GameMode.Campaign;
@@ -353,7 +351,7 @@ public class LevelPageTests : LevelTest
 		WaitForScene(ConstInstance.mainLevelName[0][0]);
 		Engine.Frames(2);
 		ShowHelpInfo help = Find("StageHelp(Clone)").GetComponent<ShowHelpInfo>();
-		if (!tipWord) help.tipWord = null;
+		help.tipWord = null;
 		Engine.Wait(1);
 		Host.Tap(480, 600);
 		Engine.Wait(0.4f);

@@ -1,6 +1,7 @@
 // Stand-in for the Korean game server (gameapi.example) that BBServerAPI talks to: its ASP pages served by
 // HttpListener on 127.0.0.1, reached over HTTPS through a TLS front on another loopback port (its certificate made
-// at the start, for gameapi.example and 127.0.0.1; the WWW_TRUSTED_CERTS setting names it to the game), with the users, kill points, recommendations, gifts and saved items kept in memory.
+// at the start, for gameapi.example and 127.0.0.1; the WWW_TRUSTED_CERTS setting names it to the game), with the
+// users, kill points, recommendations, gifts and saved items kept in memory.
 // Answers are in the forms BBServerAPI and ConnectionPage read: a plain id (getID), "OK" / "ALREADY" / "FAIL",
 // "0" / "1", or a JSON array of rows ("[]" when there is none). The ranking is the week's kills (Korean time); when a
 // new week starts, each user keeps last week's rank as before_rank and the week's points start again at 0. getMyRank
