@@ -48,9 +48,6 @@ namespace UnityScript.Lang
         /// Writes a changed loop variable back to a value-type collection; reference elements need nothing.
         public static void Update(IEnumerator enumerator, object value) { }
     }
-
-    /// UnityScript's cast helper; the decompiled files only name it in a using alias.
-    public static class CastOperator { }
 }
 
 namespace Boo.Lang.Runtime

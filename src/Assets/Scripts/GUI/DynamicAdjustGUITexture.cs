@@ -1,6 +1,5 @@
 using System;
 using ScriptBoo = Boo.Lang.Runtime.RuntimeServices;
-using ScriptCast = UnityScript.Lang.CastOperator;
 using UnityScript.Lang;
 
 [System.Serializable]

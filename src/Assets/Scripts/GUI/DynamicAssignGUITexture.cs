@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ScriptBoo = Boo.Lang.Runtime.RuntimeServices;
-using ScriptCast = UnityScript.Lang.CastOperator;
 using UnityScript.Lang;
 
 [System.Serializable]

@@ -1,6 +1,5 @@
 using System;
 using ScriptBoo = Boo.Lang.Runtime.RuntimeServices;
-using ScriptCast = UnityScript.Lang.CastOperator;
 
 [System.Serializable]
 public class FollowTransform : UnityEngine.MonoBehaviour
