@@ -18,13 +18,13 @@ public class Animated3DText : UnityEngine.MonoBehaviour
     private UnityEngine.Material material;
     public virtual void Awake()
     {
-        material = ((UnityEngine.Component)this).renderer.material;
+        material = this.renderer.material;
         material.color = FontColor;
     }
     public virtual void Start()
     {
-        thisTransform = ((UnityEngine.Component)this).transform;
-        thisTransform.position = (!(bool)((UnityEngine.Object)targetTransform) ? thisTransform.position : targetTransform.position) + posShift;
+        thisTransform = this.transform;
+        thisTransform.position = (!(bool)targetTransform ? thisTransform.position : targetTransform.position) + posShift;
         startPosition = thisTransform.position;
         endPosition = thisTransform.position + aniOffset;
     }
@@ -44,7 +44,7 @@ public class Animated3DText : UnityEngine.MonoBehaviour
         }
         else
         {
-            UnityEngine.Object.Destroy((UnityEngine.Object)((UnityEngine.Component)thisTransform).gameObject);
+            UnityEngine.Object.Destroy(thisTransform.gameObject);
         }
     }
     public virtual void Main()

@@ -29,38 +29,38 @@ public class AnimatedCameraMask : UnityEngine.MonoBehaviour
     public static UnityEngine.Renderer maskBlackRenderer;
     public virtual void Awake()
     {
-        thisTransform = ((UnityEngine.Component)this).transform;
+        thisTransform = this.transform;
         oriPosition = thisTransform.position;
-        if ((bool)((UnityEngine.Object)customMask))
+        if ((bool)customMask)
         {
             float value_1 = (!isHorizontal ? customMask.localScale.z : customMask.localScale.y) * UnityEngine.Screen.width / UnityEngine.Screen.height;
             UnityEngine.Vector3 value_0 = customMask.localScale;
             value_0.x = value_1;
             customMask.localScale = value_0;
-            maskRenderer = ((UnityEngine.Component)customMask).renderer;
+            maskRenderer = customMask.renderer;
             maskRenderer.enabled = false;
         }
-        if ((bool)((UnityEngine.Object)customBlackMask))
+        if ((bool)customBlackMask)
         {
             float value_3 = (!isHorizontal ? customBlackMask.localScale.z : customBlackMask.localScale.y) * UnityEngine.Screen.width / UnityEngine.Screen.height;
             UnityEngine.Vector3 value_2 = customBlackMask.localScale;
             value_2.x = value_3;
             customBlackMask.localScale = value_2;
-            maskBlackRenderer = ((UnityEngine.Component)customBlackMask).renderer;
+            maskBlackRenderer = customBlackMask.renderer;
             maskBlackRenderer.enabled = false;
         }
     }
     public static void SetBlackMask(bool open, float alpha)
     {
-        if ((UnityEngine.Object)maskBlackRenderer != (UnityEngine.Object)null)
+        if (maskBlackRenderer != null)
         {
             maskBlackRenderer.enabled = open;
             if (alpha != -1)
             {
                 float value_4 = alpha;
-                UnityEngine.Color color = ((UnityEngine.Component)maskBlackRenderer).renderer.material.color;
+                UnityEngine.Color color = maskBlackRenderer.renderer.material.color;
                 color.a = value_4;
-                ((UnityEngine.Component)maskBlackRenderer).renderer.material.color = color;
+                maskBlackRenderer.renderer.material.color = color;
             }
         }
     }
@@ -77,7 +77,7 @@ public class AnimatedCameraMask : UnityEngine.MonoBehaviour
         aniVibraTime = _aniVibraTime;
         aniMaskTime = _aniMaskTime;
         passTime = 0;
-        if ((bool)((UnityEngine.Object)maskRenderer))
+        if ((bool)maskRenderer)
         {
             maskRenderer.enabled = true;
         }
@@ -96,7 +96,7 @@ public class AnimatedCameraMask : UnityEngine.MonoBehaviour
                 {
                     thisTransform.position = UnityEngine.Vector3.Lerp(endPosition, oriPosition, passTime / aniVibraTime);
                 }
-                if (!(passTime <= aniMaskTime) && (bool)((UnityEngine.Object)maskRenderer))
+                if (!(passTime <= aniMaskTime) && (bool)maskRenderer)
                 {
                     maskRenderer.enabled = false;
                 }
@@ -104,7 +104,7 @@ public class AnimatedCameraMask : UnityEngine.MonoBehaviour
             else
             {
                 isAnimate = false;
-                if ((bool)((UnityEngine.Object)maskRenderer))
+                if ((bool)maskRenderer)
                 {
                     maskRenderer.enabled = false;
                 }

@@ -53,7 +53,7 @@ public class AnimatedTextureUV : UnityEngine.MonoBehaviour
             realTime = UnityEngine.Time.realtimeSinceStartup;
             if (!(playOnceTime <= framesPerSecond))
             {
-                ((UnityEngine.Component)this).gameObject.active = false;
+                this.gameObject.active = false;
                 return;
             }
             curIndex = (int)(playOnceTime * (uvAnimationTileX * uvAnimationTileY) / framesPerSecond);
@@ -75,8 +75,8 @@ public class AnimatedTextureUV : UnityEngine.MonoBehaviour
         int u = index % uvAnimationTileX;
         int v = index / uvAnimationTileX;
         UnityEngine.Vector2 offset = new UnityEngine.Vector2(u * size.x, 1f - size.y - v * size.y);
-        ((UnityEngine.Component)this).renderer.material.SetTextureOffset("_MainTex", offset);
-        ((UnityEngine.Component)this).renderer.material.SetTextureScale("_MainTex", size);
+        this.renderer.material.SetTextureOffset("_MainTex", offset);
+        this.renderer.material.SetTextureScale("_MainTex", size);
     }
     public virtual void Main()
     {

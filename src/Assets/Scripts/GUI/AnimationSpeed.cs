@@ -8,7 +8,7 @@ public class AnimationSpeed : UnityEngine.MonoBehaviour
     public float speed = (float)1;
     public virtual void Start()
     {
-        animationTarget[((UnityEngine.Object)animationTarget.clip).name].speed = speed;
+        animationTarget[animationTarget.clip.name].speed = speed;
     }
     public virtual void Update()
     {

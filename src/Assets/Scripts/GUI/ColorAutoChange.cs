@@ -15,10 +15,10 @@ public class ColorAutoChange : UnityEngine.MonoBehaviour
     private float realTime;
     public virtual void Awake()
     {
-        targetTexture = (UnityEngine.GUITexture)((UnityEngine.Component)this).GetComponent("GUITexture");
+        targetTexture = (UnityEngine.GUITexture)this.GetComponent("GUITexture");
         if (UnityEngine.Debug.isDebugBuild)
         {
-            UnityEngine.Debug.Log((object)targetTexture);
+            UnityEngine.Debug.Log(targetTexture);
         }
     }
     public virtual void Start()
@@ -44,7 +44,7 @@ public class ColorAutoChange : UnityEngine.MonoBehaviour
                 gotoUp = true;
             }
         }
-        ((UnityEngine.Component)targetTexture).guiTexture.color = _currentColor;
+        targetTexture.guiTexture.color = _currentColor;
         realTime = UnityEngine.Time.realtimeSinceStartup;
     }
     public virtual void Main()

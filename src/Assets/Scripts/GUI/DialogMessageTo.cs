@@ -14,7 +14,7 @@ public class DialogMessageTo : UnityEngine.MonoBehaviour
     public virtual void Awake()
     {
         dialogMessage = new Paladin.GUI.DialogMessage();
-        ((Paladin.GUI.DialogBase)dialogMessage).Init(ConstInstance.customFont, ((UnityEngine.Component)this).transform);
+        dialogMessage.Init(ConstInstance.customFont, this.transform);
         backButton = new Paladin.GUI.CustomButton(dialog_close);
         dialog_to.text = string.Empty;
     }
@@ -23,8 +23,8 @@ public class DialogMessageTo : UnityEngine.MonoBehaviour
     }
     public virtual void Update()
     {
-        ((Paladin.GUI.DialogBase)dialogMessage).onButtonClicked_check();
-        if (Paladin.Util.Utility.onButtonFocused_check((Paladin.GUI.CustomButton)backButton, Paladin.Util.ConstParameter.COLOR_NORMAL, Paladin.Util.ConstParameter.COLOR_FOCUSED) && Paladin.Util.Utility.onButtonClicked_check((Paladin.GUI.CustomButton)backButton, Paladin.Util.ConstParameter.COLOR_FOCUSED, Paladin.Util.ConstParameter.COLOR_CLICKED))
+        dialogMessage.onButtonClicked_check();
+        if (Paladin.Util.Utility.onButtonFocused_check(backButton, Paladin.Util.ConstParameter.COLOR_NORMAL, Paladin.Util.ConstParameter.COLOR_FOCUSED) && Paladin.Util.Utility.onButtonClicked_check(backButton, Paladin.Util.ConstParameter.COLOR_FOCUSED, Paladin.Util.ConstParameter.COLOR_CLICKED))
         {
             hide();
         }
@@ -35,12 +35,12 @@ public class DialogMessageTo : UnityEngine.MonoBehaviour
     }
     public virtual void hide()
     {
-        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(false);
+        this.gameObject.SetActiveRecursively(false);
         isClosed = true;
     }
     public virtual void show()
     {
-        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(true);
+        this.gameObject.SetActiveRecursively(true);
         isClosed = false;
     }
     public virtual void setTo(object text)
@@ -50,7 +50,7 @@ public class DialogMessageTo : UnityEngine.MonoBehaviour
     }
     public virtual void setMessage(object text)
     {
-        ((Paladin.GUI.DialogBase)dialogMessage).setText((System.String)ScriptBoo.Coerce(text, typeof(System.String)));
+        dialogMessage.setText((System.String)ScriptBoo.Coerce(text, typeof(System.String)));
     }
     public virtual UnityEngine.Rect getMessageRect()
     {

@@ -14,7 +14,7 @@ public class DynamicAdjustGUITexture : UnityEngine.MonoBehaviour
         {
             return;
         }
-        ((UnityEngine.Component)this).gameObject.guiTexture.pixelInset = textureRect[ID_960_640];
+        this.gameObject.guiTexture.pixelInset = textureRect[ID_960_640];
     }
     public virtual void Main()
     {

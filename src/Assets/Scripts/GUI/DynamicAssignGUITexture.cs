@@ -21,7 +21,7 @@ public class DynamicAssignGUITexture : UnityEngine.MonoBehaviour
         {
             return;
         }
-        ((UnityEngine.Component)this).gameObject.guiTexture.texture = (UnityEngine.Texture)guiTextures[ID_ANDROID];
+        this.gameObject.guiTexture.texture = guiTextures[ID_ANDROID];
     }
     public virtual void SetOtherTexture()
     {
@@ -29,9 +29,9 @@ public class DynamicAssignGUITexture : UnityEngine.MonoBehaviour
         {
             return;
         }
-        if ((UnityEngine.Object)guiTexturesOther[ID_ANDROID] != (UnityEngine.Object)null)
+        if (guiTexturesOther[ID_ANDROID] != null)
         {
-            ((UnityEngine.Component)this).gameObject.guiTexture.texture = (UnityEngine.Texture)guiTexturesOther[ID_ANDROID];
+            this.gameObject.guiTexture.texture = guiTexturesOther[ID_ANDROID];
         }
     }
     public virtual void Main()

@@ -9,18 +9,18 @@ public class FollowShadow : UnityEngine.MonoBehaviour
     private UnityEngine.Transform thisTransform;
     public virtual void Start()
     {
-        if (!(bool)((UnityEngine.Object)targetTransform))
+        if (!(bool)targetTransform)
         {
             if (UnityEngine.Debug.isDebugBuild)
             {
-                UnityEngine.Debug.LogError((object)"FollowShadow Start() : need to attach the targetTransform");
+                UnityEngine.Debug.LogError("FollowShadow Start() : need to attach the targetTransform");
             }
         }
         else if (ConstInstance.getEffectLevel() == Effect_Level.High)
         {
-            thisTransform = ((UnityEngine.Component)this).transform;
-            thisTransform.parent = (UnityEngine.Transform)null;
-            ((UnityEngine.Object)thisTransform).name = ScriptBoo.op_Addition(((UnityEngine.Object)targetTransform).name, "_shadow");
+            thisTransform = this.transform;
+            thisTransform.parent = null;
+            thisTransform.name = ScriptBoo.op_Addition(targetTransform.name, "_shadow");
         }
         else
         {
@@ -29,9 +29,9 @@ public class FollowShadow : UnityEngine.MonoBehaviour
     }
     public virtual void Update()
     {
-        if (!(bool)((UnityEngine.Object)targetTransform))
+        if (!(bool)targetTransform)
         {
-            UnityEngine.Object.Destroy((UnityEngine.Object)((UnityEngine.Component)this).gameObject);
+            UnityEngine.Object.Destroy(this.gameObject);
         }
         else
         {

@@ -10,7 +10,7 @@ public class FollowTransform : UnityEngine.MonoBehaviour
     private UnityEngine.Transform thisTransform;
     public virtual void Start()
     {
-        thisTransform = ((UnityEngine.Component)this).transform;
+        thisTransform = this.transform;
     }
     public virtual void Update()
     {
