@@ -36,9 +36,9 @@ public class Animated3DText : UnityEngine.MonoBehaviour
             thisTransform.position = UnityEngine.Vector3.Lerp(startPosition, endPosition, passTime / aniTime);
             if (FadeOut)
             {
-                float value_0 = UnityEngine.Mathf.Lerp((float)3, (float)0, passTime / aniTime);
+                float alpha = UnityEngine.Mathf.Lerp((float)3, (float)0, passTime / aniTime);
                 UnityEngine.Color color = material.color;
-                color.a = value_0;
+                color.a = alpha;
                 material.color = color;
             }
         }

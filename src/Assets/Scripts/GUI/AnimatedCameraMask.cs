@@ -33,19 +33,19 @@ public class AnimatedCameraMask : UnityEngine.MonoBehaviour
         oriPosition = thisTransform.position;
         if ((bool)customMask)
         {
-            float value_1 = (!isHorizontal ? customMask.localScale.z : customMask.localScale.y) * UnityEngine.Screen.width / UnityEngine.Screen.height;
-            UnityEngine.Vector3 value_0 = customMask.localScale;
-            value_0.x = value_1;
-            customMask.localScale = value_0;
+            float scaleX = (!isHorizontal ? customMask.localScale.z : customMask.localScale.y) * UnityEngine.Screen.width / UnityEngine.Screen.height;
+            UnityEngine.Vector3 scale = customMask.localScale;
+            scale.x = scaleX;
+            customMask.localScale = scale;
             maskRenderer = customMask.renderer;
             maskRenderer.enabled = false;
         }
         if ((bool)customBlackMask)
         {
-            float value_3 = (!isHorizontal ? customBlackMask.localScale.z : customBlackMask.localScale.y) * UnityEngine.Screen.width / UnityEngine.Screen.height;
-            UnityEngine.Vector3 value_2 = customBlackMask.localScale;
-            value_2.x = value_3;
-            customBlackMask.localScale = value_2;
+            float scaleX = (!isHorizontal ? customBlackMask.localScale.z : customBlackMask.localScale.y) * UnityEngine.Screen.width / UnityEngine.Screen.height;
+            UnityEngine.Vector3 scale = customBlackMask.localScale;
+            scale.x = scaleX;
+            customBlackMask.localScale = scale;
             maskBlackRenderer = customBlackMask.renderer;
             maskBlackRenderer.enabled = false;
         }
