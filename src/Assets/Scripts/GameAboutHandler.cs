@@ -55,8 +55,7 @@ public class GameAboutHandler : MonoBehaviour
 
 	//!<	@brief GameAboutScreen 화면을 on/off 시키며, Texture와 Button의 Action(Enable/Disable)을 통제한다. 
 	virtual public void showPage(bool isShow) {
-		GameObject obj = gameObject;
-		obj.SetActiveRecursively(isShow);
+		gameObject.SetActiveRecursively(isShow);
 	}
 
     virtual public void Reset(){

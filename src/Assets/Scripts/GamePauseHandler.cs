@@ -50,8 +50,7 @@ public class GamePauseHandler : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.FindWithTag("Player");
-		playSoundScript = (InputControl)gameObject.GetComponentInChildren(typeof(InputControl));
+		playSoundScript = (InputControl)GameObject.FindWithTag("Player").GetComponentInChildren(typeof(InputControl));
 		if (playSoundScript == null && Debug.isDebugBuild)
 		{
 			Debug.Log(" InputControl is Empty!!");
@@ -69,8 +68,7 @@ public class GamePauseHandler : MonoBehaviour
 	public virtual void showGamePause(bool isShow)
 	{
 		bool flag = true;
-		GameObject go = base.gameObject;
-		go.SetActiveRecursively(isShow);
+		base.gameObject.SetActiveRecursively(isShow);
 		showAD(isShow);
 		if (isShow == flag && !RuntimeServices.EqualityOperator(xplayUI, null))
 		{

@@ -66,8 +66,7 @@ public class GameRatingHandler : MonoBehaviour
 	public virtual void showPage(bool isShow)
 	{
 		bool flag = true;
-		GameObject go = base.gameObject;
-		go.SetActiveRecursively(isShow);
+		base.gameObject.SetActiveRecursively(isShow);
 		if (isShow == flag && !RuntimeServices.EqualityOperator(xplayUI, null))
 		{
 			xplayUI.Init();

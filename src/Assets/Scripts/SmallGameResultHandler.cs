@@ -86,8 +86,7 @@ public class SmallGameResultHandler : MonoBehaviour
 	public Texture btnBuyFullGame;
 	private Texture saveBtnGUITexture;
 	public virtual void Start () {
-		GameObject player = GameObject.FindWithTag("Player");
-		playSoundScript = player.GetComponentInChildren(typeof(InputControl)) as InputControl;
+		playSoundScript = GameObject.FindWithTag("Player").GetComponentInChildren(typeof(InputControl)) as InputControl;
 
 		if( playSoundScript == null && Debug.isDebugBuild) Debug.Log(" InputControl is Empty!!" );
 	}
@@ -108,8 +107,7 @@ public class SmallGameResultHandler : MonoBehaviour
 	public virtual void showGameResult(bool isShowResult , bool isShowAD)
 	{
 		bool isShowInitUI = true;
-		GameObject targetObject = this.gameObject;
-		targetObject.SetActiveRecursively( isShowResult );
+		this.gameObject.SetActiveRecursively( isShowResult );
 		showAD( isShowAD );
 		if( isShowResult == isShowInitUI ) InitUI();
 	}
@@ -457,8 +455,7 @@ public class SmallGameResultHandler : MonoBehaviour
 		//playerMoney
 		ConstInstance.updatePlayerMoney(args[2]*ScoreWeight[3] + evaluateScore);
 		//GameCenter
-		int timeSpend = (int)(Time.timeSinceLevelLoad) ;
-		args[0] = timeSpend;
+		args[0] = (int)(Time.timeSinceLevelLoad);
 		args[5] = (isDead) ? 0:1;
 		ConstInstance.updateLeaderBoards( args );
 

@@ -42,8 +42,7 @@ public class SmallGameStoreHandler : MonoBehaviour
 	public virtual void Start () {
 		updateMoney(0);
 
-		GameObject player = GameObject.FindWithTag("Player");
-		playSoundScript = player.GetComponentInChildren(typeof(InputControl)) as InputControl;
+		playSoundScript = GameObject.FindWithTag("Player").GetComponentInChildren(typeof(InputControl)) as InputControl;
 
 		if( playSoundScript == null && Debug.isDebugBuild) Debug.Log(" InputControl is Empty!!" );
 	}

@@ -57,9 +57,8 @@ public class AnimatedCameraMask : UnityEngine.MonoBehaviour
             maskBlackRenderer.enabled = open;
             if (alpha != -1)
             {
-                float value_4 = alpha;
                 UnityEngine.Color color = maskBlackRenderer.renderer.material.color;
-                color.a = value_4;
+                color.a = alpha;
                 maskBlackRenderer.renderer.material.color = color;
             }
         }

@@ -50,9 +50,7 @@ public class TeachingPage : MonoBehaviour
 
 	public virtual void showPage( bool isShow)
 	{
-		GameObject go = this.gameObject ;
-		
-		go.SetActiveRecursively( isShow );
+		this.gameObject.SetActiveRecursively( isShow );
 	}
 
 	public virtual void Reset()

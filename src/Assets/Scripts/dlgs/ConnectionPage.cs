@@ -36,8 +36,7 @@ public class ConnectionPage : MonoBehaviour
 	public bool setLoginConnectStat (string id)
 	{
 		bool is_1 = (id == string.Empty);
-		int [] state = new int[13] { ((!is_1) ? 1 : 0), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
-		connectState = state;
+		connectState = new int[13] { ((!is_1) ? 1 : 0), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
 		userInfo = ConstInstance.getUserInfoData();
 		if (is_1) {
 			bbServerManager.getID();
@@ -54,8 +53,7 @@ public class ConnectionPage : MonoBehaviour
 	}	
 	public void setRankConnectStat ()
 	{
-		int [] state = new int[13] { 1, 1, 1, 1, 1, 1, 0, 1, 1, 1, 1, 1, 1 };
-		connectState = state;
+		connectState = new int[13] { 1, 1, 1, 1, 1, 1, 0, 1, 1, 1, 1, 1, 1 };
 		enabledGameObject(true);
 		enableConnectButton(false);
 		isReady = false;
@@ -68,8 +66,7 @@ public class ConnectionPage : MonoBehaviour
 	}
 	public void setVIPRKConnectStat (string key_in)
 	{
-		int [] state = new int[13] { 1, 1, 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
-		connectState = state;
+		connectState = new int[13] { 1, 1, 1, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
 		enabledGameObject(true);
 		enableConnectButton(false);
 		isReady = false;
@@ -82,8 +79,7 @@ public class ConnectionPage : MonoBehaviour
 	}	
 	public void setGiftConnectStat ()
 	{
-		int [] state = new int[13] { 1, 1, 1, 1, 0, 1, 1, 1, 1, 1, 1, 1, 1 };
-		connectState = state;
+		connectState = new int[13] { 1, 1, 1, 1, 0, 1, 1, 1, 1, 1, 1, 1, 1 };
 		enabledGameObject(true);
 		enableConnectButton(false);
 		isReady = false;
@@ -95,8 +91,7 @@ public class ConnectionPage : MonoBehaviour
 	}	
 	public void setReceiveGiftConnectStat ()
 	{
-		int [] state = new int[13] { 1, 1, 1, 1, 1, 1, 1, 0, 1, 1, 1, 1, 1 };
-		connectState = state;
+		connectState = new int[13] { 1, 1, 1, 1, 1, 1, 1, 0, 1, 1, 1, 1, 1 };
 		enabledGameObject(true);
 		enableConnectButton(false);
 		isReady = false;
@@ -108,8 +103,7 @@ public class ConnectionPage : MonoBehaviour
 	}	
 	public void setKillPointConnectStat (int _point)
 	{
-		int [] state = new int[13] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
-		connectState = state;
+		connectState = new int[13] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
 		isReady = false;
 		inScene = 4;
 		userInfo = ConstInstance.getUserInfoData();
@@ -119,8 +113,7 @@ public class ConnectionPage : MonoBehaviour
 	}
 	public void setGiftCountConnectStat ()
 	{
-		int [] state = new int[13] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0 };
-		connectState = state;
+		connectState = new int[13] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0 };
 		enabledGameObject(true);
 		enableConnectButton(false);
 		isReady = false;
