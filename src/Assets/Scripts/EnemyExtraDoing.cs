@@ -76,7 +76,7 @@ public class EnemyExtraDoing : MonoBehaviour
 
     public virtual bool AddDummyObject(bool reallocate, bool reload)
     {
-        var IsRight = false;
+        var isAdded = false;
         if (WeaponsKind == WEAPONS_KIND.GRENADE)
         {
             reallocate = true;
@@ -84,9 +84,9 @@ public class EnemyExtraDoing : MonoBehaviour
         }
         if (DynamicObject != null && !reallocate && !reload) return true;
         if (DynamicObject == null || reallocate)
-            if (IsRightDirection) IsRight = AddDummyRObject();
-            else IsRight = AddDummyLObject();
-        if (IsRight || reload)
+            if (IsRightDirection) isAdded = AddDummyRObject();
+            else isAdded = AddDummyLObject();
+        if (isAdded || reload)
             if (WeaponsKind == WEAPONS_KIND.GUN || WeaponsKind == WEAPONS_KIND.CONTINUOUS_GUN_2 || WeaponsKind == WEAPONS_KIND.CONTINUOUS_GUN_3)
             {
                 if (!ShellDummyRObject || !GunFireDummyObject)
@@ -112,7 +112,7 @@ public class EnemyExtraDoing : MonoBehaviour
                     AddBulletObject();
                 }
 
-        return IsRight;
+        return isAdded;
     }
 
     public virtual void AddBulletObject()

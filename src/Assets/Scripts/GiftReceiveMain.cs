@@ -242,15 +242,15 @@ public class GiftReceiveMain : MonoBehaviour
 	
 	public virtual int getPageNumber()
 	{
-		int _mode = 0;
+		int pageCount = 0;
 		
-		_mode = (receiveSize % onePageSize);
-		if(_mode > 0)
-			_mode = 1;
+		pageCount = (receiveSize % onePageSize);
+		if(pageCount > 0)
+			pageCount = 1;
 		
-		_mode = (receiveSize / onePageSize)+_mode;
+		pageCount = (receiveSize / onePageSize)+pageCount;
 	
-		return _mode;
+		return pageCount;
 	}
 	
 	public virtual void updateGiftGameObject(int total_size)

@@ -210,9 +210,9 @@ public class PlayerInfoPage : MonoBehaviour
 		saveFlagPicIex = flagPicIndex;
 	}
 	
-	public virtual void setIsPlayerSelf(bool _is)
+	public virtual void setIsPlayerSelf(bool isSelf)
 	{
-		isPlayerSelf = _is;
+		isPlayerSelf = isSelf;
 		
 		// for player pageArrowLeft 
 		playerArrowLTexture.enabled = isPlayerSelf;

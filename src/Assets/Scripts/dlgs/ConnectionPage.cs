@@ -35,10 +35,10 @@ public class ConnectionPage : MonoBehaviour
 	public UserInfoBBS[] topRankUserInfo = new UserInfoBBS[10];
 	public bool setLoginConnectStat (string id)
 	{
-		bool is_1 = (id == string.Empty);
-		connectState = new int[13] { ((!is_1) ? 1 : 0), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
+		bool isNewPlayer = (id == string.Empty);
+		connectState = new int[13] { ((!isNewPlayer) ? 1 : 0), 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 };
 		userInfo = ConstInstance.getUserInfoData();
-		if (is_1) {
+		if (isNewPlayer) {
 			bbServerManager.getID();
 			enabledGameObject(true);
 			enableConnectButton(false);			
@@ -49,7 +49,7 @@ public class ConnectionPage : MonoBehaviour
 		}		
 		initUserInfo();
 		inScene = 0;
-		return is_1;
+		return isNewPlayer;
 	}	
 	public void setRankConnectStat ()
 	{
