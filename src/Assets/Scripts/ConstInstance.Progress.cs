@@ -170,9 +170,9 @@ public partial class ConstInstance
 	// Every campaign level cleared.
 	public static bool GetIsPassAllStages()
 	{
-		for (int stage = 0; stage < SubLevelData[0].Length; stage++)
-			for (int sub = 0; sub < SubLevelData[0][stage].Length; sub++)
-				if (SubLevelData[0][stage][sub][1] <= 0)
+		for (int stage = 0; stage < SubLevelData[(int)GameMode.Campaign].Length; stage++)
+			for (int sub = 0; sub < SubLevelData[(int)GameMode.Campaign][stage].Length; sub++)
+				if (SubLevelData[(int)GameMode.Campaign][stage][sub][1] <= 0)
 					return false;
 		return true;
 	}
@@ -180,8 +180,8 @@ public partial class ConstInstance
 	// A campaign stage where some level got two stars or more.
 	public static bool hasTwoStars(int mainLevel)
 	{
-		for (int sub = 0; sub < SubLevelData[0][mainLevel].Length; sub++)
-			if (SubLevelData[0][mainLevel][sub][1] >= 2)
+		for (int sub = 0; sub < SubLevelData[(int)GameMode.Campaign][mainLevel].Length; sub++)
+			if (SubLevelData[(int)GameMode.Campaign][mainLevel][sub][1] >= 2)
 				return true;
 		return false;
 	}
@@ -255,7 +255,7 @@ public partial class ConstInstance
 	{
 		if (mode == (int)GameMode.Survival)
 		{
-			int[][] campaign = SubLevelData[0][stage];
+			int[][] campaign = SubLevelData[(int)GameMode.Campaign][stage];
 			return campaign[campaign.Length - 1][1] > 0;
 		}
 		return totalStar >= stageStarLimit[mode][stage];

@@ -58,7 +58,7 @@ public partial class ConstInstance
 			for (int item = 0; item < data[type].Length; item++)
 			{
 				bool isEquipped = (equipped[type] == item);
-				data[type][item] = new int[] {item, isEquipped ? 2 : 0, isEquipped ? int.Parse(LevelData.ItemFullData[type][item][LevelData.ITEM_SUBITEM_BONUS]) : 0};
+				data[type][item] = new int[] {item, isEquipped ? (int)eEquipmentType.EQUIPED : 0, isEquipped ? int.Parse(LevelData.ItemFullData[type][item][LevelData.ITEM_SUBITEM_BONUS]) : 0};
 			}
 		}
 		return data;

@@ -110,19 +110,19 @@ public class GamePauseHandler : MonoBehaviour
 		{
 			if (ConstInstance.useAdMob)
 			{
-				((AdMobViewer)adViewer).setupAds(isShow, 81, ConstInstance.showAdMobDebug);
+				((AdMobViewer)adViewer).setupAds(isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
 			}
 			else if (ConstInstance.useAdwo)
 			{
-				((AdwoViewer)adViewer).setupAds(isShow, 81, ConstInstance.showAdMobDebug);
+				((AdwoViewer)adViewer).setupAds(isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
 			}
 			else if (ConstInstance.useUmeng)
 			{
-				((UmengViewer)adViewer).setupAds(isShow, 81, ConstInstance.showAdMobDebug);
+				((UmengViewer)adViewer).setupAds(isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
 			}
 			else if (ConstInstance.useDianJinOfferBanner)
 			{
-				((DianJinViewer)adViewer).setupAds(isShow, 81, ConstInstance.showAdMobDebug);
+				((DianJinViewer)adViewer).setupAds(isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
 			}
 		}
 	}

@@ -204,7 +204,7 @@ public class ConnectionPage : MonoBehaviour
 							else {
 								if(mainScript) {
 									mainScript.setPause(true);
-									connectState[0] = -1;
+									connectState[BBServerManager.API_getID] = -1;
 									enabledGameObject(true);
 								}
 							}
@@ -522,14 +522,14 @@ public class ConnectionPage : MonoBehaviour
 			else if(giftItem.@event == 1) {
 				if(giftItem.gold >= 0 && giftItem.gold < ConstInstance.StoreItemData[0].Length) {
 					if(ConstInstance.StoreItemData[0][giftItem.gold][1] == 0)
-						ConstInstance.StoreItemData[0][giftItem.gold][1] = 1;
+						ConstInstance.StoreItemData[0][giftItem.gold][1] = (int)eEquipmentType.UNEQUIPED;
 					ConstInstance.StoreItemData[0][giftItem.gold][2] = int.Parse(LevelData.ItemFullData[0][giftItem.gold][LevelData.ITEM_SUBITEM_BONUS]);
 				}
 			}
 			else if(giftItem.@event == 2) {
 				if(giftItem.gold >= 0 && giftItem.gold < ConstInstance.StoreItemData[1].Length) {
 					if(ConstInstance.StoreItemData[1][giftItem.gold][1] == 0)
-						ConstInstance.StoreItemData[1][giftItem.gold][1] = 1;
+						ConstInstance.StoreItemData[1][giftItem.gold][1] = (int)eEquipmentType.UNEQUIPED;
 					ConstInstance.StoreItemData[1][giftItem.gold][2] = int.Parse(LevelData.ItemFullData[1][giftItem.gold][LevelData.ITEM_SUBITEM_BONUS]);
 				}
 			}
@@ -540,11 +540,11 @@ public class ConnectionPage : MonoBehaviour
 			else if(giftItem.@event == 4) {
 				if(giftItem.gold >= 0 && giftItem.gold < ConstInstance.StoreItemData[3].Length) {
 					if(ConstInstance.StoreItemData[3][giftItem.gold][1] == 0)
-						ConstInstance.StoreItemData[3][giftItem.gold][1] = 1;
+						ConstInstance.StoreItemData[3][giftItem.gold][1] = (int)eEquipmentType.UNEQUIPED;
 					ConstInstance.StoreItemData[3][giftItem.gold][2] = int.Parse(LevelData.ItemFullData[3][giftItem.gold][LevelData.ITEM_SUBITEM_LIMIT]);
 					if(ConstInstance.getEquipmentIndex(3) == -1){							
 						ConstInstance.setEquipmentIndex(3, giftItem.gold);						
-						ConstInstance.StoreItemData[3][giftItem.gold][1] = 2;
+						ConstInstance.StoreItemData[3][giftItem.gold][1] = (int)eEquipmentType.EQUIPED;
 					}
 				}
 			}
