@@ -186,7 +186,7 @@ public class DisplayLogoAndPolicy : MonoBehaviour
                 if(Utility.onButtonClicked_check(button_OK, ConstParameter.COLOR_FOCUSED, ConstParameter.COLOR_CLICKED))
                 { 
                     ConstInstance.acceptGamePolicy = true;
-                    ConstInstance.storeData(StoreDataType.GamePolicy, (bool)true);
+                    ConstInstance.storeData(StoreDataType.GamePolicy, true);
                     ConstInstance.writeFile();
                     loadMainMenu();
                 }

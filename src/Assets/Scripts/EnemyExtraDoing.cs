@@ -440,7 +440,7 @@ public class EnemyExtraDoing : MonoBehaviour
             if (Math.Abs(localSize - 1.0f) > float.Epsilon)
                 grenade.transform.localScale = grenade.transform.localScale * localSize;
             grenade.transform.LookAt(WeaponsTarget);
-            var bombScript = grenade.GetComponent<Bomb>() as Bomb;
+            var bombScript = grenade.GetComponent<Bomb>();
             if (bombScript != null)
             {
                 bombScript.targetPosition = WeaponsTarget.position;
@@ -449,7 +449,7 @@ public class EnemyExtraDoing : MonoBehaviour
                 bombScript.lobHeight = WeaponsHight;
                 bombScript.lobTime = WeaponsFlyTime;
             }
-            var grenadeScript = grenade.GetComponentInChildren<Grenade_Remover>() as Grenade_Remover;
+            var grenadeScript = grenade.GetComponentInChildren<Grenade_Remover>();
             if (grenadeScript != null)
             {
                 grenadeScript.SetRocket(true);
