@@ -1,9 +1,9 @@
 [System.Serializable]
-public class k : UnityEngine.MonoBehaviour {
+public class AnimationControl : UnityEngine.MonoBehaviour {
     public UnityEngine.Animation MyAnimation;
     public float Speed;
     public bool startStopAnimation;
-    public k() {
+    public AnimationControl() {
         this.Speed = 1f;
         this.startStopAnimation = true;
     }
