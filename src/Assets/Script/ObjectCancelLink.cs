@@ -20,7 +20,7 @@ public class ObjectCancelLink : MonoBehaviour
 	void Awake () {
         TimeToOutCnt =0;
         if(IsUseFixedJoint){
-    		Transform[] allChildren = GetComponentsInChildren<Transform>() as Transform[];
+    		Transform[] allChildren = GetComponentsInChildren<Transform>();
 		    foreach (Transform child in allChildren){
                 if(transform != child && child.rigidbody != null){
                     FixedJoint fj = (FixedJoint)transform.gameObject.AddComponent(typeof(FixedJoint));
@@ -43,7 +43,7 @@ public class ObjectCancelLink : MonoBehaviour
 		if (TimeToOutCnt <= TimeToCancelLink)
 			return;
 		
-		Transform[] allChildren = GetComponentsInChildren<Transform>() as Transform[];
+		Transform[] allChildren = GetComponentsInChildren<Transform>();
 		foreach (Transform child in allChildren){
             if(child.rigidbody != null){
                 child.rigidbody.freezeRotation =false;

@@ -9,7 +9,7 @@ public class AnimationControl : UnityEngine.MonoBehaviour {
     }
 
     public virtual void Awake() {
-        if (this.animation != (UnityEngine.Object)null) {
+        if (this.animation != null) {
             System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.animation);
             while (enumerator.MoveNext()) {
                 object obj = enumerator.Current;
@@ -26,17 +26,17 @@ public class AnimationControl : UnityEngine.MonoBehaviour {
     }
 
     public virtual void StopAnimation() {
-        if (this.MyAnimation != (UnityEngine.Object)null) this.MyAnimation.Stop();
+        if (this.MyAnimation != null) this.MyAnimation.Stop();
     }
 
     public virtual void PlayAnimation() {
-        if (this.MyAnimation != (UnityEngine.Object)null && !this.MyAnimation.isPlaying) this.MyAnimation.Play();
+        if (this.MyAnimation != null && !this.MyAnimation.isPlaying) this.MyAnimation.Play();
     }
 
     public virtual void Update() {
         if (this.startStopAnimation) {
             this.startStopAnimation = false;
-            if (this.animation != (UnityEngine.Object)null) this.animation.Stop();
+            if (this.animation != null) this.animation.Stop();
         }
     }
 }

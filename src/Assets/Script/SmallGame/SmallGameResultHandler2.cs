@@ -130,7 +130,7 @@ public class SmallGameResultHandler2 : MonoBehaviour
 	{
 		GameObject gameObject = GameObject.FindWithTag("Player");
 		playSoundScript = (InputControl)gameObject.GetComponentInChildren(typeof(InputControl));
-		if ((UnityEngine.Object)playSoundScript == (UnityEngine.Object)null && UnityEngine.Debug.isDebugBuild)
+		if (playSoundScript == null && UnityEngine.Debug.isDebugBuild)
 		{
 			UnityEngine.Debug.Log(" InputControl is Empty!!");
 		}
@@ -138,7 +138,7 @@ public class SmallGameResultHandler2 : MonoBehaviour
 
 	public virtual void PlaySound(int idx)
 	{
-		if ((UnityEngine.Object)playSoundScript != (UnityEngine.Object)null)
+		if (playSoundScript != null)
 		{
 			playSoundScript.PlayOtherSound(idx);
 		}
@@ -248,7 +248,7 @@ public class SmallGameResultHandler2 : MonoBehaviour
 		else
 		{
 			bool flag = true;
-			if ((UnityEngine.Object)xplayInput != (UnityEngine.Object)null)
+			if (xplayInput != null)
 			{
 				flag = xplayInput.GetKeyboardState();
 			}
@@ -701,7 +701,7 @@ public class SmallGameResultHandler2 : MonoBehaviour
 	public virtual void updateNewGUITexture()
 	{
 		bool[] gunRemindState = ConstInstance.getGunRemindState();
-		if ((UnityEngine.Object)newGUITextures[0] != (UnityEngine.Object)null)
+		if (newGUITextures[0] != null)
 		{
 			if (gunRemindState[0] || gunRemindState[1] || gunRemindState[2] || gunRemindState[3])
 			{

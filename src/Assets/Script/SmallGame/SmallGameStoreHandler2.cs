@@ -48,7 +48,7 @@ public class SmallGameStoreHandler2 : MonoBehaviour
 		updateMoney(0);
 		GameObject gameObject = GameObject.FindWithTag("Player");
 		playSoundScript = (InputControl)gameObject.GetComponentInChildren(typeof(InputControl));
-		if ((UnityEngine.Object)playSoundScript == (UnityEngine.Object)null && UnityEngine.Debug.isDebugBuild)
+		if (playSoundScript == null && UnityEngine.Debug.isDebugBuild)
 		{
 			UnityEngine.Debug.Log(" InputControl is Empty!!");
 		}
@@ -56,7 +56,7 @@ public class SmallGameStoreHandler2 : MonoBehaviour
 
 	public virtual void PlaySound(int idx)
 	{
-		if ((UnityEngine.Object)playSoundScript != (UnityEngine.Object)null)
+		if (playSoundScript != null)
 		{
 			playSoundScript.PlayOtherSound(idx);
 		}

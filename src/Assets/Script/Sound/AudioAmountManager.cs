@@ -49,12 +49,12 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
     }
 
     public virtual void Start() {
-        if (instance == (UnityEngine.Object)null) instance = this;
+        if (instance == null) instance = this;
     }
 
     public static void Init(int maxamount) {
         if (maxamount == 0 && UnityEngine.Debug.isDebugBuild) UnityEngine.Debug.LogWarning((object)" *maxamount number  is  0 !");
-        if (instance == (UnityEngine.Object)null) {
+        if (instance == null) {
             AudioAmountManager.Create();
             instance.maxAmounts = maxamount;
             return;
@@ -64,7 +64,7 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
     }
 
     public static void Create() {
-        if (instance == (UnityEngine.Object)null) {
+        if (instance == null) {
             UnityEngine.GameObject obj = new UnityEngine.GameObject("AudioAmountManager");
             instance = obj.AddComponent("AudioAmountManager") as AudioAmountManager;
             instance.objectArray = new UnityScript.Lang.Array();
@@ -76,7 +76,7 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
         AudioAmountManager.Create();
         instance.ManagerMusicVolume = vol;
         if (!(instance.ManagerMusicVolume <= 1)) instance.ManagerMusicVolume = 1;
-        if (instance.MusicAS != (UnityEngine.Object)null) instance.MusicAS.volume = instance.ManagerMusicVolume * instance.MusicVolume;
+        if (instance.MusicAS != null) instance.MusicAS.volume = instance.ManagerMusicVolume * instance.MusicVolume;
     }
 
     public static float GetManagerMusicVolume() {
@@ -98,7 +98,7 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
     public static void AddMusic(UnityEngine.AudioClip clip, AudioPriorityKind kind, bool isbreak, bool isloop, int priority, float volume) {
         AudioAmountManager.Create();
         if (instance.maxAmounts == 0) return;
-        if (instance.MusicAS == (UnityEngine.Object)null) {
+        if (instance.MusicAS == null) {
             UnityEngine.GameObject newobj = new UnityEngine.GameObject("Music");
             UnityEngine.AudioSource mas = newobj.AddComponent(typeof(UnityEngine.AudioSource)) as UnityEngine.AudioSource;
             mas.playOnAwake = true;
@@ -117,13 +117,13 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
         AudioAmountManager.Create();
         if (instance.maxAmounts == 0) return;
         asobj.loop = isloop;
-        if (asobj != (UnityEngine.Object)instance.MusicAS) {
+        if (asobj != instance.MusicAS) {
             instance.MusicAS = asobj;
             instance.MusicVolume = asobj.volume;
         }
         instance.MusicLoop = isloop;
         instance.MusicAS.volume = instance.ManagerMusicVolume * instance.MusicVolume;
-        if (instance.MusicAS.clip != (UnityEngine.Object)clip) {
+        if (instance.MusicAS.clip != clip) {
             instance.MusicAS.clip = clip;
             instance.MusicAS.Play();
         } else if (!instance.MusicAS.isPlaying) instance.MusicAS.Play();
@@ -131,12 +131,12 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
 
     public static void StopMusic() {
         AudioAmountManager.Create();
-        if (instance.MusicAS != (UnityEngine.Object)null) instance.MusicAS.Stop();
+        if (instance.MusicAS != null) instance.MusicAS.Stop();
     }
 
     public static void PauseMusic() {
         AudioAmountManager.Create();
-        if (instance.MusicAS != (UnityEngine.Object)null) instance.MusicAS.Pause();
+        if (instance.MusicAS != null) instance.MusicAS.Pause();
     }
 
     public static UnityEngine.AudioSource CreatASObject(UnityEngine.Transform tf, int priority, float time_to_destroy, UnityEngine.AudioClip clip, AudioPriorityKind kind, bool isbreak, bool isloop, AudioDelay delaytime, float volume) {
@@ -242,12 +242,12 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
                 }
                 ao = instance.objectArray[i] as AudioAmountObject;
                 as1 = ao.ASObject as UnityEngine.AudioSource;
-                if (as1 == (UnityEngine.Object)null) {
+                if (as1 == null) {
                     instance.objectArray.RemoveAt(i);
                     add = true;
                     continue;
                 }
-                if (as1 != (UnityEngine.Object)null && !as1.isPlaying) {
+                if (as1 != null && !as1.isPlaying) {
                     instance.objectArray.RemoveAt(i);
                     add = true;
                     continue;
@@ -304,13 +304,13 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
         for (i = 0; i < instance.objectArray.length; i++) {
             ao = instance.objectArray[i] as AudioAmountObject;
             as1 = ao.ASObject as UnityEngine.AudioSource;
-            if (as1 != (UnityEngine.Object)null) {
+            if (as1 != null) {
                 if (as1.isPlaying) instance.LifeObjAmounts++;
             } else continue;
-            if (as1 == (UnityEngine.Object)go) {
+            if (as1 == go) {
                 haveone = true;
                 if (ao.IsBreak) {
-                    if (as1.clip != (UnityEngine.Object)clip) as1.clip = clip;
+                    if (as1.clip != clip) as1.clip = clip;
                     ao.Kind = kind;
                     ao.IsBreak = isbreak;
                     ao.Priority = go.priority;
@@ -332,7 +332,7 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
                 }
                 ao = instance.objectArray[i] as AudioAmountObject;
                 as1 = ao.ASObject as UnityEngine.AudioSource;
-                if (as1 == (UnityEngine.Object)null) {
+                if (as1 == null) {
                     instance.objectArray.RemoveAt(i);
                     continue;
                 }
@@ -343,7 +343,7 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
                     }
                     AudioAmountObject obj = instance.objectArray[j] as AudioAmountObject;
                     as1 = obj.ASObject as UnityEngine.AudioSource;
-                    if (as1 == (UnityEngine.Object)null) {
+                    if (as1 == null) {
                         instance.objectArray.RemoveAt(j);
                         continue;
                     }
@@ -371,9 +371,9 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
                 object obj = ao.ASObject;
                 if (!(obj is UnityEngine.AudioSource)) obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(UnityEngine.AudioSource));
                 objAS = (UnityEngine.AudioSource)obj;
-                if (objAS != (UnityEngine.Object)null) {
+                if (objAS != null) {
                     objAS.Stop();
-                    if (objAS.transform.root.transform != (UnityEngine.Object)instance.transform) UnityEngine.Object.Destroy(objAS);
+                    if (objAS.transform.root.transform != instance.transform) UnityEngine.Object.Destroy(objAS);
                 }
             }
             instance.objectArray.Clear();
@@ -381,7 +381,7 @@ public class AudioAmountManager : UnityEngine.MonoBehaviour {
         if (instance.fixedASArray.length > 0) {
             for (i = 0; i < instance.fixedASArray.length; i++) {
                 objAS = instance.fixedASArray[i] as UnityEngine.AudioSource;
-                if (objAS != (UnityEngine.Object)null) UnityEngine.Object.Destroy(objAS.transform.gameObject);
+                if (objAS != null) UnityEngine.Object.Destroy(objAS.transform.gameObject);
             }
             instance.fixedASArray.Clear();
         }
