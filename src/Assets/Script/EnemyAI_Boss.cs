@@ -136,7 +136,7 @@ public class EnemyAI_Boss : EnemyAI_Base
                 if (EEDScript != null)
                 {
                     EEDScript.SetDirection(aiAnimation.getDirection());
-                    if (EEDScript.GetWeaponsKind() == 4)
+                    if (EEDScript.GetWeaponsKind() == (int)EnemyExtraDoing.WEAPONS_KIND.ROCKET)
                         EEDScript.AddDummyObject(false, true);
                     else
                         EEDScript.AddDummyObject();
@@ -234,7 +234,7 @@ public class EnemyAI_Boss : EnemyAI_Base
                             action_status += 1;
                             if (temp_attack_action[0] == AIAnimation_Forward.ANIMATION_ATTACK && EEDScript != null)
                             {
-                                if (EEDScript.GetWeaponsKind() == 4)
+                                if (EEDScript.GetWeaponsKind() == (int)EnemyExtraDoing.WEAPONS_KIND.ROCKET)
                                     EEDScript.AddDummyObject(false, true);
                                 else
                                     EEDScript.AddDummyObject();
@@ -276,7 +276,7 @@ public class EnemyAI_Boss : EnemyAI_Base
                                 {
                                     if (temp_attack_action[0] == AIAnimation_Forward.ANIMATION_RELOAD &&
                                         EEDScript != null)
-                                        if (EEDScript.GetWeaponsKind() == 4)
+                                        if (EEDScript.GetWeaponsKind() == (int)EnemyExtraDoing.WEAPONS_KIND.ROCKET)
                                             EEDScript.AddDummyObject(false, true);
                                         else
                                             EEDScript.AddDummyObject();

@@ -660,8 +660,8 @@ public class StoreItemSelect : MonoBehaviour
 			//Update Item State
 			if(status == 1) //구매상태            -총-         총알     -유탄-       총기스킨
 			{
-				if(tabButtonIndex == 3) PlaySound(5); //총기 스킨
-				else PlaySound(4);
+				if(tabButtonIndex == 3) PlaySound((int)SM_SOUND_LIST.Armor); //총기 스킨
+				else PlaySound((int)SM_SOUND_LIST.Buy);
 				
 				if(useMoney) updateMoney(-int.Parse(LevelData.ItemFullData[tabButtonIndex][ItemSelectIndex[tabButtonIndex]][LevelData.ITEM_COST]));
 				//구매했을때 돈
@@ -678,7 +678,7 @@ public class StoreItemSelect : MonoBehaviour
 			}
 			else if(status == 2) //착용상태
 			{
-				PlaySound(5);				
+				PlaySound((int)SM_SOUND_LIST.Armor);				
 				doEquip();
 				
 			}
@@ -740,9 +740,9 @@ public class StoreItemSelect : MonoBehaviour
 		{
 			updateMoney(-price);
 			
-			if(tabButtonIndex == 0 || tabButtonIndex == 1) PlaySound(2);
-			else if(tabButtonIndex == 3) PlaySound(5); //총기 스킨
-			else PlaySound(4);
+			if(tabButtonIndex == 0 || tabButtonIndex == 1) PlaySound((int)SM_SOUND_LIST.BuyBullet);
+			else if(tabButtonIndex == 3) PlaySound((int)SM_SOUND_LIST.Armor); //총기 스킨
+			else PlaySound((int)SM_SOUND_LIST.Buy);
 		}
 		return result;
 	}
