@@ -94,8 +94,7 @@ public class GameUnlockHandler : MonoBehaviour
     public virtual void showPage(bool isShow)
     {
         bool isInit = true;
-        GameObject gameObj = this.gameObject;
-        gameObj.SetActiveRecursively(isShow);
+        this.gameObject.SetActiveRecursively(isShow);
 
         if (isShow == isInit)
         {

@@ -330,9 +330,7 @@ public class SmallGameControl2 : GameControlBase {
 	
 	//--- public function
 	public override void subLeftEnemyCount( int cnt ) {
-		int tempCnt = cnt;
-		
-		currentEnemyCount += tempCnt;
+		currentEnemyCount += cnt;
 		LeftEnemyCount--;
 		
 		if( gui_leftCount ) gui_leftCount.text = "En:"+LeftEnemyCount;
@@ -465,8 +463,7 @@ public class SmallGameControl2 : GameControlBase {
 	public override void reset() { Time.timeScale = 1; }
 	
 	public override void showPauseMenu( bool isShowMenu ) {
-		bool tempBoolean = true;
-		if( isShowMenu == tempBoolean ) inputControl.PlayOtherSound( 0 );
+		if( isShowMenu ) inputControl.PlayOtherSound( 0 );
 		
 		setPause( isShowMenu );
 		gamePauseHandler.showGamePause( isShowMenu );

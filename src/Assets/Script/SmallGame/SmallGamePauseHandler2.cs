@@ -51,8 +51,7 @@ public class SmallGamePauseHandler2 : MonoBehaviour {
 	
 	public virtual void showGamePause( bool isShow ) {
 		bool SHOW = true;
-		GameObject obj = gameObject;
-		obj.SetActiveRecursively(isShow);
+		gameObject.SetActiveRecursively(isShow);
 		
 		showAD(isShow);
 		

@@ -128,8 +128,7 @@ public class SmallGameResultHandler2 : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.FindWithTag("Player");
-		playSoundScript = (InputControl)gameObject.GetComponentInChildren(typeof(InputControl));
+		playSoundScript = (InputControl)GameObject.FindWithTag("Player").GetComponentInChildren(typeof(InputControl));
 		if (playSoundScript == null && UnityEngine.Debug.isDebugBuild)
 		{
 			UnityEngine.Debug.Log(" InputControl is Empty!!");
@@ -156,8 +155,7 @@ public class SmallGameResultHandler2 : MonoBehaviour
 	public virtual void showGameResult(bool isShowResult, bool isShowAD)
 	{
 		bool flag = true;
-		GameObject gameObject = base.gameObject;
-		gameObject.SetActiveRecursively(isShowResult);
+		base.gameObject.SetActiveRecursively(isShowResult);
 		showAD(isShowAD);
 		if (isShowResult == flag)
 		{
@@ -479,8 +477,8 @@ public class SmallGameResultHandler2 : MonoBehaviour
 			}
 			float x = num2 + textOffset;
 			Vector2 pixelOffset = argTexts[num].pixelOffset;
-			float num3 = (pixelOffset.x = x);
-			Vector2 vector = (argTexts[num].pixelOffset = pixelOffset);
+			pixelOffset.x = x;
+			argTexts[num].pixelOffset = pixelOffset;
 			num++;
 		}
 		argTexts[0].text = string.Empty + args[2];
@@ -524,8 +522,8 @@ public class SmallGameResultHandler2 : MonoBehaviour
 			scoreTexts[4].text = string.Empty + ConstInstance.updateBestScore(num4);
 			float num5 = localTextures[5].pixelInset.x + localTextures[5].GetScreenRect().width + textOffset;
 			Vector2 pixelOffset2 = scoreTexts[4].pixelOffset;
-			float num6 = (pixelOffset2.x = num5);
-			Vector2 vector2 = (scoreTexts[4].pixelOffset = pixelOffset2);
+			pixelOffset2.x = num5;
+			scoreTexts[4].pixelOffset = pixelOffset2;
 		}
 		int num7 = ((!isDead) ? ConstInstance.updateEvaluateLevel(num4) : 0);
 		for (num = 0; num < 3; num++)
@@ -538,8 +536,8 @@ public class SmallGameResultHandler2 : MonoBehaviour
 		{
 			float num8 = scoreTexts[5].pixelOffset.x + scoreTexts[5].GetScreenRect().width + 10f;
 			Rect pixelInset = starTexture[3].pixelInset;
-			float num9 = (pixelInset.x = num8);
-			Rect rect = (starTexture[3].pixelInset = pixelInset);
+			pixelInset.x = num8;
+			starTexture[3].pixelInset = pixelInset;
 		}
 		int num10 = num7 * ConstInstance.getEvaluateCoefficient();
 		scoreTexts[6].text = (isDead ? string.Empty : (num10 + " = " + (args[2] * ScoreWeight[3] + num10)));
@@ -547,8 +545,8 @@ public class SmallGameResultHandler2 : MonoBehaviour
 		{
 			float num11 = starTexture[3].pixelInset.x + starTexture[3].GetScreenRect().width + 5f;
 			Vector2 pixelOffset3 = scoreTexts[6].pixelOffset;
-			float num12 = (pixelOffset3.x = num11);
-			Vector2 vector3 = (scoreTexts[6].pixelOffset = pixelOffset3);
+			pixelOffset3.x = num11;
+			scoreTexts[6].pixelOffset = pixelOffset3;
 		}
 		calcFieldPosition();
 		if (num7 > 0)
@@ -571,8 +569,7 @@ public class SmallGameResultHandler2 : MonoBehaviour
 		isBuyBullet = false;
 		buttonTextures[2].color = ((!isBuyBullet) ? ConstParameter.COLOR_DISABLED : ConstParameter.COLOR_NORMAL);
 		ConstInstance.updatePlayerMoney(args[2] * ScoreWeight[3] + num10);
-		int num13 = (int)Time.timeSinceLevelLoad;
-		args[0] = num13;
+		args[0] = (int)Time.timeSinceLevelLoad;
 		args[5] = ((!isDead) ? 1 : 0);
 		ConstInstance.updateLeaderBoards(args);
 		ConstInstance.checkArchievements();

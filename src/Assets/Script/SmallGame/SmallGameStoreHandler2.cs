@@ -46,8 +46,7 @@ public class SmallGameStoreHandler2 : MonoBehaviour
 	public virtual void Start()
 	{
 		updateMoney(0);
-		GameObject gameObject = GameObject.FindWithTag("Player");
-		playSoundScript = (InputControl)gameObject.GetComponentInChildren(typeof(InputControl));
+		playSoundScript = (InputControl)GameObject.FindWithTag("Player").GetComponentInChildren(typeof(InputControl));
 		if (playSoundScript == null && UnityEngine.Debug.isDebugBuild)
 		{
 			UnityEngine.Debug.Log(" InputControl is Empty!!");

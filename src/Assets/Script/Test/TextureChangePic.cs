@@ -10,8 +10,7 @@ public class TextureChangePic : MonoBehaviour {
 
 	// Update is called once per frame
 	public void Update () {
-		bool setEnabled = true;
-		if(guiTexture.enabled==setEnabled){
+		if(guiTexture.enabled){
 			timeToChangePicCnt += Time.deltaTime;
 			if(timeToChangePicCnt>timeToChangePic){
 				timeToChangePicCnt =0;
