@@ -245,14 +245,14 @@ public class SmallGameResultHandler2 : MonoBehaviour
 		}
 		else
 		{
-			bool flag = true;
+			bool isKeyboardOn = true;
 			if (xplayInput != null)
 			{
-				flag = xplayInput.GetKeyboardState();
+				isKeyboardOn = xplayInput.GetKeyboardState();
 			}
 			if (!RuntimeServices.EqualityOperator(xplayUI, null))
 			{
-				xplayUI.ShowEffect(flag);
+				xplayUI.ShowEffect(isKeyboardOn);
 				if (Paladin.Util.Utility.onXBtn_check())
 				{
 					if (xplayUI.Kind == 0)
@@ -363,21 +363,21 @@ public class SmallGameResultHandler2 : MonoBehaviour
 					xplayUI.SetShowEffectObject(xplayUI.Kind, xplayUI.Index);
 					xplayUI.SetObjectMaxIndex(xplayUI.Kind);
 				}
-				int num2 = 0;
+				int lastIndex = 0;
 				if (Paladin.Util.Utility.onLeftArrow_check())
 				{
-					num2 = xplayUI.Index;
+					lastIndex = xplayUI.Index;
 					xplayUI.NextIndexShowEffectObject(false);
-					if (num2 != xplayUI.Index)
+					if (lastIndex != xplayUI.Index)
 					{
 						PlaySound(0);
 					}
 				}
 				else if (Paladin.Util.Utility.onRightArrow_check())
 				{
-					num2 = xplayUI.Index;
+					lastIndex = xplayUI.Index;
 					xplayUI.NextIndexShowEffectObject(true);
-					if (num2 != xplayUI.Index)
+					if (lastIndex != xplayUI.Index)
 					{
 						PlaySound(0);
 					}
@@ -466,16 +466,16 @@ public class SmallGameResultHandler2 : MonoBehaviour
 		while (num < argTexts.Length)
 		{
 			argTexts[num].text = string.Empty + args[num];
-			float num2;
+			float width;
 			if (ConstInstance.buildLocal == Local.en_US)
 			{
-				num2 = lineTexts[num].pixelOffset.x + lineTexts[num].GetScreenRect().width;
+				width = lineTexts[num].pixelOffset.x + lineTexts[num].GetScreenRect().width;
 			}
 			else
 			{
-				num2 = localTextures[num].pixelInset.x + localTextures[num].GetScreenRect().width;
+				width = localTextures[num].pixelInset.x + localTextures[num].GetScreenRect().width;
 			}
-			float x = num2 + textOffset;
+			float x = width + textOffset;
 			Vector2 pixelOffset = argTexts[num].pixelOffset;
 			pixelOffset.x = x;
 			argTexts[num].pixelOffset = pixelOffset;
@@ -493,63 +493,63 @@ public class SmallGameResultHandler2 : MonoBehaviour
 		}
 		stageTexts.enabled = ConstInstance.buildLocal == Local.en_US;
 		currentLevel = ConstInstance.getCurrentLevel();
-		int[] array = new int[4];
-		int num4 = 0;
-		array[0] = args[2] * ScoreWeight[0];
-		array[1] = ((args[4] > 0) ? Mathf.RoundToInt(args[1] * 100 / args[4]) : 0) * ScoreWeight[1];
+		int[] score = new int[4];
+		int totalScore = 0;
+		score[0] = args[2] * ScoreWeight[0];
+		score[1] = ((args[4] > 0) ? Mathf.RoundToInt(args[1] * 100 / args[4]) : 0) * ScoreWeight[1];
 		if (gameControl.realWaveNumCnt > 0)
 		{
-			array[2] = (gameControl.realWaveNumCnt - 1) * ScoreWeight[2];
+			score[2] = (gameControl.realWaveNumCnt - 1) * ScoreWeight[2];
 		}
 		else
 		{
-			array[2] = 0;
+			score[2] = 0;
 		}
 		num = 0;
 		while (num < 3)
 		{
-			scoreTexts[num].text = string.Empty + array[num];
-			num4 += array[num];
+			scoreTexts[num].text = string.Empty + score[num];
+			totalScore += score[num];
 			num++;
 		}
-		scoreTexts[3].text = string.Empty + num4;
+		scoreTexts[3].text = string.Empty + totalScore;
 		if (ConstInstance.buildLocal == Local.en_US)
 		{
-			scoreTexts[4].text = StringLoader.getString(5) + ConstInstance.updateBestScore(num4);
+			scoreTexts[4].text = StringLoader.getString(5) + ConstInstance.updateBestScore(totalScore);
 		}
 		else
 		{
-			scoreTexts[4].text = string.Empty + ConstInstance.updateBestScore(num4);
-			float num5 = localTextures[5].pixelInset.x + localTextures[5].GetScreenRect().width + textOffset;
+			scoreTexts[4].text = string.Empty + ConstInstance.updateBestScore(totalScore);
+			float bestX = localTextures[5].pixelInset.x + localTextures[5].GetScreenRect().width + textOffset;
 			Vector2 pixelOffset2 = scoreTexts[4].pixelOffset;
-			pixelOffset2.x = num5;
+			pixelOffset2.x = bestX;
 			scoreTexts[4].pixelOffset = pixelOffset2;
 		}
-		int num7 = ((!isDead) ? ConstInstance.updateEvaluateLevel(num4) : 0);
+		int evaluate = ((!isDead) ? ConstInstance.updateEvaluateLevel(totalScore) : 0);
 		for (num = 0; num < 3; num++)
 		{
-			starTexture[num].enabled = num7 > num;
+			starTexture[num].enabled = evaluate > num;
 		}
 		scoreTexts[5].text = (isDead ? (string.Empty + args[2] * ScoreWeight[3]) : (string.Empty + args[2] * ScoreWeight[3] + " +"));
 		starTexture[3].enabled = !isDead;
 		if (!isDead)
 		{
-			float num8 = scoreTexts[5].pixelOffset.x + scoreTexts[5].GetScreenRect().width + 10f;
+			float starX = scoreTexts[5].pixelOffset.x + scoreTexts[5].GetScreenRect().width + 10f;
 			Rect pixelInset = starTexture[3].pixelInset;
-			pixelInset.x = num8;
+			pixelInset.x = starX;
 			starTexture[3].pixelInset = pixelInset;
 		}
-		int num10 = num7 * ConstInstance.getEvaluateCoefficient();
-		scoreTexts[6].text = (isDead ? string.Empty : (num10 + " = " + (args[2] * ScoreWeight[3] + num10)));
+		int evaluateScore = evaluate * ConstInstance.getEvaluateCoefficient();
+		scoreTexts[6].text = (isDead ? string.Empty : (evaluateScore + " = " + (args[2] * ScoreWeight[3] + evaluateScore)));
 		if (!isDead)
 		{
-			float num11 = starTexture[3].pixelInset.x + starTexture[3].GetScreenRect().width + 5f;
+			float evaluateX = starTexture[3].pixelInset.x + starTexture[3].GetScreenRect().width + 5f;
 			Vector2 pixelOffset3 = scoreTexts[6].pixelOffset;
-			pixelOffset3.x = num11;
+			pixelOffset3.x = evaluateX;
 			scoreTexts[6].pixelOffset = pixelOffset3;
 		}
 		calcFieldPosition();
-		if (num7 > 0)
+		if (evaluate > 0)
 		{
 			unlockPop = ConstInstance.updateLevelProgress();
 			isStageChanged = unlockPop[3] == 1;
@@ -568,7 +568,7 @@ public class SmallGameResultHandler2 : MonoBehaviour
 		}
 		isBuyBullet = false;
 		buttonTextures[2].color = ((!isBuyBullet) ? ConstParameter.COLOR_DISABLED : ConstParameter.COLOR_NORMAL);
-		ConstInstance.updatePlayerMoney(args[2] * ScoreWeight[3] + num10);
+		ConstInstance.updatePlayerMoney(args[2] * ScoreWeight[3] + evaluateScore);
 		args[0] = (int)Time.timeSinceLevelLoad;
 		args[5] = ((!isDead) ? 1 : 0);
 		ConstInstance.updateLeaderBoards(args);
