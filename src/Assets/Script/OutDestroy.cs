@@ -33,8 +33,7 @@ public class OutDestroy : MonoBehaviour
 	void Start (){
         thisTransform = transform;
         // 綁定SmallGameControl
-	    GameObject b=GameObject.FindWithTag("Player");
-        smallGameControl = (SmallGameControl)b.GetComponentInChildren(typeof(SmallGameControl));
+        smallGameControl = (SmallGameControl)GameObject.FindWithTag("Player").GetComponentInChildren(typeof(SmallGameControl));
 	}
 
 	

@@ -40,8 +40,7 @@ public class SmallGamePauseHandler2 : MonoBehaviour {
 	}
 	
 	public virtual void Start () {
-		GameObject obj = GameObject.FindWithTag("Player");
-		playSoundScript = (InputControl)obj.GetComponentInChildren(typeof(InputControl));
+		playSoundScript = (InputControl)GameObject.FindWithTag("Player").GetComponentInChildren(typeof(InputControl));
 		if( playSoundScript == null && Debug.isDebugBuild ) Debug.Log(" InputControl is Empty!!");
 	}
 	
