@@ -60,7 +60,7 @@ public class ProdectStoreMain : MonoBehaviour
 		backButton = new CustomButton(backTexture);
 		updateMoney(0);
 		
-		playSoundScript = ((GameObject)gameObject).GetComponent("AudioDynamicObject") as AudioDynamicObject;
+		playSoundScript = gameObject.GetComponent("AudioDynamicObject") as AudioDynamicObject;
 	}
 	
 	public virtual void  PlaySound(int idx)

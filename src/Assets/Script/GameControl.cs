@@ -165,7 +165,7 @@ public class GameControl : GameControlBase
 	public override void  Awake (){
 		useGUILayout = false;
 		
-		playerInfo = (PlayerInfo) ConstInstance.getPlayerInfo();
+		playerInfo = ConstInstance.getPlayerInfo();
 		playerInfo.resetGameInfo();
 
 		if(Debug.isDebugBuild) Debug.Log(" GameControl Awake");
@@ -223,7 +223,7 @@ public class GameControl : GameControlBase
 		// set the level
 		if(ConstInstance.gameMode == GameMode.Campaign){
 			// 取得關卡資訊
-			current_level_data = (int[])LevelData.getLevelData();
+			current_level_data = LevelData.getLevelData();
 			if(Debug.isDebugBuild) Debug.Log(" GameControl Start() current_level_data = "+current_level_data);
 			
 			current_level_enemys = new Hashtable();
@@ -735,7 +735,7 @@ public class GameControl : GameControlBase
 		obj = (GameObject) Instantiate((Object) enemyModel[modelID]);
 		
 		// set AI 附加代碼在物件下的AiControl物件
-		var aiCode = (int)data[LevelData.ENEMY_DATA_AI_TYPE];
+		var aiCode = data[LevelData.ENEMY_DATA_AI_TYPE];
 		enemyAI = obj.AddComponent(LevelData.Enemy_AI_Type_Name[aiCode]) as EnemyAI_Base;
 		enemyAI.isflashable = (data[LevelData.ENEMY_DATA_FLASHED_ENABLED] == 1);
 		enemyAI.flashedTimeMin = data[LevelData.ENEMY_DATA_FLASHED_TIME_MIN];
@@ -1260,7 +1260,7 @@ public class GameControl : GameControlBase
 
 	// 設置GUI圖面 update HUD GUI
 	public override void resetGUI(){ 
-		if(gui_levelCount) gui_levelCount.text = "Lv:"+((int)ConstInstance.mainLevelSelectIndex[(int)ConstInstance.gameMode]+1)+"-"+(ConstInstance.subLevelSelectIndex+1);
+		if(gui_levelCount) gui_levelCount.text = "Lv:"+(ConstInstance.mainLevelSelectIndex[(int)ConstInstance.gameMode]+1)+"-"+(ConstInstance.subLevelSelectIndex+1);
 		if(gui_waveCount) gui_waveCount.text = "W:"+currentWaveIndex;
 		if(gui_leftCount) gui_leftCount.text = "En:"+LeftEnemyCount;
 		if(gui_totalShot) gui_totalShot.text = "TS:"+playerInfo.totalShotCount;

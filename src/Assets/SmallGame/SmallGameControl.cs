@@ -138,7 +138,7 @@ public class SmallGameControl:GameControlBase
 		
 		preAllocation();
 		
-		inputControl = (InputControl)((GameObject)this.gameObject).GetComponent(typeof(InputControl));
+		inputControl = (InputControl)this.gameObject.GetComponent(typeof(InputControl));
 		
 		
 		//Pause GameObject and Script

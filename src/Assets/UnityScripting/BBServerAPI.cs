@@ -171,7 +171,7 @@ public class BBServerAPI : MonoBehaviour {
 	
 	private ArrayList parseJsonArray( System.String json )
 	{
-		ArrayList temp = ( MiniJsonExtensions.arrayListFromJson( json ) ) as ArrayList ;
+		ArrayList temp = MiniJsonExtensions.arrayListFromJson( json ) ;
 		
 		if( Debug.isDebugBuild )
 			Debug.Log( "parseJsonArray array: " + temp ) ;

@@ -51,9 +51,9 @@ public class RotateSingleGUI : MonoBehaviour
 	public virtual new void Start()
 	{
 		if(isTexture)
-			guiComponent = guiTexture as GUITexture;
+			guiComponent = guiTexture;
 		else
-			guiComponent = guiText as GUIText;
+			guiComponent = guiText;
 		guiComponent.enabled = false;
 		
 		if(rotType != 0)

@@ -147,7 +147,7 @@ public class GameStoreHandler : MonoBehaviour {
 				//unitexture
 				for (int i = 0; i < ItemGroups.Length; i++) {
 					if (ItemGroups[i].active) {
-						GUITexture[] guiTextureArray = ItemGroups[i].GetComponentsInChildren<GUITexture>() as GUITexture[];
+						GUITexture[] guiTextureArray = ItemGroups[i].GetComponentsInChildren<GUITexture>();
 						for (int j = 0; j < guiTextureArray.Length; j++) {
 							if (guiTextureArray[j].color != ConstParameter.COLOR_DISABLED)
 								guiTextureArray[j].color = ConstParameter.COLOR_NORMAL;
@@ -157,7 +157,7 @@ public class GameStoreHandler : MonoBehaviour {
 				
 				//set button texture in xplay UI, // No.0,1,2
 				GUITexture[] guiTextureArray2 = null;
-				guiTextureArray2 = ItemGroups[0].GetComponentsInChildren<GUITexture>() as GUITexture[];
+				guiTextureArray2 = ItemGroups[0].GetComponentsInChildren<GUITexture>();
 				for (int i = 0; i < guiTextureArray2.Length; i++) {
 					if (guiTextureArray2[i].name == "GS_Texture_Buy") {
 						xplayUI.Add(guiTextureArray2[i].gameObject, 0, 0);
@@ -165,7 +165,7 @@ public class GameStoreHandler : MonoBehaviour {
 					}
 				}
 				
-				guiTextureArray2 = ItemGroups[1].GetComponentsInChildren<GUITexture>() as GUITexture[];
+				guiTextureArray2 = ItemGroups[1].GetComponentsInChildren<GUITexture>();
 				for (int i = 0; i < guiTextureArray2.Length; i++) {
 					if (guiTextureArray2[i].name == "GS_Texture_Buy") {
 						xplayUI.Add(guiTextureArray2[i].gameObject, 0, 1);
@@ -173,7 +173,7 @@ public class GameStoreHandler : MonoBehaviour {
 					}
 				}
 				
-				guiTextureArray2 = ItemGroups[2].GetComponentsInChildren<GUITexture>() as GUITexture[];
+				guiTextureArray2 = ItemGroups[2].GetComponentsInChildren<GUITexture>();
 				for (int i = 0; i < guiTextureArray2.Length; i++) {
 					if (guiTextureArray2[i].name == "GS_Texture_Buy") {
 						xplayUI.Add(guiTextureArray2[i].gameObject, 0 /*kind*/, 2 /*index*/, ItemGroups[2].active);
