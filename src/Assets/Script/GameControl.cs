@@ -1333,9 +1333,8 @@ public class GameControl : GameControlBase
 
 	// Esc to use pause menu
 	public override void showPauseMenu(bool isShowMenu){
-		var shouldPause = true;
 		if(teachingStep == 19){
-			if(isShowMenu == shouldPause)
+			if(isShowMenu)
 				inputControl.PlayOtherSound(0);
 			setPause (isShowMenu);
 			gamePauseHandler.showGamePause(isShowMenu); // show tab board

@@ -502,8 +502,7 @@ public class SmallGameControl:GameControlBase
 	
 	public override void  showPauseMenu(bool isShowMenu)
 	{
-		bool SHOW = true;
-		if(isShowMenu == SHOW)
+		if(isShowMenu)
 			inputControl.PlayOtherSound(0);
 		
 		setPause(isShowMenu);

@@ -93,9 +93,7 @@ public class IAPHandler : MonoBehaviour
 		
 	public void showPage(bool isShow)
 	{
-		GameObject obj = this.gameObject;
-		
-		obj.SetActiveRecursively(isShow);
+		this.gameObject.SetActiveRecursively(isShow);
 	}
 	
 	public void Reset()

@@ -102,7 +102,6 @@ public class GameStoreHandler : MonoBehaviour {
 	}
 
 	public virtual void showGameStore(bool isShow) {
-		bool enable = true;
 		GameObject gameObject = base.gameObject;
 		gameObject.SetActiveRecursively(isShow);
 
@@ -138,7 +137,7 @@ public class GameStoreHandler : MonoBehaviour {
 		
 		//============================
 		//show enable, init xplay UI
-		if (isShow == enable) {
+		if (isShow) {
 			isPause = false;
 			//update element color
 			if (xplayUI != null) {

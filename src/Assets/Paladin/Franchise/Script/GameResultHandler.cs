@@ -129,13 +129,12 @@ public class GameResultHandler : MonoBehaviour {
         if(isShow) updateNewGUITexture();
     }
     public void showGameResult(bool isShowResult, bool isShowAD){
-        const bool isShow = true;
         gameResultPage.SetActiveRecursively(isShowResult);
         isPause = !isShowResult;
 
         showAD(isShowAD);
 
-        if (isShowResult == isShow) {
+        if (isShowResult) {
             this.InitUI();
         }
     }
@@ -363,8 +362,7 @@ public class GameResultHandler : MonoBehaviour {
                 }
             }
 
-            int touchCount = Input.touchCount;
-            if(touchCount == 0){
+            if(Input.touchCount == 0){
                 Reset();
             }else{
                 Touch touch = Input.GetTouch(0);
@@ -581,8 +579,7 @@ public class GameResultHandler : MonoBehaviour {
 
         ConstInstance.updatePlayerMoney(args[6]+scoreComboBuf);
 
-        int playseconds =(int)Time.timeSinceLevelLoad;
-        args[0] =playseconds;
+        args[0] =(int)Time.timeSinceLevelLoad;
         //損傷值改播放秒數
         //for firend service message
         args[5] = (isDead) ? 0 : 1;
