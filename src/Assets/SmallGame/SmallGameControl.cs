@@ -59,7 +59,7 @@ public class SmallGameControl:GameControlBase
 	
 	private InputControl inputControl;
 	
-	private Effect_Level effectLevel = ((Effect_Level)(- 1));
+	private Effect_Level effectLevel = Effect_Level.Null;
 	
 	private float gameOverTimePeriod = 3f;
 	private int gameOverFrameCount;

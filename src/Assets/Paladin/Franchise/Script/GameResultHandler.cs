@@ -158,13 +158,13 @@ public class GameResultHandler : MonoBehaviour {
 
         if(!ReferenceEquals(adViewer, null)){
             if(ConstInstance.useAdMob)
-            (adViewer as AdMobViewer).setupAds((bool)isShow, 81, ConstInstance.showAdMobDebug);
+            (adViewer as AdMobViewer).setupAds((bool)isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
             else if(ConstInstance.useAdwo)
-            (adViewer as AdwoViewer).setupAds((bool)isShow, 81, ConstInstance.showAdMobDebug);
+            (adViewer as AdwoViewer).setupAds((bool)isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
             else if(ConstInstance.useUmeng)
-            (adViewer as UmengViewer).setupAds((bool)isShow, 81, ConstInstance.showAdMobDebug);
+            (adViewer as UmengViewer).setupAds((bool)isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
             else if(ConstInstance.useDianJinOfferBanner)
-            (adViewer as DianJinViewer).setupAds((bool)isShow, 81, ConstInstance.showAdMobDebug);
+            (adViewer as DianJinViewer).setupAds((bool)isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
         }
     }
 
@@ -446,8 +446,8 @@ public class GameResultHandler : MonoBehaviour {
         if(ConstInstance.buildLocal == Local.en_US)
             lineTexts[0].text = (ConstInstance.gameMode == GameMode.Campaign)?"HURT:":"WAVES:";
         else{
-            localTextures[0].enabled = (ConstInstance.gameMode == GameMode.Campaign);
-            localTextures[7].enabled = !(ConstInstance.gameMode == GameMode.Campaign);
+            localTextures[(int)localTexturesID.Hurt].enabled = (ConstInstance.gameMode == GameMode.Campaign);
+            localTextures[(int)localTexturesID.HiWave].enabled = !(ConstInstance.gameMode == GameMode.Campaign);
         }
 
         float pixelOffset_X = 0;
@@ -477,7 +477,7 @@ public class GameResultHandler : MonoBehaviour {
             if(ConstInstance.gameMode == GameMode.Campaign)
             {
                 stageTexts.text =" "+ ConstInstance.getCurrentLevelString();
-                float newPixelOffsetX = localTextures[6].pixelInset.x+localTextures[6].GetScreenRect().width+textOffset;
+                float newPixelOffsetX = localTextures[(int)localTexturesID.StageName].pixelInset.x+localTextures[(int)localTexturesID.StageName].GetScreenRect().width+textOffset;
                 Vector2 newPixelOffset = stageTexts.pixelOffset;
                 newPixelOffset.x = newPixelOffsetX;
                 stageTexts.pixelOffset = newPixelOffset;
@@ -485,7 +485,7 @@ public class GameResultHandler : MonoBehaviour {
             else
             {
                 stageTexts.enabled = false;
-                localTextures[6].texture = (Texture2D)Resources.Load(LevelData.Stage_Name_Texture[(int)ConstInstance.gameMode][ConstInstance.mainLevelSelectIndex[(int)ConstInstance.gameMode]], typeof(Texture2D));
+                localTextures[(int)localTexturesID.StageName].texture = (Texture2D)Resources.Load(LevelData.Stage_Name_Texture[(int)ConstInstance.gameMode][ConstInstance.mainLevelSelectIndex[(int)ConstInstance.gameMode]], typeof(Texture2D));
             }
         }
         resultTexts.texture = isDead?resultTextures[0] : resultTextures[1];
@@ -525,7 +525,7 @@ public class GameResultHandler : MonoBehaviour {
         else
         {
             scoreTexts[4].text =string.Empty+ ConstInstance.updateBestScore((stars<=0)?0:totalBuffer);
-            float newPixelOffsetX =localTextures[5].pixelInset.x+localTextures[5].GetScreenRect().width+textOffset;
+            float newPixelOffsetX =localTextures[(int)localTexturesID.BestScore].pixelInset.x+localTextures[(int)localTexturesID.BestScore].GetScreenRect().width+textOffset;
             Vector2 newPixelOffset = scoreTexts[4].pixelOffset;
             newPixelOffset.x = newPixelOffsetX;
             scoreTexts[4].pixelOffset = newPixelOffset;
