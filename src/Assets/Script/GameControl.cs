@@ -463,7 +463,7 @@ public class GameControl : GameControlBase
 		updateTotalLeft();	
 		
 		// 置換成 index -> { paramID, paramID ... }
-		Hashtable wave_z = null;	
+		Hashtable wave_data = null;	
 		for(i=0;i<current_level_data[EnemyWaveCount];i++){
 			Array interval = new Array();
 		
@@ -504,25 +504,25 @@ public class GameControl : GameControlBase
 			
 			if(Debug.isDebugBuild) Debug.Log(i+"->enemy_point = "+enemy_point);
 			
-			wave_z = new Hashtable();
+			wave_data = new Hashtable();
 			for(j = 0; j < wave_enemys.length;j++){ // 把Wave的資訊輸出為 key -> { paramID, paramID, paramID}
 				Array tmp_enemy_data = new Array();
 				tmp_enemy_data.Add(interval[j]); // paramID = 0;
 				tmp_enemy_data.Add(wave_enemys[j]); // paramID = 1;
 				tmp_enemy_data.Add(enemy_point[j]); // paramID = 2;
-				wave_z.Add(j,tmp_enemy_data);
+				wave_data.Add(j,tmp_enemy_data);
 					
 				if(Debug.isDebugBuild) Debug.Log(j+"->enemy_data = "+tmp_enemy_data);
 			}
 			
-			current_level_waves_data.Add(i,wave_z); // 每個Wave， wave_data = [0:intervel,1:enemyID,2:enemy_poitn_id]
+			current_level_waves_data.Add(i,wave_data); // 每個Wave， wave_data = [0:intervel,1:enemyID,2:enemy_poitn_id]
 		}
 		
 		// 確認存檔正確
-		if(Debug.isDebugBuild) foreach(int zz in current_level_waves_data.Keys){
-			wave_z = (Hashtable) current_level_waves_data[zz];
-			foreach(int zzz in wave_z.Keys){
-				Debug.Log("[ Wave "+zz+"-"+zzz+" ] = "+wave_z[zzz]);
+		if(Debug.isDebugBuild) foreach(int waveID in current_level_waves_data.Keys){
+			wave_data = (Hashtable) current_level_waves_data[waveID];
+			foreach(int index in wave_data.Keys){
+				Debug.Log("[ Wave "+waveID+"-"+index+" ] = "+wave_data[index]);
 			}		
 		}
 	}
@@ -600,10 +600,10 @@ public class GameControl : GameControlBase
 		var arg_enemys =  (Array) current_level_waves_id[waveID]; // 取得該wave現有的enemy id
 		var currentEnemyCount = 0;// 敵人數量檢查，算該Wave裡出現數量
 		var enemyData = (int[]) current_level_enemys[newEnemyID];
-		foreach(int z in arg_enemys){ // 取得wave[waveID]裡的各種敵人
-			int[] waveEnemyData = LevelData.getEnemyData(z);
+		foreach(int enemyID in arg_enemys){ // 取得wave[waveID]裡的各種敵人
+			int[] waveEnemyData = LevelData.getEnemyData(enemyID);
 			totalCost += waveEnemyData[LevelData.ENEMY_DATA_WEIGHT];// 算出花費的容量					
-			if(z == newEnemyID) currentEnemyCount++;
+			if(enemyID == newEnemyID) currentEnemyCount++;
 		}
 		
 		// 1. 單位容量檢查 test the enemy unit limit
@@ -1045,11 +1045,11 @@ public class GameControl : GameControlBase
 				BigHeadTimeCnt = 0;
 								
 				// 現有的敵人也要設置BIG HEAD
-				EnemyExtraDoing tmpCode = null;
+				EnemyExtraDoing extraCode = null;
 				for(var i = 0; i < currentEnemyIndex; i++){
 					if(EnemyObject[i]){
-						tmpCode = (EnemyExtraDoing) EnemyObject[i].GetComponent(typeof(EnemyExtraDoing));
-						if(tmpCode) tmpCode.SetBigHeadMode(BigHeadTime);
+						extraCode = (EnemyExtraDoing) EnemyObject[i].GetComponent(typeof(EnemyExtraDoing));
+						if(extraCode) extraCode.SetBigHeadMode(BigHeadTime);
 					}
 				}
 				break;

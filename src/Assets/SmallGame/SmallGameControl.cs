@@ -374,12 +374,12 @@ public class SmallGameControl:GameControlBase
 	
 	public override void  preAllocation()
 	{
-		int a = 1024;
-		int b = 1024;
-		object[] temp = new object[a];
-		for(int i = 0; i < a; ++i)
+		int blockCount = 1024;
+		int blockSize = 1024;
+		object[] temp = new object[blockCount];
+		for(int i = 0; i < blockCount; ++i)
 		{
-			temp[i] = new byte[b];
+			temp[i] = new byte[blockSize];
 		}
 		temp = null;
 	}
@@ -409,18 +409,18 @@ public class SmallGameControl:GameControlBase
 		}
 		
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Tag_Enemy");
-		EnemyAI_Base child = null;
+		EnemyAI_Base enemyAI = null;
 		for(int ii = 0; ii < enemies.Length; ++ii)
 		{
 			if(enemies[ii])
 			{
-				child = (EnemyAI_Base)enemies[ii].GetComponent(typeof(EnemyAI_Base));
-				if(child != null)
+				enemyAI = (EnemyAI_Base)enemies[ii].GetComponent(typeof(EnemyAI_Base));
+				if(enemyAI != null)
 				{
 					if(pause)
-						child.Pause();
+						enemyAI.Pause();
 					else
-						child.Resume();
+						enemyAI.Resume();
 				}
 			}
 		}

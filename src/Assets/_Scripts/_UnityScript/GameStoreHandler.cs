@@ -360,11 +360,11 @@ public class GameStoreHandler : MonoBehaviour {
 					}
 				}
 				
-				var i_tmp = 0;
-				var in_tmp = 0;
+				var lastIndex = 0;
+				var lastKind = 0;
 				if (Utility.onLeftArrow_check() == true) {
-					i_tmp = xplayUI.Index;
-					in_tmp = xplayUI.Kind;
+					lastIndex = xplayUI.Index;
+					lastKind = xplayUI.Kind;
 					if (xplayUI.Kind == 1)
 						xplayUI.NextIndexShowEffectObject(false);
 					else if (xplayUI.Kind == 2) {
@@ -392,13 +392,13 @@ public class GameStoreHandler : MonoBehaviour {
 						xplayUI.SetShowEffectObject(xplayUI.Kind, xplayUI.Index);
 						xplayUI.SetObjectMaxIndex(xplayUI.Kind);
 					}
-					if (i_tmp != xplayUI.Index || in_tmp != xplayUI.Kind) {
+					if (lastIndex != xplayUI.Index || lastKind != xplayUI.Kind) {
 						// 有改變先前就改變id
 						PlaySound(0);
 					}
 				} else if (Utility.onRightArrow_check() == true) {
-					i_tmp = xplayUI.Index;
-					in_tmp = xplayUI.Kind;
+					lastIndex = xplayUI.Index;
+					lastKind = xplayUI.Kind;
 					if (xplayUI.Kind == 1)
 						xplayUI.NextIndexShowEffectObject(true);
 					else if (xplayUI.Kind == 2) {
@@ -426,7 +426,7 @@ public class GameStoreHandler : MonoBehaviour {
 						xplayUI.SetShowEffectObject(xplayUI.Kind, xplayUI.Index);
 						xplayUI.SetObjectMaxIndex(xplayUI.Kind);
 					}
-					if (i_tmp != xplayUI.Index || in_tmp != xplayUI.Kind) {
+					if (lastIndex != xplayUI.Index || lastKind != xplayUI.Kind) {
 						// 有改變先前就改變id
 						PlaySound(0);
 					}

@@ -539,9 +539,9 @@ public class GameResultHandler : MonoBehaviour {
         //caculate textTexture5 and starTexuture4 position
         if((!isDead || ConstInstance.gameMode == GameMode.Survival)){
             var newPixelInsetX_5 =scoreTexts[5].pixelOffset.x+(scoreTexts[5].GetScreenRect().width)+10;
-            Rect newPixelInsetX = starTexture[3].pixelInset;
-            newPixelInsetX.x =newPixelInsetX_5;
-            starTexture[3].pixelInset =newPixelInsetX;
+            Rect newPixelInset = starTexture[3].pixelInset;
+            newPixelInset.x =newPixelInsetX_5;
+            starTexture[3].pixelInset =newPixelInset;
         }
 
         int scoreComboBuf = stars * ConstInstance.getEvaluateCoefficient();
