@@ -131,12 +131,12 @@ public class GameStoreItemInfo : MonoBehaviour {
 		else
 			subItemArg1.material.color = Color.white;
 		
-		Rect impRect = subItemArg1.GetScreenRect();
+		Rect countRect = subItemArg1.GetScreenRect();
 		
 		subItemText3.text = "/" + itemInfo[LevelData.ITEM_SUBITEM_LIMIT];
 		// 道具上限
 		var /*Vector2*/ localOffset = subItemText3.pixelOffset;
-		localOffset.x = impRect.x + impRect.width;
+		localOffset.x = countRect.x + countRect.width;
 		subItemText3.pixelOffset = localOffset;
 		// 跟著道具數量偏移
 		//Getting the RectMakeUp Data - PublicGUIData Special, Subitem and Price.
@@ -147,9 +147,9 @@ public class GameStoreItemInfo : MonoBehaviour {
 		else
 			subItemArg2.material.color = Color.white;
 		
-		float localFloat = subItemArg1.pixelOffset.x;
+		float countOffsetX = subItemArg1.pixelOffset.x;
 		localOffset = subItemArg2.pixelOffset;
-		localOffset.x = localFloat;
+		localOffset.x = countOffsetX;
 		subItemArg2.pixelOffset = localOffset;
 		// 跟著道具數量偏移
 		doUpdateItemInfo = false;
