@@ -441,9 +441,7 @@ public class WeaponsManager : MonoBehaviour {
 					if( selfLayerNum == LayerMask.NameToLayer("Fruit") ){
 						if( OpenFruitEffect ){
 							
-							string strtag = tmpcol.tag;
-							
-							hitFruitArray.Add( strtag );
+							hitFruitArray.Add( tmpcol.tag );
 							
 						}
 					//ÉWÉÉÅ[ÉìÇò‚Ç∆ÇŒÇµÇƒÉqÉbÉgnÇ‚ Colliders ÇÃó÷êÿÇ¡ÇΩèÍÇ»Ç«Ç™ë–Ç‡Ç¡ÇƒÅm

@@ -257,8 +257,7 @@ public class GameOptionHandler : MonoBehaviour {
      *          false .. hide page object
      */
     public void showPage (bool isShow) {              
-        GameObject tempGameObject = gameObject;
-        tempGameObject.SetActiveRecursively(isShow);
+        gameObject.SetActiveRecursively(isShow);
 
         if(isShow) testBG.enabled = debugMode;
     }

@@ -14,8 +14,7 @@ public partial class LevelData : MonoBehaviour
         int mainIndex = enemyID / 100;
         int subIndex = enemyID % 100;
 
-        int[] data = Enemy_Level_Data[mainIndex][subIndex];
-        return data;
+        return Enemy_Level_Data[mainIndex][subIndex];
     }
 
     public static int[] getLevelData()

@@ -205,8 +205,7 @@ public class GameLevelSelect : MonoBehaviour
             {
                 if (storeTexture == null)
                 {
-                    var ob = GameObject.Find("Button_Store");
-                    storeTexture = ob.guiTexture;
+                    storeTexture = GameObject.Find("Button_Store").guiTexture;
                     if (Debug.isDebugBuild)
                         Debug.LogWarning("storeTexture is not to link!");
                 }
@@ -963,13 +962,11 @@ public class GameLevelSelect : MonoBehaviour
                     {
                         float x;
                         Rect v;
-                        Rect y;
 
                         x = child.guiTexture.pixelInset.x + (groupWidth + groupOffset) * i;
                         v = child.guiTexture.pixelInset;
                         v.x = (float) x;
-                        y = v;
-                        child.guiTexture.pixelInset = (Rect) y;
+                        child.guiTexture.pixelInset = (Rect) v;
                         UnityRuntimeServices.Update(enumerator, child);
                     }
 
@@ -1083,13 +1080,11 @@ public class GameLevelSelect : MonoBehaviour
                 {
                     float x;
                     Rect v;
-                    Rect y;
 
                     x = child.guiTexture.pixelInset.x + ScrollingCurrentShift;
                     v = child.guiTexture.pixelInset;
                     v.x = (float) x;
-                    y = v;
-                    child.guiTexture.pixelInset = (Rect) y;
+                    child.guiTexture.pixelInset = (Rect) v;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     CaleScale(child);
@@ -1282,7 +1277,6 @@ public class GameLevelSelect : MonoBehaviour
 
                 float x;
                 Rect v;
-                Rect y;
 
                 float offsetTextX;
                 Vector2 offsetPosition;
@@ -1292,16 +1286,14 @@ public class GameLevelSelect : MonoBehaviour
                     x = child.guiTexture.pixelInset.x + subLevelButtonOffset.x * (i % MaxSubLevelRowCount) + subLevelButtonStartPos.x;
                     v = child.guiTexture.pixelInset;
                     v.x = (float) x;
-                    y = v;
-                    child.guiTexture.pixelInset = (Rect) y;
+                    child.guiTexture.pixelInset = (Rect) v;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     var textureY = child.guiTexture.pixelInset.y - subLevelButtonOffset.y * (i / MaxSubLevelRowCount) +
                                    subLevelButtonStartPos.y;
                     var array = child.guiTexture.pixelInset;
                     array.y = (float) textureY;
-                    var array2 = array;
-                    child.guiTexture.pixelInset = (Rect) array2;
+                    child.guiTexture.pixelInset = (Rect) array;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     if (child.name == "LevelFrame")
@@ -1314,18 +1306,15 @@ public class GameLevelSelect : MonoBehaviour
                 {
                     offsetTextX = child.guiText.pixelOffset.x + subLevelButtonOffset.x * (i % MaxSubLevelRowCount) + subLevelButtonStartPos.x;
                     offsetPosition = child.guiText.pixelOffset;
-                    var offsetPosition2 = offsetPosition;
-                    offsetPosition2.x = (float) offsetTextX;
-                    var offsetPosition3 = offsetPosition2;
-                    child.guiText.pixelOffset = (Vector2) offsetPosition3;
+                    offsetPosition.x = (float) offsetTextX;
+                    child.guiText.pixelOffset = (Vector2) offsetPosition;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     var offsetTextY = child.guiText.pixelOffset.y - subLevelButtonOffset.y * (i / MaxSubLevelRowCount) +
                                       subLevelButtonStartPos.y;
                     var offsetPosition4 = child.guiText.pixelOffset;
                     offsetPosition4.y = (float) offsetTextY;
-                    var offsetPosition5 = offsetPosition4;
-                    child.guiText.pixelOffset = (Vector2) offsetPosition5;
+                    child.guiText.pixelOffset = (Vector2) offsetPosition4;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     child.guiText.text = string.Empty + (i + 1);

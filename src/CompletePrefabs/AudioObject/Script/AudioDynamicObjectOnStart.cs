@@ -14,8 +14,7 @@ public class AudioDynamicObjectOnStart : AudioDynamicObject {
 	
 	public override void Awake()
 	{
-		bool a = true;
-		if (isRandMaxSeed == a) randNum =  pt.Rand(0,Clips.Length);
+		if (isRandMaxSeed == true) randNum =  pt.Rand(0,Clips.Length);
 		else
 			if (Clips.Length>0) randNum =  pt.Rand(0,Clips.Length-1);
 	}

@@ -40,8 +40,7 @@ public class GameCenterHandler : MonoBehaviour
 
 	public virtual void showPage(bool isShow) 
 	{
-		GameObject gameObject = this.gameObject;
-		gameObject.SetActiveRecursively(isShow);
+		this.gameObject.SetActiveRecursively(isShow);
 
 		if(isShow) (prePageHandler as MainMenuHandler).AuthenticateGameCenter();
 	}

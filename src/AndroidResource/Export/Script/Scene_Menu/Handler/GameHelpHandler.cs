@@ -77,8 +77,7 @@ public class GameHelpHandler : MonoBehaviour
 	
 	public virtual void showPage(bool isShow)
 	{
-		GameObject gameObject = this.gameObject;
-		gameObject.SetActiveRecursively(isShow);
+		this.gameObject.SetActiveRecursively(isShow);
     	
     	if(isShow &&xplayUI!=null) 
       	{
