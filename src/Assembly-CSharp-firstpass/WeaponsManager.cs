@@ -87,7 +87,7 @@ public class WeaponsManager : MonoBehaviour {
 		//ÉqÉbÉgévéZÇ≤Ç∆Ç…ÉpÅ[É`ÉNÉãÇå©Ç¶ÇÈà íuÇ…íˆÇËÇæÇ∑
 		float small_mass = (float) -0.02;
 		Vector3 normalPos = hit.normal;
-		Vector3 insPos = (Vector3)(hit.point + (hit.normal * small_mass));
+		Vector3 insPos = hit.point + (hit.normal * small_mass);
 		
 		//êGÇ¡ÇΩèäÇÃïÕó‡Ç≤Ç∆ÇÃéÌóﬁÇéÊìæÇµÇ‹Ç∑
 		
@@ -292,7 +292,7 @@ public class WeaponsManager : MonoBehaviour {
 				onhit = true;
 			
 				//ìGÇÃDAMAGEèàóùÇí«â¡Ç∑ÇÈ
-				enemydoing = (EnemyDoing)objroot.GetComponent(typeof(EnemyDoing)) as EnemyDoing;
+				enemydoing = (EnemyDoing)objroot.GetComponent(typeof(EnemyDoing));
 
 				hp = enemydoing.GetHP();
 				
@@ -338,7 +338,7 @@ public class WeaponsManager : MonoBehaviour {
 				onhit = true;
 			
 				//ìGÇÃDAMAGEèàóùÇí«â¡Ç∑ÇÈ
-				enemydoing = (EnemyDoing)selfobj.GetComponent(typeof(EnemyDoing)) as EnemyDoing;
+				enemydoing = (EnemyDoing)selfobj.GetComponent(typeof(EnemyDoing));
 
 				hp = enemydoing.GetHP();
 				
@@ -386,12 +386,12 @@ public class WeaponsManager : MonoBehaviour {
 			}
 			
 			if( hit_fly >= 100 ){
-				enemydoing.SetIsForceDead( (int)2 );
+				enemydoing.SetIsForceDead( 2 );
 				enemydoing.SetForcePower( (float)(isHeadShot ? 200+hit_fly : hit_fly) );
 				enemydoing.SetForceRadius( (float)0.5 );
 				enemydoing.SetForcePosition( hit.point );
 			}else if( isHeadShot ){
-				enemydoing.SetIsForceDead( (int)2 );
+				enemydoing.SetIsForceDead( 2 );
 				enemydoing.SetForcePower( (float)(200+hit_fly) );
 				enemydoing.SetForceRadius( (float)0.5 );
 				enemydoing.SetForcePosition( hit.point );
@@ -402,7 +402,7 @@ public class WeaponsManager : MonoBehaviour {
 				isHostageFlag = true;
 			}
 			
-			bool hit_flag = enemydoing.ApplyDamage( fHitpoint, (bool)!isHostageFlag, (bool)true, isHeadShot );
+			bool hit_flag = enemydoing.ApplyDamage( fHitpoint, !isHostageFlag, true, isHeadShot );
 			
 			if( hit_flag && ( !isHostageFlag ) ){
 				HitArray[2] = HitArray[2] + 1; //HIT EFFECTERÇ≈2âÒï\é¶ÇµÇ»Ç¢ÇÊÇ§Ç…
@@ -564,9 +564,9 @@ public class WeaponsManager : MonoBehaviour {
 			}else{
 				//­¡Å`10^
 				if( dist < -0.6f ){
-					dist = (float)-0.6f;
+					dist = -0.6f;
 				}else if( dist > 1.4f ){
-					dist = (float)1.4f;
+					dist = 1.4f;
 				}
 				nadeb.velocity = ( (targetPos-outpos).normalized + new Vector3(0, 0.18f, 0) ) * ( ThrowStuffSpeed+(13*dist) );
 				nadeb.AddTorque( (((float)5) ), (((float)0) ), (((float)5) ));
@@ -587,7 +587,7 @@ public class WeaponsManager : MonoBehaviour {
 
 			//hit information to the position of the calculation
 			Vector3 normalPos = hit.normal;
-			Vector3 small_mass = (Vector3)(hit.point + (hit.normal * (float) -0.02));
+			Vector3 small_mass = hit.point + (hit.normal * (float) -0.02);
 
 			GameObject tmpObj = null;
 
@@ -597,18 +597,18 @@ public class WeaponsManager : MonoBehaviour {
 
 			tmpObj.transform.LookAt(hit.point);
 			
-			Bomb boms = (Bomb)tmpObj.GetComponent(typeof(Bomb)) as Bomb;
+			Bomb boms = (Bomb)tmpObj.GetComponent(typeof(Bomb));
 			if( boms != null ){
-				boms.SetTargetPosition( (Vector3) small_mass );
+				boms.SetTargetPosition( small_mass );
 			
 				boms.SetFlyHeight( (float) 1 );
 				boms.SetFlyTime( (float) 2 );
 			}
 
-			Grenade_Remover grenader = (Grenade_Remover)tmpObj.GetComponentInChildren(typeof(Grenade_Remover)) as Grenade_Remover;
+			Grenade_Remover grenader = (Grenade_Remover)tmpObj.GetComponentInChildren(typeof(Grenade_Remover));
 			if( grenader != null ){
-				grenader.SetRocket( (bool) false );
-				grenader.SetUseITween( (bool) true );
+				grenader.SetRocket( false );
+				grenader.SetUseITween( true );
 			}
 
 			}

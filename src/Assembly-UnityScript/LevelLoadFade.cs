@@ -59,7 +59,7 @@ public class LevelLoadFade : MonoBehaviour
             LevelLoadFade.FadeAndLoadLevel(level, Color.white, fadeLength);
             return;
         }
-        GameObject gameObject = new GameObject("Fade") as GameObject;
+        GameObject gameObject = new GameObject("Fade");
         gameObject.layer = 9;
         LevelLoadFade levelLoadFade = gameObject.AddComponent(typeof(LevelLoadFade)) as LevelLoadFade;
         gameObject.AddComponent(typeof(GUITexture));

@@ -6,7 +6,6 @@ using Paladin.Purchase;
 using Paladin.Util;
 using UnityEngine;
 using UnityScript.Lang;
-using Array = System.Array;
 
 [Serializable]
 public class GameLevelSelect : MonoBehaviour
@@ -163,8 +162,8 @@ public class GameLevelSelect : MonoBehaviour
 
     public virtual void Awake()
     {
-        tabButtons = new CustomButton[UnityScript.Lang.Extensions.get_length((Array) tabTextures)];
-        for (var i = 0; i < UnityScript.Lang.Extensions.get_length((Array) tabTextures); i++)
+        tabButtons = new CustomButton[UnityScript.Lang.Extensions.get_length(tabTextures)];
+        for (var i = 0; i < UnityScript.Lang.Extensions.get_length(tabTextures); i++)
             tabButtons[i] = new CustomButton(tabTextures[i]);
 
         backButton = new CustomButton(backTexture);
@@ -242,8 +241,8 @@ public class GameLevelSelect : MonoBehaviour
         subLevelButtonOffset.x = subLevelButtonOffset.x * ScreenParameter.getCurrentScaleX();
         subLevelButtonOffset.y = subLevelButtonOffset.y * ScreenParameter.getCurrentScaleX();
 
-        mainLevelSelectIndex = new int[UnityScript.Lang.Extensions.get_length((Array) ConstInstance.mainLevelSelectIndex)];
-        for (var i = 0; i < UnityScript.Lang.Extensions.get_length((Array) ConstInstance.mainLevelSelectIndex); i++)
+        mainLevelSelectIndex = new int[UnityScript.Lang.Extensions.get_length(ConstInstance.mainLevelSelectIndex)];
+        for (var i = 0; i < UnityScript.Lang.Extensions.get_length(ConstInstance.mainLevelSelectIndex); i++)
             mainLevelSelectIndex[i] = ConstInstance.mainLevelSelectIndex[i];
 
         if (Debug.isDebugBuild)
@@ -664,7 +663,7 @@ public class GameLevelSelect : MonoBehaviour
         }
 
         if (!(isDragging || isScrolling || isSmooth))
-            for (var i = 0; i < UnityScript.Lang.Extensions.get_length((Array) tabButtons); i++)
+            for (var i = 0; i < UnityScript.Lang.Extensions.get_length(tabButtons); i++)
                 if (Utility.onButtonFocused_check(tabButtons[i], ConstParameter.COLOR_NORMAL, ConstParameter.COLOR_FOCUSED))
                 {
                     if (!object.Equals(xplayUI, null))
@@ -818,7 +817,7 @@ public class GameLevelSelect : MonoBehaviour
             else
             {
                 for (var i = 0;
-                    i < UnityScript.Lang.Extensions.get_length((Array) ConstInstance.SubLevelData[(int) ConstInstance.gameMode][
+                    i < UnityScript.Lang.Extensions.get_length(ConstInstance.SubLevelData[(int) ConstInstance.gameMode][
                         mainLevelSelectIndex[(int) ConstInstance.gameMode]]);
                     i++)
                 {
@@ -940,9 +939,9 @@ public class GameLevelSelect : MonoBehaviour
 
     public virtual void setButtonProfile(bool calcPosition, bool resetFocus)
     {
-        for (var i = 0; i < UnityScript.Lang.Extensions.get_length((Array) mainLevelButtons); i++)
+        for (var i = 0; i < UnityScript.Lang.Extensions.get_length(mainLevelButtons); i++)
         {
-            mainLevelButtons[i].gameObject.SetActiveRecursively(i < UnityScript.Lang.Extensions.get_length((Array) ConstInstance.MainLevelData[
+            mainLevelButtons[i].gameObject.SetActiveRecursively(i < UnityScript.Lang.Extensions.get_length(ConstInstance.MainLevelData[
                 (int) ConstInstance.gameMode]));
 
             Transform child;
@@ -965,12 +964,12 @@ public class GameLevelSelect : MonoBehaviour
 
                         x = child.guiTexture.pixelInset.x + (groupWidth + groupOffset) * i;
                         v = child.guiTexture.pixelInset;
-                        v.x = (float) x;
-                        child.guiTexture.pixelInset = (Rect) v;
+                        v.x = x;
+                        child.guiTexture.pixelInset = v;
                         UnityRuntimeServices.Update(enumerator, child);
                     }
 
-                    if (i < UnityScript.Lang.Extensions.get_length((Array) ConstInstance.MainLevelData[(int) ConstInstance.gameMode]))
+                    if (i < UnityScript.Lang.Extensions.get_length(ConstInstance.MainLevelData[(int) ConstInstance.gameMode]))
                     {
                         CaleScale(child);
                         UnityRuntimeServices.Update(enumerator, child);
@@ -1064,7 +1063,7 @@ public class GameLevelSelect : MonoBehaviour
             ScrollingCurrentShift = ScrollingTotalShift;
         }
 
-        for (var i = 0; i < UnityScript.Lang.Extensions.get_length((Array) ConstInstance.MainLevelData[(int) ConstInstance.gameMode]); i++)
+        for (var i = 0; i < UnityScript.Lang.Extensions.get_length(ConstInstance.MainLevelData[(int) ConstInstance.gameMode]); i++)
         {
             Transform child;
             var transform = mainLevelButtons[i].transform;
@@ -1083,8 +1082,8 @@ public class GameLevelSelect : MonoBehaviour
 
                     x = child.guiTexture.pixelInset.x + ScrollingCurrentShift;
                     v = child.guiTexture.pixelInset;
-                    v.x = (float) x;
-                    child.guiTexture.pixelInset = (Rect) v;
+                    v.x = x;
+                    child.guiTexture.pixelInset = v;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     CaleScale(child);
@@ -1192,7 +1191,7 @@ public class GameLevelSelect : MonoBehaviour
         {
             if (
                 i <
-                UnityScript.Lang.Extensions.get_length((Array) ConstInstance.SubLevelData[(int) ConstInstance.gameMode][
+                UnityScript.Lang.Extensions.get_length(ConstInstance.SubLevelData[(int) ConstInstance.gameMode][
                     mainLevelSelectIndex[(int) ConstInstance.gameMode]]))
                 updateSubMenuItem(i);
             else
@@ -1285,15 +1284,15 @@ public class GameLevelSelect : MonoBehaviour
                 {
                     x = child.guiTexture.pixelInset.x + subLevelButtonOffset.x * (i % MaxSubLevelRowCount) + subLevelButtonStartPos.x;
                     v = child.guiTexture.pixelInset;
-                    v.x = (float) x;
-                    child.guiTexture.pixelInset = (Rect) v;
+                    v.x = x;
+                    child.guiTexture.pixelInset = v;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     var textureY = child.guiTexture.pixelInset.y - subLevelButtonOffset.y * (i / MaxSubLevelRowCount) +
                                    subLevelButtonStartPos.y;
                     var array = child.guiTexture.pixelInset;
-                    array.y = (float) textureY;
-                    child.guiTexture.pixelInset = (Rect) array;
+                    array.y = textureY;
+                    child.guiTexture.pixelInset = array;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     if (child.name == "LevelFrame")
@@ -1306,15 +1305,15 @@ public class GameLevelSelect : MonoBehaviour
                 {
                     offsetTextX = child.guiText.pixelOffset.x + subLevelButtonOffset.x * (i % MaxSubLevelRowCount) + subLevelButtonStartPos.x;
                     offsetPosition = child.guiText.pixelOffset;
-                    offsetPosition.x = (float) offsetTextX;
-                    child.guiText.pixelOffset = (Vector2) offsetPosition;
+                    offsetPosition.x = offsetTextX;
+                    child.guiText.pixelOffset = offsetPosition;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     var offsetTextY = child.guiText.pixelOffset.y - subLevelButtonOffset.y * (i / MaxSubLevelRowCount) +
                                       subLevelButtonStartPos.y;
                     var offsetPosition4 = child.guiText.pixelOffset;
-                    offsetPosition4.y = (float) offsetTextY;
-                    child.guiText.pixelOffset = (Vector2) offsetPosition4;
+                    offsetPosition4.y = offsetTextY;
+                    child.guiText.pixelOffset = offsetPosition4;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     child.guiText.text = string.Empty + (i + 1);
@@ -1347,13 +1346,13 @@ public class GameLevelSelect : MonoBehaviour
         tabIndex = index;
         ConstInstance.gameMode = (GameMode) index;
 
-        for (var i = 0; i < UnityScript.Lang.Extensions.get_length((Array) tabTextures); i++)
-            tabTextures[i].texture = (Texture) (i != (int) ConstInstance.gameMode ? tabImages[i * 2 + 1] : tabImages[i * 2]);
+        for (var i = 0; i < UnityScript.Lang.Extensions.get_length(tabTextures); i++)
+            tabTextures[i].texture = i != (int) ConstInstance.gameMode ? tabImages[i * 2 + 1] : tabImages[i * 2];
 
         setButtonProfile(false);
 
         DragBoundMin = -((groupWidth + groupOffset) *
-                         (UnityScript.Lang.Extensions.get_length((Array) ConstInstance.MainLevelData[(int) ConstInstance.gameMode]) - 1) +
+                         (UnityScript.Lang.Extensions.get_length(ConstInstance.MainLevelData[(int) ConstInstance.gameMode]) - 1) +
                          (groupWidth + groupOffset) / 2 - 1);
 
         FixedButtonPositionX(mainLevelSelectIndex[(int) ConstInstance.gameMode]);
@@ -1370,10 +1369,10 @@ public class GameLevelSelect : MonoBehaviour
             xplayUI.Add(tabTextures[1].gameObject, 0, 2);
             xplayUI.Add(tabTextures[2].gameObject, 0, 1);
 
-            for (i = 0; i < UnityScript.Lang.Extensions.get_length((Array) mainLevelButtons); i++)
+            for (i = 0; i < UnityScript.Lang.Extensions.get_length(mainLevelButtons); i++)
                 xplayUI.Add(mainLevelButtons[i], 1, 0 + i);
 
-            for (i = 0; i < UnityScript.Lang.Extensions.get_length((Array) subLevelGroups); i++)
+            for (i = 0; i < UnityScript.Lang.Extensions.get_length(subLevelGroups); i++)
                 xplayUI.Add(subLevelGroups[i], 2, 0 + i);
 
             xplayUI.Add(backTexture.gameObject, 3, 0);
