@@ -24,12 +24,12 @@ public partial class LevelData : MonoBehaviour
 
     public static int[] getLevelData(int subIndex)
     {
-        UnityScript.Lang.Array aa = (UnityScript.Lang.Array)Level_Data[ConstInstance.mainLevelSelectIndex[(int)ConstInstance.gameMode]][subIndex];
-        int[] bb = new int[aa.length];
+        UnityScript.Lang.Array row = (UnityScript.Lang.Array)Level_Data[ConstInstance.mainLevelSelectIndex[(int)ConstInstance.gameMode]][subIndex];
+        int[] data = new int[row.length];
 
-        for(int i=0; i < aa.length ;i++)
-            bb[i] = (int)aa[i];
+        for(int i=0; i < row.length ;i++)
+            data[i] = (int)row[i];
 
-        return bb;
+        return data;
     }
 }

@@ -356,7 +356,7 @@ public class GameLevelSelect : MonoBehaviour
 
     public virtual void Update()
     {
-        Touch s = default(Touch);
+        Touch touch = default(Touch);
 
         if (isPause)
             return;
@@ -698,16 +698,16 @@ public class GameLevelSelect : MonoBehaviour
                         break;
                     }
 
-                    s = Input.GetTouch(i);
+                    touch = Input.GetTouch(i);
 
-                    if (touchRect.Contains(s.position))
+                    if (touchRect.Contains(touch.position))
                     {
-                        if (lastFingerId == -1 || (i == touchCount - 1 && lastFingerId != s.fingerId))
-                            lastFingerId = s.fingerId;
+                        if (lastFingerId == -1 || (i == touchCount - 1 && lastFingerId != touch.fingerId))
+                            lastFingerId = touch.fingerId;
 
-                        if (lastFingerId == s.fingerId)
+                        if (lastFingerId == touch.fingerId)
                         {
-                            if (s.phase == TouchPhase.Began || s.phase == TouchPhase.Stationary)
+                            if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Stationary)
                             {
                                 if (!isDragging)
                                 {
@@ -724,36 +724,36 @@ public class GameLevelSelect : MonoBehaviour
                                         }
                                 }
 
-                                lastPosition = s.position;
+                                lastPosition = touch.position;
                             }
                             else
                             {
-                                lastdetaPosition = s.position - lastPosition;
+                                lastdetaPosition = touch.position - lastPosition;
 
-                                if (s.phase == TouchPhase.Moved)
+                                if (touch.phase == TouchPhase.Moved)
                                 {
                                     if (!(isFocusing || isDragging))
                                         if (!(Mathf.Abs(lastdetaPosition.x) <= MinmumMoveDistance))
                                         {
                                             isDragging = true;
-                                            lastPosition = s.position;
+                                            lastPosition = touch.position;
                                         }
                                 }
 
                                 if (isDragging)
                                 {
-                                    lastPosition = s.position;
+                                    lastPosition = touch.position;
 
                                     ScrollingTotalShift = lastdetaPosition.x * DragSpeed;
                                     checkMoveBound();
 
-                                    lastFingerId = s.fingerId;
+                                    lastFingerId = touch.fingerId;
                                     lastdeltaTime = 0;
                                     isScrolling = true;
                                     isSmooth = false;
                                 }
 
-                                if (s.phase == TouchPhase.Ended || s.phase == TouchPhase.Canceled)
+                                if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                                 {
                                     if (!(isFocusing || isDragging))
                                     {
@@ -775,9 +775,9 @@ public class GameLevelSelect : MonoBehaviour
                             break;
                         }
                     }
-                    else if (lastFingerId == s.fingerId)
+                    else if (lastFingerId == touch.fingerId)
                     {
-                        if (s.phase == TouchPhase.Ended || s.phase == TouchPhase.Canceled)
+                        if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                         {
                             ReleaseKeyHandle();
                             if (!object.Equals(xplayUI, null))
@@ -789,7 +789,7 @@ public class GameLevelSelect : MonoBehaviour
             if (level_status == STATUS_LEVEL_SELECT_MAIN_PAGE)
             {
                 if (!(isDragging || isScrolling || isSmooth))
-                    if (FocusButtonsRect.Contains(s.position))
+                    if (FocusButtonsRect.Contains(touch.position))
                     {
                         if (isFocusing)
                         {
@@ -887,9 +887,9 @@ public class GameLevelSelect : MonoBehaviour
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
         while (enumerator.MoveNext())
         {
-            object r = enumerator.Current;
-            if (!(r is Transform)) r = RuntimeServices.Coerce(r, typeof(Transform));
-            child = (Transform) r;
+            object obj = enumerator.Current;
+            if (!(obj is Transform)) obj = RuntimeServices.Coerce(obj, typeof(Transform));
+            child = (Transform) obj;
 
             if (child.guiTexture)
             {
@@ -951,21 +951,21 @@ public class GameLevelSelect : MonoBehaviour
 
             while (enumerator.MoveNext())
             {
-                object r = enumerator.Current;
-                if (!(r is Transform)) r = RuntimeServices.Coerce(r, typeof(Transform));
-                child = (Transform) r;
+                object obj = enumerator.Current;
+                if (!(obj is Transform)) obj = RuntimeServices.Coerce(obj, typeof(Transform));
+                child = (Transform) obj;
 
                 if (child.guiTexture)
                 {
                     if (calcPosition)
                     {
                         float x;
-                        Rect v;
+                        Rect inset;
 
                         x = child.guiTexture.pixelInset.x + (groupWidth + groupOffset) * i;
-                        v = child.guiTexture.pixelInset;
-                        v.x = x;
-                        child.guiTexture.pixelInset = v;
+                        inset = child.guiTexture.pixelInset;
+                        inset.x = x;
+                        child.guiTexture.pixelInset = inset;
                         UnityRuntimeServices.Update(enumerator, child);
                     }
 
@@ -1071,19 +1071,19 @@ public class GameLevelSelect : MonoBehaviour
             IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
             while (enumerator.MoveNext())
             {
-                object r = enumerator.Current;
-                if (!(r is Transform)) r = RuntimeServices.Coerce(r, typeof(Transform));
-                child = (Transform) r;
+                object obj = enumerator.Current;
+                if (!(obj is Transform)) obj = RuntimeServices.Coerce(obj, typeof(Transform));
+                child = (Transform) obj;
 
                 if (child.guiTexture)
                 {
                     float x;
-                    Rect v;
+                    Rect inset;
 
                     x = child.guiTexture.pixelInset.x + ScrollingCurrentShift;
-                    v = child.guiTexture.pixelInset;
-                    v.x = x;
-                    child.guiTexture.pixelInset = v;
+                    inset = child.guiTexture.pixelInset;
+                    inset.x = x;
+                    child.guiTexture.pixelInset = inset;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     CaleScale(child);
@@ -1207,9 +1207,9 @@ public class GameLevelSelect : MonoBehaviour
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
         while (enumerator.MoveNext())
         {
-            object r = enumerator.Current;
-            if (!(r is Transform)) r = RuntimeServices.Coerce(r, typeof(Transform));
-            child = (Transform) r;
+            object obj = enumerator.Current;
+            if (!(obj is Transform)) obj = RuntimeServices.Coerce(obj, typeof(Transform));
+            child = (Transform) obj;
 
             if (child.guiTexture)
             {
@@ -1275,7 +1275,7 @@ public class GameLevelSelect : MonoBehaviour
                 child = (Transform) obj;
 
                 float x;
-                Rect v;
+                Rect inset;
 
                 float offsetTextX;
                 Vector2 offsetPosition;
@@ -1283,16 +1283,16 @@ public class GameLevelSelect : MonoBehaviour
                 if (child.guiTexture)
                 {
                     x = child.guiTexture.pixelInset.x + subLevelButtonOffset.x * (i % MaxSubLevelRowCount) + subLevelButtonStartPos.x;
-                    v = child.guiTexture.pixelInset;
-                    v.x = x;
-                    child.guiTexture.pixelInset = v;
+                    inset = child.guiTexture.pixelInset;
+                    inset.x = x;
+                    child.guiTexture.pixelInset = inset;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     var textureY = child.guiTexture.pixelInset.y - subLevelButtonOffset.y * (i / MaxSubLevelRowCount) +
                                    subLevelButtonStartPos.y;
-                    var array = child.guiTexture.pixelInset;
-                    array.y = textureY;
-                    child.guiTexture.pixelInset = array;
+                    var insetY = child.guiTexture.pixelInset;
+                    insetY.y = textureY;
+                    child.guiTexture.pixelInset = insetY;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     if (child.name == "LevelFrame")
@@ -1311,9 +1311,9 @@ public class GameLevelSelect : MonoBehaviour
 
                     var offsetTextY = child.guiText.pixelOffset.y - subLevelButtonOffset.y * (i / MaxSubLevelRowCount) +
                                       subLevelButtonStartPos.y;
-                    var offsetPosition4 = child.guiText.pixelOffset;
-                    offsetPosition4.y = offsetTextY;
-                    child.guiText.pixelOffset = offsetPosition4;
+                    var offsetPositionY = child.guiText.pixelOffset;
+                    offsetPositionY.y = offsetTextY;
+                    child.guiText.pixelOffset = offsetPositionY;
                     UnityRuntimeServices.Update(enumerator, child);
 
                     child.guiText.text = string.Empty + (i + 1);
