@@ -554,13 +554,13 @@ public class WeaponsManager : MonoBehaviour {
 		
 			remover.SetbombDamage( (float)damage );
 		
-			Rigidbody nadeb = (Rigidbody)tmpObj.GetComponentInChildren(typeof(Rigidbody));
+			Rigidbody grenadeBody = (Rigidbody)tmpObj.GetComponentInChildren(typeof(Rigidbody));
 
 			float dist = targetPos.y/10;
 			
 			if( isrocket ){
 				remover.SetRocket(isrocket);
-				nadeb.velocity = ( (targetPos-outpos).normalized + new Vector3(0, 0.03f, 0) ) * MGLThrowStuffSpeed;
+				grenadeBody.velocity = ( (targetPos-outpos).normalized + new Vector3(0, 0.03f, 0) ) * MGLThrowStuffSpeed;
 			}else{
 				//­¡Å`10^
 				if( dist < -0.6f ){
@@ -568,8 +568,8 @@ public class WeaponsManager : MonoBehaviour {
 				}else if( dist > 1.4f ){
 					dist = 1.4f;
 				}
-				nadeb.velocity = ( (targetPos-outpos).normalized + new Vector3(0, 0.18f, 0) ) * ( ThrowStuffSpeed+(13*dist) );
-				nadeb.AddTorque( (((float)5) ), (((float)0) ), (((float)5) ));
+				grenadeBody.velocity = ( (targetPos-outpos).normalized + new Vector3(0, 0.18f, 0) ) * ( ThrowStuffSpeed+(13*dist) );
+				grenadeBody.AddTorque( (((float)5) ), (((float)0) ), (((float)5) ));
 			}
 
 		}else{
@@ -587,7 +587,7 @@ public class WeaponsManager : MonoBehaviour {
 
 			//hit information to the position of the calculation
 			Vector3 normalPos = hit.normal;
-			Vector3 small_mass = hit.point + (hit.normal * (float) -0.02);
+			Vector3 targetPos = hit.point + (hit.normal * (float) -0.02);
 
 			GameObject tmpObj = null;
 
@@ -597,12 +597,12 @@ public class WeaponsManager : MonoBehaviour {
 
 			tmpObj.transform.LookAt(hit.point);
 			
-			Bomb boms = (Bomb)tmpObj.GetComponent(typeof(Bomb));
-			if( boms != null ){
-				boms.SetTargetPosition( small_mass );
+			Bomb bomb = (Bomb)tmpObj.GetComponent(typeof(Bomb));
+			if( bomb != null ){
+				bomb.SetTargetPosition( targetPos );
 			
-				boms.SetFlyHeight( (float) 1 );
-				boms.SetFlyTime( (float) 2 );
+				bomb.SetFlyHeight( (float) 1 );
+				bomb.SetFlyTime( (float) 2 );
 			}
 
 			Grenade_Remover grenader = (Grenade_Remover)tmpObj.GetComponentInChildren(typeof(Grenade_Remover));
@@ -637,9 +637,9 @@ public class WeaponsManager : MonoBehaviour {
 			
 			ParticleEmitter[] emitters = shellobj.GetComponentsInChildren<ParticleEmitter>();
 			
-			foreach( ParticleEmitter ua in emitters){
-				if( ua != null ){
-					ua.Emit();
+			foreach( ParticleEmitter emitter in emitters){
+				if( emitter != null ){
+					emitter.Emit();
 				}
 			}
 			
@@ -667,9 +667,9 @@ public class WeaponsManager : MonoBehaviour {
 			
 			ParticleEmitter[] emitters = lightobj.GetComponentsInChildren<ParticleEmitter>();
 			
-			foreach( ParticleEmitter ua in emitters){
-				if( ua != null ){
-					ua.Emit();
+			foreach( ParticleEmitter emitter in emitters){
+				if( emitter != null ){
+					emitter.Emit();
 				}
 			}
 			
@@ -681,8 +681,8 @@ public class WeaponsManager : MonoBehaviour {
 
 		GameObject particleHandle = null;
 		
-		GameObject handleSelect = GameObject.FindWithTag("Player");
-		Vector3 setpos = handleSelect.transform.position + new Vector3(0, 0, 10);
+		GameObject player = GameObject.FindWithTag("Player");
+		Vector3 setpos = player.transform.position + new Vector3(0, 0, 10);
 
 		AudioDynamicObjectOnStart obj_audio = null;
 		
@@ -778,8 +778,8 @@ public class WeaponsManager : MonoBehaviour {
 					fireLightParticle[i].transform.parent = transform;
 					
 					ParticleEmitter[] emitters = fireLightParticle[i].GetComponentsInChildren<ParticleEmitter>();
-					foreach( ParticleEmitter ua in emitters){
-						if( ua != null ){
+					foreach( ParticleEmitter emitter in emitters){
+						if( emitter != null ){
 							isUseFireLightParticle[i] = true;
 						}
 					}

@@ -175,18 +175,18 @@ public class LevelLoadFade : MonoBehaviour
     public virtual IEnumerator DoFadeObject(string level, float fadeLength)
     {
         ConstInstance.isFadeLoadingLevel = true;
-        LoadingHandler v = this.GetComponent(typeof(LoadingHandler)) as LoadingHandler;
-        GUITexture gui_1 = v.gui_loading;
-        GUITexture gui_2 = v.gui_loading2;
+        LoadingHandler loadingHandler = this.GetComponent(typeof(LoadingHandler)) as LoadingHandler;
+        GUITexture gui_1 = loadingHandler.gui_loading;
+        GUITexture gui_2 = loadingHandler.gui_loading2;
         GUIText tip_1 = null;
         GUITexture tip_2 = null;
         if (ConstInstance.buildLocal == Local.en_US)
         {
-            tip_1 = v.gui_tip;
+            tip_1 = loadingHandler.gui_tip;
         }
         else
         {
-            tip_2 = v.gui_tip2;
+            tip_2 = loadingHandler.gui_tip2;
         }
         Color color = gui_1.color;
         color.a = 0f;

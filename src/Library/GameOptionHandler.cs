@@ -350,12 +350,12 @@ public class GameOptionHandler : MonoBehaviour {
                 showPrePage();
         }
         else {
-            bool flag = true;
+            bool isKeyboard = true;
             if(xplayInput != null)
-                flag = xplayInput.GetKeyboardState();
+                isKeyboard = xplayInput.GetKeyboardState();
 
             if(xplayUI != null) {
-                xplayUI.ShowEffect(flag);
+                xplayUI.ShowEffect(isKeyboard);
                 
                 // O / OK
                 if(Utility.onXBtn_check()) {

@@ -28,12 +28,12 @@ public Transform weaponTransformReference;
             if (Input.GetButtonDown("Fire1") || timecnt > 1)
             {
                 timecnt = 0;
-                Rigidbody deleChicken = (Rigidbody)Instantiate(myCoconutPrefab, this.transform.position , Quaternion.identity);
+                Rigidbody coconut = (Rigidbody)Instantiate(myCoconutPrefab, this.transform.position , Quaternion.identity);
                 Point = cam.ScreenToWorldPoint(new Vector3(Screen.width * 0.5f, Screen.height * 1.0f, 40));
 
-                deleChicken.velocity = (Point - weaponTransformReference.position).normalized * throwForceZ;
+                coconut.velocity = (Point - weaponTransformReference.position).normalized * throwForceZ;
 
-              Physics.IgnoreCollision(deleChicken.collider, this.transform.root.collider);
+              Physics.IgnoreCollision(coconut.collider, this.transform.root.collider);
             }
 
 
