@@ -50,10 +50,10 @@ public class DailyGiftPage : MonoBehaviour
         if (xplayUI != null)
         {
             xplayUI.Init();
-            xplayUI.Add(exitTexture.gameObject, 0, 0);
-            xplayUI.Add(gift1Texture.gameObject, 1, 1);
-            xplayUI.Add(gift2Texture.gameObject, 1, 2);
-            xplayUI.Add(gift3Texture.gameObject, 1, 3);
+            xplayUI.Add(exitTexture.gameObject, (int)EDailyGiftUIKind.BACK_BTN, (int)EDailyGiftUIIndex.EXIT);
+            xplayUI.Add(gift1Texture.gameObject, (int)EDailyGiftUIKind.GAME_BUY_UI, (int)EDailyGiftUIIndex.SHOP_GAME1);
+            xplayUI.Add(gift2Texture.gameObject, (int)EDailyGiftUIKind.GAME_BUY_UI, (int)EDailyGiftUIIndex.SHOP_BSS);
+            xplayUI.Add(gift3Texture.gameObject, (int)EDailyGiftUIKind.GAME_BUY_UI, (int)EDailyGiftUIIndex.SHOP_GAME2);
 
             xplayUI.SetObjectMaxKind();
             xplayUI.SetObjectMaxIndex((int)EDailyGiftUIKind.GAME_BUY_UI);
@@ -134,7 +134,7 @@ public class DailyGiftPage : MonoBehaviour
             {
                 if (xplayUI.Index > 0 && xplayUI.Index <= 3)
                     OnButtonOpenGift();
-                else if (xplayUI.Index == 0)
+                else if (xplayUI.Index == (int)EDailyGiftUIIndex.EXIT)
                     OnButtonExit();
             }
 
