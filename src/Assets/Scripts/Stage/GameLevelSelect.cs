@@ -550,7 +550,7 @@ public class GameLevelSelect : MonoBehaviour
                     {
                         PlaySound(0);
                         if (xplayUI.Index == 0 || xplayUI.Index == 5)
-                            xplayUI.Index = xplayUI.Index + UnityBuiltins.parseInt(4);
+                            xplayUI.Index = xplayUI.Index + 4;
                         else
                             xplayUI.Index = xplayUI.Index - 1;
 
@@ -592,7 +592,7 @@ public class GameLevelSelect : MonoBehaviour
                     {
                         PlaySound(0);
                         if (xplayUI.Index == 4 || xplayUI.Index == 9)
-                            xplayUI.Index = xplayUI.Index - UnityBuiltins.parseInt(4);
+                            xplayUI.Index = xplayUI.Index - 4;
                         else
                             xplayUI.Index = xplayUI.Index + 1;
 

@@ -70,7 +70,7 @@ public class GameWebHandler : MonoBehaviour
 				if(childTransforms[i].gameObject == gameObject)
 					continue;
 
-				string[] splitNames = childTransforms[i].name.ToString().Split("_"[0]);
+				string[] splitNames = childTransforms[i].name.Split("_"[0]);
 				if(splitNames.Length>1 && ConstInstance.webURL[int.Parse(splitNames[1])-1]==string.Empty)		
 					childTransforms[i].guiTexture.color = greyBtnColor;
 			}
