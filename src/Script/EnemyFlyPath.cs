@@ -170,7 +170,7 @@ public class EnemyFlyPath : MonoBehaviour
             }
             else
             {
-                Transform result = ((Transform)null);
+                Transform result = null;
                 Transform child;
                 var enumerator = UnityRuntimeServices.GetEnumerator(path.transform);
                 while (enumerator.MoveNext())

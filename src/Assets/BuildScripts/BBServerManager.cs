@@ -337,7 +337,7 @@ public class BBServerManager : MonoBehaviour
 					if (bbServerAPI.checkIsError())
 					    sd.state = ConnectState.Fail;
 					else if (bbServerAPI.checkIsDone()) {
-					    sd.result = getResult((object)(sd.apiID), sd);
+					    sd.result = getResult(sd.apiID, sd);
 					    sd.state = ConnectState.Success;
 					}
 					else if (sd.timeUp < 0)

@@ -57,7 +57,7 @@ public class EnemyDoing : MonoBehaviour
 		effectLevel = ConstInstance.getEffectLevel();
 		if(effectLevel == Effect_Level.High) {
 			if(deadReplacement) {
-				deadObject = (GameObject)(GameObject)UnityEngine.Object.Instantiate(deadReplacement);
+				deadObject = (GameObject)UnityEngine.Object.Instantiate(deadReplacement);
 				deadScript = (EnemyDeadDoing)deadObject.GetComponent("EnemyDeadDoing");
 				deadObject.transform.parent = transform;
 				deadObject.transform.localPosition = Vector3.zero;
@@ -127,7 +127,7 @@ public class EnemyDoing : MonoBehaviour
 			HP = 0;
 			Dead();
 			EnemyAI_Base enemy;
-			enemy = (EnemyAI_Base)this.gameObject.GetComponent(typeof(EnemyAI_Base)) as EnemyAI_Base;
+			enemy = (EnemyAI_Base)this.gameObject.GetComponent(typeof(EnemyAI_Base));
 			GCScript.killEnemy(this.gameObject, updateKill, isGunShot, isHeadShot, enemy.isFlashed, isMGL);
 			if(EEDScript != null && EEDScript.StaminaToBreakBulletPath((int)damage)) {
 			}

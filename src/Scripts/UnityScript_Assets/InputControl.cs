@@ -196,14 +196,14 @@ public class InputControl : MonoBehaviour
 	}
 	public virtual void PlayFireSound(int idx)
 	{
-		if((Object)playerFireSoundScript == null) return;
+		if(playerFireSoundScript == null) return;
 
 		if(idx >= playerFireSoundScript.Clips.Length)
 			return;
 
 		if(idx == 0 || idx ==2)
 			if(fireAudioSource)
-				((AudioDynamicObject)playerFireSoundScript).PlaySound(fireAudioSource,idx);
+				playerFireSoundScript.PlaySound(fireAudioSource,idx);
 			else
 			{
 				GameObject FireSoundGameObject = new GameObject("MyFireSound");
@@ -217,10 +217,10 @@ public class InputControl : MonoBehaviour
 				
 				FireSoundGameObject.transform.parent = transform;
 				FireSoundGameObject.transform.localPosition = Vector3.zero;
-				((AudioDynamicObject)playerFireSoundScript).PlaySound(fireAudioSource,idx);
+				playerFireSoundScript.PlaySound(fireAudioSource,idx);
 			}
 		else if(audio)
-			((AudioDynamicObject)playerFireSoundScript).PlaySound(audio,idx);
+			playerFireSoundScript.PlaySound(audio,idx);
 		else
 		{
 			AudioSource tmpFireSoundApple = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
@@ -230,7 +230,7 @@ public class InputControl : MonoBehaviour
 			tmpFireSoundApple.loop = false;
 			tmpFireSoundApple.volume = playerFireSoundScript.Volume;
 			tmpFireSoundApple.bypassEffects = true;
-			((AudioDynamicObject)playerFireSoundScript).PlaySound(audio,idx);
+			playerFireSoundScript.PlaySound(audio,idx);
 		}
 		
 	}
@@ -243,7 +243,7 @@ public class InputControl : MonoBehaviour
 
 	public virtual void PlayOtherSound(int idx)
 	{
-		if((Object)playerFireSoundScript == null) return;
+		if(playerFireSoundScript == null) return;
 
 		if(audio != null)
 			playerFireSoundScript.PlayOtherSound(audio,idx);
@@ -1008,7 +1008,7 @@ public class InputControl : MonoBehaviour
 				
 			Vector2 newPos;
 			newPos = xplayInput.GetLeftStickVectorPos();
-			if(newPos != (Vector2)Vector2.zero)
+			if(newPos != Vector2.zero)
 				setAimPositionOffset(newPos);
 			else
 			{

@@ -76,7 +76,7 @@ public class EnemyAI_Forward : EnemyAI_Base {
             updateFlashStatus();
         int num = ai_status;
         if (num == AI_STATUS_INIT) {
-            animation.Play((string) aiAnimation.getState((int) temp_data[ITEM_ID_START_ACTION]));
+            animation.Play(aiAnimation.getState((int) temp_data[ITEM_ID_START_ACTION]));
             ai_status = AI_STATUS_FORWARD;
             PickNextWaypoint(true);
         } else if (num == AI_STATUS_FORWARD) {
@@ -106,12 +106,12 @@ public class EnemyAI_Forward : EnemyAI_Base {
                         case 0: {
                             tempArray = (UnityScript.Lang.Array) AI_Attack_Wait_Action[action_index];
                             temp_wait_action = (float[]) tempArray.ToBuiltin(typeof(float));
-                            if (temp_wait_action[1] > 0) animation.CrossFade((string) aiAnimation.getState((int) temp_wait_action[0]), temp_wait_action[1]);
-                            else animation.CrossFade((string) aiAnimation.getState((int) temp_wait_action[0]));
+                            if (temp_wait_action[1] > 0) animation.CrossFade(aiAnimation.getState((int) temp_wait_action[0]), temp_wait_action[1]);
+                            else animation.CrossFade(aiAnimation.getState((int) temp_wait_action[0]));
                             action_status++;
                         } break;
                         case 1: {
-                            if (temp_wait_action[2] == 1 && action_time <= temp_wait_action[1]/AIAnimation_Base.animationSpeed) animation[(string) aiAnimation.getState((int) temp_wait_action[0])].time = 0;
+                            if (temp_wait_action[2] == 1 && action_time <= temp_wait_action[1]/AIAnimation_Base.animationSpeed) animation[aiAnimation.getState((int) temp_wait_action[0])].time = 0;
                             else if (action_time >= aiAnimation.getLength((int) temp_wait_action[0])) {
                                 action_index++;
                                 action_status = 0;
@@ -135,8 +135,8 @@ public class EnemyAI_Forward : EnemyAI_Base {
                             case 0: {
                                 tempArray = (UnityScript.Lang.Array) AI_Attack_Action[action_index];
                                 temp_attack_action = (float[]) tempArray.ToBuiltin(typeof(float));
-                                if (aiAnimation.getLength((int) temp_attack_action[0]) >= temp_data[ITEM_ID_ATTACK_PERIOD] || (action_index > 0 && last_action == temp_attack_action[0])) animation.CrossFadeQueued((string) aiAnimation.getState((int) temp_attack_action[0]), temp_attack_action[1], QueueMode.PlayNow);
-                                else animation.CrossFade((string) aiAnimation.getState((int) temp_attack_action[0]), temp_attack_action[1]);
+                                if (aiAnimation.getLength((int) temp_attack_action[0]) >= temp_data[ITEM_ID_ATTACK_PERIOD] || (action_index > 0 && last_action == temp_attack_action[0])) animation.CrossFadeQueued(aiAnimation.getState((int) temp_attack_action[0]), temp_attack_action[1], QueueMode.PlayNow);
+                                else animation.CrossFade(aiAnimation.getState((int) temp_attack_action[0]), temp_attack_action[1]);
                                 last_action = (int) temp_attack_action[0];
                                 action_status++;
                                 if (temp_attack_action[0] == AIAnimation_Forward.ANIMATION_ATTACK && EEDScript) {
@@ -145,7 +145,7 @@ public class EnemyAI_Forward : EnemyAI_Base {
                                 }
                             } break;
                             case 1: {
-                                if (temp_attack_action[2] == 1 && action_time <= temp_attack_action[1]/AIAnimation_Base.animationSpeed) animation[(string) aiAnimation.getState((int) temp_attack_action[0])].time = 0;
+                                if (temp_attack_action[2] == 1 && action_time <= temp_attack_action[1]/AIAnimation_Base.animationSpeed) animation[aiAnimation.getState((int) temp_attack_action[0])].time = 0;
                                 else if (temp_attack_action[0] == AIAnimation_Forward.ANIMATION_ATTACK && !attackHandler && action_time >= temp_attack_action[3]) {
                                     attackHandler = true;
                                     if (EEDScript) {
@@ -179,7 +179,7 @@ public class EnemyAI_Forward : EnemyAI_Base {
                 EnemyAI_Base.gameControl.eraseEnemy(gameObject);
                 UnityEngine.Object.Destroy(gameObject);
             }
-        } else if (num == AI_STATUS_FLASH) if (aiAnimation.getCurrentAction() == aiAnimation.getFlashedAction() && !(flashTime >= 1)) animation.CrossFade((string) aiAnimation.getState(aiAnimation.getFlashResumeAction()));
+        } else if (num == AI_STATUS_FLASH) if (aiAnimation.getCurrentAction() == aiAnimation.getFlashedAction() && !(flashTime >= 1)) animation.CrossFade(aiAnimation.getState(aiAnimation.getFlashResumeAction()));
     }
     public override void setFlashTime(float time) {
         base.setFlashTime(time);
@@ -200,11 +200,11 @@ public class EnemyAI_Forward : EnemyAI_Base {
             }
             if (preStatus != -1 && isFlashedReset) {
                 isFlashedReset = false;
-                animation.CrossFade((string) aiAnimation.getState(aiAnimation.getFlashedAction()));
+                animation.CrossFade(aiAnimation.getState(aiAnimation.getFlashedAction()));
             }
         } else {
             if (preStatus != -1) ai_status = preStatus;
-            if (preAction != -1) animation.CrossFade((string) aiAnimation.getState(preAction));
+            if (preAction != -1) animation.CrossFade(aiAnimation.getState(preAction));
         }
     }
     public override bool Stop() {

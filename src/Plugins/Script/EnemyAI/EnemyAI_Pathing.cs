@@ -98,13 +98,13 @@ public class EnemyAI_Pathing : EnemyAI_Base {
                         case 0: {
                             tempArray = (UnityScript.Lang.Array) AI_Attack_Wait_Action[action_index];
                             temp_wait_action = (float[]) tempArray.ToBuiltin(typeof(float));
-                            if (action_index > 0 && last_action == temp_wait_action[0]) animation.CrossFadeQueued((string) aiAnimation.getState((int) temp_wait_action[0]), temp_wait_action[1], QueueMode.PlayNow);
-                            else animation.CrossFade((string) aiAnimation.getState((int) temp_wait_action[0]), temp_wait_action[1]);
+                            if (action_index > 0 && last_action == temp_wait_action[0]) animation.CrossFadeQueued(aiAnimation.getState((int) temp_wait_action[0]), temp_wait_action[1], QueueMode.PlayNow);
+                            else animation.CrossFade(aiAnimation.getState((int) temp_wait_action[0]), temp_wait_action[1]);
                             last_action = (int) temp_wait_action[0];
                             action_status++;
                         } break;
                         case 1: {
-                            if (temp_wait_action[2] == 1 && action_time <= temp_wait_action[1]/AIAnimation_Base.animationSpeed) animation[(string) aiAnimation.getState((int) temp_wait_action[0])].time = 0;
+                            if (temp_wait_action[2] == 1 && action_time <= temp_wait_action[1]/AIAnimation_Base.animationSpeed) animation[aiAnimation.getState((int) temp_wait_action[0])].time = 0;
                             else if (temp_wait_action[3] > 0 && !effectHandler && action_time >= temp_wait_action[3]) {
                                 effectHandler = true;
                                 if (EEDScript) {
@@ -139,7 +139,7 @@ public class EnemyAI_Pathing : EnemyAI_Base {
                 EnemyAI_Base.gameControl.eraseEnemy(gameObject);
                 UnityEngine.Object.Destroy(gameObject);
             }
-        } else if (num == AI_STATUS_FLASH) if (aiAnimation.getCurrentAction() == aiAnimation.getFlashedAction() && !(flashTime >= 1)) animation.CrossFade((string) aiAnimation.getState(aiAnimation.getFlashResumeAction()));
+        } else if (num == AI_STATUS_FLASH) if (aiAnimation.getCurrentAction() == aiAnimation.getFlashedAction() && !(flashTime >= 1)) animation.CrossFade(aiAnimation.getState(aiAnimation.getFlashResumeAction()));
     }
     public override void setFlashTime(float time) {
         base.setFlashTime(time);
@@ -154,11 +154,11 @@ public class EnemyAI_Pathing : EnemyAI_Base {
             }
             if (preStatus != -1 && isFlashedReset) {
                 isFlashedReset = false;
-                animation.CrossFade((string) aiAnimation.getState(aiAnimation.getFlashedAction()));
+                animation.CrossFade(aiAnimation.getState(aiAnimation.getFlashedAction()));
             }
         } else {
             if (preStatus != -1) ai_status = preStatus;
-            if (preAction != -1) animation.CrossFade((string) aiAnimation.getState(preAction));
+            if (preAction != -1) animation.CrossFade(aiAnimation.getState(preAction));
         }
     }
 }

@@ -82,7 +82,7 @@ public class PlayerInfo
 		
 		public virtual void doReviveUpdateBullet()
 		{
-			this.defent = ((this.EquipmentIndex[3] != -1) ? int.Parse((string)LevelData.ItemFullData[3][this.EquipmentIndex[3]][LevelData.ITEM_SUBITEM_LIMIT]) : 0);
+			this.defent = ((this.EquipmentIndex[3] != -1) ? int.Parse(LevelData.ItemFullData[3][this.EquipmentIndex[3]][LevelData.ITEM_SUBITEM_LIMIT]) : 0);
 			this.addSupplyBullet(2);
 			for (var i = 0; i < 2; i++) {
 				if ((this.bulletCurrentTotal[i] + this.bulletCurrentCount[i]) < ConstInstance.StoreItemData[i][this.EquipmentIndex[i]][2]) { 
@@ -109,9 +109,9 @@ public class PlayerInfo
 		{
 			if (this.EquipmentIndex[idx] >= 0) {
 				if (idx == 2) {
-					this.bulletCurrentCount[idx] = Mathf.Min(999, this.bulletCurrentCount[idx] + int.Parse((string)LevelData.ItemFullData[idx][this.EquipmentIndex[idx]][LevelData.ITEM_SUBITEM_SUPPLY]));
+					this.bulletCurrentCount[idx] = Mathf.Min(999, this.bulletCurrentCount[idx] + int.Parse(LevelData.ItemFullData[idx][this.EquipmentIndex[idx]][LevelData.ITEM_SUBITEM_SUPPLY]));
 				} else {
-					this.bulletCurrentTotal[idx] = Mathf.Min(999, this.bulletCurrentTotal[idx] + int.Parse((string)LevelData.ItemFullData[idx][this.EquipmentIndex[idx]][LevelData.ITEM_SUBITEM_SUPPLY]));
+					this.bulletCurrentTotal[idx] = Mathf.Min(999, this.bulletCurrentTotal[idx] + int.Parse(LevelData.ItemFullData[idx][this.EquipmentIndex[idx]][LevelData.ITEM_SUBITEM_SUPPLY]));
 				}
 ;
 			}
@@ -148,7 +148,7 @@ public class PlayerInfo
 			var resupply = false;
 			if (this.EquipmentIndex[3] != -1) {
 				ConstInstance.StoreItemData[3][this.EquipmentIndex[3]][2] = (int)this.defent;
-				if (this.defent < (float)int.Parse((string)LevelData.ItemFullData[3][this.EquipmentIndex[3]][LevelData.ITEM_SUBITEM_BONUS])) {
+				if (this.defent < (float)int.Parse(LevelData.ItemFullData[3][this.EquipmentIndex[3]][LevelData.ITEM_SUBITEM_BONUS])) {
 					resupply = true;
 				}
 ;
@@ -156,14 +156,14 @@ public class PlayerInfo
 ;
 			for (var i = 0; i < 3; i++) {
 				if (this.EquipmentIndex[i] != -1 && i != 1) { 
-					ConstInstance.StoreItemData[i][this.EquipmentIndex[i]][2] = Mathf.Min(int.Parse((string)LevelData.ItemFullData[i][this.EquipmentIndex[i]][LevelData.ITEM_SUBITEM_LIMIT]), this.bulletCurrentTotal[i] + this.bulletCurrentCount[i]);
+					ConstInstance.StoreItemData[i][this.EquipmentIndex[i]][2] = Mathf.Min(int.Parse(LevelData.ItemFullData[i][this.EquipmentIndex[i]][LevelData.ITEM_SUBITEM_LIMIT]), this.bulletCurrentTotal[i] + this.bulletCurrentCount[i]);
 					if (i == 0) {
 						this.updateFreeBullet();
 					} else if (i == 2) {
 						this.updateFreeGrenade();
 					}
 ;
-					if (ConstInstance.StoreItemData[i][this.EquipmentIndex[i]][2] < int.Parse((string)LevelData.ItemFullData[i][this.EquipmentIndex[i]][LevelData.ITEM_SUBITEM_LIMIT])) {
+					if (ConstInstance.StoreItemData[i][this.EquipmentIndex[i]][2] < int.Parse(LevelData.ItemFullData[i][this.EquipmentIndex[i]][LevelData.ITEM_SUBITEM_LIMIT])) {
 						resupply = true;
 					}
 ;
@@ -178,7 +178,7 @@ public class PlayerInfo
 		{
 			var ret = new bool[]{false, false, false};
 			for (var i = 0; i < 3; i++) {
-				if (this.EquipmentIndex[i] != -1 && i != 1 && (this.bulletCurrentTotal[i] + this.bulletCurrentCount[i]) < int.Parse((string)LevelData.ItemFullData[i][this.EquipmentIndex[i]][LevelData.ITEM_SUBITEM_LIMIT])) { 
+				if (this.EquipmentIndex[i] != -1 && i != 1 && (this.bulletCurrentTotal[i] + this.bulletCurrentCount[i]) < int.Parse(LevelData.ItemFullData[i][this.EquipmentIndex[i]][LevelData.ITEM_SUBITEM_LIMIT])) { 
 					ret[i] = true;
 				}
 ;
@@ -257,22 +257,22 @@ public class PlayerInfo
 		public virtual bool applyDamage(float damage)
 		{
 			if (this.defent > 0) { 
-				float block = int.Parse((string)LevelData.ItemFullData[3][this.EquipmentIndex[3]][LevelData.ITEM_SUBITEM_BLOCK]);
+				float block = int.Parse(LevelData.ItemFullData[3][this.EquipmentIndex[3]][LevelData.ITEM_SUBITEM_BLOCK]);
 				block /= 100;
 				if (Debug.isDebugBuild) {
 					Debug.Log("ConstInstance PlayerInfo applyDamage() block=" + block);
 				}
 ;
 				if ((this.defent - (damage * block)) >= 0) { 
-					this.defent = Mathf.Max((float)0, (float)(this.defent - (damage * block)));
-					this.hp = Mathf.Max((float)0, (float)(this.hp - (damage * (1 - block))));
+					this.defent = Mathf.Max((float)0, this.defent - (damage * block));
+					this.hp = Mathf.Max((float)0, this.hp - (damage * (1 - block)));
 				} else {
-					this.hp = Mathf.Max((float)0, (float)(this.hp - ((damage - this.defent) * (1 - block))));
+					this.hp = Mathf.Max((float)0, this.hp - ((damage - this.defent) * (1 - block)));
 					this.defent = 0;
 				}
 ;
 			} else { 
-				this.hp = Mathf.Max((float)0, (float)(this.hp - damage));
+				this.hp = Mathf.Max((float)0, this.hp - damage);
 			}
 ;
 			this.totalHurt += damage;
@@ -291,7 +291,7 @@ public class PlayerInfo
 		{
 			if (this.freeBullet) {
 				var itemIndex = 0;
-				ConstInstance.StoreItemData[itemIndex][_equipment_index][2] = int.Parse((string)LevelData.ItemFullData[itemIndex][_equipment_index][LevelData.ITEM_SUBITEM_LIMIT]);
+				ConstInstance.StoreItemData[itemIndex][_equipment_index][2] = int.Parse(LevelData.ItemFullData[itemIndex][_equipment_index][LevelData.ITEM_SUBITEM_LIMIT]);
 			}
 ;
 		}
@@ -308,7 +308,7 @@ public class PlayerInfo
 		{
 			if (this.freeGrenade) {
 				var itemIndex = 2;
-				ConstInstance.StoreItemData[itemIndex][_equipment_index][2] = int.Parse((string)LevelData.ItemFullData[itemIndex][_equipment_index][LevelData.ITEM_SUBITEM_LIMIT]);
+				ConstInstance.StoreItemData[itemIndex][_equipment_index][2] = int.Parse(LevelData.ItemFullData[itemIndex][_equipment_index][LevelData.ITEM_SUBITEM_LIMIT]);
 			}
 ;
 		}
