@@ -26,9 +26,7 @@ public class XMLParser
 
                 temp = temp.Trim();   // 앞 뒤 공백 제거.
 			
-			string[] strMessages = temp.Split(new char[] { ','});
-
-            return strMessages;
+            return temp.Split(new char[] { ','});
         }
         return null;
     }

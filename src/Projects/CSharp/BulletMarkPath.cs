@@ -77,8 +77,7 @@ public class BulletMarkPath : MonoBehaviour
 		animation[(string)RuntimeServices.Coerce(StateName[PathNo], typeof(string))].time = PathTime;
 		animation[(string)RuntimeServices.Coerce(StateName[PathNo], typeof(string))].speed = -1f;
 		NowPathTime = 0;
-		string AnimationName = (string)RuntimeServices.Coerce(StateName[PathNo], typeof(string));
-		animation.Play(AnimationName);
+		animation.Play((string)RuntimeServices.Coerce(StateName[PathNo], typeof(string)));
 		IsPlay = true;
 	}
 	public virtual void SetIsPlay(bool isplay) {

@@ -57,10 +57,8 @@ public class EnemyAI_Forward : EnemyAI_Base {
         if (!(transform.position.y >= 0)) {
             int minHeight = 1;
             Vector3 position = transform.position;
-            float height;
-            position.y = height = minHeight;
-            Vector3 newPosition;
-            transform.position = newPosition = position;
+            position.y = minHeight;
+            transform.position = position;
         }
     }
     public override void resetActionData() {

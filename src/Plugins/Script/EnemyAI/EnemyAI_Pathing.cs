@@ -49,10 +49,8 @@ public class EnemyAI_Pathing : EnemyAI_Base {
         if (!(transform.position.y >= 0)) {
             int minHeight = 1;
             Vector3 position = transform.position;
-            float height;
-            position.y = height = minHeight;
-            Vector3 newPosition;
-            transform.position = newPosition = position;
+            position.y = minHeight;
+            transform.position = position;
         }
     }
     public override void resetActionData() {
@@ -72,8 +70,7 @@ public class EnemyAI_Pathing : EnemyAI_Base {
             ai_status = AI_STATUS_FORWARD;
             PickNextWaypoint(true);
         } else if (num == AI_STATUS_FORWARD) {
-            bool b = isFly ? do3DMove(temp_data[ITEM_ID_FORWARD_SPEED]) : doMove(temp_data[ITEM_ID_FORWARD_SPEED]);
-            if (b) {
+            if (isFly ? do3DMove(temp_data[ITEM_ID_FORWARD_SPEED]) : doMove(temp_data[ITEM_ID_FORWARD_SPEED])) {
                 if (EnemyWayPoint.FindNextID(enemyWayPointID, enemyWayPointStepID) == 0) ai_status = AI_STATUS_RUNAWAY;
                 else {
                     ai_status = AI_STATUS_NORMAL_ACTION;
