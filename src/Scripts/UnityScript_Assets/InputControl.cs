@@ -573,7 +573,7 @@ public class InputControl : MonoBehaviour
 	public virtual void setWeaponMode()
 	{
 
-		for (int i = 2; i < weaponTexture.Length; i++)
+		for (int i = WEAPON_BUTTON_A; i < weaponTexture.Length; i++)
 		{
 			if(weaponMode == 0)
 				if(playerInfo.EquipmentIndex[i - WEAPON_BUTTON_A] != -1)
@@ -583,15 +583,15 @@ public class InputControl : MonoBehaviour
 			switch (i)
 			{
 			case 2:
-				weaponTexture[i].enabled = (weaponMode == 2 || (weaponMode == 4 && lastWeaponMode == 2));
-				bulletText[i - WEAPON_BUTTON_A].enabled = (weaponMode == 2 || (weaponMode == 4 && lastWeaponMode == 2));
+				weaponTexture[i].enabled = (weaponMode == WEAPON_BUTTON_A || (weaponMode == WEAPON_BUTTON_C && lastWeaponMode == WEAPON_BUTTON_A));
+				bulletText[i - WEAPON_BUTTON_A].enabled = (weaponMode == WEAPON_BUTTON_A || (weaponMode == WEAPON_BUTTON_C && lastWeaponMode == WEAPON_BUTTON_A));
 				break;
 			case 3:
-				weaponTexture[i].enabled = (weaponMode == 3 || (weaponMode == 4 && lastWeaponMode == 3));
-				bulletText[i - WEAPON_BUTTON_A].enabled = (weaponMode == 3 || (weaponMode == 4 && lastWeaponMode == 3));
+				weaponTexture[i].enabled = (weaponMode == WEAPON_BUTTON_B || (weaponMode == WEAPON_BUTTON_C && lastWeaponMode == WEAPON_BUTTON_B));
+				bulletText[i - WEAPON_BUTTON_A].enabled = (weaponMode == WEAPON_BUTTON_B || (weaponMode == WEAPON_BUTTON_C && lastWeaponMode == WEAPON_BUTTON_B));
 				break;
 			case 4:
-				weaponTexture[i].color = (canUseGrenade && playerInfo.EquipmentIndex[i - 2] != -1) && (playerInfo.bulletCurrentCount[i - WEAPON_BUTTON_A] > 0) ? ConstParameter.COLOR_NORMAL : ConstParameter.COLOR_DISABLED;
+				weaponTexture[i].color = (canUseGrenade && playerInfo.EquipmentIndex[i - WEAPON_BUTTON_A] != -1) && (playerInfo.bulletCurrentCount[i - WEAPON_BUTTON_A] > 0) ? ConstParameter.COLOR_NORMAL : ConstParameter.COLOR_DISABLED;
 				break;
 			}
 			if(playerInfo.EquipmentIndex[i - WEAPON_BUTTON_A] != -1)
