@@ -20,8 +20,8 @@ public class CollisionRange2: MonoBehaviour
 	/// @brief 程式一開始的初始動作
 	/// @detail 綁定SmallGameControl2
     void Start () {        
-	    GameObject b=GameObject.FindWithTag("Player");
-        smallGameControl = (SmallGameControl2)b.GetComponentInChildren(typeof(SmallGameControl2));
+	    GameObject player=GameObject.FindWithTag("Player");
+        smallGameControl = (SmallGameControl2)player.GetComponentInChildren(typeof(SmallGameControl2));
     }
     void Update () {
     }

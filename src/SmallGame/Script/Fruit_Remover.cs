@@ -89,8 +89,8 @@ public class Fruit_Remover : RemoverBase{
 	/// @brief 初始準備
 	/// @comment SmallGameControl2
     void Awake () {
-	    GameObject b=GameObject.FindWithTag("Player");
-		gameControl = (SmallGameControl2)b.GetComponentInChildren(typeof(SmallGameControl2));
+	    GameObject player=GameObject.FindWithTag("Player");
+		gameControl = (SmallGameControl2)player.GetComponentInChildren(typeof(SmallGameControl2));
 	}
 
     // 剛開始執行

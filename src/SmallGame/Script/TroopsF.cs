@@ -54,8 +54,8 @@ public class TroopsF : TroopsPointBase {
 
 	public override void Awake () {
         base.Awake();
-	    GameObject b=GameObject.FindWithTag("Player");
-        smallGameControl = (SmallGameControl2)b.GetComponentInChildren(typeof(SmallGameControl2));
+	    GameObject player=GameObject.FindWithTag("Player");
+        smallGameControl = (SmallGameControl2)player.GetComponentInChildren(typeof(SmallGameControl2));
 	}
 
     public override void Update () {
