@@ -738,7 +738,7 @@ public class InputControl : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool isShow = true;
+		bool isTrue = true;
 		if(isPause || islockKey)
 			return;
 		
@@ -1001,7 +1001,7 @@ public class InputControl : MonoBehaviour
 			}}
 							
 			
-			if(xplayInput.GetKeyState(XperiaEvent.A) == isShow || xplayInput.GetKeyState(XperiaEvent.MENU) == isShow || xplayInput.GetKeyState(XperiaEvent.KEYCODE_BACK) == isShow)
+			if(xplayInput.GetKeyState(XperiaEvent.A) == isTrue || xplayInput.GetKeyState(XperiaEvent.MENU) == isTrue || xplayInput.GetKeyState(XperiaEvent.KEYCODE_BACK) == isTrue)
 				gameControl.showPauseMenu(true);
 				
 				
@@ -1075,7 +1075,7 @@ public class InputControl : MonoBehaviour
 					else
 						showWeaponTips(true,5);
 			}
-			if(isShootBullet == isShow)
+			if(isShootBullet == isTrue)
 				if(gameControl.teachingStep != 19)
 					TeachingTouchToNextStep();
 		}
@@ -1479,8 +1479,8 @@ public class InputControl : MonoBehaviour
 				{
 					// send hit event. get money. 
 					gameControl.hitItem(itemHandler.setHit() , itemHandler.gameObject , itemHandler.GetMoney());
-					AudioDynamicObject tmpFireSoundApple = (AudioDynamicObject)hit[i].transform.GetComponent("AudioDynamicObject");
-					tmpFireSoundApple.PlaySound();
+					AudioDynamicObject itemSound = (AudioDynamicObject)hit[i].transform.GetComponent("AudioDynamicObject");
+					itemSound.PlaySound();
 				}
 			}
 		}
