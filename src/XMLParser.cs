@@ -20,13 +20,13 @@ public class XMLParser
 
         if( tagstartpos > -1 && tagendspos > tagstartpos )
         {
-                int second = tagstartpos + 2 + aElementName.Length;
-                int length = tagendspos - second;
-                string temp = aXMLString.Substring( second, length);
+                int contentstartpos = tagstartpos + 2 + aElementName.Length;
+                int length = tagendspos - contentstartpos;
+                string content = aXMLString.Substring( contentstartpos, length);
 
-                temp = temp.Trim();   // 앞 뒤 공백 제거.
+                content = content.Trim();   // 앞 뒤 공백 제거.
 			
-            return temp.Split(new char[] { ','});
+            return content.Split(new char[] { ','});
         }
         return null;
     }

@@ -77,10 +77,10 @@ public class EnemyAI_Zombie : EnemyAI_Base
         this.myTransform = this.transform;
         if (this.myTransform.position.y < 0)
         {
-            int num = 1;
-            Vector3 val = this.myTransform.position;
-            val.y = num;
-            this.myTransform.position = val;
+            int minHeight = 1;
+            Vector3 position = this.myTransform.position;
+            position.y = minHeight;
+            this.myTransform.position = position;
         }
     }
 
