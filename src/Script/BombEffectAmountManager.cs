@@ -40,16 +40,16 @@ public class BombEffectAmountManager : MonoBehaviour {
 	{
 		if (instance == null) 
 		{
-			 GameObject go1 = new GameObject("BombEffectAmountManager");
-			instance = go1.AddComponent ("BombEffectAmountManager") as BombEffectAmountManager;
+			 GameObject managerObject = new GameObject("BombEffectAmountManager");
+			instance = managerObject.AddComponent ("BombEffectAmountManager") as BombEffectAmountManager;
 			instance.objectArray = new Array();
 		}
 		
-		GameObject go2 = null;
+		GameObject oldest = null;
 		if (instance.objectArray.length>=instance.maxAmounts)
 		{
-			go2 = instance.objectArray[0] as GameObject;
-			if (go2 != null) Destroy(go2);
+			oldest = instance.objectArray[0] as GameObject;
+			if (oldest != null) Destroy(oldest);
 			instance.objectArray.RemoveAt(0);
 		}
 		instance.objectArray.Add(go);

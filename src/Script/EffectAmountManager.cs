@@ -40,16 +40,16 @@ public class EffectAmountManager : MonoBehaviour {
 	{
 		if (instance == null) 
 		{
-			GameObject go1 = new GameObject("EffectAmountManager");
-			instance = go1.AddComponent ("EffectAmountManager") as EffectAmountManager;
+			GameObject managerObject = new GameObject("EffectAmountManager");
+			instance = managerObject.AddComponent ("EffectAmountManager") as EffectAmountManager;
 			instance.objectArray = new Array();
 		}
 		
-		GameObject go2 = null;
+		GameObject oldest = null;
 		if (instance.objectArray.length>=instance.maxAmounts)
 		{
-			go2 = instance.objectArray[0] as GameObject;
-			if (go2 != null) Destroy(go2);
+			oldest = instance.objectArray[0] as GameObject;
+			if (oldest != null) Destroy(oldest);
 			instance.objectArray.RemoveAt(0);
 		}
 		instance.objectArray.Add(go);

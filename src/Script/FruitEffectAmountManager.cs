@@ -40,29 +40,29 @@ public class FruitEffectAmountManager : MonoBehaviour {
 	{
 		if (instance == null) 
 		{
-			GameObject gotmp = new GameObject("FruitEffectAmountManager");
-			instance = gotmp.AddComponent ("FruitEffectAmountManager") as FruitEffectAmountManager;
+			GameObject managerObject = new GameObject("FruitEffectAmountManager");
+			instance = managerObject.AddComponent ("FruitEffectAmountManager") as FruitEffectAmountManager;
 			instance.objectArray = new Array();
 		}
 		
-		GameObject go2 = null;
+		GameObject oldest = null;
 		float newz = 0.6f;
 		if (instance.objectArray.length>=instance.maxAmounts)
 		{
-			go2 = instance.objectArray[0] as GameObject;
-			if (go2 != null) Destroy(go2);
+			oldest = instance.objectArray[0] as GameObject;
+			if (oldest != null) Destroy(oldest);
 			instance.objectArray.RemoveAt(0);
 		}
 		instance.objectArray.Add(go);
 		
-		GameObject go3 = null;
+		GameObject effect = null;
 		if (instance.objectArray.length>0)
 		{
 			for (int i=0;i<instance.objectArray.length;i++)
 			{
-				go3 = instance.objectArray[i] as GameObject;
-				if (go3 != null)
-					if (go3.transform.localPosition.z>newz) newz = go3.transform.localPosition.z ;
+				effect = instance.objectArray[i] as GameObject;
+				if (effect != null)
+					if (effect.transform.localPosition.z>newz) newz = effect.transform.localPosition.z ;
 			}
 		}
 		return newz+0.01f;

@@ -40,16 +40,16 @@ public class ShellAmountManager : MonoBehaviour {
 	{
 		if (instance == null) 
 		{
-			GameObject go1 = new GameObject("ShellAmountManager");
-			instance = go1.AddComponent ("ShellAmountManager") as ShellAmountManager;
+			GameObject managerObject = new GameObject("ShellAmountManager");
+			instance = managerObject.AddComponent ("ShellAmountManager") as ShellAmountManager;
 			instance.objectArray = new Array();
 		}
 		
-		GameObject go2 = null;
+		GameObject oldest = null;
 		if (instance.objectArray.length>=instance.maxAmounts)
 		{
-			go2 = instance.objectArray[0] as GameObject;
-			if (go2 != null) Destroy(go2);
+			oldest = instance.objectArray[0] as GameObject;
+			if (oldest != null) Destroy(oldest);
 			instance.objectArray.RemoveAt(0);
 		}
 		instance.objectArray.Add(go);
