@@ -57,10 +57,10 @@ public class SubItemInfo : MonoBehaviour {
 	
 	
 	public virtual void UpdateItemInfo() {
-		if ((storeItemSelect.getItemStatus() == 0)  || storeItemSelect.getTabIndex() == 1)	showItemInfo((bool)(false));
+		if ((storeItemSelect.getItemStatus() == 0)  || storeItemSelect.getTabIndex() == 1)	showItemInfo(false);
 		else {
 			showItemInfo(true);
-			itemInfo = (String[])(storeItemSelect.getItemInfo());
+			itemInfo = storeItemSelect.getItemInfo();
 			subItemTexture.texture = (Texture2D)Resources.Load(("GUI/" + itemInfo[LevelData.ITEM_SUBITEM_TEXTURE]), typeof(Texture2D));
 
 			if(ConstInstance.buildLocal == Local.en_US){

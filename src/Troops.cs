@@ -191,7 +191,7 @@ public class TroopsPoint  : TroopsPointBase {
     			    newOb.transform.position = transform.position;
     		        //檢查有無OutDestroy
     		        if (newOb != null){
-    			        Transform[] allChildren = newOb.GetComponentsInChildren<Transform>() as Transform[];
+    			        Transform[] allChildren = newOb.GetComponentsInChildren<Transform>();
     			        foreach (Transform child in allChildren){
                             if (child.gameObject.layer !=  LayerMask.NameToLayer("Weapon")){                            
                                 OutDestroy tmpOD=(OutDestroy)child.gameObject.GetComponent("OutDestroy");
