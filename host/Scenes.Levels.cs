@@ -12,15 +12,9 @@ public static partial class Scenes
 			builders[name] = LevelScene;
 		builders[ConstInstance.teachingLevelName] = TeachingScene;
 		foreach (string model in LevelData.Enemy_Model_Prefab)
-		{
-			string m = model;
-			Resources.Register("Prefab/ENEMY_TYPE_" + m, () => Engine.BuildAsset(() => EnemyPrefab("ENEMY_TYPE_" + m, m.StartsWith("M70_"))));
-		}
+			Resources.Register("Prefab/ENEMY_TYPE_" + model, () => Engine.BuildAsset(() => EnemyPrefab("ENEMY_TYPE_" + model, model.StartsWith("M70_"))));
 		foreach (string item in LevelData.Drop_Item_Prefab)
-		{
-			string i = item;
-			Resources.Register("Prefab/Item/Item_" + i, () => Engine.BuildAsset(() => ItemPrefab("Item_" + i)));
-		}
+			Resources.Register("Prefab/Item/Item_" + item, () => Engine.BuildAsset(() => ItemPrefab("Item_" + item)));
 		// the shell cases and muzzle flash of each gun (slot 0 main, 1 sub)
 		for (int slot = 0; slot < 2; slot++)
 			for (int item = 0; item < LevelData.ItemFullData[slot].Length; item++)
@@ -35,10 +29,7 @@ public static partial class Scenes
 					}));
 				}
 		foreach (string grenade in new[] { "Prefab/Grenade_Bomb", "Prefab/Grenade_Flash", "Prefab/Grenade_MGL", LevelData.BigBomb_Prefab })
-		{
-			string g = grenade;
-			Resources.Register(g, () => PlayerGrenade(g));
-		}
+			Resources.Register(grenade, () => PlayerGrenade(grenade));
 	}
 
 	/// A box of the given size on a layer, drawn by a renderer.

@@ -149,8 +149,7 @@ public class TroopsPoint  : TroopsPointBase {
 	public override	void Awake () {
         base.Awake();
 		// 綁定SmallGameControl
-	    GameObject b=GameObject.FindWithTag("Player");
-        smallGameControl = (SmallGameControl)b.GetComponentInChildren(typeof(SmallGameControl));
+        smallGameControl = (SmallGameControl)GameObject.FindWithTag("Player").GetComponentInChildren(typeof(SmallGameControl));
         if(smallGameControl == null){
             if(Debug.isDebugBuild){    
                 Debug.LogError(" *SmallGameControl Script is Empty !");
