@@ -97,18 +97,18 @@ public class TroopsPoint  : TroopsPointBase {
         //數量 
         string retS =string.Empty + TroopsData.Length + ",";  
 
-        foreach (TroopsStruct tgo in TroopsData) {
+        foreach (TroopsStruct wave in TroopsData) {
             //多久出波 
-            retS += ("\n" + tgo.TimeOut) + "," ;
+            retS += ("\n" + wave.TimeOut) + "," ;
 
             //傳送帶轉速			
-            retS += tgo.ConveyorSpeed + ",  " ;
+            retS += wave.ConveyorSpeed + ",  " ;
             
             //波數量
-            retS += tgo.ObjectIdx.Length +",  " ;
+            retS += wave.ObjectIdx.Length +",  " ;
 
             //每筆OBJECT INDEX			
-            foreach(int idx in tgo.ObjectIdx){
+            foreach(int idx in wave.ObjectIdx){
                 retS += idx + ",";
             }
         }
@@ -183,7 +183,7 @@ public class TroopsPoint  : TroopsPointBase {
                 iLeft =smallGameControl.GetLeftEnemyCount();
             if(iLeft > 0){	
                 int idx=GetIdx(WaveCnt);	
-                int iTmp=0;
+                int outDestroyCount=0;
 				if ( idx !=  -1){
                     GameObject newOb =null;
                     newOb = (GameObject)Instantiate (AllGameObject[idx]);
@@ -193,9 +193,9 @@ public class TroopsPoint  : TroopsPointBase {
     			        Transform[] allChildren = newOb.GetComponentsInChildren<Transform>();
     			        foreach (Transform child in allChildren){
                             if (child.gameObject.layer !=  LayerMask.NameToLayer("Weapon")){                            
-                                OutDestroy tmpOD=(OutDestroy)child.gameObject.GetComponent("OutDestroy");
-        				        if (tmpOD != null){
-            				        iTmp++;//加1筆
+                                OutDestroy outDestroy=(OutDestroy)child.gameObject.GetComponent("OutDestroy");
+        				        if (outDestroy != null){
+            				        outDestroyCount++;//加1筆
         				        }
 		                    }
                         }
@@ -203,7 +203,7 @@ public class TroopsPoint  : TroopsPointBase {
                 }
 			    //移除吃不到的
 	            if (smallGameControl != null)
-                   smallGameControl.subLeftEnemyCount(iTmp);
+                   smallGameControl.subLeftEnemyCount(outDestroyCount);
 	        }
 		}
 	}
