@@ -95,10 +95,10 @@ public static class Host
         {
             case "frames": Engine.Frames(int.Parse(w[1])); return "";
             case "wait": Engine.Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); return "";
-            case "tap": Tap(F(w[1]), F(w[2])); return "";
-            case "drag": Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4])); return "";
+            case "tap": Tap(Number(w[1]), Number(w[2])); return "";
+            case "drag": Drag(Number(w[1]), Number(w[2]), Number(w[3]), Number(w[4])); return "";
             case "click": Click(line.Substring(line.IndexOf("click") + 5).Trim()); return "";
-            case "hold": Hold(w[1], F(w[2])); return "";
+            case "hold": Hold(w[1], Number(w[2])); return "";
             case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); return "";
             case "pause": Engine.SendToAll("OnApplicationPause", true); Engine.Step(); Engine.SendToAll("OnApplicationPause", false); Engine.Step(); return "";
             case "push": Engine.SendToAll("onMessageEvent", line.Substring(line.IndexOf("push") + 4).Trim()); Engine.Step(); return "";
@@ -110,7 +110,7 @@ public static class Host
         }
     }
 
-    static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+    static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
     /// A touch down for a frame and released the next; then a frame with no touch, as between two taps of a hand.
     public static void Tap(float x, float y)

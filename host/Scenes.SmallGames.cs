@@ -78,29 +78,29 @@ public static partial class Scenes
 		GameObject result = Obj("GameResultPage");
 		MonoBehaviour results = game == 1 ? result.AddComponent<SmallGameResultHandler>() : (MonoBehaviour)result.AddComponent<SmallGameResultHandler2>();
 		Type rt = results.GetType();
-		void R(string field, object value) { rt.GetField(field).SetValue(results, value); }
+		void SetResult(string field, object value) { rt.GetField(field).SetValue(results, value); }
 		Transform p = result.transform;
-		R("mainObject", player);
-		R("pauseObject", pause);
+		SetResult("mainObject", player);
+		SetResult("pauseObject", pause);
 		// the bullet store page: Result_BuyBullets stays disabled in the small games, so it never opens
-		R("gameStoreObject", Obj("GameStorePage"));
-		R("gameUnlockObject", unlock);
+		SetResult("gameStoreObject", Obj("GameStorePage"));
+		SetResult("gameUnlockObject", unlock);
 		Tex("Result_Background", 80, 40, 800, 560, p);
-		R("buttonTextures", new[]
+		SetResult("buttonTextures", new[]
 		{
 			Tex("Result_TryAgain", 100, 60, 140, 60, p), Tex("Result_Store", 260, 60, 140, 60, p), Tex("Result_BuyBullets", 420, 60, 140, 60, p),
 			Tex("Result_Quit", 580, 60, 140, 60, p), Tex("Result_Next", 740, 60, 120, 60, p),
 		});
-		R("nextButtonText", Text("Result_NextText", 800, 140, "", p));
-		R("stageTexts", Text("Result_Stage", 480, 560, "", p));
-		R("lineTexts", Enumerable.Range(0, 5).Select(i => Text("Result_Line" + i, 200, 440 - 40 * i, "", p)).ToArray());
-		R("argTexts", Enumerable.Range(0, 4).Select(i => Text("Result_Arg" + i, 320, 440 - 40 * i, "", p)).ToArray());
-		R("scoreTexts", Enumerable.Range(0, 7).Select(i => Text("Result_Score" + i, 640, 440 - 40 * i, "", p)).ToArray());
-		R("starTexture", Enumerable.Range(0, 4).Select(i => Tex("Result_Star" + i, 560 + 50 * i, 180, 40, 40, p)).ToArray());
-		R("localTextures", Enumerable.Range(0, 7).Select(i => Tex("Result_Label" + i, 120, 430 - 40 * i, 60, 20, p)).ToArray());
+		SetResult("nextButtonText", Text("Result_NextText", 800, 140, "", p));
+		SetResult("stageTexts", Text("Result_Stage", 480, 560, "", p));
+		SetResult("lineTexts", Enumerable.Range(0, 5).Select(i => Text("Result_Line" + i, 200, 440 - 40 * i, "", p)).ToArray());
+		SetResult("argTexts", Enumerable.Range(0, 4).Select(i => Text("Result_Arg" + i, 320, 440 - 40 * i, "", p)).ToArray());
+		SetResult("scoreTexts", Enumerable.Range(0, 7).Select(i => Text("Result_Score" + i, 640, 440 - 40 * i, "", p)).ToArray());
+		SetResult("starTexture", Enumerable.Range(0, 4).Select(i => Tex("Result_Star" + i, 560 + 50 * i, 180, 40, 40, p)).ToArray());
+		SetResult("localTextures", Enumerable.Range(0, 7).Select(i => Tex("Result_Label" + i, 120, 430 - 40 * i, 60, 20, p)).ToArray());
 		GUITexture newStage = Tex("Result_NewStage", 760, 240, 60, 30, p);
 		newStage.enabled = false; // no small-game result handler turns it
-		R("newGUITextures", new[] { Tex("Result_NewGun", 760, 280, 60, 30, p), newStage });
+		SetResult("newGUITextures", new[] { Tex("Result_NewGun", 760, 280, 60, 30, p), newStage });
 		result.SetActiveRecursively(false);
 		Set("gameResultObject", result);
 	}

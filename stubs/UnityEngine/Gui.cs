@@ -52,8 +52,8 @@ namespace UnityEngine
     public static class GUI
     {
         static GUISkin defaultSkin = new GUISkin();
-        static GUISkin current;
-        public static GUISkin skin { get { return current ?? defaultSkin; } set { current = value; } }
+        static GUISkin currentSkin;
+        public static GUISkin skin { get { return currentSkin ?? defaultSkin; } set { currentSkin = value; } }
         public static Color contentColor = Color.white;
 
         public static void Label(Rect position, string text) { Control("label", text, position); }
@@ -108,7 +108,7 @@ namespace UnityEngine
             foreach (KeyCode key in Input.KeysDown()) Pass(send, EventType.KeyDown, mouse, key);
             Drawn.Clear();
             Pass(send, EventType.Repaint, mouse);
-            current = null;
+            currentSkin = null;
         }
 
         static void Pass(System.Action<string> send, EventType type, Vector2 mouse, KeyCode key = KeyCode.None)
