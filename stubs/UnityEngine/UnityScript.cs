@@ -1,4 +1,4 @@
-// Stand-in for the UnityScript and Boo runtime libraries that the decompiled scripts call
+// Stand-in for the UnityScript and Boo runtime libraries that the game's scripts call
 // (UnityScript.Lang.Array, Boo.Lang.Runtime.RuntimeServices).
 using System;
 using System.Collections;
