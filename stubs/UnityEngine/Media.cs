@@ -79,9 +79,9 @@ namespace UnityEngine
         }
 
         public void Play() { Play(0UL); }
-        public void Play(ulong delaySamples) { Start(clip, loop, delaySamples / 44100f); }
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) { Start(oneShot, false, 0); }
-        public void PlayOneShot(AudioClip oneShot) { Start(oneShot, false, 0); }
+        public void Play(ulong delaySamples) { StartPlaying(clip, loop, delaySamples / 44100f); }
+        public void PlayOneShot(AudioClip oneShot, float volumeScale) { StartPlaying(oneShot, false, 0); }
+        public void PlayOneShot(AudioClip oneShot) { StartPlaying(oneShot, false, 0); }
         public void Stop() { playing = null; }
         public void Pause() { playing = null; }
         /// As Unity does: a new object "One shot audio" plays the clip and is destroyed after its length.
@@ -94,7 +94,7 @@ namespace UnityEngine
             source.Play();
             Object.Destroy(g, clip.length);
         }
-        void Start(AudioClip c, bool loopIt, float wait)
+        void StartPlaying(AudioClip c, bool loopIt, float wait)
         {
             if (c == null) return;
             playing = c;
