@@ -80,10 +80,10 @@ public class SmallGamePauseHandler2 : MonoBehaviour {
 			else if(ConstInstance.useDianJinOfferBanner) adViewer = new DianJinViewer();
 		} 
 		if( adViewer != null ) {
-			if(ConstInstance.useAdMob) (adViewer as AdMobViewer).setupAds((bool)isShow, 81, ConstInstance.showAdMobDebug);
-			else if(ConstInstance.useAdwo) (adViewer as AdwoViewer).setupAds((bool)isShow, 81, ConstInstance.showAdMobDebug);
-			else if(ConstInstance.useUmeng) (adViewer as UmengViewer).setupAds((bool)isShow, 81, ConstInstance.showAdMobDebug);
-			else if(ConstInstance.useDianJinOfferBanner) (adViewer as DianJinViewer).setupAds((bool)isShow, 81, ConstInstance.showAdMobDebug);
+			if(ConstInstance.useAdMob) (adViewer as AdMobViewer).setupAds((bool)isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
+			else if(ConstInstance.useAdwo) (adViewer as AdwoViewer).setupAds((bool)isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
+			else if(ConstInstance.useUmeng) (adViewer as UmengViewer).setupAds((bool)isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
+			else if(ConstInstance.useDianJinOfferBanner) (adViewer as DianJinViewer).setupAds((bool)isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
 		}
 	}
 

@@ -193,19 +193,19 @@ public class SmallGameResultHandler2 : MonoBehaviour
 		{
 			if (ConstInstance.useAdMob)
 			{
-				((AdMobViewer)adViewer).setupAds(RuntimeServices.UnboxBoolean(isShow), 81, ConstInstance.showAdMobDebug);
+				((AdMobViewer)adViewer).setupAds(RuntimeServices.UnboxBoolean(isShow), AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
 			}
 			else if (ConstInstance.useAdwo)
 			{
-				((AdwoViewer)adViewer).setupAds(RuntimeServices.UnboxBoolean(isShow), 81, ConstInstance.showAdMobDebug);
+				((AdwoViewer)adViewer).setupAds(RuntimeServices.UnboxBoolean(isShow), AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
 			}
 			else if (ConstInstance.useUmeng)
 			{
-				((UmengViewer)adViewer).setupAds(RuntimeServices.UnboxBoolean(isShow), 81, ConstInstance.showAdMobDebug);
+				((UmengViewer)adViewer).setupAds(RuntimeServices.UnboxBoolean(isShow), AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
 			}
 			else if (ConstInstance.useDianJinOfferBanner)
 			{
-				((DianJinViewer)adViewer).setupAds(RuntimeServices.UnboxBoolean(isShow), 81, ConstInstance.showAdMobDebug);
+				((DianJinViewer)adViewer).setupAds(RuntimeServices.UnboxBoolean(isShow), AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
 			}
 		}
 	}
