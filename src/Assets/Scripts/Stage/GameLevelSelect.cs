@@ -309,13 +309,13 @@ public class GameLevelSelect : MonoBehaviour
         if (!object.Equals(adViewer, null))
         {
             if (ConstInstance.useAdMob)
-                (adViewer as AdMobViewer).setupAds(isShow, 81, ConstInstance.showAdMobDebug);
+                (adViewer as AdMobViewer).setupAds(isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
             else if (ConstInstance.useAdwo)
-                (adViewer as AdwoViewer).setupAds(isShow, 81, ConstInstance.showAdMobDebug);
+                (adViewer as AdwoViewer).setupAds(isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
             else if (ConstInstance.useUmeng)
-                (adViewer as UmengViewer).setupAds(isShow, 81, ConstInstance.showAdMobDebug);
+                (adViewer as UmengViewer).setupAds(isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
             else if (ConstInstance.useDianJinOfferBanner)
-                (adViewer as DianJinViewer).setupAds(isShow, 81, ConstInstance.showAdMobDebug);
+                (adViewer as DianJinViewer).setupAds(isShow, AdsProperty.BOTTOM_CENTER, ConstInstance.showAdMobDebug);
         }
     }
 
